@@ -1,0 +1,13 @@
+namespace Aldevel.Framework.Configuration
+{
+    /// <summary>
+    /// Transport used to reach CES. MOCK is listed beside the real transports.
+    /// </summary>
+    public enum CesConnectionType
+    {
+        HTTP,
+        HTTPS,
+        CMF,
+        MOCK
+    };
+}

@@ -1,0 +1,10 @@
+namespace Aldevel.Framework.Databases
+{
+    public interface IDatabaseUtilitiesFactory
+    {
+        /// <summary>
+        /// Utilities are bound to one database.
+        /// </summary>
+        IDatabaseUtilities GetUtilities(IDatabaseWrapper p_Database);
+    }
+}

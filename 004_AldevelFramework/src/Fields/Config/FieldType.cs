@@ -1,0 +1,15 @@
+namespace Aldevel.Framework.Fields.Config
+{
+    /// <summary>
+    /// Storage type of an index field. Long64 is listed next to Long.
+    /// </summary>
+    public enum FieldType
+    {
+        Long,
+        Long64,
+        Double,
+        SmallString,
+        Date,
+        LargeString
+    }
+}

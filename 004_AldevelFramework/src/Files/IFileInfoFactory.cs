@@ -1,0 +1,10 @@
+namespace Aldevel.Framework.Files
+{
+    public interface IFileInfoFactory
+    {
+        /// <summary>
+        /// Wraps the named file.
+        /// </summary>
+        IFileInfo GetFileInfo(string p_FileName);
+    }
+}

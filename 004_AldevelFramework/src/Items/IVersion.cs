@@ -1,0 +1,10 @@
+namespace Aldevel.Framework.Items
+{
+  public interface IVersion
+  {
+    /// <summary>
+    /// The version name is text, not a number.
+    /// </summary>
+    string Name { get; }
+  }
+}

@@ -1,0 +1,11 @@
+namespace Aldevel.Framework.Rebuild
+{
+  internal enum RebuildPhaseStatus
+  {
+    InProgress,
+    Done,
+    DoneWithWarnings,
+    ToDo,
+    InError
+  }
+}

@@ -1,0 +1,15 @@
+namespace Aldevel.Framework.Security
+{
+  // From Sitecore.Search.Security.IdentityType.
+  //Summary:
+  //   Represents the type of the account identity.
+  public enum IdentityType
+  {
+    //Summary:
+    //   The identity type is User.
+    User = 0,
+    //Summary:
+    //   The identity type is Group.
+    Group = 1,
+  }
+}

@@ -1,0 +1,10 @@
+namespace Aldevel.Framework.ServiceLocator
+{
+  /// <summary>
+  /// Builds a service fetcher.
+  /// </summary>
+  public interface IServiceFetcherFactory
+  {
+    IServiceFetcher CreateServiceFetcher();
+  }
+}

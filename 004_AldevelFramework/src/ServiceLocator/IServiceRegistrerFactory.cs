@@ -1,0 +1,10 @@
+namespace Aldevel.Framework.ServiceLocator
+{
+  /// <summary>
+  /// Builds a service registrer.
+  /// </summary>
+  public interface IServiceRegistrerFactory
+  {
+    IServiceRegistrer CreateServiceRegistrer();
+  }
+}

@@ -1,0 +1,8 @@
+namespace Aldevel.Framework.Utils
+{
+  public interface IRestarter
+  {
+    // Restarts Sitecore.
+    void Restart();
+  }
+}

@@ -1,0 +1,55 @@
+using System.Text.RegularExpressions;
+using Aldevel.Framework.CNL;
+
+namespace Aldevel.Framework.Utils.Rest.RetrySubConditions
+{
+  /// <summary>
+  /// Evaluates the content of the response body to match a specified <see cref="Regex"/>.
+  /// </summary>
+  /// <seealso cref="IHttpWaitAndRetrySubCondition" />
+  public class ResponseContentMatch : IHttpWaitAndRetrySubCondition
+  {
+    /// <summary>
+    /// Wraps a match regex over the last response body, so a null or empty pattern matches every
+    /// response.
+    /// </summary>
+    private readonly IHttpWaitAndRetrySubCondition m_RegexCondition;
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="ResponseContentMatch"/> class.
+    /// </summary>
+    public ResponseContentMatch(string p_MatchPattern)
+      : this(new RegexMatchSubCondition(p_MatchPattern, retryInfo => retryInfo.LastResponseBody))
+    {
+    }
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="ResponseContentMatch"/> class.
+    /// </summary>
+    /// <param name="p_RegexMatchCondition"><see cref="RegexMatchSubCondition"/> instance to execute the regex.</param>
+    internal ResponseContentMatch(IHttpWaitAndRetrySubCondition p_RegexMatchCondition)
+    {
+      // The internal constructor allows any sub condition to be injected, which eases substitution
+      // in tests.
+      Precondition.NotNull(p_RegexMatchCondition, () => p_RegexMatchCondition);
+
+      m_RegexCondition = p_RegexMatchCondition;
+    }
+
+    /// <summary>
+    /// Executes the sub condition logic to match the value of the property on the specified <paramref name="p_RetryInfo"/> parameter.
+    /// </summary>
+    /// <param name="p_RetryInfo">The <see cref="HttpRetryInfo"/> instance containing the property to use for evaluation.</param>
+    /// <returns>
+    /// True if the value of the property matched the expected value; otherwise, false.
+    /// </returns>
+    public bool IsMatching(HttpRetryInfo p_RetryInfo)
+    {
+      Precondition.NotNull(p_RetryInfo, () => p_RetryInfo);
+
+      // Evaluation is delegated entirely; this class only picks the response body as the value to
+      // test.
+      return m_RegexCondition.IsMatching(p_RetryInfo);
+    }
+  }
+}

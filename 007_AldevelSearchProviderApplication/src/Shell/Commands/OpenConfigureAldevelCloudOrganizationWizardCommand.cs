@@ -1,0 +1,29 @@
+using Aldevel.Framework.Compatibility;
+using Aldevel.Framework.Utils;
+
+namespace Aldevel.SearchProvider.Applications.Shell.Commands
+{
+  /// <summary>
+  /// Opens the cloud organization configuration wizard as a modal dialog.
+  /// </summary>
+  public class OpenConfigureAldevelCloudOrganizationWizardCommand : OpenDialogCommand
+  {
+    protected override string ControlUri
+    {
+      // Resolved through IUiUtil.GetUri before the dialog opens.
+      get { return "control:AldevelConfigureAldevelCloudOrganizationWizard"; }
+    }
+
+    /// <summary>
+    /// Supplies the default wrappers; the other constructor accepts substitutes.
+    /// </summary>
+    public OpenConfigureAldevelCloudOrganizationWizardCommand() : this(new SitecoreContextWrapper(), new UiUtilWrapper(), new SitecoreFeaturesResolver())
+    {
+    }
+
+    public OpenConfigureAldevelCloudOrganizationWizardCommand(ISitecoreContext p_Context, IUiUtil p_UiUtil, ISitecoreFeaturesResolver p_FeaturesResolver)
+      : base(p_Context, p_UiUtil, p_FeaturesResolver)
+    {
+    }
+  }
+}

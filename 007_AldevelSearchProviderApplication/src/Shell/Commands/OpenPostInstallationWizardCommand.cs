@@ -1,0 +1,29 @@
+using Aldevel.Framework.Compatibility;
+using Aldevel.Framework.Utils;
+
+namespace Aldevel.SearchProvider.Applications.Shell.Commands
+{
+  /// <summary>
+  /// Opens the post-installation wizard as a modal dialog.
+  /// </summary>
+  public class OpenPostInstallationWizardCommand : OpenDialogCommand
+  {
+    protected override string ControlUri
+    {
+      // Resolved through IUiUtil.GetUri before the dialog opens.
+      get { return "control:AldevelPostInstallationWizard"; }
+    }
+
+    /// <summary>
+    /// Supplies the default wrappers; the other constructor accepts substitutes.
+    /// </summary>
+    public OpenPostInstallationWizardCommand() : this(new SitecoreContextWrapper(), new UiUtilWrapper(), new SitecoreFeaturesResolver())
+    {
+    }
+
+    public OpenPostInstallationWizardCommand(ISitecoreContext p_Context, IUiUtil p_UiUtil, ISitecoreFeaturesResolver p_FeatureResolver)
+      : base(p_Context, p_UiUtil, p_FeatureResolver)
+    {
+    }
+  }
+}

@@ -1,0 +1,29 @@
+using Aldevel.Framework.Compatibility;
+using Aldevel.Framework.Utils;
+
+namespace Aldevel.SearchProvider.Applications.Shell.Commands
+{
+  /// <summary>
+  /// Opens the wizard that reactivates disabled security entities as a modal dialog.
+  /// </summary>
+  public class OpenReactivateDisabledSecurityEntitiesWizardCommand : OpenDialogCommand
+  {
+    protected override string ControlUri
+    {
+      // Resolved through IUiUtil.GetUri before the dialog opens.
+      get { return "control:AldevelReactivateDisabledSecurityEntitiesWizard"; }
+    }
+
+    /// <summary>
+    /// Supplies the default wrappers; the other constructor accepts substitutes.
+    /// </summary>
+    public OpenReactivateDisabledSecurityEntitiesWizardCommand() : this(new SitecoreContextWrapper(), new UiUtilWrapper(), new SitecoreFeaturesResolver())
+    {
+    }
+
+    public OpenReactivateDisabledSecurityEntitiesWizardCommand(ISitecoreContext p_Context, IUiUtil p_UiUtil, ISitecoreFeaturesResolver p_FeatureResolver)
+      : base(p_Context, p_UiUtil, p_FeatureResolver)
+    {
+    }
+  }
+}

@@ -1,0 +1,29 @@
+using Aldevel.Framework.Compatibility;
+using Aldevel.Framework.Utils;
+
+namespace Aldevel.SearchProvider.Applications.Shell.Commands
+{
+  /// <summary>
+  /// Opens the wizard that updates a specific security cache as a modal dialog.
+  /// </summary>
+  public class OpenUpdateSpecificSecurityCacheWizardCommand : OpenDialogCommand
+  {
+    protected override string ControlUri
+    {
+      // Resolved through IUiUtil.GetUri before the dialog opens.
+      get { return "control:AldevelUpdateSpecificSecurityCacheWizard"; }
+    }
+
+    /// <summary>
+    /// Supplies the default wrappers; the other constructor accepts substitutes.
+    /// </summary>
+    public OpenUpdateSpecificSecurityCacheWizardCommand() : this(new SitecoreContextWrapper(), new UiUtilWrapper(), new SitecoreFeaturesResolver())
+    {
+    }
+
+    public OpenUpdateSpecificSecurityCacheWizardCommand(ISitecoreContext p_Context, IUiUtil p_UiUtil, ISitecoreFeaturesResolver p_FeatureResolver)
+      : base(p_Context, p_UiUtil, p_FeatureResolver)
+    {
+    }
+  }
+}

@@ -1,0 +1,7 @@
+namespace Aldevel.SearchProvider.Applications.Shell.Controls.Buttons
+{
+    public interface IButtonClickHandler
+    {
+        void HandleButtonClick();
+    }
+}

@@ -1,0 +1,11 @@
+namespace Aldevel.SearchProvider.Applications.Shell.Controls.Buttons
+{
+    using System.Web.UI.WebControls;
+
+    public interface ILicenseInformationButtonsClickHandler
+    {
+        void HandleGetLicenseButtonClick();
+
+        void HandleUpgradeToEnterpriseVersionButtonClick();
+    }
+}

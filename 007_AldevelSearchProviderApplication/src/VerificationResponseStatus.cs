@@ -1,0 +1,13 @@
+namespace Aldevel.SearchProvider.Applications
+{
+    /// <summary>
+    /// None is a separate value from the three verification outcomes.
+    /// </summary>
+    public enum VerificationResponseStatus
+    {
+        Success,
+        Warning,
+        Failure,
+		None
+    }
+}

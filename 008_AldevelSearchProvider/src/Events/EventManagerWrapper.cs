@@ -1,0 +1,9 @@
+namespace Aldevel.SearchProvider.Events
+{
+	/// <summary>
+	/// Adds nothing. It only binds the framework event wrapper to IEventManager.
+	/// </summary>
+	public class EventManagerWrapper : Framework.Events.EventManagerWrapper, IEventManager
+	{
+	}
+}

@@ -1,0 +1,13 @@
+namespace Aldevel.SearchProvider.QueryUtilities
+{
+  /// <summary>
+  /// Kinds of query expression.
+  /// </summary>
+  public enum QueryExpressionType
+  {
+    Basic,
+    Advanced,
+    Constant,
+    Hidden
+  }
+}

@@ -1,0 +1,8 @@
+namespace Aldevel.Framework.Encryption
+{
+    public interface IEncryptionKeys
+    {
+        byte[] InitialisationVector { get; }
+        byte[] Key { get; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.IO;
+
+namespace Aldevel.Framework.Encryption
+{
+    public interface IStreamFactory
+    {
+        Stream GetReadStream();
+
+        Stream GetWriteStream();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Aldevel.Service.Api.IndexService.Api.v1.Models.Indexes
+{
+    /// <summary>
+    /// Synchronize result.
+    /// </summary>
+    public class SynchronizeResponse : DefaultActionResponse
+    {
+    }
+}

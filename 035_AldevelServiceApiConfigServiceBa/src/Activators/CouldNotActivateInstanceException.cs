@@ -1,0 +1,30 @@
+using System.Net;
+using Aldevel.Service.Api.Framework.Exceptions;
+
+namespace Aldevel.Service.Api.ConfigServiceBase.Activators
+{
+    /// <summary>
+    /// CouldNotActivateInstanceException is thrown whenever the instance of configuration service cannot activate Aldevel.
+    /// </summary>
+    public class CouldNotActivateInstanceException : AldevelApiException
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="CouldNotActivateInstanceException"/> class.
+        /// </summary>
+        /// <param name="p_ErrorDetails">The error details to be shown in the error response.</param>
+        public CouldNotActivateInstanceException(string p_ErrorDetails)
+            : this("SERVER_ERROR", p_ErrorDetails)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="CouldNotActivateInstanceException"/> class.
+        /// </summary>
+        /// <param name="p_ErrorCode">The error code to be shown in the error response.</param>
+        /// <param name="p_ErrorDetails">The error details to be shown in the error response.</param>
+        public CouldNotActivateInstanceException(string p_ErrorCode, string p_ErrorDetails)
+            : base(HttpStatusCode.PreconditionFailed, p_ErrorCode, p_ErrorDetails)
+        {
+        }
+    }
+}

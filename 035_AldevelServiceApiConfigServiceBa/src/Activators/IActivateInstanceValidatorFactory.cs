@@ -1,0 +1,7 @@
+namespace Aldevel.Service.Api.ConfigServiceBase.Activators
+{
+    public interface IActivateInstanceValidatorFactory
+    {
+        IActivateInstanceValidator Create();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Aldevel.Service.Api.ConfigServiceBase.Activators
+{
+    /// <summary>
+    /// Writes default configuration values for a newly activated instance.
+    /// </summary>
+    public interface IInstanceDefaultValuesConfigurator
+    {
+        void ConfigureDefaultValues();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Aldevel.Connectors.Utilities.Encryption
+{
+  public interface IEncrypter
+  {
+    byte[] DecryptData(byte[] p_DataToDecrypt);
+
+    byte[] EncryptData(byte[] p_DataToEncrypt);
+  }
+}

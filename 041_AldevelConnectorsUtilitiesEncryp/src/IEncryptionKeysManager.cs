@@ -1,0 +1,9 @@
+namespace Aldevel.Connectors.Utilities.Encryption
+{
+  public interface IEncryptionKeysManager
+  {
+    void SaveKeys(IEncryptionKeys p_Keys);
+
+    IEncryptionKeys ObtainKeys(bool p_CreateNewKeysIfRequired);
+  }
+}
