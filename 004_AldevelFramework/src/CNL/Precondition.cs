@@ -112,7 +112,7 @@ namespace Aldevel.Framework.CNL
         /// <exception cref="ArgumentNullException">If parameter is null.</exception>
         [AssertionMethod]
         public static void NotNull([AssertionCondition(AssertionConditionType.IS_NOT_NULL)]
-                                    object p_Parameter, Expression<Func<object>> p_ParameterExpression)
+                                    this object p_Parameter, Expression<Func<object>> p_ParameterExpression)
         {
             if (p_Parameter == null)
             {
@@ -120,6 +120,36 @@ namespace Aldevel.Framework.CNL
                 // checks skip that work.
                 var paramName = ExtractParameterNameFromExpression(p_ParameterExpression);
                 NotNull(p_Parameter, paramName);
+            }
+        }
+
+        /// <summary>
+        ///     Check that parameter is not null; the value and the name both come from the expression.
+        /// </summary>
+        /// <param name="p_ParameterExpression">Expression of the method parameter, as in () => p_Value.</param>
+        /// <exception cref="ArgumentNullException">If parameter is null.</exception>
+        public static void NotNull(Expression<Func<object>> p_ParameterExpression)
+        {
+            NotNull(GetValueFromExpression(p_ParameterExpression), p_ParameterExpression);
+        }
+
+        /// <summary>
+        ///     Check that a string or collection parameter is not null and not empty; the value and
+        ///     the name both come from the expression.
+        /// </summary>
+        /// <param name="p_ParameterExpression">Expression of the method parameter, as in () => p_Value.</param>
+        /// <exception cref="ArgumentNullException">If parameter is null.</exception>
+        /// <exception cref="ArgumentException">If parameter is empty.</exception>
+        public static void NotEmpty(Expression<Func<object>> p_ParameterExpression)
+        {
+            object parameter = GetValueFromExpression(p_ParameterExpression);
+            if (parameter is ICollection)
+            {
+                NotEmpty((ICollection)parameter, p_ParameterExpression);
+            }
+            else
+            {
+                NotEmpty(parameter == null ? null : parameter.ToString(), p_ParameterExpression);
             }
         }
 
@@ -156,7 +186,7 @@ namespace Aldevel.Framework.CNL
         /// <param name="p_ParameterExpression">Expression containing the method parameters.</param>
         /// <exception cref="ArgumentNullException">If parameter is null.</exception>
         /// <exception cref="ArgumentException">If parameter is empty.</exception>
-        public static void NotEmpty(string p_Parameter, Expression<Func<object>> p_ParameterExpression)
+        public static void NotEmpty(this string p_Parameter, Expression<Func<object>> p_ParameterExpression)
         {
             if (string.IsNullOrEmpty(p_Parameter))
             {
@@ -195,7 +225,7 @@ namespace Aldevel.Framework.CNL
         /// <param name="p_ParameterExpression">Expression containing the method parameters.</param>
         /// <exception cref="ArgumentNullException">If parameter is null.</exception>
         /// <exception cref="ArgumentException">If parameter is empty.</exception>
-        public static void NotEmpty(ICollection p_Parameter, Expression<Func<object>> p_ParameterExpression)
+        public static void NotEmpty(this ICollection p_Parameter, Expression<Func<object>> p_ParameterExpression)
         {
             if ((p_Parameter == null) || (p_Parameter.Count <= 0))
             {
@@ -292,6 +322,20 @@ namespace Aldevel.Framework.CNL
         }
 
         /// <summary>
+        ///     Reads the value of the parameter an expression such as () => p_Value stands for.
+        /// </summary>
+        private static object GetValueFromExpression(Expression<Func<object>> p_ParameterExpression)
+        {
+            var member = p_ParameterExpression.Body as MemberExpression;
+            if (member != null && member.Member is FieldInfo && member.Expression is ConstantExpression)
+            {
+                // A captured parameter is a field of the closure object: read it without compiling.
+                return ((FieldInfo)member.Member).GetValue(((ConstantExpression)member.Expression).Value);
+            }
+            return p_ParameterExpression.Compile()();
+        }
+
+        /// <summary>
         ///     Extract the method parameter name from an expression.
         /// </summary>
         /// <param name="p_ParameterExpression">The expression containing the parameter.</param>
@@ -304,7 +348,13 @@ namespace Aldevel.Framework.CNL
                 // the captured parameter keeps its name. A value-type parameter is boxed to
                 // object, which wraps the body in a conversion, so the cast fails and UNKNOWN is
                 // returned.
-                return ((MemberExpression)p_ParameterExpression.Body).Member.Name;
+                // In the nested form () => () => p_Value the name is in the innermost lambda.
+                Expression body = p_ParameterExpression.Body;
+                while (body is LambdaExpression || (body is UnaryExpression && ((UnaryExpression)body).Operand is LambdaExpression))
+                {
+                    body = body is LambdaExpression ? ((LambdaExpression)body).Body : ((UnaryExpression)body).Operand;
+                }
+                return ((MemberExpression)body).Member.Name;
             }
             catch (Exception e)
             {

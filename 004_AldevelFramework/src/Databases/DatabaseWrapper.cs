@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Aldevel.Framework.Caches;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Items;
 using Sitecore.ContentSearch;

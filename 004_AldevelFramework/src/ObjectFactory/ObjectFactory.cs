@@ -5,15 +5,6 @@ using Aldevel.Framework.Compatibility;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Databases;
 using Aldevel.Framework.Log;
-using Aldevel.Framework.Multisite;
-using Aldevel.Framework.PageContext;
-using Aldevel.Framework.PageContext.Resolvers;
-using Aldevel.Framework.Preview.Status;
-using Aldevel.Framework.Query.AdHoc;
-using Aldevel.Framework.Query.AdHoc.Models;
-using Aldevel.Framework.Query.Implementation;
-using Aldevel.Framework.Query.Models;
-using Aldevel.Framework.Url.Params;
 
 namespace Aldevel.Framework.ObjectFactory
 {

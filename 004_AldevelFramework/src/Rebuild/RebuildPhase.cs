@@ -8,6 +8,16 @@ namespace Aldevel.Framework.Rebuild
     SetupRequirements,
     SendingPermissions,
     SendingDocuments,
-    DocumentsValidation
+    DocumentsValidation,
+    Undefined,
+    InitializeCrawling,
+    SyncPermissions,
+    Crawling,
+    WaitForDocumentSourceValidation,
+    Cloud,
+    GetRebuildStatus,
+    SynchronizeIndexSecurityProvider,
+    Warmup,
+    SystemCheck
   }
 }

@@ -6,6 +6,16 @@ namespace Aldevel.Framework.Rebuild
     Done,
     DoneWithWarnings,
     ToDo,
-    InError
+    InError,
+    Inprogress,
+    Pending,
+    Running,
+    Successful,
+    Success,
+    Skipped,
+    Failure,
+    Error,
+    Information,
+    Unknown
   }
 }

@@ -12,6 +12,6 @@ namespace Aldevel.Framework.SearchService
     /// Initializes a new instance of the <see cref="DateSortBy"/> class.
     /// </summary>
     /// <param name="p_Ascending">if set to <c>true</c> [p_ ascending].</param>
-    public DateSortBy(bool p_Ascending) { SortType = p_Ascending ? SortByTypes.SORT_DATE_ASC : SortByTypes.SORT_DATE_DESC; }
+    public DateSortBy(bool p_Ascending) { SortType = p_Ascending ? SortByTypes.DateAscending : SortByTypes.DateDescending; }
   }
 }

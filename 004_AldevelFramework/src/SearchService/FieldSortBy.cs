@@ -33,7 +33,7 @@ namespace Aldevel.Framework.SearchService
       Precondition.NotEmpty(p_FieldName, () => p_FieldName);
 
       FieldName = p_FieldName;
-      SortType = p_Ascending ? SortByTypes.SORT_FIELD_ASC : SortByTypes.SORT_FIELD_DES;
+      SortType = p_Ascending ? SortByTypes.FieldAscending : SortByTypes.FieldDescending;
     }
 
     #endregion Constructors

@@ -7,7 +7,7 @@ namespace Aldevel.Framework.SearchService
         /// </summary>
         public bool HasError()
         {
-            return (Code != QueryResultsExceptionCodeEnum.NoError);
+            return (Code != QueryResultsExceptionCodeEnum.NoException);
         }
 
         public QueryResultsExceptionCodeEnum Code { get; set; }

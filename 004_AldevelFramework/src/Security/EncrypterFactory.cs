@@ -11,14 +11,14 @@ namespace Aldevel.Framework.Security
     public class EncrypterFactory : IEncrypterFactory
     {
         private readonly IAldevelSettings m_AldevelSettings;
-        private readonly IRijndaelEncrypterFactory m_RijndaelEncrypterFactory;
+        private readonly Encryption.IRijndaelEncrypterFactory m_RijndaelEncrypterFactory;
         /// <summary>
         /// Construit une nouvelle instance de la classe EncrypterFactory.
         /// </summary>
         /// <param name="p_AldevelSettings">Configuration de la source de données avec laquelle chiffrer ou déchiffrer des informations.</param>
         /// <exception cref="ArgumentNullException" />
         public EncrypterFactory(IAldevelSettings p_AldevelSettings)
-            : this(p_AldevelSettings, new RijndaelEncrypterFactory())
+            : this(p_AldevelSettings, new Encryption.RijndaelEncrypterFactory())
         { }
         /// <summary>
         /// Construit une nouvelle instance de la classe EncrypterFactory.
@@ -26,7 +26,7 @@ namespace Aldevel.Framework.Security
         /// <param name="p_AldevelSettings">Configuration de la source de données avec laquelle chiffrer ou déchiffrer des informations.</param>
         /// <param name="p_RijndaelEncrypterFactory"><see cref="IRijndaelEncrypterFactory"/> </param>
         /// <exception cref="ArgumentNullException" />
-        public EncrypterFactory(IAldevelSettings p_AldevelSettings, IRijndaelEncrypterFactory p_RijndaelEncrypterFactory)
+        public EncrypterFactory(IAldevelSettings p_AldevelSettings, Encryption.IRijndaelEncrypterFactory p_RijndaelEncrypterFactory)
         {
             // Both dependencies are required so that CreateEncrypter never dereferences null.
             Precondition.NotNull(p_AldevelSettings, () => () => p_AldevelSettings);

@@ -1,4 +1,4 @@
-using Aldevel.Framework.Encryption;
+using Aldevel.Connectors.Utilities.Encryption;
 
 namespace Aldevel.Framework.Security
 {

@@ -81,6 +81,14 @@ namespace Aldevel.Framework.Templates
                                 .Select(item => item.ID.Guid.ToString().ToLowerInvariant());
         }
 
+        public bool IsTemplateExcluded(IDatabaseWrapper p_DatabaseWrapper, string p_TemplateId)
+        {
+            Precondition.NotNull(p_DatabaseWrapper, () => p_DatabaseWrapper);
+            Precondition.NotEmpty(p_TemplateId, () => p_TemplateId);
+
+            return GetTemplateIdsToExcludeFromCache(p_DatabaseWrapper).Any(templateId => templateId.EqualsIgnoreCase(p_TemplateId));
+        }
+
         /// <summary>
         /// Clears the cache for every database.
         /// </summary>

@@ -2,7 +2,6 @@ using System.Diagnostics;
 using System.Linq;
 using Aldevel.Framework.Collections;
 using Aldevel.Framework.CNL;
-using Aldevel.Framework.Context;
 using Aldevel.Framework.Http;
 using Sitecore.ContentSearch.ComputedFields;
 using Sitecore.Diagnostics;

@@ -1,4 +1,3 @@
-using Aldevel.Framework.Context;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Http;
 

@@ -91,7 +91,7 @@ namespace Aldevel.Framework.Utils
           impersonationContext = windowsIdentity.Impersonate();
         }
       }
-      catch (SecurityException ex)
+      catch (System.Security.SecurityException ex)
       {
         throw new IdentityException("Unable to impersonate the user from the retrieved token.", ex);
       }

@@ -33,7 +33,7 @@ namespace Aldevel.Framework.Utils
     }
 
 
-    public static byte[] GetBytesFromStream(Stream p_Stream)
+    public static byte[] GetBytesFromStream(this Stream p_Stream)
     {
       Precondition.NotNull(p_Stream, () => p_Stream);
 

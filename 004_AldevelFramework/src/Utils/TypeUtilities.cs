@@ -61,7 +61,7 @@ namespace Aldevel.Framework.Utils
                 {
                     // Outside a web host the folder of the executing assembly's code base is used
                     // instead of the virtual "/bin/" path.
-                    assemblyFilePath = Path.GetDirectoryName(FileUtil.GetFilePathFromFileUri(Assembly.GetExecutingAssembly().CodeBase)) + "\\" + assemblyFilePath;
+                    assemblyFilePath = Path.Combine(Path.GetDirectoryName(FileUtil.GetFilePathFromFileUri(Assembly.GetExecutingAssembly().CodeBase)), assemblyFilePath);
                 }
             }
 

@@ -111,7 +111,7 @@ namespace Aldevel.Framework.Security.Encryption
     private string GetEncryptionKeysFolderPath()
     {
       var trimmedDataFolder = m_AldevelSettings.DataFolder.TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar, Path.PathSeparator);
-      return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.Combine(trimmedDataFolder, @"Aldevel\ConfigurationEncryptionKeys\"));
+      return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, trimmedDataFolder, "Aldevel", "ConfigurationEncryptionKeys") + Path.DirectorySeparatorChar;
     }
 
     private string GetEncryptionKeysFileName()

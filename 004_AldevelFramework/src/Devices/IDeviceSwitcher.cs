@@ -1,0 +1,11 @@
+using System;
+
+namespace Aldevel.Framework.Devices
+{
+  /// <summary>
+  /// Makes a device the current one until disposed.
+  /// </summary>
+  public interface IDeviceSwitcher : IDisposable
+  {
+  }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the host's Sitecore.ContentSearch.IndexingOptions: how an index operation runs.
+namespace Sitecore.ContentSearch
+{
+    public enum IndexingOptions
+    {
+        Default
+    }
+}

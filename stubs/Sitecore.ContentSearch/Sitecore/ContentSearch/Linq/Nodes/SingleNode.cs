@@ -1,0 +1,32 @@
+// Stand-in for the host's Sitecore.ContentSearch.Linq.Nodes.SingleNode: query node, the only match.
+using System.Collections.Generic;
+
+namespace Sitecore.ContentSearch.Linq.Nodes
+{
+  public class SingleNode : QueryNode
+  {
+    public SingleNode(QueryNode sourceNode, QueryNode predicateNode, bool allowDefaultValue = false)
+    {
+      SourceNode = sourceNode;
+      PredicateNode = predicateNode;
+      AllowDefaultValue = allowDefaultValue;
+    }
+
+    public QueryNode SourceNode { get; private set; }
+
+    public QueryNode PredicateNode { get; private set; }
+
+    public bool AllowDefaultValue { get; private set; }
+
+    public override QueryNodeType NodeType => QueryNodeType.Single;
+
+    public override IEnumerable<QueryNode> SubNodes
+    {
+      get
+      {
+        yield return SourceNode;
+        yield return PredicateNode;
+      }
+    }
+  }
+}

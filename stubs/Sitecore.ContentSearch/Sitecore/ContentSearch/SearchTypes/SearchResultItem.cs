@@ -1,0 +1,47 @@
+// Stand-in for the host's Sitecore.ContentSearch.SearchTypes.SearchResultItem: a search result, its index fields by name.
+using System.Collections.Generic;
+
+namespace Sitecore.ContentSearch.SearchTypes
+{
+  public class SearchResultItem
+  {
+    public SearchResultItem()
+    {
+      Fields = new Dictionary<string, object>();
+    }
+
+    public Dictionary<string, object> Fields { get; private set; }
+
+    [IndexField("sysrowid")]
+    public long SysRowId { get; set; }
+
+    /// <summary>The field's value as text, or null when the result has no such field.</summary>
+    public string this[string key]
+    {
+      get
+      {
+        object value;
+        return Fields.TryGetValue(key, out value) && value != null ? value.ToString() : null;
+      }
+
+      set
+      {
+        Fields[key] = value;
+      }
+    }
+
+    public object this[ObjectIndexerKey key]
+    {
+      get
+      {
+        object value;
+        return Fields.TryGetValue(key.Key, out value) ? value : null;
+      }
+
+      set
+      {
+        Fields[key.Key] = value;
+      }
+    }
+  }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the host's Sitecore.ItemIDs: well-known items of the stand-in's databases (the data files give these items these IDs).
+using Sitecore.Data;
+
+namespace Sitecore
+{
+    public static class ItemIDs
+    {
+        /// <summary>/sitecore/media library (the ID the example data file gives it).</summary>
+        public static readonly ID MediaLibraryRoot = new ID("{A1DE0000-0000-0000-0000-000000000003}");
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the host's Sitecore.Rules.RuleContext: what a rule is evaluated against.
+namespace Sitecore.Rules
+{
+    public class RuleContext
+    {
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the host's Sitecore.UIUtil: the shell's URL helper; the stand-in shell takes URLs as they are.
+namespace Sitecore
+{
+    public static class UIUtil
+    {
+        public static string GetUri(string uri)
+        {
+            return uri;
+        }
+    }
+}

@@ -1,0 +1,34 @@
+// Stand-in for the host's Sitecore.Web.UI.WebControls.Sublayout: a WebForms control that shows a user control (Path) with a data source and parameters.
+using System.Web.UI;
+using Sitecore.Data;
+using Sitecore.Data.Items;
+
+namespace Sitecore.Web.UI.WebControls
+{
+    public class Sublayout : Control
+    {
+        public string Path { get; set; }
+
+        public string DataSource { get; set; }
+
+        public string Parameters { get; set; }
+
+        public Database GetDatabase()
+        {
+            return Sitecore.Context.Database;
+        }
+
+        public Item GetContextItem()
+        {
+            return Sitecore.Context.Item;
+        }
+
+        protected override void CreateChildControls()
+        {
+            if (!string.IsNullOrEmpty(Path))
+            {
+                Controls.Add(Page.LoadControl(Path));
+            }
+        }
+    }
+}
