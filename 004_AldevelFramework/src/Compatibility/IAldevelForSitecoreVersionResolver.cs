@@ -6,5 +6,7 @@ namespace Aldevel.Framework.Compatibility
         /// Returns the module version as text rather than as a parsed version.
         /// </summary>
         string GetAldevelForSitecoreVersionAsString();
+
+        System.Version AldevelForSitecoreVersion { get; }
     }
 }

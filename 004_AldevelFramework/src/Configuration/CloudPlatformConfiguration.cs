@@ -61,6 +61,9 @@ namespace Aldevel.Framework.Configuration
     /// <summary>The platform's endpoint URI for indexing.</summary>
     public string IndexingEndpointUri { get; set; }
 
+    /// <summary>The platform's general (administration) URI.</summary>
+    public string CloudGeneralPlatformUri { get; set; }
+
     /// <summary>Initializes a new instance of the <see cref="CloudPlatformConfiguration" /> class.</summary>
     public CloudPlatformConfiguration()
       : this(new ConfigurationValueEncrypter())

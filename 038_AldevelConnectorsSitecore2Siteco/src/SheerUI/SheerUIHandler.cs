@@ -1,6 +1,5 @@
 using Sitecore;
 using Sitecore.Data;
-using Sitecore.Search;
 using Sitecore.SecurityModel;
 using Sitecore.Text;
 using Sitecore.Web;

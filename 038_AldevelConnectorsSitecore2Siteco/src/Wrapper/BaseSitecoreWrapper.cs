@@ -792,7 +792,7 @@ namespace Aldevel.Connectors.Sitecore2.SitecoreWebService.Wrapper
         /// </summary>
         public IEnumerable<SitecoreWebServiceMember> GetUserMembers(string p_UserName)
         {
-            Precondition.NotEmpty(p_UserName, () => p_UserName);
+            Precondition.NotEmpty(p_UserName, () => () => p_UserName);
 
             var args = new GetUserMembersArgs(p_UserName);
             using (new SitecoreLogin(Credentials))
@@ -824,7 +824,7 @@ namespace Aldevel.Connectors.Sitecore2.SitecoreWebService.Wrapper
         /// </summary>
         public IEnumerable<SitecoreWebServiceUserMembers> GetUserMembersForDomain(string p_Domain, int p_PageIndex, int p_PageSize)
         {
-            Precondition.NotEmpty(p_Domain, () => p_Domain);
+            Precondition.NotEmpty(p_Domain, () => () => p_Domain);
             Precondition.IsTrue(p_PageIndex >= 0, "The page index must be greater or equal to zero.");
             Precondition.IsTrue(p_PageSize > 0, "The page size must be greater than zero.");
 

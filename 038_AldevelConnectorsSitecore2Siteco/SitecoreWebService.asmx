@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="Aldevel.Connectors.Sitecore2.SitecoreWebService.SitecoreWebService, Aldevel.Connectors.Sitecore2.SitecoreWebService" %>
