@@ -1,6 +1,11 @@
 using System.IO;
+using System.Runtime.CompilerServices;
+using Aldevel.Framework.Compatibility;
 using Aldevel.Framework.Configuration;
 using Aldevel.Framework.Databases;
+using Aldevel.Framework.ObjectFactory;
+using Aldevel.Framework.ObjectFactory.TypeHandlers;
+using Aldevel.Framework.Utils;
 using Sitecore.Configuration;
 using Sitecore.Exceptions;
 using Xunit;
@@ -12,8 +17,20 @@ namespace Aldevel.Tests.Framework
     /// </summary>
     public class IndexConfigurationTests
     {
+        /// <summary>The search provider's computed-field accessor (part 016, not in this test) is stood in by the framework's own.</summary>
+        private class FrameworkAccessorHandler : BaseCreateInstanceTypeHandler<IAddComputedIndexFieldAccessor>
+        {
+            public FrameworkAccessorHandler() : base(new AldevelReflectionFactory())
+            {
+            }
+
+            public override IAddComputedIndexFieldAccessor CreateInstance(ISitecoreFeaturesResolver p_Features, object[] p_Arguments) => new AddComputedIndexFieldAccessor();
+        }
+
         private static AldevelIndexConfigurationFactory LoadHost(string p_Aldevel)
         {
+            RuntimeHelpers.RunClassConstructor(typeof(AddComputedIndexFieldAccessorProvider).TypeHandle);
+            ObjectFactory.Current.RegisterTypeHandler(new FrameworkAccessorHandler());
             var root = Path.Combine(Path.GetTempPath(), "f4b-" + Path.GetRandomFileName());
             Directory.CreateDirectory(Path.Combine(root, "App_Config"));
             File.WriteAllText(Path.Combine(root, "App_Config", "Sitecore.config"), "<sitecore>" + p_Aldevel + "</sitecore>");
@@ -24,9 +41,7 @@ namespace Aldevel.Tests.Framework
         [Fact]
         public void DefaultConfiguration_TakesTheNodeValuesOverTheDefaults()
         {
-            // On hosts before 8.1 the computed-field accessor is the framework's own; later hosts take the search provider's.
-            var factory = LoadHost("<settings><setting name=\"HostVersion\" value=\"8.0.0.0\" /></settings>"
-                + "<aldevel><defaultIndexConfiguration type=\"Aldevel.Framework.Configuration.AldevelIndexConfiguration, Aldevel.Framework\">"
+            var factory = LoadHost("<aldevel><defaultIndexConfiguration type=\"Aldevel.Framework.Configuration.AldevelIndexConfiguration, Aldevel.Framework\">"
                 + "<farmName>farm/1</farmName><serverUrl> https://search.example.com </serverUrl><fieldsBatchSize>20</fieldsBatchSize>"
                 + "<multipleValueSeparator></multipleValueSeparator><queryConfiguration type=\"Aldevel.Framework.Configuration.QueryConfiguration, Aldevel.Framework\" />"
                 + "</defaultIndexConfiguration></aldevel>");

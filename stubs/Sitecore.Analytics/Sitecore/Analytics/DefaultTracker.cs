@@ -1,7 +1,10 @@
 // Stand-in for the host's Sitecore.Analytics.DefaultTracker: the xDB tracker of one visitor; it can't be made while analytics is off.
 using System;
+using System.Linq;
 using Sitecore.Analytics.Configuration;
 using Sitecore.Analytics.Tracking;
+using Sitecore.Analytics.XConnect.DataAccess.Pipelines.ConvertToXConnectEventPipeline;
+using Sitecore.Pipelines;
 
 namespace Sitecore.Analytics
 {
@@ -37,10 +40,22 @@ namespace Sitecore.Analytics
     {
     }
 
-    /// <summary>Ends the interaction; the next one starts in a new session, for a new contact when asked.</summary>
+    /// <summary>
+    /// Ends and stores the interaction: the convertToXConnectEvent pipeline turns its page events into its xConnect events.
+    /// The next interaction starts in a new session, for a new contact when asked.
+    /// </summary>
     public void EndVisit(bool clearVisitor)
     {
       Interaction.EndDateTime = DateTime.UtcNow;
+      foreach (var pageEvent in Interaction.Pages.SelectMany(page => page.PageEvents))
+      {
+        var args = new ConvertToXConnectEventPipelineArgs(pageEvent);
+        CorePipeline.Run("convertToXConnectEvent", args, false);
+        if (args.XConnectEvent != null)
+        {
+          Interaction.Events.Add(args.XConnectEvent);
+        }
+      }
       Session = new Session(clearVisitor ? new Contact() : Contact);
     }
   }

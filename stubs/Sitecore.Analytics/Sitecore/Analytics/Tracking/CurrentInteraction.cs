@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using Sitecore.Analytics.Model;
+using Sitecore.XConnect;
 
 namespace Sitecore.Analytics.Tracking
 {
@@ -22,6 +23,9 @@ namespace Sitecore.Analytics.Tracking
     public IPageContext[] Pages => m_Pages.ToArray();
 
     public IEnumerable<IPageContext> GetPages() => Pages;
+
+    /// <summary>The xConnect events the interaction was stored with when it ended.</summary>
+    public List<Event> Events { get; } = new List<Event>();
 
     /// <summary>Opens the page of a new request; the host's request start calls it.</summary>
     public ICurrentPageContext CreatePage(string url, Guid itemId)

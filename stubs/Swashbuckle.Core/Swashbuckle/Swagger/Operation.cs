@@ -1,0 +1,13 @@
+// Stand-in for Swashbuckle's Swashbuckle.Swagger.Operation: one documented action.
+using System.Collections.Generic;
+
+namespace Swashbuckle.Swagger
+{
+    public class Operation
+    {
+        public IList<string> tags;
+        public string operationId;
+        public IList<Parameter> parameters;
+        public IDictionary<string, Response> responses;
+    }
+}
