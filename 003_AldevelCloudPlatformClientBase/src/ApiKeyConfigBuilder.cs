@@ -193,7 +193,7 @@ namespace Aldevel.CloudPlatformClientBase
             // One privilege type can map to several configs: each mapped value from
             // GetEnumMappingValues yields its own entry, so ReadWrite may add more than one
             // privilege for the same domain and owner.
-            foreach (var privileges in p_Type.GetEnumMappingValues().Select(type => new ApiKeyPrivilegeConfig
+            foreach (var privileges in EnumMappingHelper.GetEnumMappingValues(p_Type).Select(type => new ApiKeyPrivilegeConfig
                 {
                     Owner = p_ResourceOwner, 
                     TargetDomain = p_TargetDomain,

@@ -169,6 +169,11 @@ namespace Aldevel.CloudPlatformClientBase
         LicenseInfo GetLicense(string p_OrganizationId);
         #endregion
         
+        /// <summary>
+        /// Whether the organization's limits leave room for a security provider of its own.
+        /// </summary>
+        bool IsSecurityProviderCreationAllowed(string p_OrganizationId);
+
         #region GetOrganization method
         OrganizationInfo GetOrganization(string p_OrganizationId);
         #endregion

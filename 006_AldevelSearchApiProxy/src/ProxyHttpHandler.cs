@@ -189,7 +189,7 @@ namespace Aldevel.Search.Api.Proxy
 
             var restEndpointConfiguration = new RestEndpointConfiguration
             {
-                AnalyticsUri = "https://analytics.example"
+                AnalyticsUri = AnalyticsUri.ToString()
             };
             m_Counter = m_QueryCountLoggerFactory.CreateOrReuse(m_UsageAnalyticsLoggerFactory.Create(cloudPlatformConfiguration, restEndpointConfiguration), m_CloudPlatformConfigurationLoader);
 

@@ -164,7 +164,7 @@ namespace Aldevel.Search.Api.Proxy
                 HttpStatusCode statusCode;
                 if (ex.Response != null)
                 {
-                    var restException = (HttpWebResponse) ex.Response;
+                    var restException = (System.Net.HttpWebResponse) ex.Response;
                     var responseStream = restException.GetResponseStream();
                     restExceptionMessage = StreamUtilities.ReadAsString(responseStream);
                     statusCode = restException.StatusCode;

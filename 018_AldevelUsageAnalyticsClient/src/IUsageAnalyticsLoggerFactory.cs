@@ -8,5 +8,7 @@ namespace Aldevel.UsageAnalyticsClient
     public interface IUsageAnalyticsLoggerFactory
     {
         IUsageAnalyticsLogger Create(CloudPlatformConfiguration p_CloudPlatformConfiguration);
+
+        IUsageAnalyticsLogger Create(CloudPlatformConfiguration p_CloudPlatformConfiguration, RestEndpointConfiguration p_RestEndpointConfiguration);
     }
 }

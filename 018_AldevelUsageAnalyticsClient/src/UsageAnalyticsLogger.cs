@@ -39,6 +39,11 @@ namespace Aldevel.UsageAnalyticsClient
         /// </summary>
         private readonly IThreadFactory m_ThreadFactory;
 
+        /// <summary>
+        /// The analytics service URI of the REST endpoint configuration, used instead of the platform URI when given.
+        /// </summary>
+        private readonly string m_AnalyticsUri;
+
         #region Constructors
 
         /// <summary>
@@ -53,6 +58,15 @@ namespace Aldevel.UsageAnalyticsClient
         public UsageAnalyticsLogger(CloudPlatformConfiguration p_CloudPlatformConfiguration)
             : this(p_CloudPlatformConfiguration, new JsonSerializer(), new HttpClientFactory())
         {
+        }
+
+        /// <summary>
+        /// Initializes a new instance that posts to the analytics service URI of the REST endpoint configuration.
+        /// </summary>
+        public UsageAnalyticsLogger(CloudPlatformConfiguration p_CloudPlatformConfiguration, RestEndpointConfiguration p_RestEndpointConfiguration)
+            : this(p_CloudPlatformConfiguration)
+        {
+            m_AnalyticsUri = p_RestEndpointConfiguration.AnalyticsUri;
         }
 
         /// <summary>
@@ -191,7 +205,7 @@ namespace Aldevel.UsageAnalyticsClient
         private void LogCustomEventThread(LogCustomEventArgs p_Arguments)
         {
             // Unlike the API key, the URI is rebuilt for every event, so it reflects
-            // CloudPlatformUri and OrganizationId as they are at send time.
+            // CloudPlatformUri (when no analytics URI was given) and OrganizationId as they are at send time.
             string uri = GetCustomEventUriBuilder().Uri;
             string eventToTrackSerialized = m_Serializer.SerializeToString(p_Arguments.Event);
 
@@ -207,7 +221,7 @@ namespace Aldevel.UsageAnalyticsClient
         {
             // The custom action path goes after the platform URI, and the organization id goes in
             // the org query parameter.
-            var customUriBuilder = new AldevelUriBuilder(m_CloudPlatformConfiguration.CloudPlatformUri);
+            var customUriBuilder = new AldevelUriBuilder(m_AnalyticsUri ?? m_CloudPlatformConfiguration.CloudPlatformUri);
             customUriBuilder.AppendToPath(UsageAnalyticsConstants.CUSTOM_ACTION_PATH);
             customUriBuilder.AddQueryParameter(UsageAnalyticsConstants.ORGANIZATION_ID_QUERY_PARAMETER, m_CloudPlatformConfiguration.OrganizationId);
             return customUriBuilder;

@@ -25,5 +25,15 @@ namespace Aldevel.UsageAnalyticsClient
 
             return new UsageAnalyticsLogger(p_CloudPlatformConfiguration);
         }
+
+        /// <summary>
+        /// Creates a UsageAnalyticsLogger instance that posts to the REST endpoint's analytics service URI.
+        /// </summary>
+        public IUsageAnalyticsLogger Create(CloudPlatformConfiguration p_CloudPlatformConfiguration, RestEndpointConfiguration p_RestEndpointConfiguration)
+        {
+            Precondition.NotNull(() => p_RestEndpointConfiguration);
+
+            return new UsageAnalyticsLogger(p_CloudPlatformConfiguration, p_RestEndpointConfiguration);
+        }
     }
 }

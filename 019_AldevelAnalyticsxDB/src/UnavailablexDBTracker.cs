@@ -3,7 +3,7 @@ using Sitecore.Analytics.Tracking;
 
 namespace Aldevel.Analytics.xDB
 {
-    public class UnavailablexDBTracker : ITracker
+    public class UnavailablexDBTracker : Sitecore.Analytics.ITracker
     {
         #region ITracker Members
 

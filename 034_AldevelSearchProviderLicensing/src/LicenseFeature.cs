@@ -19,6 +19,23 @@ namespace Aldevel.SearchProvider.Licensing
         LayoutPersonalization,
         RuleEditor,
         AldevelML,
-        AldevelMLRecommendations
+        AldevelMLRecommendations,
+
+        // The names the UI parts use for the features above.
+        DmsConditionalRenderings = DmsConditionalRendering,
+        Recommendation = AldevelMLRecommendations,
+        Recommendations = AldevelMLRecommendations,
+        ExternalContentSupport = ExternalContent,
+        ExternalData = ExternalContent,
+        ThirdPartyContent = ExternalContent,
+        Personalization = RuleEditor,
+        EmbeddedContentVPC = RuleEditor,
+        EmbeddedContentList = LayoutPersonalization,
+        Usage = Analytics,
+        UsageAnalytics = Analytics,
+        SitecoreAnalyticsReporting = Analytics,
+        QuerySuggest = AldevelML,
+        AdvancedQuerySuggest = AldevelML,
+        DynamicRanking = AldevelML
     }
 }

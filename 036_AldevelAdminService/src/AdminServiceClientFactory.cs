@@ -60,7 +60,7 @@ namespace Aldevel.AdminService
             }
 
             return new AdminServiceClientWrapper(adminService, adminServiceCallPerformer,
-                (CesMasterInformation)p_AdminServiceConfiguration.CesMasterInformation);
+                (AdminService.CesMasterInformation)p_AdminServiceConfiguration.CesMasterInformation);
         }
     }
 }

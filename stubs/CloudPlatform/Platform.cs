@@ -272,7 +272,7 @@ namespace CloudPlatform
         private JObject SourceView(Organization organization, JObject source)
         {
             var view = (JObject) source.DeepClone();
-            var information = (JObject) view["information"] ?? new JObject();
+            var information = view["information"] as JObject ?? new JObject();
             information["numberOfDocuments"] = organization.SourceDocuments(source).Count;
             view["information"] = information;
             view["mappings"] = new JArray(Rules(organization, source).Select(FieldMapping));
@@ -302,7 +302,7 @@ namespace CloudPlatform
                     var updated = (JObject) request.Json;
                     updated["id"] = id;
                     updated.Remove("mappings");
-                    updated["information"] = source["information"];
+                    updated["information"] = source["information"] as JObject ?? new JObject();
                     organization.Sources[id] = updated;
                     return Response.Json(null);
                 case "DELETE":
@@ -370,7 +370,7 @@ namespace CloudPlatform
             if ((m = Match(path, "sources/*/status")) != null)
             {
                 JObject source = organization.FindSource(m[0]);
-                var information = (JObject) source["information"] ?? new JObject();
+                var information = source["information"] as JObject ?? new JObject();
                 information["sourceStatus"] = request.Get("statusType", "IDLE");
                 source["information"] = information;
                 return Response.Json(null);

@@ -35,10 +35,13 @@ namespace CloudPlatform
 
         public static void Main(string[] args)
         {
-            string host = args.Length > 1 ? args[0] : "127.0.0.1";
-            int port = int.Parse(args.Length > 1 ? args[1] : args.Length == 1 ? args[0] : "8099");
+            // Arguments: [host] port [organization id ...]; each organization id given starts out provisioned.
+            int port;
+            bool hostGiven = args.Length > 0 && !int.TryParse(args[0], out port);
+            string host = hostGiven ? args[0] : "127.0.0.1";
+            port = args.Length > (hostGiven ? 1 : 0) ? int.Parse(args[hostGiven ? 1 : 0]) : 8099;
             var server = new Server(host, port) { Verbose = true };
-            foreach (string organizationId in args.Skip(2))
+            foreach (string organizationId in args.Skip(hostGiven ? 2 : 1))
             {
                 server.Store.AddOrganization(organizationId, organizationId);
             }
@@ -149,6 +152,9 @@ namespace CloudPlatform
             return Decompress(data);
         }
 
+        /// <summary>
+        /// Gzip, zlib or raw deflate data is inflated; JSON text is read as it is.
+        /// </summary>
         public static string Decompress(byte[] data)
         {
             Stream stream = new MemoryStream(data);
@@ -159,6 +165,10 @@ namespace CloudPlatform
             else if (data.Length > 2 && data[0] == 0x78 && (data[0] * 256 + data[1]) % 31 == 0)
             {
                 stream.Position = 2;
+                stream = new DeflateStream(stream, CompressionMode.Decompress);
+            }
+            else if (data.Length > 0 && "{[\uFEFF\u00EF \t\r\n".IndexOf((char) data[0]) < 0)
+            {
                 stream = new DeflateStream(stream, CompressionMode.Decompress);
             }
             using (var reader = new StreamReader(stream, Encoding.UTF8))

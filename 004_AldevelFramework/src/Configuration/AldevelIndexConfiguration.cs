@@ -109,6 +109,18 @@ namespace Aldevel.Framework.Configuration
     /// </summary>
     public CloudPlatformConfiguration CloudPlatformConfiguration { get; set; }
 
+    /// <summary>Gets or sets the on-premises admin service configuration.</summary>
+    public AdminServiceConfiguration AdminServiceConfiguration { get; set; }
+
+    /// <summary>Binary data at least this large is compressed before it is queued.</summary>
+    public int QueueCompressionThresholdInBytes { get; set; }
+
+    /// <summary>The URI of the web service from which the on-premises crawler fetches binary data.</summary>
+    public string SitecoreWebServiceUri { get; set; }
+
+    /// <summary>Whether the on-premises first time setup check is skipped.</summary>
+    public bool SkipFirstTimeSetupCheck { get; set; }
+
     /// <summary>Whether or not we are going to attempt to delete excluded item during noraml reindex</summary>
     public bool ForceDeleteExcludedItems { get; set; }
 
@@ -203,6 +215,9 @@ namespace Aldevel.Framework.Configuration
     /// item got updated.
     /// </summary>
     public bool IndexReferrerItemsOnUpdate { get; set; }
+
+    /// <summary>Whether an item whose computed field fails is left out of the index.</summary>
+    public bool SkipItemOnComputedFieldError { get; set; }
 
     /// <summary>
     /// The maximum number of simultaneous SearchService connections for sites indexing.
@@ -593,6 +608,7 @@ namespace Aldevel.Framework.Configuration
       MultipleValueSeparator = ";";
       SitecoreUsername = "sitecore\\admin";
       FieldsBatchSize = 50;
+      QueueCompressionThresholdInBytes = 1024;
       ForceDeleteExcludedItems = false;
       PushPermissionsOnRebuild = false;
       ForeignKeysConfiguration = new ForeignKeysConfiguration();

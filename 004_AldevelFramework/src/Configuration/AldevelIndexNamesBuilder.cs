@@ -145,6 +145,20 @@ namespace Aldevel.Framework.Configuration
          return result;
       }
 
+      /// <summary>Builds the name of the field set of the source: one field set per source.</summary>
+      /// <returns>The name of the field set.</returns>
+      public virtual string BuildFieldSetName()
+      {
+         return this.BuildSourceName();
+      }
+
+      /// <summary>Builds the identity of the security provider: the farm name unless overridden.</summary>
+      /// <returns>The name of the user identity.</returns>
+      public virtual string BuildUserIdentityName()
+      {
+         return !string.IsNullOrEmpty(m_UserIdentityName) ? m_UserIdentityName : this.GetFarmNameOrDefault();
+      }
+
       /// <summary>Gets the name of the index.</summary>
       /// <returns>The name of the index.</returns>
       public string GetIndexName()

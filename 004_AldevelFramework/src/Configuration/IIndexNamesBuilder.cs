@@ -13,6 +13,8 @@ namespace Aldevel.Framework.Configuration
         string BuildSecurityProviderName();
         string BuildCloudSecurityProviderName();
         string BuildSourceName();
+        string BuildFieldSetName();
+        string BuildUserIdentityName();
         /// <summary>
         /// Falls back to a default when no farm name is set.
         /// </summary>

@@ -42,6 +42,14 @@ namespace Aldevel.Framework.Http
 			}
 		}
 
+		public System.Collections.IDictionary Items
+		{
+			get
+			{
+				return this.m_Context.Items;
+			}
+		}
+
 		public HttpContext(System.Web.HttpContext p_HttpContext)
 		{
 			Precondition.NotNull(p_HttpContext, () => () => p_HttpContext);

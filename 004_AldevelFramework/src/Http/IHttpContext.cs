@@ -16,6 +16,11 @@ namespace Aldevel.Framework.Http
         IPrincipal User { get; }
 
         /// <summary>
+        /// The values kept for the length of the request.
+        /// </summary>
+        System.Collections.IDictionary Items { get; }
+
+        /// <summary>
         /// Rewrites the path of the current request.
         /// </summary>
         void RewritePath(string p_FilePath, string p_PathInfo, string p_QueryString);

@@ -6,5 +6,7 @@ namespace Aldevel.Framework.Items
     /// The version name is text, not a number.
     /// </summary>
     string Name { get; }
+
+    int Number { get; }
   }
 }

@@ -7,5 +7,7 @@ namespace Aldevel.Framework.Items
     /// </summary>
     bool HasVersion();
     bool IsLatestVersion();
+
+    IItem GetLatestVersion();
   }
 }

@@ -6,12 +6,15 @@ namespace Aldevel.Framework.Items
     {
         public string Name { get; private set; }
 
+        public int Number { get; private set; }
+
         /// <summary>
         /// Only the version's string form is kept.
         /// </summary>
         public VersionWrapper(Version p_Version)
         {
             Name = p_Version.ToString();
+            Number = p_Version.Number;
         }
     }
 }

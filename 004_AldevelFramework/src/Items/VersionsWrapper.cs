@@ -19,6 +19,12 @@ namespace Aldevel.Framework.Items
             return m_ItemVersions.IsLatestVersion();
         }
 
+        public IItem GetLatestVersion()
+        {
+            Item latestVersion = m_ItemVersions.GetLatestVersion();
+            return latestVersion == null ? null : new ItemWrapper(latestVersion);
+        }
+
         public VersionsWrapper(ItemVersions p_ItemVersions)
         {
             Precondition.NotNull(p_ItemVersions, () => () => p_ItemVersions);

@@ -21,6 +21,8 @@ namespace Aldevel.Framework.Links
 
     string MediaLinkServerUrl { get; set; }
 
+    Sitecore.Globalization.Language Language { get; set; }
+
     string GetMediaUrl(IItem p_Item);
   }
 }

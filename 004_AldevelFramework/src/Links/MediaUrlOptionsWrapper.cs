@@ -22,6 +22,12 @@ namespace Aldevel.Framework.Links
       m_Options = p_Options;
     }
 
+    public Sitecore.Globalization.Language Language
+    {
+      get { return m_Options.Language; }
+      set { m_Options.Language = value; }
+    }
+
     public string VirtualFolder
     {
       get { return m_Options.VirtualFolder; }

@@ -11,5 +11,8 @@ namespace Aldevel.Framework.Security
     //Summary:
     //   The identity type is Group.
     Group = 1,
+    //Summary:
+    //   A role: sent to the search platform as a Group.
+    Role = Group,
   }
 }

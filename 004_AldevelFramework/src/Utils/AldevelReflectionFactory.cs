@@ -238,7 +238,7 @@ namespace Aldevel.Framework.Utils
     /// <param name="p_TypeName">The full name (SitecoreSearch.Core.Implementation.Configuration.SearchConfigurationCollection, SitecoreSearch.implementation)</param>
     /// <param name="p_Params">The params.</param>
     /// <returns>The instance of a class identified by it's full name.</returns>
-    public object CreateInstance(string p_TypeName, object[] p_Params)
+    public object CreateInstance(string p_TypeName, params object[] p_Params)
     {
       s_Logger.TraceEntering("CreateInstance");
 

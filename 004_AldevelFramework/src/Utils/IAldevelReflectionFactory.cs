@@ -38,7 +38,7 @@ namespace Aldevel.Framework.Utils
 
     object CreateInstance(string p_TypeName);
 
-    object CreateInstance(string p_TypeName, object[] p_Params);
+    object CreateInstance(string p_TypeName, params object[] p_Params);
 
     /// <summary>
     /// Finds a type from its name.

@@ -32,6 +32,11 @@ namespace Aldevel.Framework.Utils
     string GetServerUrl();
 
     /// <summary>
+    /// The server URL of the current request, whatever the configuration says.
+    /// </summary>
+    string GetWebUtilServerUrl();
+
+    /// <summary>
     /// Like GetServerUrl, but takes p_DefaultUrl for the case where the server address cannot be
     /// found.
     /// </summary>

@@ -318,5 +318,13 @@ namespace Aldevel.Framework.Utils
 		{
 			return p_Value ?? string.Empty;
 		}
+
+		/// <summary>
+		/// Removes the carriage returns and line feeds of a value written to the log, so that it can't forge log lines.
+		/// </summary>
+		public static string RemoveNewLines(this string p_Value)
+		{
+			return p_Value?.Replace("\r", string.Empty).Replace("\n", string.Empty);
+		}
 	}
 }

@@ -151,6 +151,11 @@ namespace Aldevel.Framework.Utils
             return WebUtil.GetServerUrl();
         }
 
+        public string GetWebUtilServerUrl()
+        {
+            return WebUtil.GetServerUrl();
+        }
+
         public string SafeGetServerUrl(string p_DefaultUrl)
         {
             string serverUrl = GetServerUrl();

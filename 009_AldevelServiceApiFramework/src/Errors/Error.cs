@@ -20,9 +20,9 @@ namespace Aldevel.Service.Api.Framework.Errors
     /// </summary>
     public Error(string p_ErrorCode, string p_ErrorDetails, string p_CorrelationId)
     {
-      Precondition.NotEmpty(p_ErrorCode, (System.Func<System.Linq.Expressions.Expression<System.Func<object>>>) (() => (System.Linq.Expressions.Expression<System.Func<object>>) (() => (object) p_ErrorCode)));
-      Precondition.NotEmpty(p_ErrorDetails, (System.Func<System.Linq.Expressions.Expression<System.Func<object>>>) (() => (System.Linq.Expressions.Expression<System.Func<object>>) (() => (object) p_ErrorDetails)));
-      Precondition.NotEmpty(p_CorrelationId, (System.Func<System.Linq.Expressions.Expression<System.Func<object>>>) (() => (System.Linq.Expressions.Expression<System.Func<object>>) (() => (object) p_CorrelationId)));
+      Precondition.NotEmpty(p_ErrorCode, () => p_ErrorCode);
+      Precondition.NotEmpty(p_ErrorDetails, () => p_ErrorDetails);
+      Precondition.NotEmpty(p_CorrelationId, () => p_CorrelationId);
       this.ErrorCode = p_ErrorCode;
       this.Details = p_ErrorDetails;
       this.CorrelationId = p_CorrelationId;

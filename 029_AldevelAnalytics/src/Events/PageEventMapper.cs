@@ -39,7 +39,7 @@ namespace Aldevel.Analytics.Events
         /// An empty name fails the precondition. A name that is not listed returns UnknownEvent
         /// instead of throwing.
         /// </summary>
-        public static AnalyticsPageEvent GetPageEvent(string p_EventName)
+        public static AnalyticsPageEvent GetPageEvent(this string p_EventName)
         {
             Precondition.NotEmpty(p_EventName, () => p_EventName);
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.ServiceModel;
 using System.Threading.Tasks;
-using Aldevel.Framework.AdminService;
-using Aldevel.Framework.AdminService.Internal;
 
 namespace Aldevel.AdminService.AdminService {
     [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

@@ -168,7 +168,9 @@ namespace Aldevel.AdminService.AdminService
         [global::System.Runtime.Serialization.EnumMemberAttribute()]
         UpToDate = 2,
         [global::System.Runtime.Serialization.EnumMemberAttribute()]
-        Updating = 3
+        Updating = 3,
+        [global::System.Runtime.Serialization.EnumMemberAttribute()]
+        DOWN = 4
     }
 
     /// <summary>

@@ -5,6 +5,12 @@ namespace Sitecore
 {
     public static class TemplateIDs
     {
+        /// <summary>The template of branch templates (no branches exist in the example data).</summary>
+        public static readonly ID BranchTemplate = new ID("{A1DE0000-0000-0000-0000-0000000000B1}");
+
+        /// <summary>The template of branch template folders.</summary>
+        public static readonly ID BranchTemplateFolder = new ID("{A1DE0000-0000-0000-0000-0000000000B2}");
+
         /// <summary>The template of template items (as the plug-in's excluded-template filter names it).</summary>
         public static readonly ID Template = new ID("{AB86861A-6030-46C5-B394-E8F99E8B87DB}");
 

@@ -7,5 +7,15 @@ namespace Sitecore
         {
             return uri;
         }
+
+        public static string GetUri(string uri, Text.UrlString parameters)
+        {
+            var url = new Text.UrlString(uri);
+            foreach (string key in parameters.Parameters)
+            {
+                url.Add(key, parameters[key]);
+            }
+            return url.ToString();
+        }
     }
 }

@@ -62,5 +62,13 @@ namespace Aldevel.CloudPlatformClientBase.CloudObjects.Indexes
 			// missing list counts as 0 sources.
 			get { return GetProperty<IEnumerable<object>>(SOURCE_STATISTICS_PROPERTY_NAME, Enumerable.Empty<string>()).Count(); }
 		}
+
+		public IndexStats()
+		{
+		}
+
+		public IndexStats(Dictionary<string, object> p_Dictionary) : base(p_Dictionary)
+		{
+		}
 	}
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Aldevel.Framework.Serialization;
 
 namespace Aldevel.CloudPlatformClientBase.CloudObjects.Indexes
@@ -24,6 +25,14 @@ namespace Aldevel.CloudPlatformClientBase.CloudObjects.Indexes
 			// A missing stats entry yields a fresh IndexStats whose counters all read 0, so
 			// callers never get null here.
 			get { return GetProperty(INDEX_STATISTICS_PROPERTY_NAME, new IndexStats()); }
+		}
+
+		public IndexStatus()
+		{
+		}
+
+		public IndexStatus(Dictionary<string, object> p_Dictionary) : base(p_Dictionary)
+		{
 		}
 	}
 }

@@ -10,6 +10,20 @@ namespace Aldevel.Framework.Fields.Config
         Double,
         SmallString,
         Date,
-        LargeString
+        LargeString,
+        String,
+        Text,
+        AnalyzedString,
+        StringCollection,
+        Integer,
+        IntegerForSorting,
+        Numerical,
+        Float,
+        STRING,
+        DATE,
+        INT,
+        DateTime,
+        Boolean,
+        Int
     }
 }

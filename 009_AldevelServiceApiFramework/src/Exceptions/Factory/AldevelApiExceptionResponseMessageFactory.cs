@@ -14,8 +14,8 @@ namespace Aldevel.Service.Api.Framework.Exceptions.Factory
   {
     public HttpResponseMessage Create(AldevelApiException p_Exception, IHttpRequestMessage p_Request)
     {
-      Precondition.NotNull((object)p_Exception, (System.Func<System.Linq.Expressions.Expression<System.Func<object>>>)(() => (System.Linq.Expressions.Expression<System.Func<object>>)(() => (object)p_Exception)));
-      Precondition.NotNull((object)p_Request, (System.Func<System.Linq.Expressions.Expression<System.Func<object>>>)(() => (System.Linq.Expressions.Expression<System.Func<object>>)(() => (object)p_Request)));
+      Precondition.NotNull((object)p_Exception, () => p_Exception);
+      Precondition.NotNull((object)p_Request, () => p_Request);
       // The status comes from the exception, for example 412 for InvalidApiModelException.
       return p_Request.CreateResponse<Error>(p_Exception.StatusCode, this.CreateError(p_Exception, p_Request));
     }

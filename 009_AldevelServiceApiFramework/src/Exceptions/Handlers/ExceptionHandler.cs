@@ -28,16 +28,16 @@ namespace Aldevel.Service.Api.Framework.Exceptions.Handlers
     {
       // Both factories are checked at construction so HandleResponseMessage never needs to test
       // them.
-      Precondition.NotNull((object) p_AldevelApiExceptionResponseFactory, (System.Func<System.Linq.Expressions.Expression<System.Func<object>>>) (() => (System.Linq.Expressions.Expression<System.Func<object>>) (() => (object) p_AldevelApiExceptionResponseFactory)));
-      Precondition.NotNull((object) p_ExceptionResponseFactory, (System.Func<System.Linq.Expressions.Expression<System.Func<object>>>) (() => (System.Linq.Expressions.Expression<System.Func<object>>) (() => (object) p_ExceptionResponseFactory)));
+      Precondition.NotNull((object) p_AldevelApiExceptionResponseFactory, () => p_AldevelApiExceptionResponseFactory);
+      Precondition.NotNull((object) p_ExceptionResponseFactory, () => p_ExceptionResponseFactory);
       this.m_AldevelApiExceptionResponseFactory = p_AldevelApiExceptionResponseFactory;
       this.m_ExceptionResponseFactory = p_ExceptionResponseFactory;
     }
 
     public HttpResponseMessage HandleResponseMessage(System.Exception p_Exception, IHttpRequestMessage p_Request)
     {
-      Precondition.NotNull((object) p_Exception, (System.Func<System.Linq.Expressions.Expression<System.Func<object>>>) (() => (System.Linq.Expressions.Expression<System.Func<object>>) (() => (object) p_Exception)));
-      Precondition.NotNull((object) p_Request, (System.Func<System.Linq.Expressions.Expression<System.Func<object>>>) (() => (System.Linq.Expressions.Expression<System.Func<object>>) (() => (object) p_Request)));
+      Precondition.NotNull((object) p_Exception, () => p_Exception);
+      Precondition.NotNull((object) p_Request, () => p_Request);
       // Subclasses such as InvalidApiModelException also match here, so they keep their status
       // code and details rather than falling through to the 500 path.
       if (!(p_Exception is AldevelApiException))

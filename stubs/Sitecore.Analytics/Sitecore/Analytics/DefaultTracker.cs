@@ -14,7 +14,7 @@ namespace Sitecore.Analytics
     {
       if (!AnalyticsSettings.Enabled)
       {
-        throw new InvalidOperationException("Analytics is disabled (setting Analytics.Enabled): the tracker can't be created.");
+        throw new InvalidOperationException("Analytics is disabled (setting Xdb.Enabled): the tracker can't be created.");
       }
       Session = new Session(new Contact());
     }

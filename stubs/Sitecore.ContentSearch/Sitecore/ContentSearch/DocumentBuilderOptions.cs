@@ -42,6 +42,21 @@ namespace Sitecore.ContentSearch
 
         public void AddExcludedTemplate(string templateId) => m_ExcludedTemplates.Add(templateId);
 
+        private readonly List<string> m_ExcludedTemplateFields = new List<string>();
+        private readonly List<string> m_ExcludedMediaFields = new List<string>();
+
+        public bool ExcludeAllSpecialFields { get; set; }
+
+        // Fields left out of template items and of media items (list:AddExcludedTemplateField, list:AddExcludedMediaField).
+        public IEnumerable<string> ExcludedTemplateFields => m_ExcludedTemplateFields;
+        public IEnumerable<string> ExcludedMediaFields => m_ExcludedMediaFields;
+        public bool HasExcludedTemplateFields => m_ExcludedTemplateFields.Count > 0;
+        public bool HasExcludedMediaFields => m_ExcludedMediaFields.Count > 0;
+        public void AddExcludedTemplateField(string fieldName) => m_ExcludedTemplateFields.Add(fieldName);
+        public void AddExcludedMediaField(string fieldName) => m_ExcludedMediaFields.Add(fieldName);
+
+        public string Tags { get; set; }
+
         // A config node names the field's type in its "type" attribute or its text; fieldName and returnType are attributes.
         public virtual void AddComputedIndexField(XmlNode configNode)
         {

@@ -28,5 +28,17 @@ namespace Sitecore.ContentSearch
         bool HasExcludedFields { get; }
 
         void AddComputedIndexField(XmlNode configNode);
+
+        bool ExcludeAllSpecialFields { get; set; }
+
+        IEnumerable<string> ExcludedTemplateFields { get; }
+
+        IEnumerable<string> ExcludedMediaFields { get; }
+
+        bool HasExcludedTemplateFields { get; }
+
+        bool HasExcludedMediaFields { get; }
+
+        string Tags { get; set; }
     }
 }

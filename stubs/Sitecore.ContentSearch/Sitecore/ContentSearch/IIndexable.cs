@@ -4,5 +4,19 @@ namespace Sitecore.ContentSearch
     public interface IIndexable
     {
         string AbsolutePath { get; }
+
+        IIndexableId Id { get; }
+
+        IIndexableUniqueId UniqueId { get; }
+
+        string DataSource { get; }
+
+        System.Globalization.CultureInfo Culture { get; }
+
+        System.Collections.Generic.IEnumerable<IIndexableDataField> Fields { get; }
+
+        IIndexableDataField GetFieldByName(string fieldName);
+
+        void LoadAllFields();
     }
 }

@@ -10,5 +10,7 @@ namespace Sitecore.ContentSearch
         string TypeKey { get; }
 
         object Value { get; }
+
+        System.Type FieldType { get; }
     }
 }

@@ -4,5 +4,7 @@ namespace Sitecore.ContentSearch
     public interface IIndexableUniqueId
     {
         object Value { get; }
+
+        IIndexableId GroupId { get; }
     }
 }

@@ -7,10 +7,6 @@ namespace Sitecore.ContentSearch
     {
         ISearchIndex Index { get; }
 
-        void Delete(IIndexableUniqueId id);
-
-        void Delete(IIndexableId id);
-
         void Commit();
 
         void Optimize();

@@ -12,6 +12,10 @@ namespace Sitecore.ContentSearch
 
         ICommitPolicyExecutor CommitPolicyExecutor { get; }
 
+        void Delete(IIndexableUniqueId id);
+
+        void Delete(IIndexableId id);
+
         void AddDocument(object itemToAdd, IExecutionContext executionContext);
 
         void AddDocument(object itemToAdd, params IExecutionContext[] executionContexts);

@@ -5,6 +5,18 @@ namespace Sitecore.ContentSearch
     {
         string Name { get; }
 
+        ProviderIndexConfiguration Configuration { get; set; }
+
+        AbstractFieldNameTranslator FieldNameTranslator { get; }
+
+        Maintenance.IIndexPropertyStore PropertyStore { get; }
+
+        ISearchIndexSummary Summary { get; }
+
+        Abstractions.IObjectLocator Locator { get; }
+
+        IProviderSearchContext CreateSearchContext(Security.SearchSecurityOptions options = Security.SearchSecurityOptions.EnableSecurityCheck);
+
         void Initialize();
 
         void Rebuild();

@@ -11,6 +11,13 @@ namespace Sitecore.ContentSearch
 
         public IIndexFieldStorageValueFormatter IndexFieldStorageValueFormatter { get; set; }
 
+        public FieldReaders.FieldReaderMap FieldReaders { get; set; } = new FieldReaders.FieldReaderMap();
+
+        public VirtualFieldProcessorMap VirtualFieldProcessors { get; set; } = new VirtualFieldProcessorMap();
+
+        // The newer hosts' name of the same map.
+        public VirtualFieldProcessorMap VirtualFields { get => VirtualFieldProcessors; set => VirtualFieldProcessors = value; }
+
         public virtual void AddComputedIndexField(XmlNode configNode)
         {
             DocumentOptions.AddComputedIndexField(configNode);

@@ -20,6 +20,11 @@ namespace Sitecore.ContentSearch
 
         public object Value => m_Field.Value;
 
+        // Every item field holds its value as text.
+        public System.Type FieldType => typeof(string);
+
+        public Field Field => m_Field;
+
         public static implicit operator Field(SitecoreItemDataField field) => field?.m_Field;
     }
 }

@@ -12,6 +12,9 @@ namespace Sitecore.ContentSearch
 
         public object Value { get; }
 
+        // The item's ID, shared by all its languages and versions.
+        public IIndexableId GroupId => new SitecoreItemId(((ItemUri) Value).ItemID);
+
         public override string ToString() => Value.ToString();
     }
 }

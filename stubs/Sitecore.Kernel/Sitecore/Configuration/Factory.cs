@@ -310,10 +310,11 @@ namespace Sitecore.Configuration
                 }
                 else if (hint != "skip")
                 {
-                    var property = result.GetType().GetProperty(child.LocalName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
-                    if (property != null && property.CanWrite)
+                    var property = result.GetType().GetProperties().FirstOrDefault(candidate => candidate.CanWrite && string.Equals(candidate.Name, child.LocalName, StringComparison.OrdinalIgnoreCase));
+                    var value = property != null ? GetValue(child) : null;
+                    if (value != null && CanConvert(value, property.PropertyType))
                     {
-                        property.SetValue(result, ConvertTo(GetValue(child), property.PropertyType));
+                        property.SetValue(result, ConvertTo(value, property.PropertyType));
                     }
                 }
             }

@@ -28,6 +28,8 @@ namespace Sitecore.Data
 
         public static bool IsID(string id) => Guid.TryParse(id, out _);
 
+        public static bool IsNullOrEmpty(ID id) => id is null || id == Null;
+
         public static bool TryParse(string value, out ID id)
         {
             id = Guid.TryParse(value, out var guid) ? new ID(guid) : null;
@@ -39,6 +41,8 @@ namespace Sitecore.Data
         public override bool Equals(object obj) => obj is ID other && other.Guid == Guid;
 
         public override int GetHashCode() => Guid.GetHashCode();
+
+        public ShortID ToShortID() => new ShortID(this);
 
         public override string ToString() => Guid.ToString("B").ToUpperInvariant();
 

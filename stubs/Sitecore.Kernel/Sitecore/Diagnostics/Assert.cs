@@ -27,6 +27,13 @@ namespace Sitecore.Diagnostics
             }
         }
 
+        public static void IsNotNull(object value, string format, params object[] args)
+        {
+            if (value == null) {
+                throw new InvalidOperationException(string.Format(format, args));
+            }
+        }
+
         public static void IsNotNullOrEmpty(string value, string message)
         {
             if (string.IsNullOrEmpty(value)) {

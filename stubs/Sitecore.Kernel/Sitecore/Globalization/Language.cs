@@ -22,6 +22,8 @@ namespace Sitecore.Globalization
             }
         }
 
+        public static Language Current => Context.Language;
+
         public static Language Parse(string name) => new Language(name);
 
         public static bool TryParse(string name, out Language language)

@@ -21,6 +21,8 @@ namespace Sitecore.Links
                 .ToArray();
         }
 
+        public virtual int GetReferenceCount(Item item) => GetReferrers(item).Length;
+
         /// <summary>True when an item outside this one (and, when deep, outside its descendants) refers to it or, when deep, to a descendant.</summary>
         public virtual bool HasExternalReferrers(Item item, bool deep)
         {

@@ -10,6 +10,8 @@ namespace Sitecore.Links
 
         public static string GetItemUrl(Item item) => GetItemUrl(item, GetDefaultUrlOptions());
 
+        public static string GetItemUrl(Item item, UrlBuilders.ItemUrlBuilderOptions options) => GetItemUrl(item, (UrlOptions) options);
+
         public static string GetItemUrl(Item item, UrlOptions options)
         {
             var site = options.Site?.SiteInfo;

@@ -8,6 +8,8 @@ namespace Sitecore.Pipelines
     {
         public bool Aborted { get; private set; }
 
+        public string Message { get; set; }
+
         public SafeDictionary<string, object> CustomData { get; } = new SafeDictionary<string, object>();
 
         public void AbortPipeline()

@@ -8,5 +8,9 @@ namespace Sitecore.Rules
         public ID UniqueId { get; set; }
 
         public string Name { get; set; }
+
+        public Conditions.RuleCondition<T> Condition { get; set; }
+
+        public System.Collections.Generic.List<Actions.RuleAction<T>> Actions { get; } = new System.Collections.Generic.List<Actions.RuleAction<T>>();
     }
 }

@@ -3,5 +3,6 @@ namespace Sitecore.Rules
 {
     public class RuleContext
     {
+        public Sitecore.Data.Items.Item Item { get; set; }
     }
 }

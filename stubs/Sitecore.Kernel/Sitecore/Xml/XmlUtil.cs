@@ -6,6 +6,12 @@ namespace Sitecore.Xml
     public static class XmlUtil
     {
         /// <summary>The attribute's value, or "" when the node or the attribute is missing.</summary>
+        public static string GetAttribute(string name, XmlNode node, string defaultValue)
+        {
+            var attribute = node != null && node.Attributes != null ? node.Attributes[name] : null;
+            return attribute != null ? attribute.Value : defaultValue;
+        }
+
         public static string GetAttribute(string name, XmlNode node)
         {
             var attribute = node != null && node.Attributes != null ? node.Attributes[name] : null;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.Http;
 using System.Web.Http.Description;
+using System.Xml.Linq;
 using Swashbuckle.Swagger;
 
 namespace Swashbuckle.Application
@@ -46,9 +47,14 @@ namespace Swashbuckle.Application
             m_OperationFilters.Add(factory);
         }
 
-        /// <summary>The generated document carries no XML comments here; the path is taken and left unread.</summary>
+        private readonly Dictionary<string, string> m_Summaries = new Dictionary<string, string>();
+
+        /// <summary>Reads the member summaries of an XML documentation file: they become the operations' summaries.</summary>
         public void IncludeXmlComments(string xmlCommentsPath)
         {
+            foreach (XElement member in XDocument.Load(xmlCommentsPath).Descendants("member").Where(m => m.Element("summary") != null)) {
+                m_Summaries[(string) member.Attribute("name")] = string.Join(" ", member.Element("summary").Value.Split((char[]) null, StringSplitOptions.RemoveEmptyEntries));
+            }
         }
 
         public void Schemes(IEnumerable<string> schemes)
@@ -80,7 +86,7 @@ namespace Swashbuckle.Application
 
         internal ISwaggerProvider GetSwaggerProvider(HttpConfiguration httpConfig)
         {
-            var generator = new SwaggerGenerator(httpConfig.Services.GetApiExplorer(), m_Versions.Versions, m_VersionSupportResolver, m_ConflictingActionsResolver, m_Schemes,
+            var generator = new SwaggerGenerator(httpConfig.Services.GetApiExplorer(), m_Versions.Versions, m_VersionSupportResolver, m_ConflictingActionsResolver, m_Schemes, m_Summaries,
                 m_SchemaFilters.Select(f => f()).ToList(), m_OperationFilters.Select(f => f()).ToList(), m_DocumentFilters.Select(f => f()).ToList());
             return m_CustomProvider(generator);
         }

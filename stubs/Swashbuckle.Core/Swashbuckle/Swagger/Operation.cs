@@ -7,6 +7,7 @@ namespace Swashbuckle.Swagger
     {
         public IList<string> tags;
         public string operationId;
+        public string summary;
         public IList<Parameter> parameters;
         public IDictionary<string, Response> responses;
     }

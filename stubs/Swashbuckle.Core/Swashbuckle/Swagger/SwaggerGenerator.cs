@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Web.Http.Controllers;
 using System.Web.Http.Description;
 
 namespace Swashbuckle.Swagger
@@ -13,12 +14,13 @@ namespace Swashbuckle.Swagger
         private readonly Func<ApiDescription, string, bool> m_VersionSupportResolver;
         private readonly Func<IEnumerable<ApiDescription>, ApiDescription> m_ConflictingActionsResolver;
         private readonly IEnumerable<string> m_Schemes;
+        private readonly IDictionary<string, string> m_Summaries;
         private readonly IEnumerable<ISchemaFilter> m_SchemaFilters;
         private readonly IEnumerable<IOperationFilter> m_OperationFilters;
         private readonly IEnumerable<IDocumentFilter> m_DocumentFilters;
 
         public SwaggerGenerator(IApiExplorer apiExplorer, IDictionary<string, Info> apiVersions, Func<ApiDescription, string, bool> versionSupportResolver,
-            Func<IEnumerable<ApiDescription>, ApiDescription> conflictingActionsResolver, IEnumerable<string> schemes,
+            Func<IEnumerable<ApiDescription>, ApiDescription> conflictingActionsResolver, IEnumerable<string> schemes, IDictionary<string, string> summaries,
             IEnumerable<ISchemaFilter> schemaFilters, IEnumerable<IOperationFilter> operationFilters, IEnumerable<IDocumentFilter> documentFilters)
         {
             m_ApiExplorer = apiExplorer;
@@ -26,6 +28,7 @@ namespace Swashbuckle.Swagger
             m_VersionSupportResolver = versionSupportResolver;
             m_ConflictingActionsResolver = conflictingActionsResolver ?? (actions => actions.First());
             m_Schemes = schemes;
+            m_Summaries = summaries;
             m_SchemaFilters = schemaFilters;
             m_OperationFilters = operationFilters;
             m_DocumentFilters = documentFilters;
@@ -76,6 +79,7 @@ namespace Swashbuckle.Swagger
             var operation = new Operation {
                 tags = new List<string> { description.ActionDescriptor.ControllerDescriptor.ControllerName },
                 operationId = description.ActionDescriptor.ControllerDescriptor.ControllerName + "_" + description.ActionDescriptor.ActionName,
+                summary = Summary(description.ActionDescriptor as ReflectedHttpActionDescriptor),
                 parameters = description.ParameterDescriptions.Where(p => p.Source != ApiParameterSource.Unknown || p.ParameterDescriptor.ParameterBinderAttribute != null).Select(p => {
                     bool isBody = p.Source == ApiParameterSource.FromBody;
                     Schema schema = registry.GetOrRegister(p.ParameterDescriptor.ParameterType) ?? new Schema { type = "object" };
@@ -95,6 +99,27 @@ namespace Swashbuckle.Swagger
                 filter.Apply(operation, registry, description);
             }
             return operation;
+        }
+
+        /// <summary>The summary of the action's method in the XML documentation, found by its member name (e.g. "M:N.C.M(System.Int32)").</summary>
+        private string Summary(ReflectedHttpActionDescriptor action)
+        {
+            if (action == null) {
+                return null;
+            }
+            var parameters = action.MethodInfo.GetParameters().Select(p => XmlTypeName(p.ParameterType)).ToList();
+            string summary;
+            m_Summaries.TryGetValue("M:" + XmlTypeName(action.MethodInfo.DeclaringType) + "." + action.MethodInfo.Name + (parameters.Count > 0 ? "(" + string.Join(",", parameters) + ")" : ""), out summary);
+            return summary;
+        }
+
+        private static string XmlTypeName(Type type)
+        {
+            if (!type.IsGenericType) {
+                return type.FullName.Replace('+', '.');
+            }
+            string name = type.GetGenericTypeDefinition().FullName;
+            return name.Substring(0, name.IndexOf('`')) + "{" + string.Join(",", type.GetGenericArguments().Select(XmlTypeName)) + "}";
         }
     }
 }

@@ -15,6 +15,17 @@ namespace Sitecore.ContentSearch.SearchTypes
     [IndexField("sysrowid")]
     public long SysRowId { get; set; }
 
+    /// <summary>The item's ID and those of its ancestors.</summary>
+    [IndexField("_path")]
+    public List<Sitecore.Data.ID> Paths { get; set; }
+
+    [IndexField("_template")]
+    public Sitecore.Data.ID TemplateId { get; set; }
+
+    /// <summary>The item URI of the version the document was built from.</summary>
+    [IndexField("_uniqueid")]
+    public Sitecore.Data.ItemUri Uri { get; set; }
+
     /// <summary>The field's value as text, or null when the result has no such field.</summary>
     public string this[string key]
     {

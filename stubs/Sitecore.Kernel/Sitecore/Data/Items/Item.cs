@@ -92,22 +92,22 @@ namespace Sitecore.Data.Items
 
         public void Delete()
         {
-            Events.Event.RaiseEvent("item:deleting", this);
+            Sitecore.Events.Event.RaiseEvent("item:deleting", this);
             foreach (var child in GetChildren())
             {
                 child.Delete();
             }
             Database?.RemoveItem(ID);
-            Events.Event.RaiseEvent("item:deleted", this, ParentID);
+            Sitecore.Events.Event.RaiseEvent("item:deleted", this, ParentID);
         }
 
         /// <summary>Moves the item below another item: item:moving is raised before, item:moved after.</summary>
         public void MoveTo(Item destination)
         {
             var oldParentId = ParentID;
-            Events.Event.RaiseEvent("item:moving", this, oldParentId, destination.ID);
+            Sitecore.Events.Event.RaiseEvent("item:moving", this, oldParentId, destination.ID);
             ParentID = destination.ID;
-            Events.Event.RaiseEvent("item:moved", this, oldParentId);
+            Sitecore.Events.Event.RaiseEvent("item:moved", this, oldParentId);
         }
 
         /// <summary>The value stored in this version, else the shared value, else the template's standard value; null when none.</summary>
@@ -164,7 +164,7 @@ namespace Sitecore.Data.Items
             var changes = new ItemChanges(this, m_Changes ?? new List<FieldChange>());
             m_Backup = m_BackupShared = null;
             m_Changes = null;
-            Events.Event.RaiseEvent("item:saved", this, changes);
+            Sitecore.Events.Event.RaiseEvent("item:saved", this, changes);
             return true;
         }
 

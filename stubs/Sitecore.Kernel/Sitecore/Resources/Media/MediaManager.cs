@@ -7,6 +7,14 @@ namespace Sitecore.Resources.Media
     {
         public static string GetMediaUrl(MediaItem item) => GetMediaUrl(item, new MediaUrlOptions());
 
+        public static string GetMediaUrl(MediaItem item, Links.UrlBuilders.MediaUrlBuilderOptions options)
+        {
+            var urlOptions = new MediaUrlOptions { Language = options.Language, AlwaysIncludeServerUrl = options.AlwaysIncludeServerUrl ?? false };
+            urlOptions.VirtualFolder = options.VirtualFolder ?? urlOptions.VirtualFolder;
+            urlOptions.MediaLinkServerUrl = options.MediaLinkServerUrl ?? urlOptions.MediaLinkServerUrl;
+            return GetMediaUrl(item, urlOptions);
+        }
+
         public static string GetMediaUrl(MediaItem item, MediaUrlOptions options)
         {
             var url = (options.VirtualFolder ?? "/").TrimEnd('/') + "/-/media" + item.MediaPath.ToLowerInvariant().Replace(' ', '-')

@@ -5,6 +5,8 @@ namespace Sitecore.Resources.Media
     {
         public string VirtualFolder { get; set; } = "/";
 
+        public Globalization.Language Language { get; set; }
+
         public bool AlwaysIncludeServerUrl { get; set; }
 
         public string MediaLinkServerUrl { get; set; } = "";

@@ -1,0 +1,24 @@
+// Stand-in for the host's Sitecore.Data.ShortID: an ID written as its 32 hex digits, upper case, without braces or dashes.
+using System;
+
+namespace Sitecore.Data
+{
+    public class ShortID
+    {
+        public ShortID(ID id)
+        {
+            ID = id;
+        }
+
+        public ID ID { get; }
+
+        public static bool TryParse(string value, out ShortID shortId)
+        {
+            Guid guid;
+            shortId = Guid.TryParse(value, out guid) ? new ShortID(new ID(guid)) : null;
+            return shortId != null;
+        }
+
+        public override string ToString() => ID.Guid.ToString("N").ToUpperInvariant();
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the host's Sitecore.Web.UI.HtmlControls.Panel: a shell container control.
+namespace Sitecore.Web.UI.HtmlControls
+{
+    public class Panel : Control
+    {
+    }
+}
