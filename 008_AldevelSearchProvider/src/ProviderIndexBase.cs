@@ -9,14 +9,12 @@ using Aldevel.AbstractLayer.Communication.Index;
 using Aldevel.AbstractLayer.Exceptions;
 using Aldevel.AbstractLayer.FieldManagement;
 using Aldevel.AbstractLayer.Indexing;
-using Aldevel.AbstractLayer.Management.RealTime;
 using Aldevel.Framework;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Configuration;
 using Aldevel.Framework.Connection;
 using Aldevel.Framework.ContentSearch;
 using Aldevel.Framework.Conversion;
-using Aldevel.Framework.Database;
 using Aldevel.Framework.Databases;
 using Aldevel.Framework.Events;
 using Aldevel.Framework.Exceptions;
@@ -32,7 +30,6 @@ using Aldevel.Framework.Utils.ConditionalExecution;
 using Aldevel.SearchProvider.Documents.BinaryDataPropertiesWriter;
 using Aldevel.SearchProvider.Licensing;
 using Aldevel.SearchProvider.Licensing.Logging;
-using Sitecore.Analytics.Rules.InputEx;
 using Sitecore.Configuration;
 using Sitecore.ContentSearch;
 using Sitecore.ContentSearch.Diagnostics;
@@ -216,6 +213,8 @@ namespace Aldevel.SearchProvider
 		}
 
 		public ILicenseManager LicenseManager { get; set; }
+
+		public IIndexDocumentPropertyMapper<QueryResult> DocumentTypeMapper { get; set; }
 
 		public IPingHomeManagerFactory PingHomeManagerFactory { get; set; }
 

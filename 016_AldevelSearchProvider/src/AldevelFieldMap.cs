@@ -173,7 +173,7 @@ namespace Aldevel.SearchProvider
     }
 
     /// <inheritdoc />
-    public FieldConfiguration GetAldevelFieldConfiguration(string p_FieldName)
+    public Framework.Configuration.FieldConfiguration GetAldevelFieldConfiguration(string p_FieldName)
     {
       // NotEmpty rejects empty names as well as null ones. The field-object overloads only reject
       // null.
@@ -182,21 +182,21 @@ namespace Aldevel.SearchProvider
     }
 
     /// <inheritdoc />
-    public FieldConfiguration GetAldevelFieldConfiguration(IIndexableDataField p_Field)
+    public Framework.Configuration.FieldConfiguration GetAldevelFieldConfiguration(IIndexableDataField p_Field)
     {
       Precondition.NotNull(p_Field, () => p_Field);
       return m_AldevelFieldMap.GetAldevelFieldConfiguration(p_Field);
     }
 
     /// <inheritdoc />
-    public FieldConfiguration GetAldevelFieldConfiguration(Type p_Type)
+    public Framework.Configuration.FieldConfiguration GetAldevelFieldConfiguration(Type p_Type)
     {
       Precondition.NotNull(p_Type, () => p_Type);
       return m_AldevelFieldMap.GetAldevelFieldConfiguration(p_Type);
     }
 
     /// <inheritdoc />
-    public FieldConfiguration GetAldevelFieldConfigurationByFieldTypeName(string p_FieldTypeName)
+    public Framework.Configuration.FieldConfiguration GetAldevelFieldConfigurationByFieldTypeName(string p_FieldTypeName)
     {
       Precondition.NotEmpty(p_FieldTypeName, () => p_FieldTypeName);
       return m_AldevelFieldMap.GetAldevelFieldConfigurationByFieldTypeName(p_FieldTypeName);
@@ -254,7 +254,7 @@ namespace Aldevel.SearchProvider
     }
 
     /// <inheritdoc />
-    public IEnumerable<FieldConfiguration> GetAllFieldsConfiguration()
+    public IEnumerable<Framework.Configuration.FieldConfiguration> GetAllFieldsConfiguration()
     {
       return m_AldevelFieldMap.GetAllFieldsConfiguration();
     }

@@ -50,7 +50,7 @@ namespace Aldevel.SearchProvider
     /// <param name="p_FieldConfiguration">The <see cref="FieldConfiguration"/> to convert into an <see cref="AbstractSearchFieldConfiguration"/>
     /// </param>
     /// <returns>The <see cref="AbstractSearchFieldConfiguration"/> that corresponds to the <see cref="FieldConfiguration"/></returns>
-    public AbstractSearchFieldConfiguration CreateAbstractSearchFieldConfiguration(FieldConfiguration p_FieldConfiguration)
+    public AbstractSearchFieldConfiguration CreateAbstractSearchFieldConfiguration(Framework.Configuration.FieldConfiguration p_FieldConfiguration)
     {
       // A null field configuration gives a null result, so callers can pass lookup misses straight
       // through.

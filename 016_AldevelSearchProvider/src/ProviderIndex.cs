@@ -16,21 +16,18 @@ using Aldevel.Framework.SearchService;
 using Aldevel.SearchProvider.Documents.BinaryDataPropertiesWriter;
 using Sitecore;
 using Sitecore.ContentSearch;
-using Aldevel.Framework.Product;
 using Sitecore.ContentSearch.Maintenance.Strategies;
 using Aldevel.AbstractLayer.Communication.Index;
 using Aldevel.AbstractLayer.FieldManagement;
 using Aldevel.AbstractLayer.Indexing;
-using Aldevel.Framework.SearchService.Encapsulation;
 using Aldevel.SearchProvider.Exceptions;
 using Aldevel.SearchProvider.Utils;
-using Aldevel.SearchProvider.Crawlers;
 using Sitecore.ContentSearch.Security;
 using Sitecore.ContentSearch.Sharding;
 using Aldevel.SearchProvider81u0;
 using Sitecore.ContentSearch.Pipelines.GetContextIndex;
 using Aldevel.SearchProvider.Items;
-using Aldevel.SearchProvider.Indexing.Strategies;
+using IndexableInfoWrapper = Aldevel.SearchProvider.Items.IndexableInfoWrapper;
 #endregion
 
 namespace Aldevel.SearchProvider
@@ -304,6 +301,7 @@ namespace Aldevel.SearchProvider
       // with the current value.
       m_IndexBase.SourceName = SourceName;
       m_IndexBase.Initialize();
+      m_IndexBase.DocumentTypeMapper = m_IndexBase.DocumentTypeMapper ?? new DocumentTypeMapper(this);
 
       var aldevelConfiguration = Configuration as AldevelIndexConfiguration;
 
@@ -688,6 +686,16 @@ namespace Aldevel.SearchProvider
       {
         m_IndexEntryOperationContextFactory = value;
       }
+    }
+
+    public IIndexDocumentPropertyMapper<QueryResult> DocumentTypeMapper
+    {
+      get { return m_IndexBase.DocumentTypeMapper; }
+    }
+
+    public bool IsInitialized
+    {
+      get { return initialized; }
     }
 
     public IIndexNamesBuilder IndexNamesBuilder

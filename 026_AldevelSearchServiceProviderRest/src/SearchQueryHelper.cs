@@ -105,7 +105,6 @@ namespace Aldevel.SearchServiceProvider.Rest
                 var args = new HttpRetryExceptionPipelineArgs("httpRetry.SearchExceptionsHandler",
                         exception.GetHttpStatusCode(),
                         exception.Message,
-                        exception.ToString(),
                         "POST",
                         uriBuilder.Uri,
                         formattedRequest,

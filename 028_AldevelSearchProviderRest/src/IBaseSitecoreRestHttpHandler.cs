@@ -3,13 +3,9 @@ using System.IO;
 using System.Text;
 using Aldevel.Framework.Configuration;
 using Aldevel.Framework.Http;
-using Aldevel.Framework.HttpFilter;
 using Aldevel.Framework.Items;
-using Aldevel.Framework.Licensing;
-using Aldevel.Framework.Query;
 using Aldevel.Framework.Security;
 using Aldevel.Framework.Sites;
-using Aldevel.Framework.Trace;
 using Aldevel.SearchProvider.Rest.Pipelines;
 using Aldevel.Search.Api.Proxy;
 

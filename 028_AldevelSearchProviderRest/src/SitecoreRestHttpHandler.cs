@@ -320,7 +320,7 @@ namespace Aldevel.SearchProvider.Rest
     {
       s_Logger.TraceEntering("CreateProcessRestPipelineArguments");
 
-      HttpRequest request = HttpContext.Current.Request;
+      System.Web.HttpRequest request = System.Web.HttpContext.Current.Request;
       
       IItem item = m_HttpHandlerUtilities.GetItemFromQueryString(request.QueryString);
       ISiteContext site = m_HttpHandlerUtilities.GetSiteContextFromQueryString(request.QueryString);

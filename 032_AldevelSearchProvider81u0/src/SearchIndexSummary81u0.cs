@@ -12,7 +12,7 @@ namespace Aldevel.SearchProvider81u0
   /// them. The writable LastUpdated and LastUpdatedTimestamp setters also go straight to the base,
   /// so a write through the interface changes the shared state.
   /// </summary>
-  public class SearchIndexSummary81u0 : AbstractSearchIndexSummary
+  public class SearchIndexSummary81u0 : AbstractSearchIndexSummary, Sitecore.ContentSearch.ISearchIndexSummary
   {
     /// <summary>
     /// The index is handed unchanged to the base constructor, which owns it; this class adds no

@@ -27,6 +27,7 @@ namespace Aldevel.SearchProvider.LinqBase
    using Sitecore.ContentSearch.Linq.Nodes;
    using Sitecore.ContentSearch.Linq.Parsing;
    using Sitecore.Diagnostics;
+   using DateTimeUtilities = Aldevel.SearchProvider.LinqBase.QueryUtilities.DateTimeUtilities;
 
    /// <summary>
    /// The mapping class that converts a Sitecore query to a Aldevel query.
@@ -681,7 +682,7 @@ namespace Aldevel.SearchProvider.LinqBase
          // predicate node, not the source node, gives the filter.
          var groupByField = new GroupByField
          {
-            ComputedFields = new List<ComputedField> { new ComputedField { FieldName = fieldNode.FieldKey, Operation = ComputedFieldOperation.Max } },
+            ComputedFields = new List<ComputedField> { new ComputedField { FieldName = fieldNode.FieldKey, Operation = ComputedFieldOperation.Maximum } },
             FieldName = "@sysuri",
             MaximumNumberOfValues = 1
          };
@@ -713,7 +714,7 @@ namespace Aldevel.SearchProvider.LinqBase
 
          var groupByField = new GroupByField
          {
-            ComputedFields = new List<ComputedField> { new ComputedField { FieldName = fieldNode.FieldKey, Operation = ComputedFieldOperation.Min } },
+            ComputedFields = new List<ComputedField> { new ComputedField { FieldName = fieldNode.FieldKey, Operation = ComputedFieldOperation.Minimum } },
             FieldName = "@sysuri",
             MaximumNumberOfValues = 1
          };
@@ -971,8 +972,7 @@ namespace Aldevel.SearchProvider.LinqBase
       /// <returns>The expression.</returns>
       protected virtual AldevelQueryExpression HandleNode(MatchAllNode p_Node, AldevelCompositeQuery p_QueryParams)
       {
-         // Both match-all and match-none produce an empty expression, so match-none does not
-         // exclude anything.
+         // Match-all produces an empty expression, which restricts nothing.
          return new AldevelQueryExpression();
       }
 
@@ -984,7 +984,10 @@ namespace Aldevel.SearchProvider.LinqBase
       /// <returns>The expression.</returns>
       protected virtual AldevelQueryExpression HandleNode(MatchNoneNode p_Node, AldevelCompositeQuery p_QueryParams)
       {
-         return new AldevelQueryExpression();
+         // No document lacks "@sysuri", so this excludes every document.
+         var expression = new AldevelQueryExpression(AldevelOperatorEnum.Not);
+         expression.AddExpression("@sysuri");
+         return expression;
       }
 
       /// <summary>

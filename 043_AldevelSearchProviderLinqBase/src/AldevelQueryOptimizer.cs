@@ -571,13 +571,13 @@ namespace Aldevel.SearchProvider.LinqBase {
         return new MatchAllNode();
       }
 
-      // Exactly one side is known, and that side is discarded whatever its value. "false OR x"
-      // correctly gives x, but "true OR x" also gives x and not MatchAll.
+      // Exactly one side is known. A true side makes the whole OR match everything, and a false
+      // side is dropped so the other side stands alone. For example, "false OR x" gives x.
       if (leftBoolValue.HasValue) {
-        return rightNode;
+        return leftBoolValue.Value ? new MatchAllNode() : rightNode;
       }
 
-      return leftNode;
+      return rightBoolValue.Value ? new MatchAllNode() : leftNode;
     }
 
     /// <summary>

@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using System.Reflection;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Log;
-using Aldevel.Framework.QueryLogging.Impl;
 using Aldevel.Framework.SearchService;
 using Sitecore.ContentSearch.SearchTypes;
 

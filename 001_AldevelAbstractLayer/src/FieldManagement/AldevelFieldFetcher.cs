@@ -1,6 +1,5 @@
 using Aldevel.Framework.Configuration;
 using Aldevel.Framework.Databases;
-using Aldevel.Framework.Fields.Provider;
 using Aldevel.Framework.Items;
 using Aldevel.Framework.Utils;
 using Sitecore.Data;

@@ -76,7 +76,7 @@ namespace Aldevel.AbstractLayer.FieldManagement
         {
             // The assembly qualified type name is kept so the computed field's implementing type
             // can be identified later.
-            string computedFieldTypeName = p_ComputedField.GetType().GetAssemblyQualifiedTypeName();
+            string computedFieldTypeName = TypeUtilities.GetAssemblyQualifiedTypeName(p_ComputedField.GetType());
 
             if (p_ComputedField.ReturnType != null)
             {

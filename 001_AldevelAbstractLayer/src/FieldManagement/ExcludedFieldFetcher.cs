@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Databases;
 using Aldevel.Framework.Fields.Config;
@@ -27,6 +28,20 @@ namespace Aldevel.AbstractLayer.FieldManagement
 			m_DatabaseNames = p_DatabaseNames;
 			m_SitecoreFactory = p_SitecoreFactory;
 			m_DocumentBuilderOptions = p_DocumentBuilderOptions;
+		}
+
+		/// <summary>
+		/// The template fields that the document builder options exclude, found by ID in the databases.
+		/// </summary>
+		public IEnumerable<FieldInformation> ListFieldInformation()
+		{
+			return m_DocumentBuilderOptions.ExcludedFields
+				.SelectMany(fieldId => m_DatabaseNames.Select(m_SitecoreFactory.GetDatabase)
+					.Where(database => database != null && database.IsDatabaseValid())
+					.Select(database => database.GetItem(fieldId)))
+				.Where(item => item != null)
+				.Select(item => new FieldInformation(item.Name, item.GetFieldValue("Type")))
+				.ToList();
 		}
     }
 }

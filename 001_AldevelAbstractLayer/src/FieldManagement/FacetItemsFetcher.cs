@@ -3,7 +3,6 @@ using Aldevel.Framework.CNL;
 using Aldevel.Framework.Databases;
 using Aldevel.Framework.Items;
 using Aldevel.Framework.Log;
-using Aldevel.Framework.Site;
 using Aldevel.Framework.Utils;
 using Sitecore.Buckets.Util;
 using Sitecore.Collections;

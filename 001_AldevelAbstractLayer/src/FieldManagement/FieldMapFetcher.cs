@@ -3,7 +3,6 @@ using System.Linq;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Configuration;
 using Aldevel.Framework.Fields;
-using Aldevel.Framework.Fields.Config.FieldTypesDetails;
 
 namespace Aldevel.AbstractLayer.FieldManagement
 {

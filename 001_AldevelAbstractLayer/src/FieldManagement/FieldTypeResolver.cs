@@ -156,7 +156,7 @@ namespace Aldevel.AbstractLayer.FieldManagement
                                              string p_FieldName)
     {
       string fieldType = "";
-      List<ITemplate> templates = p_TemplateManager.GetTemplates(p_Database);
+      List<ITemplate> templates = p_TemplateManager.GetTemplates(p_Database).ToList();
 
       // The first template field whose name matches, ignoring case, wins, so a field name shared
       // by templates with different types resolves by template order.

@@ -3,6 +3,7 @@ using Aldevel.Framework.CNL;
 using Aldevel.Framework.Fields.Config;
 using Aldevel.Framework.Pipelines;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 
 namespace Aldevel.AbstractLayer.Pipeline
 {

@@ -8,6 +8,8 @@ using Aldevel.Framework.Databases;
 using Aldevel.Framework.Fields;
 using Aldevel.Framework.Pipelines;
 using JetBrains.Annotations;
+using PureAttribute = System.Diagnostics.Contracts.PureAttribute;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using Sitecore.ContentSearch;
 
 #endregion

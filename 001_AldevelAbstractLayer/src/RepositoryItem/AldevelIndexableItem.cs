@@ -56,6 +56,12 @@ namespace Aldevel.AbstractLayer.RepositoryItem
     public string BinaryDataPath { get; set; }
 
     /// <summary>
+    /// Gets or sets where the indexer downloads the document's binary content from.
+    /// </summary>
+    [DataMember]
+    public Communication.Queue.MessageDefinition.BinaryDataLocation BinaryDataLocation { get; set; }
+
+    /// <summary>
     /// Gets or sets the URL used to open the item in a new browser window.
     /// </summary>
     /// <value>The URL used to open the item in a new browser window.</value>

@@ -26,6 +26,8 @@ namespace Aldevel.AbstractLayer.Security
         /// <summary>
         /// Indicates a permission type of the any type.
         /// </summary>
-        Any = 3
+        Any = 3,
+
+        Deny = 4
     }
 }

@@ -27,6 +27,12 @@ namespace Aldevel.AbstractLayer.Security
         /// Indicates a propagation type of the any type.
         /// </summary>
         Any = 3,
+
+        /// <summary>Rules on the item itself, as the first permission level reads them.</summary>
+        Item = Entity,
+
+        /// <summary>Rules inherited from a parent, as the parent levels read them.</summary>
+        Parent = Descendants,
         
     }
 }

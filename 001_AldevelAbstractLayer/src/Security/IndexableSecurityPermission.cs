@@ -31,6 +31,12 @@ namespace Aldevel.AbstractLayer.Security
         /// <summary>
         /// Indicates a security permission of the inherit-deny type.
         /// </summary>
-        DenyInheritance = 4
+        DenyInheritance = 4,
+
+        /// <summary>The allow-access value, as the default-identity rule names it.</summary>
+        Allow = AllowAccess,
+
+        /// <summary>The value that denies the right, where the permission sets builder reads it.</summary>
+        InheritBit = DenyAccess
     }
 }

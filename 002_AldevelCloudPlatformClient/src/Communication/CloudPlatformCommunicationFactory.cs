@@ -2,7 +2,6 @@ namespace Aldevel.CloudPlatformClient.Communication
 {
   using Aldevel.AbstractLayer.Communication.Index;
   using Aldevel.AbstractLayer.FieldManagement;
-  using Aldevel.AbstractLayer.Properties;
   using Aldevel.CloudPlatformClient.Configuration;
   using Aldevel.CloudPlatformClient.DocumentManagement;
   using Aldevel.CloudPlatformClient.IndexAdministration;
@@ -93,22 +92,22 @@ namespace Aldevel.CloudPlatformClient.Communication
       Initialize(
         p_IndexConfiguration: p_IndexConfiguration,
         p_CloudPlatformAdminModuleFactory: new CloudPlatformAdminModuleFactory(
-          p_IndexConfiguration: p_IndexConfiguration,
+          p_Configuration: p_IndexConfiguration,
           p_IndexDatabases: p_IndexDatabases,
           p_FieldNameTranslator: p_FieldNameTranslator,
           p_FieldFetcherFactory: p_FieldFetcherFactory,
           p_IndexDatabaseProperties: p_IndexDatabaseProperties,
           p_SitecoreContext: new SitecoreContextWrapper(),
-          p_PipelineRunnerWrapper: new PipelineRunnerHandler(new PipelineRunner()),
+          p_PipelineRunnerHandler: new PipelineRunnerHandler(new PipelineRunner()),
           p_AldevelFieldMap: p_AldevelFieldMap,
           p_UrlUtilities: p_UrlUtilities
         ),
         p_CloudPlatformDocumentIndexerFactory: new CloudPlatformDocumentIndexerFactory(
-          p_IndexConfiguration: p_IndexConfiguration,
+          p_Configuration: p_IndexConfiguration,
           p_SitecoreFactory: CloudCommunicationConfiguration.SitecoreFactory,
           p_FieldNameTranslator: p_FieldNameTranslator,
           p_AldevelFieldMap: p_AldevelFieldMap,
-          p_DocumentHandlerFactory: new CloudPlatformDocumentsHandlerFactory(),
+          p_CloudPlatformDocumentsHandlerFactory: new CloudPlatformDocumentsHandlerFactory(),
           p_ThreadHandlerFactory: threadHandlerFactory,
           p_ThreadHandlerUtility: threadHandlerUtility,
           p_ThreadContextFactory: new ThreadContextFactory(),
@@ -118,7 +117,7 @@ namespace Aldevel.CloudPlatformClient.Communication
           p_CleanUpIndexAfterRebuildPerformer: new CleanUpIndexAfterRebuildPerformer(
             p_SearchQueryHelper: searchQueryHelper,
             p_FieldNameTranslator: p_FieldNameTranslator,
-            p_threadHandlerFactory: threadHandlerFactory,
+            p_ThreadHandlerFactory: threadHandlerFactory,
             p_ThreadHandlerUtility: threadHandlerUtility,
             p_AldevelSettings: aldevelSettings
           ),
@@ -221,8 +220,8 @@ namespace Aldevel.CloudPlatformClient.Communication
       // created and the creation check above has no effect on documents.
       var cloudIndexableDocumentFactory = CloudCommunicationConfiguration.CloudIndexableDocumentFactory ?? new CloudIndexableDocumentFactory(
           p_CompressedStreamHandler: CloudCommunicationConfiguration.CompressedStreamHandler,
-          p_SecurityProvider: CloudCommunicationConfiguration.PermissionsProviderFactory.CreateProvider(m_IndexConfiguration.SecurityConfiguration, isSecurityProviderCreationAllowed),
-          p_SecurityModelMapper: CloudCommunicationConfiguration.SecurityModelMapper,
+          p_PermissionsProvider: CloudCommunicationConfiguration.PermissionsProviderFactory.CreateProvider(m_IndexConfiguration.SecurityConfiguration, isSecurityProviderCreationAllowed),
+          p_SecurityMapper: CloudCommunicationConfiguration.SecurityModelMapper,
           p_AldevelIndexableItemHelper: CloudCommunicationConfiguration.AldevelIndexableItemHelper
         );
 
@@ -230,20 +229,20 @@ namespace Aldevel.CloudPlatformClient.Communication
       var indexStatistics = m_IndexStatisticsFactory.CreateIndexStatistics(cloudPlatformClient);
       var permissionsHandler = new ExpandedPermissionsHandler(
           p_SecurityProviderName: m_IndexNamesBuilder.BuildCloudSecurityProviderName(),
-          p_IndexConfiguration: m_IndexConfiguration,
+          p_Configuration: m_IndexConfiguration,
           p_IndexDatabaseProperties: m_IndexDatabaseProperties,
-          p_CloudPlatformClient: cloudPlatformClient
+          p_CloudClient: cloudPlatformClient
         );
 
       // The job utilities come straight from the configuration, not from a factory set in
       // Initialize.
       CloudPlatformCommunication communication = new CloudPlatformCommunication(
           p_CloudPlatformAdminModule: cloudPlatformAdminModule,
-          p_CloudDocumentIndexer: cloudDocumentIndexer,
-          p_CloudOrganizationHandler: cloudOrganizationHandler,
+          p_CloudPlatformDocumentIndexer: cloudDocumentIndexer,
+          p_CloudPlatformOrganizationHandler: cloudOrganizationHandler,
           p_IndexStatistics: indexStatistics,
           p_JobUtilities: CloudCommunicationConfiguration.JobUtilities,
-          p_PermissionsHandler: permissionsHandler
+          p_ExpandedPermissionsHandler: permissionsHandler
         );
 
       s_Logger.TraceExiting("CreateCommunication");

@@ -32,7 +32,7 @@ namespace Aldevel.CloudPlatformClient.Conversion
 
             // Boolean maps to the string type, so boolean values are sent as text. Types missing
             // from this table fall back to the string type during conversion.
-            m_MappingTable.Add(FieldType.DateTime, CloudFieldTypes.AldevelTimespan).Add(FieldType.Float, CloudFieldTypes.AldevelFloat).Add(FieldType.Boolean, CloudFieldTypes.AldevelString).Add(FieldType.Int, CloudFieldTypes.AldevelInteger).Add(FieldType.Long, CloudFieldTypes.AldevelLong).Add(FieldType.Text, CloudFieldTypes.AldevelString);
+            m_MappingTable.Add(FieldType.DateTime, CloudFieldTypes.DATE).Add(FieldType.Float, CloudFieldTypes.DOUBLE).Add(FieldType.Boolean, CloudFieldTypes.STRING).Add(FieldType.Int, CloudFieldTypes.LONG).Add(FieldType.Long, CloudFieldTypes.LONG_64).Add(FieldType.Text, CloudFieldTypes.STRING);
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace Aldevel.CloudPlatformClient.Conversion
         private CloudFieldTypes ConvertToCloudFieldType(FieldType p_FieldType)
         {
             // Any field type without a mapping becomes the string type instead of failing.
-            CloudFieldTypes result = m_MappingTable.ToSource(p_FieldType, CloudFieldTypes.AldevelString);
+            CloudFieldTypes result = m_MappingTable.ToSource(p_FieldType, CloudFieldTypes.STRING);
 
             return result;
         }

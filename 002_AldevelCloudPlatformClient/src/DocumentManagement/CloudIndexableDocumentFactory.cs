@@ -214,7 +214,7 @@ namespace Aldevel.CloudPlatformClient.DocumentManagement
                 // stream.
                 if (IsBinaryDataValid(p_OriginalItem, originalBinaryStream, p_CloudDocument.DocumentId))
                 {
-                    using (Stream compressedBinaryStream = m_CompressedStreamHandler.CompressStream(originalBinaryStream, CompressionMethod.GZip))
+                    using (Stream compressedBinaryStream = m_CompressedStreamHandler.CompressStream(originalBinaryStream, CompressionMethod.Gzip))
                     {
                         p_CloudDocument.CompressedRawBinaryData = compressedBinaryStream.ConvertToArray();
                         retVal = true;

@@ -27,6 +27,14 @@ namespace Aldevel.Framework.Compatibility
       }
     }
 
+    public bool IsSitecore7X
+    {
+      get
+      {
+        return IsMajorVersion("7");
+      }
+    }
+
     public bool IsSitecore8X
     {
       get

@@ -157,7 +157,7 @@ namespace Aldevel.Framework.Configuration
     /// </summary>
     /// <param name="p_Value">Input string to remove CR LF before and after.</param>
     /// <returns>Output string without CR or LF at both ends, StartOfString or EndOfString.</returns>
-    public static string TrimValue(string p_Value)
+    public static string TrimValue(this string p_Value)
     {
       // Null passes through unchanged, so callers must handle a null result.
       string output = p_Value;

@@ -23,7 +23,7 @@ namespace Aldevel.Framework.Utils
             return FormatTaskMessage(string.Format(@"Permissions synchronization ""{0}""", p_SecurityProviderName), p_Message);
         }
 
-        public static string FormatRebuildTaskMessage(string p_SourceName, string p_Message)
+        public static string FormatRebuildTaskMessage(this string p_SourceName, string p_Message)
         {
             Precondition.NotEmpty(p_SourceName, () => p_SourceName);
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Databases;
 
@@ -23,6 +25,20 @@ namespace Aldevel.SearchProvider.ContentSearch
 
       m_AldevelIndexFetcher = p_AldevelIndexFetcher;
       m_SitecoreFactory = p_SitecoreFactory;
+    }
+
+    /// <summary>
+    /// The databases the Aldevel indexes crawl, each once; a name no database answers to is left out.
+    /// </summary>
+    public IEnumerable<IDatabaseWrapper> GetDatabaseAssociatedWithAldevelIndexes()
+    {
+      return m_AldevelIndexFetcher.GetAldevelSearchIndexes()
+                                  .OfType<IProviderIndex>()
+                                  .SelectMany(index => index.GetAssociatedDatabaseNames())
+                                  .Distinct()
+                                  .Select(m_SitecoreFactory.GetDatabase)
+                                  .Where(database => database != null)
+                                  .ToList();
     }
   }
 }

@@ -1,3 +1,5 @@
+using Aldevel.Framework.Events;
+
 namespace Aldevel.SearchProvider.Events
 {
 	/// <summary>

@@ -2,6 +2,7 @@ using Aldevel.Framework;
 using Aldevel.Framework.Fields;
 using Aldevel.Framework.Pipelines;
 using Aldevel.Framework.SearchService;
+using CNL = Aldevel.Framework.CNL;
 using Sitecore.ContentSearch;
 using System;
 

@@ -2,6 +2,7 @@
 
 using System;
 using Aldevel.Framework.Configuration;
+using Aldevel.SearchProvider.FormsAuthentication;
 using SitecoreFormsAuthenticator = Aldevel.SearchProvider.FormsAuthentication.FormsAuthenticator;
 
 namespace Aldevel.SearchProvider.Processors

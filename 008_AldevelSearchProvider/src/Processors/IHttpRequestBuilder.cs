@@ -1,5 +1,6 @@
 using Aldevel.Framework.Http;
 using System.Net;
+using HttpWebRequest = System.Net.HttpWebRequest;
 
 namespace Aldevel.SearchProvider.Processors
 {

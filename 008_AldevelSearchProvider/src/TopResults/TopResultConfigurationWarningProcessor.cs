@@ -10,6 +10,7 @@ using Sitecore.Data;
 using Sitecore.Pipelines.GetContentEditorWarnings;
 using System.Reflection;
 using System.Text;
+using CNL = Aldevel.Framework.CNL;
 using GetContentEditorWarningsArgsWrapper = Aldevel.SearchProvider.Pipelines.GetContentEditorWarningsArgsWrapper;
 
 namespace Aldevel.SearchProvider.TopResults

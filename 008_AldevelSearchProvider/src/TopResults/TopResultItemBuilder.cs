@@ -8,6 +8,7 @@ using Aldevel.SearchProvider.ContentSearch;
 using Aldevel.SearchProvider.Pipelines;
 using Aldevel.SearchProviderBase.TopResults;
 using System.Reflection;
+using CNL = Aldevel.Framework.CNL;
 
 namespace Aldevel.SearchProvider.TopResults
 {

@@ -4,6 +4,7 @@ using Aldevel.Framework.Exceptions;
 using Aldevel.Framework.Utils;
 using Aldevel.SearchProvider.ContentSearch;
 using Sitecore.ContentSearch;
+using Sitecore.StringExtensions;
 
 namespace Aldevel.SearchProvider.Utils
 {

@@ -1,5 +1,4 @@
 using Aldevel.Framework;
-using Aldevel.SearchProvider.Diagnostics;
 
 namespace Aldevel.SearchProvider.Utils
 {

@@ -1,5 +1,4 @@
 using Aldevel.Framework;
-using Aldevel.SearchProvider.Diagnostics;
 using Aldevel.SearchProvider.Utils;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Aldevel.AbstractLayer.ContentSearch;
 using Aldevel.Framework;
 using Aldevel.Framework.ContentSearch;
 using Aldevel.Framework.CNL;

@@ -1,5 +1,4 @@
 using Aldevel.AbstractLayer.Communication.Index;
-using Aldevel.AbstractLayer.Utilities.ReflectionUtilities;
 using Aldevel.Framework.Compatibility;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.ObjectFactory.TypeHandlers;

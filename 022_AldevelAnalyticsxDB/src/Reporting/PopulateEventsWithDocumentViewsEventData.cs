@@ -1,5 +1,5 @@
 using System;
-using Aldevel.Analytics.Events.SitecorePageEvents;
+using static Aldevel.Analytics.Events.SitecorePageEvents;
 
 namespace Aldevel.Analytics.xDB.Reporting {
   /// <summary>

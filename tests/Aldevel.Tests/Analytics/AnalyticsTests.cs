@@ -12,6 +12,7 @@ using Aldevel.Analytics.Events;
 using Aldevel.Analytics.XConnect.Events;
 using Aldevel.Analytics.XConnect.Models;
 using Aldevel.Framework.Configuration;
+using Aldevel.SearchProvider.Pipelines;
 using Aldevel.UsageAnalyticsClient;
 using CloudPlatform;
 using Sitecore;
@@ -20,6 +21,7 @@ using Sitecore.Analytics.Data.Items;
 using Sitecore.Configuration;
 using Sitecore.Data;
 using Sitecore.Data.Items;
+using Sitecore.Pipelines;
 using Xunit;
 using Tracker = Sitecore.Analytics.Tracker;
 
@@ -33,14 +35,18 @@ namespace Aldevel.Tests.Analytics
         private static readonly Guid s_HomeId = Guid.NewGuid();
         private static readonly Guid s_SearchId = Guid.NewGuid();
 
-        /// <summary>A host whose master database defines the "Search" and "Facet Selection" page events.</summary>
-        private static void StartHost(bool p_AnalyticsEnabled)
+        /// <summary>
+        /// A host with the plug-in's analytics include config, an analytics endpoint site, and a master database that defines
+        /// the "Search" and "Facet Selection" page events.
+        /// </summary>
+        internal static void StartHost(bool p_AnalyticsEnabled)
         {
             var root = Path.Combine(Path.GetTempPath(), "an-" + Path.GetRandomFileName());
-            Directory.CreateDirectory(Path.Combine(root, "App_Config"));
+            var include = Path.Combine(root, "App_Config", "Include", "Aldevel");
+            Directory.CreateDirectory(include);
             File.WriteAllText(Path.Combine(root, "App_Config", "Sitecore.config"), "<sitecore><settings><setting name=\"Xdb.Enabled\" value=\"" + p_AnalyticsEnabled + "\" /></settings>"
-                + "<pipelines><startAnalytics><processor type=\"Aldevel.Analytics.Processors.ExcludeAldevelUserAgentProcessor, Aldevel.Analytics\" /></startAnalytics>"
-                + "<convertToXConnectEvent><processor type=\"Aldevel.Analytics.XConnect.Converter.ConvertPageEventDataToAldevelEvent, Aldevel.Analytics.XConnect\" /></convertToXConnectEvent></pipelines></sitecore>");
+                + "<sites><site name=\"coveoanalytics\" virtualFolder=\"/coveoanalytics\" /></sites></sitecore>");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Analytics", "Aldevel.Analytics.config"), Path.Combine(include, "Aldevel.Analytics.config"));
             Factory.Load(root);
             var database = new Database("master");
             database.AddItem(new Item(ID.NewID, "sitecore", TemplateIDs.Folder, ID.Null, database));
@@ -70,10 +76,10 @@ namespace Aldevel.Tests.Analytics
             Tracker.StartTracking("/home", s_HomeId);
             var tracker = new DmsTrackerWrapper();
 
-            new SqlEventTracker(tracker).Track(new PageEventData("search") { Data = "cats", ItemId = s_HomeId });
+            CorePipeline.Run("aldevelAnalyticsPipeline", new AldevelAnalyticsPipelineArgs(new SearchEvent { ActionCause = "searchboxSubmit", QueryText = "cats", NumberOfResults = 3 }, new SqlEventTracker(tracker)));
 
             var pageEvent = Assert.Single(tracker.PageEvents);
-            Assert.Equal("search", pageEvent.Name);
+            Assert.Equal("Search", pageEvent.Name);
             Assert.Equal("cats", pageEvent.Data);
             Assert.Equal(tracker.CurrentVisit.VisitId, pageEvent.VisitId);
         }

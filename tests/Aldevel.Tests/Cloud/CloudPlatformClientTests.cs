@@ -20,7 +20,7 @@ namespace Aldevel.Tests.Cloud
     /// <summary>
     /// The cloud platform client, as the factory builds it, against the replacement server on a free loopback port.
     /// </summary>
-    public class CloudPlatformClientTests : IDisposable
+    public partial class CloudPlatformClientTests : IDisposable
     {
         private readonly Server m_Server;
         private readonly Organization m_Organization;

@@ -11,6 +11,7 @@ using System.Web;
 using Aldevel.Framework.Http;
 using Aldevel.Search.Api.Proxy;
 using CloudPlatform;
+using Newtonsoft.Json.Linq;
 using Sitecore.Configuration;
 using Xunit;
 
@@ -36,11 +37,14 @@ namespace Aldevel.Tests.Rest
         [Fact]
         public void Search_IsForwardedWithATokenForTheVisitorsIdentities()
         {
-            var context = Send(new ProxyHttpHandler { OrganizationId = "org" }, "search/v2", "q=hello");
+            AddDocument(m_Cloud, "annas", @"sitecore\anna");
+            AddDocument(m_Cloud, "bobs", @"sitecore\bob");
+
+            var context = Send(new ProxyHttpHandler { OrganizationId = "org" }, "search/v2", "q=");
 
             Assert.Equal(200, context.Response.StatusCode);
-            Assert.Contains("\"totalCount\"", context.Body);
-            Assert.Equal(1, m_Cloud.Store.GetOrganization("org").NumberOfQueries);
+            Assert.Contains("\"uniqueId\":\"annas\"", context.Body.Replace(" ", ""));
+            Assert.DoesNotContain("bobs", context.Body);
             var token = m_Cloud.Store.Tokens.Values.Single();
             Assert.Equal(new[] { @"sitecore\anna", "guest" }, token.Identities.Select(identity => (string) identity["name"]));
         }
@@ -105,6 +109,15 @@ namespace Aldevel.Tests.Rest
             Assert.Equal(503, context.Response.StatusCode);
         }
 
+        /// <summary>A document of the cloud's one source, that only the given identity may see.</summary>
+        internal static void AddDocument(Server p_Cloud, string p_Id, string p_AllowedIdentity)
+        {
+            var organization = p_Cloud.Store.GetOrganization("org");
+            var source = organization.Sources["source"] = new JObject { ["id"] = "source", ["name"] = "source" };
+            organization.SourceDocuments(source)[p_Id] = JObject.FromObject(new { DocumentId = p_Id, title = p_Id + " home",
+                Permissions = new[] { new { PermissionSets = new[] { new { AllowedPermissions = new[] { new { Identity = p_AllowedIdentity } } } } } } });
+        }
+
         internal static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -121,16 +134,16 @@ namespace Aldevel.Tests.Rest
             Directory.CreateDirectory(Path.Combine(root, "App_Config"));
             File.WriteAllText(Path.Combine(root, "App_Config", "Sitecore.config"), "<sitecore><settings>"
                 + "<setting name=\"Aldevel.Proxy.SearchApiUri\" value=\"" + p_CloudUri + "\" /><setting name=\"Aldevel.Proxy.AnalyticsUri\" value=\"" + p_CloudUri + "\" />"
-                + "<setting name=\"Aldevel.Proxy.ApiKey\" value=\"key\" /><setting name=\"Aldevel.Proxy.GuestUser\" value=\"guest\" />"
+                + "<setting name=\"Aldevel.Proxy.ApiKey\" value=\"key\" /><setting name=\"Aldevel.Proxy.GuestUser\" value=\"guest\" /><setting name=\"Aldevel.Url.UseServerUrlFromConfiguration\" value=\"true\" />"
                 + "</settings><aldevel><cloudPlatformConfiguration type=\"Aldevel.Framework.Configuration.CloudPlatformConfiguration, Aldevel.Framework\">"
                 + "<organizationId>org</organizationId><cloudPlatformUri>" + p_CloudUri + "</cloudPlatformUri></cloudPlatformConfiguration>" + p_Extra + "</aldevel></sitecore>");
             Factory.Load(root);
             return root;
         }
 
-        internal static Context Send(ProxyHttpHandler p_Handler, string p_PathInfo, string p_Body = null, string p_ContentType = "application/x-www-form-urlencoded")
+        internal static Context Send(ProxyHttpHandler p_Handler, string p_PathInfo, string p_Body = null, string p_ContentType = "application/x-www-form-urlencoded", string p_Query = "")
         {
-            var context = new Context(p_PathInfo, p_Body, p_ContentType);
+            var context = new Context(p_PathInfo + p_Query, p_Body, p_ContentType);
             p_Handler.ProcessRequest(context);
             return context;
         }
@@ -138,9 +151,11 @@ namespace Aldevel.Tests.Rest
         /// <summary>One request to the site's REST endpoint, as the host's HttpContext wrapper shows it.</summary>
         internal class Context : IHttpContext
         {
+            /// <param name="p_PathInfo">The path below the endpoint, with the query if any.</param>
             public Context(string p_PathInfo, string p_Body, string p_ContentType)
             {
-                Request = new RestRequest { PathInfo = p_PathInfo, Url = new Uri("http://127.0.0.1/aldevel/rest/" + p_PathInfo), HttpMethod = p_Body == null ? "GET" : "POST", ContentType = p_ContentType, InputStream = new MemoryStream(Encoding.UTF8.GetBytes(p_Body ?? "")) };
+                var url = new Uri("http://127.0.0.1/aldevel/rest/" + p_PathInfo);
+                Request = new RestRequest { PathInfo = url.AbsolutePath.Substring("/aldevel/rest/".Length), Url = url, HttpMethod = p_Body == null ? "GET" : "POST", ContentType = p_ContentType, InputStream = new MemoryStream(Encoding.UTF8.GetBytes(p_Body ?? "")) };
                 User = new GenericPrincipal(new GenericIdentity(@"sitecore\anna"), new string[0]);
             }
 

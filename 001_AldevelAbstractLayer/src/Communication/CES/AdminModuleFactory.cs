@@ -6,7 +6,7 @@ using Aldevel.AbstractLayer.License;
 using Aldevel.AbstractLayer.RankingManagement;
 using Aldevel.AbstractLayer.TopResults;
 using Aldevel.AdminService;
-using Aldevel.Connectors.Utilities.Encryption;
+using Aldevel.Framework.Encryption;
 using Aldevel.Framework.Caching;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Configuration;

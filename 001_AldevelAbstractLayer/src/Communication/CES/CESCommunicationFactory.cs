@@ -8,7 +8,7 @@ using Aldevel.AbstractLayer.RepositoryItem;
 using Aldevel.AbstractLayer.TopResults;
 using Aldevel.AdminService;
 using Aldevel.AdminService.AdminService;
-using Aldevel.Connectors.Utilities.Encryption;
+using Aldevel.Framework.Encryption;
 using Aldevel.Framework;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.ContentSearch;
@@ -18,6 +18,7 @@ using Aldevel.Framework.Fields;
 using Aldevel.Framework.Log;
 using Aldevel.Framework.Synchronization;
 using Aldevel.Framework.Utils;
+using Aldevel.SearchProvider.Licensing;
 
 namespace Aldevel.AbstractLayer.Communication.CES
 {
@@ -148,7 +149,7 @@ namespace Aldevel.AbstractLayer.Communication.CES
       // the same server endpoint.
       var adminserviceClient = CesCommunicationConfiguration.AdminServiceClientFactory.GetAdminServiceClient(m_AldevelIndexConfiguration.AdminServiceConfiguration);
       IAldevelQueueDocumentFactory documentFactory = new AldevelQueueDocumentFactory(
-          CesCommunicationConfiguration.PermissionsProviderFactory.CreateProvider(m_AldevelIndexConfiguration.SecurityConfiguration),
+          CesCommunicationConfiguration.PermissionsProviderFactory.CreateProvider(m_AldevelIndexConfiguration.SecurityConfiguration, LicenseManagerSingleton.LicenseManager.IsSecurityProviderCreationAllowed),
           CesCommunicationConfiguration.SecurityModelMapper,
           CesCommunicationConfiguration.AldevelIndexableItemHelper,
           CesCommunicationConfiguration.SitecoreFactory,
@@ -170,19 +171,8 @@ namespace Aldevel.AbstractLayer.Communication.CES
           adminserviceClient,
           encryptionKeys);
 
-      // The server URL is wrapped in a lambda, so it is resolved when it is read; an empty
-      // configured value falls back to the URL utilities.
+      // The on-premises connector is no longer supported: its constructor throws.
       var communication = new CESCommunication(
-          GetQueueCommunication(queueName, encrypter),
-          documentFactory,
-          adminModule,
-          new AdminModuleParameters(
-              () => string.IsNullOrEmpty(m_AldevelIndexConfiguration.ServerUrl) ? CesCommunicationConfiguration.UrlUtilities.GetServerUrl() : m_AldevelIndexConfiguration.ServerUrl,
-              m_AldevelIndexConfiguration.SiteName,
-              m_AldevelIndexConfiguration.ExpandUsers,
-              m_AldevelIndexConfiguration.ForeignKeysConfiguration,
-              m_AldevelIndexConfiguration.RankingIgnoredFields),
-          CesCommunicationConfiguration.JobUtilities,
           m_AldevelIndexConfiguration,
           new PollerFactory(),
           new AldevelSettings(new SettingsWrapper()),
@@ -201,7 +191,7 @@ namespace Aldevel.AbstractLayer.Communication.CES
     /// The RabbitMQ channel sends encrypted bytes, and the wrapper serializes objects before
     /// handing them to it.
     /// </summary>
-    private IQueueCommunication GetQueueCommunication(string p_QueueName, Connectors.Utilities.Encryption.IEncrypter p_Encrypter)
+    private IQueueCommunication GetQueueCommunication(string p_QueueName, IEncrypter p_Encrypter)
     {
       var rabbitmq = new RabbitMqCommunication(p_QueueName, p_Encrypter, CesCommunicationConfiguration.RabbitMqConnectionFactory);
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Aldevel.AbstractLayer.FieldManagement;
 using Aldevel.AdminService;
-using Aldevel.Connectors.Utilities.Encryption;
+using Aldevel.Framework.Encryption;
 using Aldevel.Framework.Configuration;
 using Sitecore.ContentSearch.Maintenance;
 using Aldevel.Framework.Fields;

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Aldevel.AbstractLayer.Communication.Queue.MessageDefinition;
-using Aldevel.AbstractLayer.ComponentHelpers;
 using Aldevel.AbstractLayer.RepositoryItem;
 using Aldevel.AbstractLayer.Security;
 using Aldevel.AbstractLayer.Security.AldevelSecurityModel;
@@ -139,7 +138,7 @@ namespace Aldevel.AbstractLayer.Communication.Queue
       Precondition.NotNull(p_Source, () => p_Source);
       Precondition.NotNull(p_Target, () => p_Target);
 
-      p_Target.Action = p_Source.IsDeletedItem ? DocumentAction.Delete : DocumentAction.AddOrUpdate;
+      p_Target.Action = p_Source.IsDeletedItem ? DocumentAction.Delete : DocumentAction.Add;
 
       // Add a few properties always needed even if not part of the Document Types Set
       p_Source.SetMetadata("aldevel_connector_BinaryDataMimeType", p_Source.BinaryDataMimeType);
@@ -275,7 +274,7 @@ namespace Aldevel.AbstractLayer.Communication.Queue
       if (p_OriginalItem.BinaryData.Length >= m_QueueCompressionThresholdInBytes)
       {
         using (var stream = new MemoryStream(p_OriginalItem.BinaryData))
-        using (Stream compressedStream = m_CompressedStreamHandler.CompressStream(stream, CompressionMethod.GZip))
+        using (Stream compressedStream = m_CompressedStreamHandler.CompressStream(stream, CompressionMethod.Gzip))
         {
           // The compressed bytes are read out before the streams are disposed at the end of the
           // using block.

@@ -1,6 +1,6 @@
 using System;
 using System.Reflection;
-using Aldevel.Connectors.Utilities.Encryption;
+using Aldevel.Framework.Encryption;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Log;
 using RabbitMQ.Client;

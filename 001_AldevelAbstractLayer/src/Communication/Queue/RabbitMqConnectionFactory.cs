@@ -33,7 +33,7 @@ namespace Aldevel.AbstractLayer.Communication.Queue
       Precondition.NotEmpty(p_ServerAddress, () => p_ServerAddress);
 
 
-      m_ConnectionFactory = new RabbitMQ.Client.ConnectionFactory { Uri = p_ServerAddress };
+      m_ConnectionFactory = new RabbitMQ.Client.ConnectionFactory { Uri = new System.Uri(p_ServerAddress) };
 
       s_Logger.TraceExiting("RabbitMqConnectionFactory");
     }

@@ -1,7 +1,7 @@
 namespace Aldevel.Framework.Fields.Config
 {
     /// <summary>
-    /// Storage type of an index field. Long64 is listed next to Long.
+    /// Storage type of an index field. Long64 is listed next to Long; DateTime is the same type as Date.
     /// </summary>
     public enum FieldType
     {
@@ -22,8 +22,8 @@ namespace Aldevel.Framework.Fields.Config
         STRING,
         DATE,
         INT,
-        DateTime,
         Boolean,
-        Int
+        Int,
+        DateTime = Date
     }
 }

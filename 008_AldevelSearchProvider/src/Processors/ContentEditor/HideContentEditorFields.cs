@@ -4,7 +4,6 @@ using System.Reflection;
 using Aldevel.Framework.Configuration;
 using Aldevel.Framework.Log;
 using Aldevel.SearchProvider.Licensing.Utilities;
-using Aldevel.SearchProvider.Settings;
 using Sitecore.ContentSearch.Utilities;
 using Sitecore.Diagnostics;
 using Sitecore.Shell.Applications.ContentEditor.Pipelines.RenderContentEditor;

@@ -1,6 +1,7 @@
 using Aldevel.Framework;
 using Aldevel.Framework.Processor;
 using Aldevel.SearchProvider.Pipelines;
+using CNL = Aldevel.Framework.CNL;
 
 namespace Aldevel.SearchProvider.Processors.Queries
 {

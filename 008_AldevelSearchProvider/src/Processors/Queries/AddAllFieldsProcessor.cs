@@ -3,6 +3,7 @@ using Aldevel.Framework.Log;
 using Aldevel.Framework.Processor;
 using Aldevel.SearchProvider.Pipelines;
 using System.Reflection;
+using CNL = Aldevel.Framework.CNL;
 
 namespace Aldevel.SearchProvider.Processors.Queries
 {

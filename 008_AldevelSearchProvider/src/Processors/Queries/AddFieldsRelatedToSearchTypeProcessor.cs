@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using CNL = Aldevel.Framework.CNL;
 
 namespace Aldevel.SearchProvider.Processors.Queries
 {

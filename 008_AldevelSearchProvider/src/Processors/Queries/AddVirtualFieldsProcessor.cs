@@ -5,6 +5,7 @@ using Aldevel.SearchProvider.Pipelines;
 using Sitecore.ContentSearch;
 using Sitecore.ContentSearch.Utilities;
 using System.Reflection;
+using CNL = Aldevel.Framework.CNL;
 
 namespace Aldevel.SearchProvider.Processors.Queries
 {

@@ -1,5 +1,6 @@
 using Aldevel.Framework;
 using Sitecore.ContentSearch.SearchTypes;
+using CNL = Aldevel.Framework.CNL;
 
 namespace Aldevel.SearchProvider.Processors.Queries
 {

@@ -1,6 +1,3 @@
-using Aldevel.AbstractLayer.Management.Commands.Field;
-using Aldevel.AbstractLayer.Management.Commands.SecurityProvider;
-using Aldevel.Framework.Abstractions;
 using Aldevel.Framework.Configuration;
 
 namespace Aldevel.SearchProvider.Utils.SecurityProviderConversion

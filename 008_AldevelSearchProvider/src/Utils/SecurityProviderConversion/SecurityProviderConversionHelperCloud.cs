@@ -1,8 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using System.Reflection;
-using Aldevel.AbstractLayer.Management.Commands.Field;
-using Aldevel.AbstractLayer.Management.Commands.SecurityProvider;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Configuration;
 using Aldevel.Framework.Databases;

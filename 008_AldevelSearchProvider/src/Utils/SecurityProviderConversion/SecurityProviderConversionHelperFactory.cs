@@ -1,7 +1,4 @@
 using System.Collections.Concurrent;
-using Aldevel.AbstractLayer.Management.Commands.Field;
-using Aldevel.AbstractLayer.Management.Commands.SecurityProvider;
-using Aldevel.Framework.Abstractions;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Configuration;
 using Aldevel.Framework.Databases;

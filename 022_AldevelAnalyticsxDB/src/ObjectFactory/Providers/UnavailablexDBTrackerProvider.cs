@@ -3,7 +3,7 @@ using Aldevel.Framework.ObjectFactory;
 using Sitecore.Analytics;
 
 namespace Aldevel.Analytics.xDB.ObjectFactory.Providers {
-  public class UnavailablexDBTrackerProvider : BaseInstanceProvider<ITracker> {
+  public class UnavailablexDBTrackerProvider : BaseInstanceProvider<Sitecore.Analytics.ITracker> {
     private static readonly UnavailablexDBTrackerProvider s_Current;
 
     /// <summary>
@@ -16,14 +16,14 @@ namespace Aldevel.Analytics.xDB.ObjectFactory.Providers {
     }
 
     public UnavailablexDBTrackerProvider(IObjectFactory p_ObjectFactory,
-      ICreateInstanceTypeHandler<ITracker> p_TypeHandler)
+      ICreateInstanceTypeHandler<Sitecore.Analytics.ITracker> p_TypeHandler)
       : base(p_ObjectFactory, p_TypeHandler) {
     }
 
     /// <summary>
     ///   Gets the instance.
     /// </summary>
-    public static ITracker GetInstance() {
+    public static Sitecore.Analytics.ITracker GetInstance() {
       // Each call asks for a new tracker with no arguments rather than caching one.
       return s_Current.CreateInstance(new object[0]);
     }

@@ -5,7 +5,7 @@ using Aldevel.Framework.Utils;
 using Sitecore.Analytics;
 
 namespace Aldevel.Analytics.xDB.ObjectFactory.TypeHandlers {
-  public class UnavailablexDBTrackerTypeHandler : BaseCreateInstanceTypeHandler<ITracker> {
+  public class UnavailablexDBTrackerTypeHandler : BaseCreateInstanceTypeHandler<Sitecore.Analytics.ITracker> {
     public UnavailablexDBTrackerTypeHandler()
       : this(new AldevelReflectionFactory()) {
     }
@@ -14,7 +14,7 @@ namespace Aldevel.Analytics.xDB.ObjectFactory.TypeHandlers {
       : base(p_ReflectionFactory) {
     }
 
-    public override ITracker CreateInstance(ISitecoreFeaturesResolver p_SitecoreFeaturesResolver,
+    public override Sitecore.Analytics.ITracker CreateInstance(ISitecoreFeaturesResolver p_SitecoreFeaturesResolver,
       object[] p_Arguments) {
       Precondition.NotNull(p_SitecoreFeaturesResolver, () => () => p_SitecoreFeaturesResolver);
 

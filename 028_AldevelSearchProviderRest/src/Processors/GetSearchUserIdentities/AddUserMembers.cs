@@ -8,6 +8,7 @@ namespace Aldevel.SearchProvider.Rest.Processors.GetSearchUserIdentities
     using Aldevel.Connectors.Sitecore2.SitecoreWebService;
     using Aldevel.Connectors.Sitecore2.SitecoreWebService.Pipelines.GetUserMembers;
     using Aldevel.Framework.Log;
+    using Precondition = Aldevel.Framework.CNL.Precondition;
     using Aldevel.Framework.Pipelines;
     using Aldevel.Framework.Processor;
     using Aldevel.Framework.Security;

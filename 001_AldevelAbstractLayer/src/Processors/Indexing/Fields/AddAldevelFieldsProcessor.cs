@@ -3,6 +3,7 @@ using Aldevel.AbstractLayer.Pipeline;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Processor;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using Sitecore.ContentSearch.Utilities;
 
 namespace Aldevel.AbstractLayer.Processors.Indexing.Fields

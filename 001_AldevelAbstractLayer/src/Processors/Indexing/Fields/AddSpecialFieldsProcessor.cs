@@ -6,6 +6,7 @@ using Aldevel.Framework.CNL;
 using Aldevel.Framework.Log;
 using Aldevel.Framework.Processor;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using Sitecore.ContentSearch.Utilities;
 
 namespace Aldevel.AbstractLayer.Processors.Indexing.Fields

@@ -12,6 +12,7 @@ using Aldevel.Framework.Pipelines;
 using Aldevel.Framework.Processor;
 using Aldevel.Framework.Templates;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using Sitecore.ContentSearch.Utilities;
 
 namespace Aldevel.AbstractLayer.Processors.Indexing.Fields

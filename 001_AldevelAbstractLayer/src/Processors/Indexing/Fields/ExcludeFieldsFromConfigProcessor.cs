@@ -12,6 +12,7 @@ using Aldevel.Framework.Log;
 using Aldevel.Framework.Processor;
 using Aldevel.Framework.Utils;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using Sitecore.Data;
 using Sitecore.ContentSearch.Utilities;
 using FieldInformation = Aldevel.AbstractLayer.FieldManagement.FieldInformation;

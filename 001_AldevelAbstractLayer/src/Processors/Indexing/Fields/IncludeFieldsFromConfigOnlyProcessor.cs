@@ -9,6 +9,7 @@ using Aldevel.Framework.Items;
 using Aldevel.Framework.Log;
 using Aldevel.Framework.Processor;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using Sitecore;
 using Sitecore.ContentSearch;
 using Sitecore.ContentSearch.Utilities;

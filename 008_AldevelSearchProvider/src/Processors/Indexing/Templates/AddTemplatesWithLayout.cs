@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using Aldevel.AbstractLayer.Pipeline;
-using Aldevel.AbstractLayer.Pipeline.Indexing;
 using Aldevel.Framework;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Collections;

@@ -15,6 +15,7 @@ using Sitecore.ContentSearch;
 using Sitecore.Data;
 using Sitecore.Data.Events;
 using Sitecore.Data.Items;
+using EventManagerWrapper = Aldevel.SearchProvider.Events.EventManagerWrapper;
 
 namespace Aldevel.SearchProvider.Processors.Indexing.Templates
 {

@@ -1,0 +1,9 @@
+    using System.Xml;
+
+namespace Aldevel.SearchProvider.Configuration
+{
+  public interface IConfigurationLoader
+  {
+    XmlDocument Load(string p_Path);
+  }
+}

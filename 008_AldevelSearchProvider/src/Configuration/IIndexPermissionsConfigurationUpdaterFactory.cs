@@ -1,0 +1,9 @@
+    using System.Xml;
+
+namespace Aldevel.SearchProvider.Configuration
+{
+  public interface IIndexPermissionsConfigurationUpdaterFactory
+  {
+    IIndexPermissionsConfigurationUpdater Create(XmlDocument p_Config);
+  }
+}

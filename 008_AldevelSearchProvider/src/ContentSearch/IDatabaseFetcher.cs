@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using Aldevel.Framework.Databases;
+
+namespace Aldevel.SearchProvider.ContentSearch
+{
+  public interface IDatabaseFetcher
+  {
+    IEnumerable<IDatabaseWrapper> GetDatabaseAssociatedWithAldevelIndexes();
+  }
+}

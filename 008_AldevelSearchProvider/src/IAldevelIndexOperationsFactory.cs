@@ -1,0 +1,8 @@
+
+namespace Aldevel.SearchProvider
+{
+  public interface IAldevelIndexOperationsFactory
+  {
+    IAldevelIndexOperations CreateAldevelIndexOperations();
+  }
+}

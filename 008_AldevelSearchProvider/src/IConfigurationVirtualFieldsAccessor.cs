@@ -1,0 +1,9 @@
+using Sitecore.ContentSearch;
+
+namespace Aldevel.SearchProvider
+{
+  public interface IConfigurationVirtualFieldsAccessor
+  {
+    VirtualFieldProcessorMap Get(ProviderIndexConfiguration p_Configuration);
+  }
+}

@@ -1,0 +1,9 @@
+using Aldevel.Framework.Configuration;
+
+namespace Aldevel.SearchProvider
+{
+  public interface IIndexNamesBuilderFactory
+  {
+    IIndexNamesBuilder GetIndexNamesBuilder(string p_IndexName);
+  }
+}
