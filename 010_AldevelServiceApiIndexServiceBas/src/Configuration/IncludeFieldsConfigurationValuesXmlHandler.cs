@@ -87,7 +87,7 @@ namespace Aldevel.Service.Api.IndexServiceBase.Configuration
       Precondition.NotNull(p_Values, () => p_Values);
 
       // Creates the include element first so it exists even when no fields are given.
-      p_Content.UpdateOrCreateNode(m_IncludeFieldsElementPath.Value);
+      p_Content.FindOrCreateNode(m_IncludeFieldsElementPath.Value);
 
       // Fields sharing a name are grouped so each gets its own counter, keeping element names
       // unique.

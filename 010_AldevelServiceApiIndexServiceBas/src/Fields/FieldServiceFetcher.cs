@@ -390,7 +390,7 @@ namespace Aldevel.Service.Api.IndexServiceBase.Fields
             // ToDictionary throws if two indexes share a name, so the first access to the map
             // would fail.
             return m_AldevelIndexFetcher.GetAldevelSearchIndexes()
-                                      .ToDictionary(index => index.Name, index => p_FieldsHandlerUtilityFactory.GetCachedFieldsHandlerUtility(index));
+                                      .ToDictionary(index => index.Name, index => (IFieldsHandlerUtility) p_FieldsHandlerUtilityFactory.GetCachedFieldsHandlerUtility(index));
         }
 
         private bool IndexExists(string p_IndexName)

@@ -48,7 +48,7 @@ namespace Aldevel.Service.Api.IndexServiceBase.Fields
     {
       // The final argument names the method the job runs; the other strings describe and group the
       // job.
-      return m_JobOptionsFactory.CreateJobOptions("Clean up unused resources.", "CleanUp", "Aldevel for Sitecore", p_ProviderIndex.IndexCommunication, "CleanUpUnusedResources");
+      return m_JobOptionsFactory.CreateJobOptions("Clean up unused resources.", "CleanUp", "Aldevel for Sitecore", p_ProviderIndex.IndexCommunication, "CleanUpUnusedResources", new object[0]);
     }
   }
 }

@@ -4,7 +4,6 @@ using System.Xml;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Log;
 using Aldevel.Framework.Utils;
-using Aldevel.SearchProvider.Databases;
 using Aldevel.Service.Api.IndexServiceBase.Indexes.Models;
 using System.Security;
 using Aldevel.Framework.Databases;

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+using Aldevel.Framework.Configuration;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Databases;
 using Aldevel.Framework.Log;
@@ -51,6 +54,30 @@ namespace Aldevel.Service.Api.IndexServiceBase.Sitecore
       m_SitecoreFactory = p_SitecoreFactory;
       m_LanguageFactory = p_LanguageFactory;
     }
+    #endregion
+
+    #region IPublisherHandler
+
+    /// <summary>
+    /// Republishes the master database, in all its languages, to the named targets and returns once the publish is done.
+    /// </summary>
+    public void RepublishAndWait(IEnumerable<string> p_TargetDatabases)
+    {
+      s_Logger.Info("Republishing to the databases: {0}.", string.Join(", ", p_TargetDatabases));
+      IDatabaseWrapper source = m_SitecoreFactory.GetDatabase(SitecoreConstants.MASTER_DATABASE);
+      m_Publisher.RepublishAndWait(source, p_TargetDatabases.Select(m_SitecoreFactory.GetDatabase).ToList(), m_LanguageFactory.GetAllLanguages(source));
+    }
+
+    /// <summary>
+    /// Smart-publishes the master database, in all its languages, to the named targets and returns once the publish is done.
+    /// </summary>
+    public void SmartPublishAndWait(IEnumerable<string> p_TargetDatabases)
+    {
+      s_Logger.Info("Smart publishing to the databases: {0}.", string.Join(", ", p_TargetDatabases));
+      IDatabaseWrapper source = m_SitecoreFactory.GetDatabase(SitecoreConstants.MASTER_DATABASE);
+      m_Publisher.SmartPublishAndWait(source, p_TargetDatabases.Select(m_SitecoreFactory.GetDatabase).ToList(), m_LanguageFactory.GetAllLanguages(source));
+    }
+
     #endregion
   }
 }

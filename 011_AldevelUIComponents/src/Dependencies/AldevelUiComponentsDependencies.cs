@@ -102,7 +102,7 @@ namespace Aldevel.UI.Components.Dependencies
         IJavaScriptWriter<IDictionary<string, object>> javascriptWriter = new DictionaryJavascriptWriter<string, object>();
         // Only the object-valued writer gets these converters, so enum values of these types
         // inside it are written through them; the string-valued writer has none.
-        javascriptWriter.RegisterConverters(new JsonConverters.EnumConverter<FieldValueType>(), new JsonConverters.StringMappingEnumConverter<QueryNodeOperator>());
+        javascriptWriter.RegisterConverters(new Serialization.JsonConverters.EnumConverter<FieldValueType>(), new Serialization.JsonConverters.StringMappingEnumConverter<QueryNodeOperator>());
         return javascriptWriter;
       });
     }

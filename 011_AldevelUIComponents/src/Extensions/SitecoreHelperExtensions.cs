@@ -57,12 +57,12 @@ namespace Aldevel.UI.Components.Extensions
       
       // Both checks come before Rendering.UniqueId is read, so a missing context gives a message
       // that names the null part and points to the explicit-id overload.
-      if (RenderingContext.CurrentOrNull == null)
+      if (Sitecore.Mvc.Presentation.RenderingContext.CurrentOrNull == null)
         throw new NullReferenceException(string.Format(t_ExceptionMessageTemplate, p_GroupName, "RenderingContext.Current"));
-      if (RenderingContext.Current.Rendering == null)
+      if (Sitecore.Mvc.Presentation.RenderingContext.Current.Rendering == null)
         throw new NullReferenceException(string.Format(t_ExceptionMessageTemplate, p_GroupName, "RenderingContext.Current.Rendering"));
 
-      var t_RenderingGuid = RenderingContext.Current.Rendering.UniqueId;
+      var t_RenderingGuid = Sitecore.Mvc.Presentation.RenderingContext.Current.Rendering.UniqueId;
       // The legacy form uses the full default GUID string. The newer form keeps the first 8 hex
       // digits of the "n" format, so a GUID starting "28e35078" gives "aldevel28e35078". Changing
       // this setting changes every generated key, and content saved under the old keys no longer

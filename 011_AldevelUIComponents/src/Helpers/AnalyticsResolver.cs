@@ -2,7 +2,6 @@ using Aldevel.Framework.Http;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Utils;
 using Aldevel.SearchProvider.Licensing;
-using Aldevel.Framework.SitecorePatching;
 using Aldevel.Framework.Databases;
 using Aldevel.Framework.Sites;
 

@@ -9,7 +9,6 @@ using Aldevel.Framework.Items;
 using Aldevel.Framework.Log;
 using Aldevel.Framework.Renderings;
 using Aldevel.Framework.Utils;
-using Aldevel.UI.Core.Browser;
 using Aldevel.UI.Core.Exceptions;
 using Aldevel.UI.Core.Helpers;
 using Aldevel.UI.Core.Parameters;

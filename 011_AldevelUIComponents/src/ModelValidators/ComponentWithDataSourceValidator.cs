@@ -3,7 +3,6 @@ using Aldevel.UI.Core.ErrorReports;
 using Aldevel.UI.Core;
 using Aldevel.Framework.Utils;
 using Aldevel.UI.Components.Models;
-using Aldevel.UI.Components.Properties;
 
 namespace Aldevel.UI.Components.ModelValidators {
   /// <summary>

@@ -73,6 +73,11 @@ namespace Aldevel.UI.Components.Models
       return "";
     }
 
+    public void RegisterConverters(params IJavaScriptWriterTypeConverter[] p_Converters)
+    {
+      RegisterConverters((IEnumerable<IJavaScriptWriterTypeConverter>) p_Converters);
+    }
+
     public void RegisterConverters(IEnumerable<IJavaScriptWriterTypeConverter> p_Converters)
     {
       Precondition.NotNull(p_Converters, () => p_Converters);

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Aldevel.Framework.CNL;
+using Aldevel.UI.Components.ModelProperties;
 
 namespace Aldevel.UI.Components.Models
 {

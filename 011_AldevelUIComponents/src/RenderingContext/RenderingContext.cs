@@ -4,17 +4,14 @@ using Aldevel.Framework.CNL;
 using Aldevel.Framework.Configuration;
 using Aldevel.Framework.Fields;
 using Aldevel.Framework.Items;
-using Aldevel.Framework.Items.Extensions;
 using Aldevel.Framework.Renderings;
 using Aldevel.Framework.Utils;
-using Aldevel.Sitecore.Core.Query;
-using Aldevel.Sitecore.Framework.Services.Registration;
 using Aldevel.SearchProvider;
 using Aldevel.SearchProvider.ContentSearch;
 using Aldevel.UI.Components.Extensions;
 using Aldevel.UI.Components.Helpers;
-using Aldevel.UI.Components.Helpers.Functional;
 using Aldevel.UI.Core.Helpers;
+using IIndexNamesBuilderFactory = Aldevel.SearchProvider.IIndexNamesBuilderFactory;
 
 namespace Aldevel.UI.Components.RenderingContext {
 

@@ -6,6 +6,7 @@ using Aldevel.SearchProvider;
 using Aldevel.SearchProvider.ContentSearch;
 using Aldevel.UI.Components.Helpers;
 using Aldevel.UI.Core.Helpers;
+using IIndexNamesBuilderFactory = Aldevel.SearchProvider.IIndexNamesBuilderFactory;
 
 namespace Aldevel.UI.Components.RenderingContext
 {

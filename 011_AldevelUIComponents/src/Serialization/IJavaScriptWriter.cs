@@ -20,5 +20,7 @@ namespace Aldevel.UI.Components.Serialization
     /// Converters registered here decide how instances of their supported types are written.
     /// </summary>
     void RegisterConverters(IEnumerable<IJavaScriptWriterTypeConverter> p_Converters);
+
+    void RegisterConverters(params IJavaScriptWriterTypeConverter[] p_Converters);
   }
 }

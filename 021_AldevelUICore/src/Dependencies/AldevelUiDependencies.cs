@@ -25,6 +25,8 @@ using Aldevel.UI.Core.Rules.QueryNodes.Builders;
 using Aldevel.UI.Core.State;
 using Aldevel.UI.Core.Strings;
 using Sitecore.Rules;
+using IIndexNamesBuilderFactory = Aldevel.SearchProvider.IIndexNamesBuilderFactory;
+using IndexNamesBuilderFactory = Aldevel.SearchProvider.IndexNamesBuilderFactory;
 
 namespace Aldevel.UI.Core.Dependencies
 {

@@ -1,6 +1,6 @@
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Configuration;
-using Aldevel.Framework.Exceptions;
+using IndexNotFoundException = Aldevel.Framework.Exceptions.IndexNotFoundException;
 using Aldevel.SearchProvider.ContentSearch;
 using Aldevel.UI.Core.Exceptions;
 using Sitecore.ContentSearch;

@@ -1,4 +1,3 @@
-using Aldevel.UI.Core.Interfaces;
 
 namespace Aldevel.UI.Core.State
 {

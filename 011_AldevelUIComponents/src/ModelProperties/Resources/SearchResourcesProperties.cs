@@ -14,7 +14,6 @@ using Aldevel.Framework.Utils;
 using Aldevel.SearchProvider.Licensing;
 using Aldevel.UI.Components.Assembly;
 using Aldevel.UI.Components.Helpers;
-using Aldevel.UI.Components.Instrumentation;
 using Aldevel.UI.Components.Internal;
 using Aldevel.UI.Components.Models;
 using Aldevel.UI.Components.RenderingContext;

@@ -10,7 +10,7 @@ namespace Aldevel.UI.Components.ModelProperties.SearchInterfaces
     /// <summary>
     /// Settings for the main search interface component.
     /// </summary>
-    public class SearchInterfaceProperties : ISearchInterfaceProperties
+    public class SearchInterfaceProperties : IModelProperties, ISearchInterfaceProperties
     {
         [SitecoreProperty("AutoTriggerQuery")]
         [SearchUiProperty]

@@ -7,7 +7,7 @@ namespace Aldevel.UI.Components.ModelProperties.Sections
     /// <summary>
     /// Binds a component outside the main interface to a search interface by its ID.
     /// </summary>
-    public class ExternalComponentsSectionProperties : IExternalComponentsSectionProperties
+    public class ExternalComponentsSectionProperties : IModelProperties, IExternalComponentsSectionProperties
     {
         /// <summary>
         /// The converter turns the selected item into the interface ID sent to the browser.

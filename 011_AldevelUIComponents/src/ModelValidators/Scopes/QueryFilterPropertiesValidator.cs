@@ -1,6 +1,5 @@
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Collections;
-using Aldevel.Sitecore.Components.Rules.Conditions;
 using Aldevel.UI.Core.ErrorReports;
 using Aldevel.UI.Core.Rules;
 using Sitecore.Rules;

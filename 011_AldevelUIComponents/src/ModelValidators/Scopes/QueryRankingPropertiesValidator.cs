@@ -1,7 +1,6 @@
 using System.Linq;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Collections;
-using Aldevel.Sitecore.Components.Rules.Conditions;
 using Aldevel.UI.Core.ErrorReports;
 using Aldevel.UI.Core.Rules.Actions;
 using Aldevel.UI.Core.Rules;

@@ -3,6 +3,10 @@ using Aldevel.UI.Components.Models.Partials;
 
 namespace Aldevel.UI.Components.Models.Facets
 {
+  public interface IFacetModel : IFacetModel<FacetProperties>
+  {
+  }
+
   public interface IFacetModel<out T> : IModelWithProperties<T>, IModelWithRawProperties, IBaseComponentModel
     where T : FacetProperties, new()
   {

@@ -2,6 +2,10 @@ using Aldevel.UI.Components.ModelProperties.Resources;
 
 namespace Aldevel.UI.Components.Models.Resources
 {
+  public interface IUserContextModel : IUserContextModel<UserContextProperties>
+  {
+  }
+
   public interface IUserContextModel<out T> : IModelWithProperties<T>, IModelWithRawProperties, IBaseComponentModel
     where T : UserContextProperties, new()
   {

@@ -2,6 +2,10 @@ using Aldevel.UI.Components.ModelProperties.ResultsList;
 
 namespace Aldevel.UI.Components.Models.ResultsList
 {
+  public interface IResultTemplateModel : IResultTemplateModel<ResultTemplateProperties>
+  {
+  }
+
   public interface IResultTemplateModel<out T> : IModelWithProperties<T>, IModelWithRawProperties, IBaseComponentModel
     where T : ResultTemplateProperties, new()
   {

@@ -2,6 +2,10 @@ using Aldevel.UI.Components.ModelProperties.ResultsList;
 
 namespace Aldevel.UI.Components.Models.ResultsList
 {
+  public interface IResultsListModel : IResultsListModel<ResultsListProperties>
+  {
+  }
+
   public interface IResultsListModel<out T> : IModelWithProperties<T>, IModelWithRawProperties, IBaseComponentModel
     where T : ResultsListProperties, new()
   {

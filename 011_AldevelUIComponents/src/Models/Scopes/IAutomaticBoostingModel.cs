@@ -2,6 +2,10 @@ using Aldevel.UI.Components.ModelProperties.Scopes;
 
 namespace Aldevel.UI.Components.Models.Scopes
 {
+  public interface IAutomaticBoostingModel : IAutomaticBoostingModel<AutomaticBoostingProperties>
+  {
+  }
+
   public interface IAutomaticBoostingModel<out T> : IModelWithProperties<T>, IModelWithRawProperties, IBaseComponentModel
     where T : AutomaticBoostingProperties, new()
   {

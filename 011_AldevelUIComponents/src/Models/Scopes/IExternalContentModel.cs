@@ -2,6 +2,10 @@ using Aldevel.UI.Components.ModelProperties.Scopes;
 
 namespace Aldevel.UI.Components.Models.Scopes
 {
+  public interface IExternalContentModel : IExternalContentModel<ExternalContentProperties>
+  {
+  }
+
   public interface IExternalContentModel<out T> : IModelWithProperties<T>, IModelWithRawProperties, IBaseComponentModel
     where T : ExternalContentProperties, new()
   {

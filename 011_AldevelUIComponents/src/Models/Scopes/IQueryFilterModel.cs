@@ -2,6 +2,10 @@ using Aldevel.UI.Components.ModelProperties.Scopes;
 
 namespace Aldevel.UI.Components.Models.Scopes
 {
+  public interface IQueryFilterModel : IQueryFilterModel<QueryFilterProperties>
+  {
+  }
+
   public interface IQueryFilterModel<out T> : IModelWithProperties<T>, IModelWithRawProperties, IBaseComponentModel
     where T : class, IQueryFilterProperties, new()
   {

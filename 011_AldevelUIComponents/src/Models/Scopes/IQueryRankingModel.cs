@@ -2,6 +2,10 @@ using Aldevel.UI.Components.ModelProperties.Scopes;
 
 namespace Aldevel.UI.Components.Models.Scopes
 {
+  public interface IQueryRankingModel : IQueryRankingModel<QueryRankingProperties>
+  {
+  }
+
   public interface IQueryRankingModel<out T> : IModelWithProperties<T>, IModelWithRawProperties, IBaseComponentModel
     where T : class, IQueryRankingProperties, new()
   {

@@ -3,6 +3,7 @@ using Aldevel.UI.Components.Serialization;
 
 using Aldevel.UI.Components.RenderingContext;
 using Aldevel.UI.Components.SearchUiProperties;
+using Aldevel.UI.Components.ModelValidators;
 
 namespace Aldevel.UI.Components.Models.Scopes
 {
@@ -11,5 +12,19 @@ namespace Aldevel.UI.Components.Models.Scopes
   /// </summary>
   public class SitecoreInstanceFilterModel : SitecoreInstanceFilterModel<SitecoreInstanceFilterProperties>, ISitecoreInstanceFilterModel
   {
+  }
+
+  /// <summary>
+  /// Model for a Sitecore instance filter rendering, whose only extra check is that the component
+  /// has a data source.
+  /// </summary>
+  public class SitecoreInstanceFilterModel<TSitecoreInstanceFilterProperties> : BaseModelWithProperties<TSitecoreInstanceFilterProperties>, ISitecoreInstanceFilterModel<TSitecoreInstanceFilterProperties>
+    where TSitecoreInstanceFilterProperties : SitecoreInstanceFilterProperties, new()
+  {
+    protected override void OnPropertiesInitialized()
+    {
+      // Registered as a factory, so the validator is built only when validation runs.
+      AddOnValidationHandler(() => new ComponentWithDataSourceValidator(this));
+    }
   }
 }

@@ -2,6 +2,10 @@ using Aldevel.UI.Components.ModelProperties.SearchBoxes;
 
 namespace Aldevel.UI.Components.Models.SearchBoxes
 {
+  public interface ISearchboxModel : ISearchboxModel<SearchboxProperties>
+  {
+  }
+
   public interface ISearchboxModel<out T> : IModelWithProperties<T>, IModelWithRawProperties, IBaseComponentModel
     where T : SearchboxProperties, new()
   {

@@ -2,6 +2,10 @@ using Aldevel.UI.Components.ModelProperties.SearchInterfaces;
 
 namespace Aldevel.UI.Components.Models.SearchInterfaces
 {
+  public interface IRecommendationsModel : IRecommendationsModel<RecommendationsProperties>
+  {
+  }
+
   public interface IRecommendationsModel<out T> : IModelWithProperties<T>, IModelWithRawProperties, IBaseComponentModel
     where T : RecommendationsProperties, new()
   {

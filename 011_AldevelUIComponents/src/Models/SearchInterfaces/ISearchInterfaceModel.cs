@@ -2,6 +2,10 @@ using Aldevel.UI.Components.ModelProperties.SearchInterfaces;
 
 namespace Aldevel.UI.Components.Models.SearchInterfaces
 {
+  public interface ISearchInterfaceModel : ISearchInterfaceModel<SearchInterfaceProperties>
+  {
+  }
+
   public interface ISearchInterfaceModel<out T> : IModelWithProperties<T>, IModelWithRawProperties, IBaseComponentModel
     where T : SearchInterfaceProperties, new()
   {

@@ -15,6 +15,10 @@ namespace Aldevel.UI.Components.Models.Sorts
     [StringMapping("descending")] Descending = 1
   }
 
+  public interface ISortModel : ISortModel<SortProperties>
+  {
+  }
+
   public interface ISortModel<out T> : IModelWithProperties<T>, IModelWithRawProperties, IBaseComponentModel
     where T : SortProperties, new()
   {

@@ -25,7 +25,7 @@ namespace Aldevel.UI.Components.SearchUiProperties.PropertyValueComputer
     private string FormatDate(string p_CurrentValue)
     {
       DateTime result;
-      if (!p_CurrentValue.TryParseDate(out result))
+      if (!DateUtilExtensions.TryParseDate(p_CurrentValue, out result))
       {
         // A value that does not parse as a date is returned as given rather than dropped.
         return p_CurrentValue;

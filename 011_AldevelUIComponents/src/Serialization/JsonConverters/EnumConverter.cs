@@ -17,6 +17,12 @@ namespace Aldevel.UI.Components.Serialization.JsonConverters
             }
         }
 
+        public IDictionary<string, object> Serialize(object p_Instance)
+        {
+            var enumValue = (TEnum) p_Instance;
+            return new Dictionary<string, object> { { NAME_FIELD, ConvertToString(enumValue) }, { VALUE_FIELD, Convert.ToInt32(enumValue) } };
+        }
+
         protected virtual string ConvertToString(TEnum p_EnumValue)
         {
             var enumAsString = Enum.GetName(typeof(TEnum), p_EnumValue);

@@ -1,4 +1,5 @@
 using Aldevel.Framework.CNL;
+using Aldevel.UI.Components.ModelProperties;
 using Aldevel.UI.Components.Dependencies;
 using Aldevel.UI.Components.Models;
 using Aldevel.UI.Components.SearchUiProperties;

@@ -20,6 +20,12 @@ namespace Aldevel.UI.Components.SitecoreProperties.PropertyModifier
     {
     }
 
+    public ModifyRestEndpointWhenProxyIsBypassedModifier(IRestEndpointConfigurationFactory p_RestEndpointConfigurationFactory)
+    {
+      Precondition.NotNull(p_RestEndpointConfigurationFactory, () => p_RestEndpointConfigurationFactory);
+      m_RestEndpointConfiguration = new Lazy<RestEndpointConfiguration>(p_RestEndpointConfigurationFactory.GetConfiguration);
+    }
+
     public object Modify(object p_Property)
     {
       bool bypassProxy = RestEndpointConfiguration.BypassAldevelForSitecoreProxy;

@@ -161,7 +161,7 @@ namespace Aldevel.UI.Core.Rules.Conditions
         /// <returns>The parsed <see cref="DateTime"/> if it succeeds or <see cref="DateTime.MinValue"/> otherwise.</returns>
         private static DateTime ParseDate(string p_Value)
         {
-            return p_Value.ParseDate();
+            return DateUtilExtensions.ParseDate(p_Value);
         }
     }
 }

@@ -2,7 +2,6 @@ using System.Web;
 using Aldevel.Framework;
 using Aldevel.Framework.Serialization;
 using Aldevel.Framework.Utils;
-using Aldevel.UI.Core.Handlers;
 using Aldevel.UI.Core.Helpers;
 using Sitecore;
 using Sitecore.Data;

@@ -1,6 +1,7 @@
 // Stand-in for the host's Sitecore.ContentSearch.ContentSearchManager: creates and initializes the indexes the host config lists under contentSearch/configuration/indexes, and finds them by name.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Xml;
 using Sitecore.Configuration;
@@ -29,13 +30,20 @@ namespace Sitecore.ContentSearch
                     var configuration = Factory.GetConfiguration();
                     if (s_LoadedFrom != configuration)
                     {
+                        var indexes = Factory.GetConfigNodes("contentSearch/configuration/indexes/index").OfType<XmlNode>().Select(Factory.CreateObject<ISearchIndex>).ToList();
+                        s_Indexes = indexes;
                         s_LoadedFrom = configuration;
-                        s_Indexes = new List<ISearchIndex>();
-                        foreach (var node in Factory.GetConfigNodes("contentSearch/configuration/indexes/index").OfType<XmlNode>())
+                        foreach (var index in indexes)
                         {
-                            var index = Factory.CreateObject<ISearchIndex>(node);
-                            index.Initialize();
-                            s_Indexes.Add(index);
+                            // An index that can't initialize yet (say, before its activation) stays listed; using it tells why.
+                            try
+                            {
+                                index.Initialize();
+                            }
+                            catch (Exception exception)
+                            {
+                                Trace.TraceError("Index " + index.Name + " did not initialize: " + exception);
+                            }
                         }
                     }
                     return s_Indexes.ToList();

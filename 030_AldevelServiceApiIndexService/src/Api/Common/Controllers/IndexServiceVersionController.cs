@@ -45,7 +45,7 @@ namespace Aldevel.Service.Api.IndexService.Api.Common.Controllers
             // GetExecutingAssembly returns the assembly that holds this controller, so the version
             // read belongs to this service.
             IAssembly indexServiceAssembly = m_AssemblyFactory.CreateAssemblyWrapper(Assembly.GetExecutingAssembly());
-            VersionDescriptor updateVersionDescriptor = m_VersionRetriever.RetrieveLatestVersion(indexServiceAssembly);
+            Framework.Version.ApiVersion updateVersionDescriptor = m_VersionRetriever.RetrieveLatestVersion(indexServiceAssembly);
             return new Version(updateVersionDescriptor.Version);
         }
     }

@@ -2,7 +2,6 @@ using System.Reflection;
 using System.Web.Http;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Log;
-using Aldevel.Service.Api.Framework.Contract.Exceptions;
 using Aldevel.Service.Api.Framework.Controllers;
 using Aldevel.Service.Api.Framework.Routes.Attributes;
 using Aldevel.Service.Api.IndexService.Api.v1.Models.Security;

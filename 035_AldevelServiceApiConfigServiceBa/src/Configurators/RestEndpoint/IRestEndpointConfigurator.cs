@@ -1,0 +1,9 @@
+namespace Aldevel.Service.Api.ConfigServiceBase.Configurators.RestEndpoint
+{
+    /// <summary>
+    /// Reads and writes the REST endpoint configuration file.
+    /// </summary>
+    internal interface IRestEndpointConfigurator : IConfigurationReader<RestEndpointConfigurationValues>, IConfigurationWriter<RestEndpointConfigurationValues>
+    {
+    }
+}
