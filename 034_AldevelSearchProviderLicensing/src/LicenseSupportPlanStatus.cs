@@ -12,6 +12,7 @@ namespace Aldevel.SearchProvider.Licensing
         AboutToExpire,
         Active,
         Expired,
-        Nonexistent
+        Nonexistent,
+        Unknown
     }
 }

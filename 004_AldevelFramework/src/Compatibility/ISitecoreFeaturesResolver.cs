@@ -25,5 +25,6 @@ namespace Aldevel.Framework.Compatibility
         /// Rule-based configuration support is queried like every other capability.
         /// </summary>
         bool SupportRulesBasedConfiguration();
+        bool HasControlPanelInsideShell();
     }
 }

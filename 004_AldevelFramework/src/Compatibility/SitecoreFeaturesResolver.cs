@@ -57,6 +57,12 @@ namespace Aldevel.Framework.Compatibility
       return m_SitecoreVersion.IsSitecore82 || m_SitecoreVersion.IsSitecore9X || m_SitecoreVersion.IsSitecore10X;
     }
 
+    public bool HasControlPanelInsideShell()
+    {
+      // From 8.0 the control panel is a page of its own, outside the desktop shell.
+      return !m_SitecoreVersion.IsSitecore8X && !m_SitecoreVersion.IsSitecore9X && !m_SitecoreVersion.IsSitecore10X;
+    }
+
     public bool SupportExperienceEditorWithPrototypeJsConflict()
     {
       return m_SitecoreVersion.IsSitecore80;

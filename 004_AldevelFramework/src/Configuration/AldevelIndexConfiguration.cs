@@ -109,6 +109,9 @@ namespace Aldevel.Framework.Configuration
     /// </summary>
     public CloudPlatformConfiguration CloudPlatformConfiguration { get; set; }
 
+    /// <summary>Whether the index is backed by the Aldevel Cloud platform.</summary>
+    public bool IsAldevelCloudPlatform => CloudPlatformConfiguration != null;
+
     /// <summary>Gets or sets the on-premises admin service configuration.</summary>
     public AdminServiceConfiguration AdminServiceConfiguration { get; set; }
 

@@ -13,5 +13,7 @@ namespace Aldevel.Framework.Utils
     IEnumerable<IJob> GetJobs();
 
     IJob Start(IJobOptions p_Options);
+
+    IJob Start(Sitecore.Jobs.JobOptions p_Options);
   }
 }

@@ -40,5 +40,12 @@ namespace Aldevel.Framework.Utils
         ? new JobWrapper(job) 
         : null;
     }
+
+    public IJob Start(JobOptions p_Options)
+    {
+      Precondition.NotNull(p_Options, () => p_Options);
+
+      return new JobWrapper(JobManager.Start(p_Options));
+    }
   }
 }

@@ -36,5 +36,12 @@ namespace Aldevel.Framework.Jobs
 
       return sitecoreJob == null ?  null : new JobWrapper93(sitecoreJob);
     }
+
+    public IJob Start(JobOptions p_Options)
+    {
+      Precondition.NotNull(p_Options, () => () => p_Options);
+
+      return new JobWrapper93(JobManager.Start(p_Options));
+    }
   }
 }

@@ -67,6 +67,8 @@ namespace Sitecore
 
         private static Web.UI.Sheer.ClientPage s_ClientPage;
 
+        public static Workflows.WorkflowContext Workflow { get; } = new Workflows.WorkflowContext();
+
         /// <summary>The request's shell page, else the one set.</summary>
         public static Web.UI.Sheer.ClientPage ClientPage
         {

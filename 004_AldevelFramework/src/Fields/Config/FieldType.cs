@@ -1,7 +1,7 @@
 namespace Aldevel.Framework.Fields.Config
 {
     /// <summary>
-    /// Storage type of an index field. Long64 is listed next to Long; DateTime is the same type as Date.
+    /// Storage type of an index field. Long64 is listed next to Long; DateTime is the same type as Date, ShortString as SmallString, LongString as LargeString.
     /// </summary>
     public enum FieldType
     {
@@ -24,6 +24,12 @@ namespace Aldevel.Framework.Fields.Config
         INT,
         Boolean,
         Int,
-        DateTime = Date
+        DateTime = Date,
+        ShortString = SmallString,
+        LongString = LargeString,
+        FieldType_Date = Date,
+        FieldType_Number = Numerical,
+        FieldType_String = String,
+        FieldType_ExtendedString = Text
     }
 }

@@ -73,5 +73,11 @@ namespace Sitecore.ContentSearch
             CorePipeline.Run("contentSearch.getContextIndex", args, false);
             return string.IsNullOrEmpty(args.Result) ? throw new IndexNotFoundException("No index found for " + indexable?.AbsolutePath) : GetIndex(args.Result);
         }
+
+        /// <summary>A search context on the index the indexable belongs to.</summary>
+        public static IProviderSearchContext CreateSearchContext(IIndexable indexable)
+        {
+            return GetIndex(indexable).CreateSearchContext();
+        }
     }
 }

@@ -206,6 +206,8 @@ namespace Sitecore.Data
 
             public Item this[ID id, Language language] => m_Database.GetItem(id, language);
 
+            public Item this[string path, Language language] => m_Database.GetItem(path, language);
+
             public Item this[string path] => m_Database.GetItem(path);
         }
     }

@@ -19,6 +19,12 @@ namespace Sitecore.Data
             return shortId != null;
         }
 
+        /// <summary>The ID, in braces, of a short ID's 32 hex digits.</summary>
+        public static string Decode(string value)
+        {
+            return new ID(Guid.ParseExact(value, "N")).ToString();
+        }
+
         public override string ToString() => ID.Guid.ToString("N").ToUpperInvariant();
     }
 }

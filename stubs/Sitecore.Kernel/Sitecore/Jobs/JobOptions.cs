@@ -13,6 +13,11 @@ namespace Sitecore.Jobs
             Parameters = parameters;
         }
 
+        public JobOptions(string jobName, string category, string siteName, object obj, string methodName)
+            : this(jobName, category, siteName, obj, methodName, null)
+        {
+        }
+
         public string JobName { get; private set; }
 
         public string Category { get; private set; }

@@ -7,5 +7,15 @@ namespace Sitecore.StringExtensions
         {
             return string.Format(format, args);
         }
+
+        public static bool IsNullOrEmpty(this string value)
+        {
+            return string.IsNullOrEmpty(value);
+        }
+
+        public static bool IsNotNullOrEmpty(this string value)
+        {
+            return !string.IsNullOrEmpty(value);
+        }
     }
 }

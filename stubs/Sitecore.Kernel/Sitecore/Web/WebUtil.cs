@@ -22,9 +22,34 @@ namespace Sitecore.Web
             return string.Join(xhtml ? "&amp;" : "&", parameters.Select(pair => pair.Key + "=" + pair.Value));
         }
 
+        /// <summary>The control with the given ID among the descendants of the given control, or null.</summary>
+        public static System.Web.UI.Control FindControl(System.Web.UI.Control parent, string id)
+        {
+            foreach (System.Web.UI.Control child in parent.Controls)
+            {
+                var found = child.ID == id ? child : FindControl(child, id);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
         public static string GetFormValue(string fieldName)
         {
             return HttpContext.Current != null ? HttpContext.Current.Request.Form[fieldName] ?? string.Empty : string.Empty;
+        }
+
+        public static string GetQueryString(string key)
+        {
+            return GetQueryString(key, string.Empty);
+        }
+
+        /// <summary>Serves the current request from another URL (path and query string), as ASP.NET's RewritePath does.</summary>
+        public static void RewriteUrl(string url)
+        {
+            HttpContext.Current?.RewritePath(url);
         }
 
         public static string GetQueryString(string key, string defaultValue)

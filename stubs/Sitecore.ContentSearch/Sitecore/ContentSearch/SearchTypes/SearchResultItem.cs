@@ -26,6 +26,12 @@ namespace Sitecore.ContentSearch.SearchTypes
     [IndexField("_uniqueid")]
     public Sitecore.Data.ItemUri Uri { get; set; }
 
+    [IndexField("_name")]
+    public string Name { get; set; }
+
+    [IndexField("_language")]
+    public string Language { get; set; }
+
     /// <summary>The field's value as text, or null when the result has no such field.</summary>
     public string this[string key]
     {

@@ -65,6 +65,7 @@ namespace Sitecore.Data.Items
         public ItemStatistics Statistics => new ItemStatistics(this);
         public ItemVisualization Visualization => new ItemVisualization(this);
         public ItemLocking Locking => new ItemLocking(this);
+        public ItemAccess Access => new ItemAccess();
         public ChildList Children => GetChildren();
 
         /// <summary>Access rules stored with the item (read through Security).</summary>

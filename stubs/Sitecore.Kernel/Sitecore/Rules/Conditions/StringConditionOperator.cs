@@ -13,6 +13,7 @@ namespace Sitecore.Rules.Conditions
         EndsWith,
         MatchesRegularExpression,
         Like,
-        NotLike
+        NotLike,
+        NotEqual = NotEquals
     }
 }

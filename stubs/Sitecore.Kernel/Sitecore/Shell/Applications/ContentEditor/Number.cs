@@ -3,5 +3,9 @@ namespace Sitecore.Shell.Applications.ContentEditor
 {
     public class Number : Sitecore.Web.UI.HtmlControls.Control
     {
+        public void SetValue(string value)
+        {
+            Value = value;
+        }
     }
 }

@@ -3,5 +3,6 @@ namespace Sitecore.Web.UI.HtmlControls
 {
     public class Checkbox : Control
     {
+        public bool Checked { get { return GetViewStateBool("Checked"); } set { SetViewStateBool("Checked", value); } }
     }
 }

@@ -3,5 +3,15 @@ namespace Sitecore.Web.UI.HtmlControls
 {
     public class Image : Control
     {
+        public Image()
+        {
+        }
+
+        public Image(string src)
+        {
+            Src = src;
+        }
+
+        public string Src { get; set; }
     }
 }

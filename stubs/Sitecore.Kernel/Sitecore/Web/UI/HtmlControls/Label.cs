@@ -3,5 +3,6 @@ namespace Sitecore.Web.UI.HtmlControls
 {
     public class Label : Control
     {
+        public string For { get; set; }
     }
 }

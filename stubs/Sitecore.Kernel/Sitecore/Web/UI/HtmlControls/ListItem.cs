@@ -3,5 +3,6 @@ namespace Sitecore.Web.UI.HtmlControls
 {
     public class ListItem : Control
     {
+        public string Name { get; set; }
     }
 }

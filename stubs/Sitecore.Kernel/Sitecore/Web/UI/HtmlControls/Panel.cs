@@ -3,5 +3,6 @@ namespace Sitecore.Web.UI.HtmlControls
 {
     public class Panel : Control
     {
+        public string Margin { get { return Style["margin"]; } set { Style["margin"] = value; } }
     }
 }

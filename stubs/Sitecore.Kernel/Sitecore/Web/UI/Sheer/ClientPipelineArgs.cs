@@ -24,6 +24,8 @@ namespace Sitecore.Web.UI.Sheer
 
         public bool IsPostBack { get; set; }
 
+        public bool CarryResultToNextProcessor { get; set; }
+
         public bool Suspended { get; private set; }
 
         public void WaitForPostBack()

@@ -65,7 +65,13 @@ namespace Sitecore.Web.UI.Sheer
             return Add(new ClientCommand("Refresh").With("id", control != null ? control.ID : null));
         }
 
-        private ClientCommand Add(ClientCommand command)
+        /// <summary>Asks the browser page to post the message back to the shell, which dispatches it to the command it names.</summary>
+        public ClientCommand SendMessage(string message)
+        {
+            return Add(new ClientCommand("SendMessage").With("message", message));
+        }
+
+                private ClientCommand Add(ClientCommand command)
         {
             Commands.Add(command);
             return command;

@@ -11,5 +11,9 @@ namespace Sitecore.Web.UI.Sheer
         public string Name { get; set; }
 
         public object Sender { get; set; }
+
+        public System.Collections.Specialized.NameValueCollection Arguments { get; } = new System.Collections.Specialized.NameValueCollection();
+
+        public string this[string key] { get { return Arguments[key]; } set { Arguments[key] = value; } }
     }
 }

@@ -23,6 +23,13 @@ namespace Sitecore.Web.UI.WebControls
             return Sitecore.Context.Item;
         }
 
+        /// <summary>The user control loaded from Path, once the children are created.</summary>
+        public Control GetUserControl()
+        {
+            EnsureChildControls();
+            return Controls.Count > 0 ? Controls[0] : null;
+        }
+
         protected override void CreateChildControls()
         {
             if (!string.IsNullOrEmpty(Path))

@@ -1,0 +1,66 @@
+#!/usr/bin/env bash
+# Builds and starts the example host site on 127.0.0.1 (the cloud replacement, the site under Debian's
+# fastcgi-mono-server4 behind Debian's nginx), or stops it: example/start.sh [start|stop]
+set -euo pipefail
+shopt -s nullglob
+EXAMPLE=$(cd "$(dirname "$0")" && pwd)
+ROOT=$(dirname "$EXAMPLE")
+SITE=$EXAMPLE/site
+RUN=$EXAMPLE/.run
+SITE_PORT=8080
+FASTCGI_PORT=9191
+CLOUD_PORT=8099
+
+stop() {
+  for name in nginx fastcgi cloud; do
+    if [ -f "$RUN/$name.pid" ]; then
+      pid=$(cat "$RUN/$name.pid")
+      kill "$pid" 2>/dev/null || true
+      for _ in $(seq 1 20); do kill -0 "$pid" 2>/dev/null || break; sleep 0.5; done
+      kill -9 "$pid" 2>/dev/null || true
+      rm -f "$RUN/$name.pid"
+    fi
+  done
+}
+
+if [ "${1:-start}" = stop ]; then
+  stop
+  exit 0
+fi
+
+# What the start needs, installed only where missing.
+if ! command -v nginx >/dev/null || ! command -v fastcgi-mono-server4 >/dev/null || ! command -v curl >/dev/null; then
+  apt-get update -qq
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq nginx mono-fastcgi-server4 curl >/dev/null
+fi
+
+stop
+mkdir -p "$RUN" "$SITE/bin" "$SITE/App_Config/Include/Aldevel"
+dotnet build "$ROOT/Aldevel.sln" -c Release -nologo -clp:ErrorsOnly -v q
+# The site's bin: every built assembly of the plug-in and the host stand-in (the tests' aside), and the plug-in's
+# documentation files, which its Swagger documents read.
+find "$ROOT" -path "$ROOT/tests" -prune -o -path "$ROOT/.slots" -prune -o -path '*/bin/Release/*' \( -name '*.dll' -o -name '*.exe' -o -name 'Aldevel.*.xml' \) -print \
+  | xargs -r cp -u -t "$SITE/bin"
+# The plug-in's include configs: those shipped at the root and by each part.
+cp -u "$ROOT"/App_Config/Include/Aldevel/* "$ROOT"/*/App_Config/Include/Aldevel/* "$SITE/App_Config/Include/Aldevel/"
+
+export MONO_IOMAP=all
+cd "$RUN"
+nohup mono "$SITE/bin/CloudPlatform.exe" 127.0.0.1 "$CLOUD_PORT" >cloud.log 2>&1 &
+echo $! >cloud.pid
+nohup fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FASTCGI_PORT >fastcgi.log 2>&1 &
+echo $! >fastcgi.pid
+sed -e "s|@RUN@|$RUN|g" -e "s|@SITE@|$SITE|g" -e "s|@SITE_PORT@|$SITE_PORT|g" -e "s|@FASTCGI_PORT@|$FASTCGI_PORT|g" \
+  "$EXAMPLE/nginx.conf" >"$RUN/nginx.conf"
+nginx -p "$RUN" -c "$RUN/nginx.conf"
+
+# The first request starts the host (config load, initialize).
+for _ in $(seq 1 120); do
+  if [ "$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$SITE_PORT/host.aspx")" = 200 ]; then
+    echo "Site: http://127.0.0.1:$SITE_PORT/host.aspx  cloud replacement: http://127.0.0.1:$CLOUD_PORT/"
+    exit 0
+  fi
+  sleep 1
+done
+echo "The site did not answer; see $RUN/*.log" >&2
+exit 1
