@@ -10,6 +10,7 @@ RUN=$EXAMPLE/.run
 SITE_PORT=8080
 FASTCGI_PORT=9191
 CLOUD_PORT=8099
+ORGANIZATION=example  # provisioned in the cloud replacement; the site's App_Config/Include/Example/Example.config names it
 
 stop() {
   for name in nginx fastcgi cloud; do
@@ -35,18 +36,20 @@ if ! command -v nginx >/dev/null || ! command -v fastcgi-mono-server4 >/dev/null
 fi
 
 stop
+# The site's bin and the plug-in's include configs are copied afresh at each start.
+rm -rf "$SITE/bin" "$SITE/App_Config/Include/Aldevel"
 mkdir -p "$RUN" "$SITE/bin" "$SITE/App_Config/Include/Aldevel"
 dotnet build "$ROOT/Aldevel.sln" -c Release -nologo -clp:ErrorsOnly -v q
 # The site's bin: every built assembly of the plug-in and the host stand-in (the tests' aside), and the plug-in's
 # documentation files, which its Swagger documents read.
 find "$ROOT" -path "$ROOT/tests" -prune -o -path "$ROOT/.slots" -prune -o -path '*/bin/Release/*' \( -name '*.dll' -o -name '*.exe' -o -name 'Aldevel.*.xml' \) -print \
-  | xargs -r cp -u -t "$SITE/bin"
+  | awk -F/ '!seen[$NF]++' | xargs -r cp -t "$SITE/bin"
 # The plug-in's include configs: those shipped at the root and by each part.
-cp -u "$ROOT"/App_Config/Include/Aldevel/* "$ROOT"/*/App_Config/Include/Aldevel/* "$SITE/App_Config/Include/Aldevel/"
+cp "$ROOT"/App_Config/Include/Aldevel/* "$ROOT"/*/App_Config/Include/Aldevel/* "$SITE/App_Config/Include/Aldevel/"
 
 export MONO_IOMAP=all
 cd "$RUN"
-nohup mono "$SITE/bin/CloudPlatform.exe" 127.0.0.1 "$CLOUD_PORT" >cloud.log 2>&1 &
+nohup mono "$SITE/bin/CloudPlatform.exe" 127.0.0.1 "$CLOUD_PORT" "$ORGANIZATION" >cloud.log 2>&1 &
 echo $! >cloud.pid
 nohup fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FASTCGI_PORT >fastcgi.log 2>&1 &
 echo $! >fastcgi.pid
@@ -56,7 +59,7 @@ nginx -p "$RUN" -c "$RUN/nginx.conf"
 
 # The first request starts the host (config load, initialize).
 for _ in $(seq 1 120); do
-  if [ "$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$SITE_PORT/host.aspx")" = 200 ]; then
+  if [ "$(curl -s -m 10 -o /dev/null -w '%{http_code}' "http://127.0.0.1:$SITE_PORT/host.aspx")" = 200 ]; then
     echo "Site: http://127.0.0.1:$SITE_PORT/host.aspx  cloud replacement: http://127.0.0.1:$CLOUD_PORT/"
     exit 0
   fi

@@ -7,8 +7,6 @@ using Aldevel.SearchProvider.Analytics.Documents;
 using Aldevel.SearchProvider.ContentSearch;
 using Aldevel.SearchProvider.Documents;
 using Aldevel.SearchProvider.Documents.BinaryDataPropertiesWriter;
-using Aldevel.SearchProvider.Documents.BinaryDataPropertiesWriter.ExtractBinaryAttachments;
-using Aldevel.SearchProvider.Documents.BinaryDataPropertiesWriter.ExtractBinaryContents;
 using Aldevel.SearchProvider.FieldConfiguration;
 using Aldevel.SearchProvider.FieldReaders;
 using Sitecore.ContentSearch;

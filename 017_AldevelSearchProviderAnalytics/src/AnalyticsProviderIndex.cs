@@ -9,7 +9,6 @@ using Aldevel.Framework.Pipelines;
 using Aldevel.SearchProvider.Analytics.Fields;
 using Aldevel.SearchProvider.Analytics.Pipelines;
 using Aldevel.SearchProvider.ContentSearch;
-using Aldevel.SearchProvider.Utilities;
 using Sitecore.ContentSearch;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Utils;

@@ -11,7 +11,7 @@ namespace Aldevel.Framework.Utils
     private const string BACKSLASH = "\\";
     private static readonly ILogger s_Logger = AldevelLogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
-    public static string EnsureTrailingBackSlash(string p_Path)
+    public static string EnsureTrailingBackSlash(this string p_Path)
     {
       Precondition.NotNull(p_Path, () => p_Path);
       

@@ -42,6 +42,16 @@ namespace Aldevel.Framework.Xml
       m_Elements = new List<string>();
     }
 
+    /// <summary>Constructs a path of the given element names, in order.</summary>
+    public XmlElementPath(params string[] p_ElementNames)
+      : this()
+    {
+      foreach (string elementName in p_ElementNames)
+      {
+        Add(elementName);
+      }
+    }
+
     /// <summary>Construct a new instance of <see cref="XmlElementPath"/> based on the information of another <see cref="XmlElementPath"/>.</summary>
     /// <param name="p_BaseXmlElementPath">The <see cref="XmlElementPath"/> to use in the construction of the new path.</param>
     public XmlElementPath(XmlElementPath p_BaseXmlElementPath)

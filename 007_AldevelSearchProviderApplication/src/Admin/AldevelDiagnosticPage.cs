@@ -9,7 +9,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Aldevel.AbstractLayer.FieldManagement;
-using Aldevel.AbstractLayer.FieldManagement.Internal;
 using Aldevel.CloudPlatformClientBase;
 using Aldevel.CloudPlatformClientBase.Communication;
 using Aldevel.Framework.Configuration;

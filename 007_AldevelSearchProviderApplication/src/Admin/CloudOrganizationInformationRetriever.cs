@@ -1,7 +1,7 @@
 using Aldevel.CloudPlatformClientBase;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Configuration;
-using Aldevel.SearchProvider.Applications.Admin.DiagnosticPackage.AldevelDiagnosticPageInfo;
+using static Aldevel.SearchProvider.Applications.Admin.DiagnosticPackage.AldevelDiagnosticPageInfo;
 using Aldevel.SearchProvider.Licensing;
 
 namespace Aldevel.SearchProvider.Applications.Admin

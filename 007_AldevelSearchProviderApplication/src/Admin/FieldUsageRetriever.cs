@@ -4,7 +4,7 @@ using System.Linq;
 using Aldevel.AbstractLayer.FieldManagement;
 using Aldevel.CloudPlatformClientBase;
 using Aldevel.Framework.CNL;
-using Aldevel.SearchProvider.Applications.Admin.DiagnosticPackage.AldevelDiagnosticPageInfo;
+using static Aldevel.SearchProvider.Applications.Admin.DiagnosticPackage.AldevelDiagnosticPageInfo;
 using Aldevel.SearchProvider.ContentSearch;
 using Aldevel.SearchProvider.Licensing;
 
@@ -96,7 +96,7 @@ namespace Aldevel.SearchProvider.Applications.Admin
 		{
 			// ToDictionary throws if two indexes share a name.
 			return m_AldevelIndexFetcher.GetAldevelSearchIndexes()
-				.ToDictionary( index => index.Name, index => p_FieldsHandlerUtilityFactory.GetCachedFieldsHandlerUtility( index ) );
+				.ToDictionary( index => index.Name, index => (IFieldsHandlerUtility) p_FieldsHandlerUtilityFactory.GetCachedFieldsHandlerUtility( index ) );
 		}
 	}
 }

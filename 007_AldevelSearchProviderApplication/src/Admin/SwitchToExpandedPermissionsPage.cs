@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Web.UI.WebControls;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Log;
-using Aldevel.SearchProvider.Applications.Extensions;
 using Aldevel.SearchProvider.ContentSearch;
 using Aldevel.SearchProvider.Utils.SecurityProviderConversion;
 using Sitecore.ContentSearch;

@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection;
 using System.Xml;
-using Aldevel.Framework.Attributes;
+using Aldevel.Framework.CNL;
 using Aldevel.Framework.Compatibility;
 using Aldevel.Framework.Configuration;
 using Aldevel.Framework.Events;

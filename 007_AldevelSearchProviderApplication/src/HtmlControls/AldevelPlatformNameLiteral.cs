@@ -1,6 +1,7 @@
 using System.Web.UI;
 using Aldevel.Framework.Compatibility;
 using Sitecore.Web.UI.HtmlControls;
+using Control = Sitecore.Web.UI.HtmlControls.Control;
 
 namespace Aldevel.SearchProvider.Applications.HtmlControls
 {

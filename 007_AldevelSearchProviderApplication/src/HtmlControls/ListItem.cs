@@ -1,5 +1,6 @@
 using System.Web.UI;
 using Sitecore.Web.UI.HtmlControls;
+using Control = Sitecore.Web.UI.HtmlControls.Control;
 
 namespace Aldevel.SearchProvider.Applications.HtmlControls
 {

@@ -1,6 +1,7 @@
 using System;
 using Aldevel.UI.Controls.Controls.Helpers;
 using Sitecore.Shell.Applications.ContentEditor;
+using Checkbox = Sitecore.Web.UI.HtmlControls.Checkbox;
 
 namespace Aldevel.UI.Controls.Controls
 {

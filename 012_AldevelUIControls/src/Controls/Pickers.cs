@@ -1,8 +1,3 @@
-using Aldevel.UI.Core.Facets;
-using Aldevel.UI.Core.UIPickers;
-using Aldevel.UI.Core.UIPickers.Content;
-using Sitecore.Shell.Applications.ContentEditor.Multilist;
-
 namespace Aldevel.UI.Controls.Controls
 {
     public class FacetFieldPickerField : FieldPickerField

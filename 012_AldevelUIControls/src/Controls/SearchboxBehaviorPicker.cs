@@ -103,12 +103,12 @@ namespace Aldevel.UI.Controls.Controls
                     // keep messages from failing when they are absent.
                     if (GetSearchAsYouTypePropertiesContainer() != null)
                     {
-                        SetSearchAsYouTypeSubControlsEditability(currentState.IsCurrentState(SearchBoxBehaviorState.Behavior.SearchAsYouType));
+                        SetSearchAsYouTypeSubControlsEditability(currentState.IsCurrentState(SearchBoxBehaviorState.Behavior.SearchAsYouTypeEnabled));
                     }
 
                     if (GetOmniboxPropertiesContainer() != null)
                     {
-                        SetOmniboxSubControlsEditability(currentState.IsCurrentState(SearchBoxBehaviorState.Behavior.Omnibox));
+                        SetOmniboxSubControlsEditability(currentState.IsCurrentState(SearchBoxBehaviorState.Behavior.OmniboxEnabled));
                     }
                 }
 
@@ -167,7 +167,7 @@ namespace Aldevel.UI.Controls.Controls
         {
             // All three radio buttons share RADIO_BUTTON_GROUP_NAME, so only one behaviour can be
             // selected at a time.
-            PageEditorPanel omniboxPanel = ControlBuilder.CreateAldevelRadioButton(p_State.IsCurrentState(SearchBoxBehaviorState.Behavior.Omnibox),
+            PageEditorPanel omniboxPanel = ControlBuilder.CreateAldevelRadioButton(p_State.IsCurrentState(SearchBoxBehaviorState.Behavior.OmniboxEnabled),
                                  Labels["Query suggestions"] + " " + Labels["(not available on mobile layouts)"],
                                  Labels["Enables the Omnibox component to show query suggestions below the search box while the user types a query."],
                                  GetID(OMNIBOX_RADIO_BUTTON_ID),
@@ -175,7 +175,7 @@ namespace Aldevel.UI.Controls.Controls
                                  OMNIBOX_RADIO_BUTTON_ID);
             p_GlobalContainer.Controls.Add(omniboxPanel);
 
-            PageEditorPanel searchAsYouTypePanel = ControlBuilder.CreateAldevelRadioButton(p_State.IsCurrentState(SearchBoxBehaviorState.Behavior.SearchAsYouType),
+            PageEditorPanel searchAsYouTypePanel = ControlBuilder.CreateAldevelRadioButton(p_State.IsCurrentState(SearchBoxBehaviorState.Behavior.SearchAsYouTypeEnabled),
                                  Labels["Search as you type"],
                                  Labels["Updates search results while users type a query."],
                                  GetID(SEARCH_AS_YOU_TYPE_RADIO_BUTTON_ID),
@@ -183,7 +183,7 @@ namespace Aldevel.UI.Controls.Controls
                                  SEARCH_AS_YOU_TYPE_RADIO_BUTTON_ID);
             p_GlobalContainer.Controls.Add(searchAsYouTypePanel);
 
-            PageEditorPanel noAutoCompletionPanel = ControlBuilder.CreateAldevelRadioButton(p_State.IsCurrentState(SearchBoxBehaviorState.Behavior.Disabled),
+            PageEditorPanel noAutoCompletionPanel = ControlBuilder.CreateAldevelRadioButton(p_State.IsCurrentState(SearchBoxBehaviorState.Behavior.NoSuggestions),
                                  Labels["No search box suggestions"],
                                  Labels["Disables the above functionalities"],
                                  GetID(NO_SUGGESTIONS_RADIO_BUTTON_ID),
@@ -202,7 +202,7 @@ namespace Aldevel.UI.Controls.Controls
             AddOmniboxCheckboxes(p_Container, p_State);
             // At this point the timeout input does not exist yet, so only the checkboxes are
             // affected here. The timeout input is enabled or disabled later, by HandleMessage.
-            SetOmniboxSubControlsEditability(p_State.IsCurrentState(SearchBoxBehaviorState.Behavior.Omnibox));
+            SetOmniboxSubControlsEditability(p_State.IsCurrentState(SearchBoxBehaviorState.Behavior.OmniboxEnabled));
 
             Sitecore.Web.UI.HtmlControls.Panel omniboxTimeoutPanel = CreateNumericalInputField(p_State.OmniboxTimeout.ToString(),
                                                                                          Labels["Omnibox timeout (ms)"],
@@ -307,28 +307,28 @@ namespace Aldevel.UI.Controls.Controls
             p_Container.Controls.Add(searchAsYouTypePanel);
             // Runs after the delay input is added so the lookup inside can find it and disable it
             // unless search as you type is selected.
-            SetSearchAsYouTypeSubControlsEditability(p_State.IsCurrentState(SearchBoxBehaviorState.Behavior.SearchAsYouType));
+            SetSearchAsYouTypeSubControlsEditability(p_State.IsCurrentState(SearchBoxBehaviorState.Behavior.SearchAsYouTypeEnabled));
 
             SheerResponse.Refresh(GetSearchAsYouTypePropertiesContainer());
         }
 
         private SearchBoxBehaviorState.Behavior GetCurrentRadioButtonState()
         {
-            SearchBoxBehaviorState.Behavior state = SearchBoxBehaviorState.Behavior.Disabled;
+            SearchBoxBehaviorState.Behavior state = SearchBoxBehaviorState.Behavior.NoSuggestions;
 
             if(GetOmniboxRadioButton() != null && GetOmniboxRadioButton().Checked)
             {
-                state = SearchBoxBehaviorState.Behavior.Omnibox;
+                state = SearchBoxBehaviorState.Behavior.OmniboxEnabled;
             }
 
-            if(state == SearchBoxBehaviorState.Behavior.Disabled)
+            if(state == SearchBoxBehaviorState.Behavior.NoSuggestions)
             {
                 // Checked only when the omnibox radio button is not checked, so query suggestions
                 // wins if both report checked. If neither is found or checked, the result stays
                 // Disabled.
                 if(GetSearchAsYouTypeRadioButton() != null && GetSearchAsYouTypeRadioButton().Checked)
                 {
-                    state = SearchBoxBehaviorState.Behavior.SearchAsYouType;
+                    state = SearchBoxBehaviorState.Behavior.SearchAsYouTypeEnabled;
                 }
             }
 

@@ -78,13 +78,13 @@ namespace Aldevel.UI.Controls.Controls
         {
             // The shared HashSet deduplicates by name across the whole recursion, which also stops
             // cycles in template inheritance. Items that share a name are kept only once.
-            IEnumerable<IItem> indexableAndParentTemplates = AddElementsToList(new List<IItem> { p_Indexable.Item }, m_ReferrerItemsFetcher.FetchGeneratingItemsByContentTemplate(p_Indexable.Item))
+            IEnumerable<IItem> indexableAndParentTemplates = AddElementsToList(new List<IItem> { p_Indexable.Item }, m_ReferrerItemsFetcher.FetchReferrerItems(p_Indexable).Select(referrer => referrer.Item))
                 .Where(item => p_ItemsAlreadyFetched.Add(item.Name));
 
             // The deferred query is forced to a list first, so the HashSet Add side effects run
             // only once before the base templates are walked.
             return AddElementsToList(indexableAndParentTemplates.ToList(), indexableAndParentTemplates.SelectMany(item =>
-            (from baseTemplateId in m_TemplateManager.GetTemplate(item.TemplateId).GetBaseTemplates().Select(temp => temp.ID.ToString())
+            (from baseTemplateId in m_TemplateManager.GetTemplate(item).GetBaseTemplates().Select(temp => temp.ID.ToString())
              select m_SitecoreContext.GetCurrentDatabase().GetItem(baseTemplateId) into templateItem
              where p_ItemsAlreadyFetched.Add(templateItem.Name)
              select FetchAllTemplateItemsForIndexable(new IndexableWrapper(templateItem.ToIndexable()), p_ItemsAlreadyFetched)).SelectMany(items => items)));

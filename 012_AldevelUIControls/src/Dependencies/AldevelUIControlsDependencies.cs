@@ -1,7 +1,5 @@
 using System.Web;
 using Aldevel.Framework.ContentSearch;
-using Aldevel.Framework.Controls;
-using Aldevel.Framework.Controls.Helpers;
 using Aldevel.Framework.Events;
 using Aldevel.Framework.Log;
 using Aldevel.Framework.Pipelines;

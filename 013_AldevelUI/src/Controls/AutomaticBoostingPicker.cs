@@ -156,7 +156,7 @@ namespace Aldevel.UI.Controls
 
       // Controls are built only on the first render; during Sheer events they are restored from
       // the page rather than created again.
-      if (!Context.ClientPage.IsEvent)
+      if (!Sitecore.Context.ClientPage.IsEvent)
       {
         // Without analytics the picker shows only a notice, and HandleMessage would then find no
         // checkbox.

@@ -1,6 +1,5 @@
 using Aldevel.Framework.CNL;
 using Sitecore.Web.UI.HtmlControls;
-using Sitecore.Web.UI.HtmlControls.Data;
 using System;
 
 namespace Aldevel.UI.Controls

@@ -10,12 +10,10 @@ using Aldevel.Framework.Templates;
 using Aldevel.Framework.Utils;
 using Aldevel.UI.Helpers;
 using Sitecore;
-using Sitecore.Mvc.Extensions;
 using Sitecore.Web.UI.HtmlControls;
 using Sitecore.Web.UI.Sheer;
 using Control=Sitecore.Web.UI.HtmlControls.Control;
 using HtmlControl=System.Web.UI.HtmlControls.HtmlControl;
-using Listbox=Sitecore.Web.UI.HtmlControls.Listbox;
 
 namespace Aldevel.UI.Controls
 {

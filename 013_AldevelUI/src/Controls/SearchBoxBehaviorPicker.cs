@@ -4,7 +4,6 @@ using Aldevel.SearchProvider.Licensing;
 using Aldevel.UI.State;
 using Sitecore.Shell.Applications.ContentEditor;
 using Sitecore.Web.UI.HtmlControls;
-using Sitecore.Web.UI.HtmlControls.Data;
 using Sitecore.Web.UI.Sheer;
 using System;
 using System.Linq;

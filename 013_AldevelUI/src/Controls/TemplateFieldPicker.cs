@@ -349,7 +349,7 @@ namespace Aldevel.UI.Controls
         {
             s_Logger.TraceEntering();
 
-            IEnumerable<ITemplate> templates = new TemplateManagerWrapper().GetTemplates(CurrentDatabase);
+            IEnumerable<Aldevel.Framework.Templates.ITemplate> templates = new TemplateManagerWrapper().GetTemplates(CurrentDatabase);
             var templateItems = new List<ListItem>(ConvertToListItems(templates));
 
             // The computed-fields entry is appended last here, but LoadTemplateList sorts by
@@ -391,7 +391,7 @@ namespace Aldevel.UI.Controls
         {
             s_Logger.TraceEntering();
 
-            ITemplate template = new TemplateManagerWrapper().GetTemplate(p_TemplateId, CurrentDatabase);
+            Aldevel.Framework.Templates.ITemplate template = new TemplateManagerWrapper().GetTemplate(p_TemplateId, CurrentDatabase);
             var fieldItems = ConvertToListItems(template.GetFields(false)).ToArray();
 
             s_Logger.TraceExiting();
@@ -503,7 +503,7 @@ namespace Aldevel.UI.Controls
                               }).ToArray();
         }
 
-        private IEnumerable<ListItem> ConvertToListItems(IEnumerable<ITemplate> p_Templates)
+        private IEnumerable<ListItem> ConvertToListItems(IEnumerable<Aldevel.Framework.Templates.ITemplate> p_Templates)
         {
             s_Logger.TraceEntering();
 
@@ -546,9 +546,9 @@ namespace Aldevel.UI.Controls
                 currentItem = CurrentDatabase.GetItem(itemId);
             }
 
-            if (currentItem == null && Context.Item != null)
+            if (currentItem == null && Sitecore.Context.Item != null)
             {
-                currentItem = new ItemWrapper(Context.Item);
+                currentItem = new ItemWrapper(Sitecore.Context.Item);
             }
 
             Sitecore.ContentSearch.IProviderSearchContext searchContext = null;

@@ -70,6 +70,24 @@ namespace Aldevel.UI.Controls
             return FetchAllTemplateItemsForIndexable(p_Indexable, new HashSet<string>());
         }
 
+        /// <summary>
+        /// The template and, through the items that refer to it, every template built on it; each
+        /// name is walked once.
+        /// </summary>
+        private IEnumerable<IItem> FetchAllTemplateItemsForIndexable(IIndexableWrapper p_Indexable, HashSet<string> p_VisitedNames)
+        {
+            var items = new List<IItem>();
+            if (m_TemplateManager.IsTemplate(p_Indexable.Item) && p_VisitedNames.Add(p_Indexable.Item.Name))
+            {
+                items.Add(p_Indexable.Item);
+                foreach (var referrer in m_ReferrerItemsFetcher.FetchReferrerItems(p_Indexable))
+                {
+                    AddElementsToList(items, FetchAllTemplateItemsForIndexable(referrer, p_VisitedNames));
+                }
+            }
+            return items;
+        }
+
         private List<T> AddElementsToList<T>(List<T> p_List, IEnumerable<T> p_Enumerable)
         {
             p_List.AddRange(p_Enumerable);

@@ -8,7 +8,6 @@ using Sitecore.ContentSearch;
 using System;
 using Sitecore.Data;
 using Sitecore.Data.Items;
-using Aldevel.Framework.Web;
 
 namespace Aldevel.UI.Rest
 {

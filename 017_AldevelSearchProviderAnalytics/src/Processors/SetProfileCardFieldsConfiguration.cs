@@ -15,7 +15,6 @@ using Aldevel.Framework.Processor;
 using Aldevel.Framework.Utils;
 using Aldevel.SearchProvider.ContentSearch;
 using Aldevel.SearchProvider.Documents;
-using Aldevel.SearchProvider.Utilities;
 
 namespace Aldevel.SearchProvider.Analytics.Processors
 {

@@ -5,6 +5,9 @@ namespace Sitecore
     {
         public static string GetString(string value) => value ?? string.Empty;
 
+        /// <summary>The first of the values that is neither null nor empty, or an empty string.</summary>
+        public static string GetString(params string[] values) => System.Array.Find(values, value => !string.IsNullOrEmpty(value)) ?? string.Empty;
+
         /// <summary>The part of the value before the last separator, or the value itself when it has none.</summary>
         public static string GetLongestPrefix(string value, char separator) => value.LastIndexOf(separator) < 0 ? value : value.Substring(0, value.LastIndexOf(separator));
 

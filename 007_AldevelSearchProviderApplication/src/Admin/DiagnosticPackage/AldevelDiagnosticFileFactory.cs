@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq.Expressions;
+using Aldevel.Framework.CNL;
 using Aldevel.Framework.Extensions;
 using Aldevel.Framework.Files;
 using Aldevel.Framework.Utils;

@@ -293,6 +293,13 @@ namespace Aldevel.SearchProvider.Applications.Admin.DiagnosticPackage
             public string OrganizationId { get; set; }
         }
 
+        public class DocumentUsageViewModel
+        {
+            public long NumberOfOrganizationDocuments { get; set; }
+
+            public int MaximumNumberOfOrganizationDocuments { get; set; }
+        }
+
         public class FieldUsageViewModel
         {
             public int NumberOfInstanceFields { get; set; }

@@ -25,7 +25,6 @@ using Aldevel.SearchProvider.Licensing;
 using Aldevel.SearchProvider.Licensing.Exceptions;
 using Sitecore.ContentSearch.Utilities;
 using Sitecore.Web.UI.HtmlControls;
-using Sitecore.Web.UI.WizardForms;
 using ListItem = Sitecore.Web.UI.HtmlControls.ListItem;
 
 namespace Aldevel.SearchProvider.Applications.Shell.Controls
@@ -261,12 +260,12 @@ namespace Aldevel.SearchProvider.Applications.Shell.Controls
         }
         else
         {
-          // If neither radio button is checked, Invalid is sent as is and the platform is left to
+          // If neither radio button is checked, Unknown is sent as is and the platform is left to
           // reject it.
-          var type = CloudOrganizationType.Invalid;
+          var type = CloudOrganizationType.Unknown;
           if (OnPremiseFreeRadioButton.Checked)
           {
-            type = CloudOrganizationType.OnPremiseFree;
+            type = CloudOrganizationType.OnPremiseFreeEdition;
           }
           else if (CloudTrialRadioButton.Checked)
           {

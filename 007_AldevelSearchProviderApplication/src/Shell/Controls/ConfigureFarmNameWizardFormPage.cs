@@ -3,7 +3,6 @@ using Aldevel.Framework;
 using Aldevel.Framework.Compatibility;
 using Aldevel.Framework.Utils;
 using Aldevel.SearchProvider.Applications.Configuration;
-using Aldevel.SearchProvider.Applications.Shell.Controls.Utilities;
 using Sitecore.Web.UI.HtmlControls;
 using Sitecore.Web.UI.XmlControls;
 

@@ -54,7 +54,7 @@ namespace Aldevel.SearchProvider.Applications.Shell.Controls
         /// <summary>
         /// Starts at None so that the support plan panel stays hidden if no licence is ever loaded.
         /// </summary>
-        private LicenseSupportPlanStatus m_SupportPlanStatus = LicenseSupportPlanStatus.None;
+        private LicenseSupportPlanStatus m_SupportPlanStatus = LicenseSupportPlanStatus.Nonexistent;
 
         protected Border InvalidLicensePanel;
         protected Literal InvalidLicenseLiteral;
@@ -231,7 +231,7 @@ namespace Aldevel.SearchProvider.Applications.Shell.Controls
             if (m_License != null)
             {
                 m_SupportPlanStatus = m_License.GetLicenseSupportPlanStatus();
-                m_HasSupportPlan = m_SupportPlanStatus != LicenseSupportPlanStatus.None;
+                m_HasSupportPlan = m_SupportPlanStatus != LicenseSupportPlanStatus.Nonexistent;
                 // An expired plan still counts as having a plan, which keeps the expiry panel
                 // visible, but it is not valid for feature display.
                 m_HasValidSupportPlan = m_HasSupportPlan && m_SupportPlanStatus != LicenseSupportPlanStatus.Expired;
@@ -328,7 +328,7 @@ namespace Aldevel.SearchProvider.Applications.Shell.Controls
 
                 switch (m_SupportPlanStatus)
                 {
-                    case LicenseSupportPlanStatus.Valid:
+                    case LicenseSupportPlanStatus.Active:
                         message = "Still valid for";
                         break;
 

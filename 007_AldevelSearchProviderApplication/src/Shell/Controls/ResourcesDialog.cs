@@ -87,7 +87,7 @@ namespace Aldevel.SearchProvider.Applications.Shell.Controls
                 // An unknown status is treated like a valid plan, so the support link and phone
                 // number are shown.
                 hasValidSupportPlan = supportPlanStatus == LicenseSupportPlanStatus.Unknown ||
-                                      supportPlanStatus == LicenseSupportPlanStatus.Valid;
+                                      supportPlanStatus == LicenseSupportPlanStatus.Active;
             }
             catch (Exception exception)
             {

@@ -3,7 +3,6 @@ using Aldevel.Framework.Configuration;
 using Aldevel.Framework.Databases;
 using Aldevel.Framework.Utils;
 using Sitecore.Diagnostics;
-using Sitecore.Shell.Web.UI;
 using Sitecore.Web;
 using Sitecore.Web.UI.HtmlControls;
 

@@ -17,7 +17,6 @@ namespace Aldevel.UI.Mvc.Models
     using Aldevel.UI.Expressions;
     using Aldevel.UI.Extensions;
     using Aldevel.UI.Helpers;
-    using Aldevel.UI.Retriever;
     using Aldevel.UI.Rules;
     using Sitecore.ContentSearch;
     using Sitecore.Mvc.Presentation;

@@ -35,7 +35,7 @@ namespace Aldevel.UI.Mvc.Models
         /// live request; the other overloads let tests pass their own context and collaborators.
         /// </summary>
         public AnalyticsModel()
-            : this(new HttpContextWrapper(HttpContext.Current), new SiteContextFactoryWrapper(), new HttpRequestUserAgentResolver(), new SitecoreContextDatabaseProvider())
+            : this(new HttpContextWrapper(System.Web.HttpContext.Current), new SiteContextFactoryWrapper(), new HttpRequestUserAgentResolver(), new SitecoreContextDatabaseProvider())
         {
         }
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
 using Aldevel.Analytics;
-using Aldevel.AbstractLayer.Models;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Items;
 using Aldevel.Framework.Log;
@@ -273,9 +272,9 @@ namespace Aldevel.UI.Mvc.Models
         {
             if (!string.IsNullOrEmpty(p_FieldName))
             {
-                // The raw flag is passed for every field this model translates. Empty names stay
+                // Every field this model translates is asked for in its raw form, without the query prefix. Empty names stay
                 // empty, so validation can detect them.
-                return ToAldevelFieldName(p_FieldName, isRaw: true);
+                return ToAldevelFieldName(p_FieldName, false);
             }
             return "";
         }

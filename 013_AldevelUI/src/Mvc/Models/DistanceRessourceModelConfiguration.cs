@@ -1,6 +1,5 @@
 using System;
 using Aldevel.AbstractLayer.FieldManagement;
-using Aldevel.AbstractLayer.Models;
 using Aldevel.Analytics;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Configuration;

@@ -1,4 +1,5 @@
 using Aldevel.Framework;
+using Aldevel.Framework.CNL;
 using System;
 using System.Text.RegularExpressions;
 

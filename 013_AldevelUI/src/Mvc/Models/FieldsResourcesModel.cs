@@ -2,7 +2,6 @@ using Aldevel.AbstractLayer.FieldManagement;
 using Aldevel.Framework;
 using Aldevel.Framework.Configuration;
 using Aldevel.Framework.CNL;
-using Aldevel.Framework.DependencyInjection;
 using Aldevel.Framework.Fields;
 using Aldevel.Framework.Log;
 using Aldevel.Framework.Renderings;

@@ -2,12 +2,10 @@ using Aldevel.Framework.Databases;
 using Aldevel.Framework.Renderings;
 using Aldevel.SearchProvider.Licensing;
 using Aldevel.UI.Helpers;
-using Aldevel.UI.Mvc.Models.Menus;
 using Aldevel.UI.Parameters;
 using Sitecore.Mvc.Presentation;
 using System;
 using Aldevel.Framework.Configuration;
-using Aldevel.UI.Constants;
 
 namespace Aldevel.UI.Mvc.Models
 {

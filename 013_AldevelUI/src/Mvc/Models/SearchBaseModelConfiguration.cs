@@ -3,7 +3,6 @@ using Aldevel.Framework;
 using Aldevel.UI.Analytics;
 using Aldevel.UI.Expressions;
 using Aldevel.UI.Helpers;
-using Aldevel.SearchProvider.Helpers.ExtensionMethods;
 using Aldevel.Framework.CNL;
 
 namespace Aldevel.UI.Mvc.Models

@@ -1,17 +1,12 @@
 using System;
 using System.Collections.Generic;
-using Aldevel.Framework.Preferences;
 using Aldevel.Framework.Utils;
-using Aldevel.Framework.Utils.ExtensionMethods;
-using Aldevel.SearchProvider.Helpers.ExtensionMethods;
 using Aldevel.UI.Helpers;
 using Aldevel.UI.Mvc.Models.Resolvers;
 using Aldevel.Framework;
 using Aldevel.Framework.Items;
 using Aldevel.SearchProviderBase;
-using Aldevel.SearchProvider.Helpers.Preferences;
 using Aldevel.Framework.CNL;
-using Aldevel.Framework.Interpretors;
 
 namespace Aldevel.UI.Mvc.Models
 {

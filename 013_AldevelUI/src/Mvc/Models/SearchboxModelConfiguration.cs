@@ -8,11 +8,11 @@ using Aldevel.UI.Helpers;
 using Aldevel.UI.Mvc.Models.Resolvers;
 using Aldevel.SearchProvider.ContentSearch;
 using Aldevel.Framework.Configuration;
-using Aldevel.SearchProvider.Helpers.ExtensionMethods;
 using Aldevel.Framework.CNL;
 using Aldevel.Framework.Security;
 using Aldevel.Framework.Sites;
 using Aldevel.Framework.Utils;
+using Aldevel.Framework.Renderings;
 
 namespace Aldevel.UI.Mvc.Models
 {

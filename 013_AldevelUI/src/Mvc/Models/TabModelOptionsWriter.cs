@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using Aldevel.Framework.Log;
 using System.Linq;
 
-using Aldevel.Framework.Renderings.ExtensionMethods;
-using Aldevel.Framework.Utils.ExtensionMethods;
-using Aldevel.SearchProvider.Helpers.ExtensionMethods;
 using Aldevel.Framework;
 using System;
 

@@ -6,7 +6,6 @@ using Aldevel.Analytics;
 using Aldevel.Framework;
 using Aldevel.Framework.Log;
 using Aldevel.Framework.Renderings;
-using Aldevel.Framework.Utils.ExtensionMethods;
 using Aldevel.UI.Expressions;
 using Aldevel.UI.Mvc.Models.Resolvers;
 using Aldevel.UI.State;

@@ -1,7 +1,6 @@
 namespace Aldevel.UI.Rules.Conditions {
   using Aldevel.Framework.CNL;
   using Aldevel.Framework.Log;
-  using Aldevel.Framework.ServiceLocation;
   using Aldevel.SearchProvider.LinqBase;
   using Aldevel.UI.Helpers;
   using System;

@@ -3,7 +3,6 @@ namespace Aldevel.UI.Rules.Conditions {
   using Aldevel.Framework.Fields;
   using Aldevel.Framework.Items;
   using Aldevel.Framework.Log;
-  using Aldevel.Framework.ServiceLocation;
   using Aldevel.SearchProvider;
   using Aldevel.SearchProvider.LinqBase;
   using Aldevel.UI.Helpers;

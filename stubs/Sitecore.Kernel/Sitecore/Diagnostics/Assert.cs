@@ -41,6 +41,13 @@ namespace Sitecore.Diagnostics
             }
         }
 
+        public static void HasAccess(bool accessAllowed, string message)
+        {
+            if (!accessAllowed) {
+                throw new UnauthorizedAccessException(message);
+            }
+        }
+
         public static void IsTrue(bool condition, string message)
         {
             if (!condition) {

@@ -24,6 +24,8 @@ namespace Sitecore.Sites
 
         public string TargetHostName => SiteInfo.TargetHostName;
 
+        public string LoginPage => SiteInfo["loginPage"];
+
         public Database Database => SiteInfo.Database == "" ? null : Factory.GetDatabase(SiteInfo.Database);
 
         public Database ContentDatabase => SiteInfo.ContentDatabase == "" ? Database : Factory.GetDatabase(SiteInfo.ContentDatabase);

@@ -10,7 +10,6 @@ using Aldevel.Framework.Log;
 using Aldevel.Framework.Pipelines;
 using Aldevel.SearchProvider.Licensing;
 using Aldevel.UI.Analytics;
-using Aldevel.UI.Analytics.Conditions;
 using Sitecore.Diagnostics;
 using Sitecore.Rules;
 using Sitecore.Rules.Conditions;

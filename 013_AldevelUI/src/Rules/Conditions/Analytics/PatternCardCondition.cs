@@ -7,7 +7,6 @@ using Aldevel.Framework.Conversion;
 using Aldevel.Framework.Log;
 using Aldevel.Framework.Utils;
 using Aldevel.SearchProvider.Licensing;
-using Aldevel.UI.Analytics.Conditions;
 using Sitecore.Diagnostics;
 using Sitecore.Rules;
 using Sitecore.Rules.Conditions;

@@ -25,7 +25,7 @@ namespace Aldevel.UI.Rules.Conditions.Items
             // argument. The field value is computed now, while the expression is built, and stored
             // in the tree as a constant, so later changes to FieldName do not reach an expression
             // that already exists.
-            return Expression.Call(typeof(SearchResultItemExtensions), "GetNumericalFieldValue", new []{p_Context.ParameterType }, new[] { p_Context.ParameterExpression, Expression.Constant(itemHelper.GetFieldValueOnItem(FieldName, "value")) });
+            return Expression.Call(typeof(SearchResultItemExtensions), "GetNumericalFieldValue", new []{p_Context.ParameterType }, new Expression[] { p_Context.ParameterExpression, Expression.Constant(itemHelper.GetFieldValueOnItem(FieldName, "value")) });
         }
     }
 }

@@ -28,5 +28,7 @@ namespace Sitecore.Analytics.Model
     public int VisitPageCount { get; set; }
 
     public Guid? LocationId { get; set; }
+
+    public byte[] Ip { get; set; }
   }
 }

@@ -3,6 +3,7 @@ using System.Linq.Expressions;
 using Sitecore.Data;
 using Sitecore.Rules;
 using Sitecore.Rules.Conditions.FieldConditions;
+using Sitecore.Rules.Conditions.ItemConditions;
 
 namespace Aldevel.UI.Rules.Conditions.Wrappers.Items
 {
@@ -14,6 +15,15 @@ namespace Aldevel.UI.Rules.Conditions.Wrappers.Items
     public partial class ItemIdConditionWrapper<T> : WhenFieldWrapper<T>
         where T : RuleContext
     {
+        /// <summary>
+        /// Initialize a new instance of the <see cref="ItemIdConditionWrapper{T}"/> class: the item ID
+        /// is compared with the indexed "_id" field.
+        /// </summary>
+        /// <param name="p_Condition">The <see cref="Sitecore"/> condition that will be wrapped.</param>
+        public ItemIdConditionWrapper(ItemIdCondition<T> p_Condition) : base(new WhenField<T> { FieldName = "_id", OperatorId = p_Condition.OperatorId, Value = p_Condition.Value })
+        {
+        }
+
         /// <summary>
         /// Get the expression of the constant that will be compared with the field.
         /// </summary>

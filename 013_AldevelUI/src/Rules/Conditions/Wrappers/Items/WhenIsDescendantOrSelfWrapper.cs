@@ -22,6 +22,16 @@ namespace Aldevel.UI.Rules.Conditions.Wrappers.Items
         private readonly WhenIsDescendantOrSelf<T> m_Condition;
 
         /// <summary>
+        /// Initialize a new instance of the <see cref="WhenIsDescendantOrSelfWrapper{T}"/> class.
+        /// </summary>
+        /// <param name="p_Condition">The <see cref="Sitecore"/> condition that will be wrapped.</param>
+        public WhenIsDescendantOrSelfWrapper(WhenIsDescendantOrSelf<T> p_Condition) : base(p_Condition)
+        {
+            m_Logger = AldevelLogManager.GetLogger(typeof(WhenIsDescendantOrSelfWrapper<T>));
+            m_Condition = p_Condition;
+        }
+
+        /// <summary>
         /// Initialize a new instance of the <see cref="WhenIsDescendantOrSelfWrapper{T}"/> class.        
         /// </summary>
         /// <param name="p_Condition">The <see cref="Sitecore"/> condition that will be wrapped.</param>

@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web.Mvc;
+using Aldevel.AbstractLayer.FieldManagement;
+using Aldevel.Analytics;
+using Aldevel.Analytics.Events;
+using Aldevel.Framework.Caching;
+using Aldevel.Framework.Fields;
+using Aldevel.Framework.Fields.Config;
+using Aldevel.Framework.Pipelines;
+using Aldevel.Framework.Processor;
+using Aldevel.SearchProvider.Pipelines;
+using Aldevel.UI;
+using Aldevel.UI.Caches;
+using Aldevel.UI.Controllers;
+using Sitecore.Analytics.Data;
+using Sitecore.Pipelines;
+using Xunit;
+
+namespace Aldevel.Tests.LegacyUI
+{
+    public class LegacyUiTests
+    {
+        private class Fields : ICacheHandler<FieldConfig>, IFieldsCacheInitializer
+        {
+            private readonly Dictionary<string, FieldConfig> m_Fields = new Dictionary<string, FieldConfig>();
+
+            public void Initialize(ICacheHandler<FieldConfig> p_CacheHandler) => p_CacheHandler.Add(new[] {
+                new FieldConfig { SitecoreFieldName = "Price", FieldType = FieldType.Double },
+                new FieldConfig { SitecoreFieldName = "Published", FieldType = FieldType.Date },
+                new FieldConfig { SitecoreFieldName = "Title" } }, "index");
+
+            public void Add(IEnumerable<FieldConfig> p_Entries, string p_DataSourceName)
+            {
+                foreach (var entry in p_Entries) m_Fields[entry.SitecoreFieldName] = entry;
+            }
+
+            public IEnumerable<FieldConfig> Get(Func<string, FieldConfig, bool> p_Filter) => m_Fields.Where(pair => p_Filter(pair.Key, pair.Value)).Select(pair => pair.Value);
+
+            public bool IsDataSourceSet(string p_DataSourceName) => m_Fields.Count > 0;
+        }
+
+        private class Recorder : IEventTracker, IPipelineRunnerHandler
+        {
+            public readonly List<PipelineArgs> Runs = new List<PipelineArgs>();
+
+            public bool IsActive => true;
+
+            public void Track(PageEventData p_EventData) { }
+
+            public void RunPipeline(PipelineArgs p_Args) => Runs.Add(p_Args);
+
+            public void RunPipeline(PipelineArgs p_Args, string p_PipelineName) => Runs.Add(p_Args);
+
+            public void RunPipeline<T>(T p_Args, string p_PipelineName, IEnumerable<IProcessor<T>> p_Processors) where T : PipelineArgs => Runs.Add(p_Args);
+        }
+
+        [Fact]
+        public void FieldsController_AnswersTheNumericOrDateFieldsMatchingTheFilter()
+        {
+            var fields = new Fields();
+            var result = (JsonResult) new FieldsController(fields, fields).Default("P", p_IsNumberOrDate: true);
+
+            Assert.Equal(new[] { "Price", "Published" }, ((IEnumerable<FieldConfig>) result.Data).Select(field => field.SitecoreFieldName));
+        }
+
+        [Fact]
+        public void AnalyticsController_RunsTheAnalyticsPipelineForEachDocumentView()
+        {
+            var recorder = new Recorder();
+            new AnalyticsController(recorder, recorder, new AldevelFieldNameTranslator()).DocumentViews("v15", "[{\"documentUri\":\"a\"},{\"documentUri\":\"b\"}]");
+
+            Assert.Equal(new[] { "a", "b" }, recorder.Runs.Cast<AldevelAnalyticsPipelineArgs>().Select(args => ((DocumentViewEvent) args.AnalyticsData).DocumentUri));
+        }
+
+        [Fact]
+        public void ErrorReport_GroupsASubReportUnderItsTitleAndStaysValidWithWarningsOnly()
+        {
+            var rule = new ErrorReport();
+            rule.AddWarning("Unsupported condition");
+            var report = new ErrorReport();
+            report.AppendAsGroup("Rule 1", rule);
+            report.AppendAsGroup("Rule 2", new ErrorReport());
+
+            var group = Assert.IsType<ErrorReport.MessageGroup>(Assert.Single(report.Warnings));
+            Assert.Equal("Rule 1", group.Text);
+            Assert.Equal("Unsupported condition", Assert.Single(group.GroupMessages).Text);
+            Assert.True(report.IsValid);
+            Assert.False(report.HasErrors);
+        }
+    }
+}
