@@ -14,6 +14,7 @@ using Aldevel.SearchProvider.Pipelines;
 using Aldevel.UI;
 using Aldevel.UI.Caches;
 using Aldevel.UI.Controllers;
+using Aldevel.Tests.UI;
 using Sitecore.Analytics.Data;
 using Sitecore.Pipelines;
 using Xunit;
@@ -41,20 +42,6 @@ namespace Aldevel.Tests.LegacyUI
             public bool IsDataSourceSet(string p_DataSourceName) => m_Fields.Count > 0;
         }
 
-        private class Recorder : IEventTracker, IPipelineRunnerHandler
-        {
-            public readonly List<PipelineArgs> Runs = new List<PipelineArgs>();
-
-            public bool IsActive => true;
-
-            public void Track(PageEventData p_EventData) { }
-
-            public void RunPipeline(PipelineArgs p_Args) => Runs.Add(p_Args);
-
-            public void RunPipeline(PipelineArgs p_Args, string p_PipelineName) => Runs.Add(p_Args);
-
-            public void RunPipeline<T>(T p_Args, string p_PipelineName, IEnumerable<IProcessor<T>> p_Processors) where T : PipelineArgs => Runs.Add(p_Args);
-        }
 
         [Fact]
         public void FieldsController_AnswersTheNumericOrDateFieldsMatchingTheFilter()
@@ -68,7 +55,7 @@ namespace Aldevel.Tests.LegacyUI
         [Fact]
         public void AnalyticsController_RunsTheAnalyticsPipelineForEachDocumentView()
         {
-            var recorder = new Recorder();
+            var recorder = new PipelineRecorder();
             new AnalyticsController(recorder, recorder, new AldevelFieldNameTranslator()).DocumentViews("v15", "[{\"documentUri\":\"a\"},{\"documentUri\":\"b\"}]");
 
             Assert.Equal(new[] { "a", "b" }, recorder.Runs.Cast<AldevelAnalyticsPipelineArgs>().Select(args => ((DocumentViewEvent) args.AnalyticsData).DocumentUri));

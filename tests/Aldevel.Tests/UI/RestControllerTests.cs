@@ -40,20 +40,6 @@ namespace Aldevel.Tests.UI
             public bool IsDataSourceSet(string p_DataSourceName) => m_Fields.Count > 0;
         }
 
-        private class Recorder : IEventTracker, IPipelineRunnerHandler
-        {
-            public readonly List<PipelineArgs> Runs = new List<PipelineArgs>();
-
-            public bool IsActive => true;
-
-            public void Track(PageEventData p_EventData) { }
-
-            public void RunPipeline(PipelineArgs p_Args) => Runs.Add(p_Args);
-
-            public void RunPipeline(PipelineArgs p_Args, string p_PipelineName) => Runs.Add(p_Args);
-
-            public void RunPipeline<T>(T p_Args, string p_PipelineName, IEnumerable<IProcessor<T>> p_Processors) where T : PipelineArgs => Runs.Add(p_Args);
-        }
 
         [Fact]
         public void FieldsController_AnswersTheMatchingFacetFieldsAsJson()
@@ -68,7 +54,7 @@ namespace Aldevel.Tests.UI
         [Fact]
         public void AnalyticsController_RunsTheAnalyticsPipelineForEachPostedEvent()
         {
-            var recorder = new Recorder();
+            var recorder = new PipelineRecorder();
             new AnalyticsController(recorder, recorder, new AldevelFieldNameTranslator()).Searches("v15", "[{\"queryText\":\"shoes\"},{\"queryText\":\"hats\"}]");
 
             Assert.Equal(new[] { "shoes", "hats" }, recorder.Runs.Cast<AldevelAnalyticsPipelineArgs>().Select(args => ((SearchEvent) args.AnalyticsData).QueryText));
