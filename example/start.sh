@@ -36,8 +36,8 @@ if ! command -v nginx >/dev/null || ! command -v fastcgi-mono-server4 >/dev/null
 fi
 
 stop
-# The site's bin and the plug-in's include configs are copied afresh at each start.
-rm -rf "$SITE/bin" "$SITE/App_Config/Include/Aldevel"
+# The site's bin, the plug-in's include configs and views are copied afresh at each start.
+rm -rf "$SITE/bin" "$SITE/App_Config/Include/Aldevel" "$SITE/Views" "$SITE/sitecore modules" "$SITE/layouts"
 mkdir -p "$RUN" "$SITE/bin" "$SITE/App_Config/Include/Aldevel"
 dotnet build "$ROOT/Aldevel.sln" -c Release -nologo -clp:ErrorsOnly -v q
 # The site's bin: every built assembly of the plug-in and the host stand-in (the tests' aside), and the plug-in's
@@ -46,6 +46,12 @@ find "$ROOT" -path "$ROOT/tests" -prune -o -path "$ROOT/.slots" -prune -o -path 
   | awk -F/ '!seen[$NF]++' | xargs -r cp -t "$SITE/bin"
 # The plug-in's include configs: those shipped at the root and by each part.
 cp "$ROOT"/App_Config/Include/Aldevel/* "$ROOT"/*/App_Config/Include/Aldevel/* "$SITE/App_Config/Include/Aldevel/"
+# The parts' views (Views/...), rendered by the host stand-in's MVC part.
+cp -r "$ROOT"/*/Views "$SITE/"
+# The parts' web pages and user controls (sitecore modules/Web/...), under the paths the code names.
+cp -r "$ROOT"/*/"sitecore modules" "$SITE/"
+# The legacy UI's user controls (layouts/...).
+cp -r "$ROOT"/*/layouts "$SITE/"
 
 export MONO_IOMAP=all
 cd "$RUN"

@@ -286,7 +286,7 @@ namespace CloudPlatform
 
     /// <summary>
     /// A query expression: keywords, quoted phrases, @field tests (==, =, &lt;&gt;, *=, ~=, %=, /=,
-    /// &lt;, &lt;=, &gt;, &gt;=, value lists and ranges), parentheses, NOT, AND, OR.
+    /// &lt;, &lt;=, &gt;, &gt;=, value lists and ranges), parentheses, NOT, AND, OR, $extensions(...).
     /// </summary>
     public class QueryExpression
     {
@@ -394,6 +394,17 @@ namespace CloudPlatform
                 if (m_Position < m_Text.Length && m_Text[m_Position] == ')')
                     m_Position++;
                 return result;
+            }
+            if (next == '$')
+            {
+                // A query extension such as $qrf(...) only ranks the results: it matches every document.
+                int depth = 0;
+                do
+                {
+                    depth += m_Text[m_Position] == '(' ? 1 : m_Text[m_Position] == ')' ? -1 : 0;
+                    m_Position++;
+                } while (m_Position < m_Text.Length && (depth > 0 || m_Text[m_Position - 1] != ')'));
+                return true;
             }
             if (next == '@')
                 return ParseFieldTest();

@@ -39,7 +39,7 @@ namespace Aldevel.Framework.Fields
 
     public override string GetIndexFieldName(string p_FieldName)
     {
-      return TranslateToAldevelFormat(p_FieldName);
+      return TranslateToAldevelFormat(p_FieldName, true);
     }
 
     public string TranslateToAldevelFormat(string p_SitecoreFieldName)
@@ -55,8 +55,9 @@ namespace Aldevel.Framework.Fields
       }
 
       string name = p_SitecoreFieldName.TrimStart('@');
+      // A platform field keeps the platform's own name (its case too).
       string translatedName = KeepsItsName(name)
-        ? name
+        ? (s_PlatformFieldNames.Value.TryGetValue(name, out string platformName) ? platformName : name)
         : FIELD_PREFIX + Escape(name) + (IsSourceSpecific(name) ? GetHashedSourceName() : "");
 
       return p_UsePrefix ? QUERY_PREFIX + translatedName : translatedName;

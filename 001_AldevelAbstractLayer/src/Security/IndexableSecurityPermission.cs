@@ -36,7 +36,7 @@ namespace Aldevel.AbstractLayer.Security
         /// <summary>The allow-access value, as the default-identity rule names it.</summary>
         Allow = AllowAccess,
 
-        /// <summary>The value that denies the right, where the permission sets builder reads it.</summary>
-        InheritBit = DenyAccess
+        /// <summary>A rule with no permission of its own (it inherits), which the permission sets builder skips.</summary>
+        InheritBit = NotSet
     }
 }

@@ -448,7 +448,7 @@ namespace Aldevel.SearchProvider.Applications.Admin
     {
       // The security section appears only for a cloud-only license with index permissions enabled
       // on at least one index. Otherwise it and its error label are hidden.
-      if (m_LicenseManager.GetLicenseInformation().IsCloudOnlyLicense && IsIndexPermissionsEnabled())
+      if (m_LicenseManager.IsLicenseValid() && m_LicenseManager.GetLicenseInformation().IsCloudOnlyLicense && IsIndexPermissionsEnabled())
       {
         try
         {

@@ -1,7 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System;
 using Aldevel.AbstractLayer.Communication.Queue;
 using Aldevel.AdminService;
@@ -11,7 +9,7 @@ using Aldevel.SearchProvider.ContentSearch;
 using Aldevel.Framework.Databases;
 using Aldevel.SearchProvider.Applications;
 using Aldevel.SearchProvider.Applications.Admin;
-using CloudPlatform;
+using Aldevel.Tests.Provider;
 using Sitecore.Configuration;
 using Xunit;
 
@@ -20,9 +18,11 @@ namespace Aldevel.Tests.Admin
     /// <summary>
     /// The diagnostic page's state verifiers, against the cloud replacement and the stand-in host.
     /// </summary>
-    public class StateVerifierTests
+    public class StateVerifierTests : IDisposable
     {
-        // A host config without the plug-in's include configs.
+        private readonly string m_PreviousRoot = Factory.SiteRoot;
+
+        // A host config without the plug-in's include configs; the one loaded before comes back on Dispose.
         public StateVerifierTests()
         {
             string root = Path.Combine(Path.GetTempPath(), "states-" + Path.GetRandomFileName());
@@ -31,34 +31,35 @@ namespace Aldevel.Tests.Admin
             Factory.Load(root);
         }
 
-        [Fact]
-        public void CloudStates_ReportEachComponent_AndAnUnprovisionedOrganizationFails()
+        public void Dispose()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint) listener.LocalEndpoint).Port;
-            listener.Stop();
-            var server = new Server("127.0.0.1", port);
-            Organization organization = server.Store.AddOrganization("stateorg", "State");
-            server.Start();
-            try
+            if (File.Exists(Path.Combine(m_PreviousRoot, "App_Config", "Sitecore.config")))
             {
-                var configuration = new CloudPlatformConfiguration { OrganizationId = "stateorg", CloudPlatformUri = server.BaseUri, IndexingEndpointUri = server.BaseUri };
-                configuration.SetUnencryptedApiKey("key-1234");
-                var verifier = new CloudStateVerifier(configuration);
+                Factory.Load(m_PreviousRoot);
+            }
+        }
 
-                var states = verifier.GetTestResults().ToList();
-                Assert.Equal(verifier.GetTestNames(), states.Select(state => state.ComponentName));
-                Assert.All(states, state => Assert.Equal(VerificationResponseStatus.Success, state.Status));
+        [Fact]
+        public void DiagnosticStates_ReportEachComponent_AgainstTheCloudReplacement_AndAnUnprovisionedOrganizationFails()
+        {
+            using (var host = new ProviderHost())
+            {
+                var wrapper = new StateVerifierWrapper(new SitecoreFactoryWrapper());
+                wrapper.Initialize();
+                wrapper.RefreshComponentStatesSection();
 
-                organization.Provisioned = false;
-                VerificationResponse organizationState = verifier.GetOrganizationStatusState(CloudStateVerifier.ORGANIZATION_STATUS);
+                var states = wrapper.GetVerificationResponses().ToDictionary(state => state.ComponentName);
+                Assert.Equal(new[] { StateVerifier.ALDEVEL_ENABLED, CommonStateVerifier.INDEX_CRAWLERS, PipelineVerifier.PIPELINES, CommonStateVerifier.REST_ENDPOINT, CloudStateVerifier.PLATFORM_STATUS,
+                    CloudStateVerifier.ORGANIZATION_STATUS, CloudStateVerifier.SOURCES_ENDPOINT, CommonStateVerifier.SITECORE_CONFIG }, states.Keys);
+                // This host registers no REST endpoint site; every other component is up.
+                Assert.Equal(VerificationResponseStatus.Failure, states[CommonStateVerifier.REST_ENDPOINT].Status);
+                Assert.All(states.Values.Where(state => state.ComponentName != CommonStateVerifier.REST_ENDPOINT), state => Assert.Equal(VerificationResponseStatus.Success, state.Status));
+
+                host.Organization.Provisioned = false;
+                wrapper.RefreshComponentStatesSection();
+                VerificationResponse organizationState = wrapper.GetVerificationResponses().Single(state => state.ComponentName == CloudStateVerifier.ORGANIZATION_STATUS);
                 Assert.Equal(VerificationResponseStatus.Failure, organizationState.Status);
                 Assert.Equal("The organization is not provisioned.", organizationState.Message);
-            }
-            finally
-            {
-                server.Stop();
             }
         }
 
@@ -84,10 +85,11 @@ namespace Aldevel.Tests.Admin
         }
 
         [Fact]
-        public void SearchServiceErrors_AreClassifiedByTheirMessages()
+        public void OnPremisesErrors_SearchServiceClassifiedByTheirMessages_AndAnUnreachableAdminServiceFails()
         {
             var searchService = new FailingSearchService();
-            var verifier = new OnPremiseStateVerifier(new AldevelIndexConfiguration { SearchServiceProvider = searchService }, new AdminServiceClientFactory(), new AldevelIndexFetcher(), new RabbitMqConnectionFactory("amqp://127.0.0.1"));
+            var adminService = new AdminServiceConfiguration { AdminServiceUri = "http://127.0.0.1:" + Rest.ProxyHttpHandlerTests.FreePort() + "/AdminService" };
+            var verifier = new OnPremiseStateVerifier(new AldevelIndexConfiguration { SearchServiceProvider = searchService, AdminServiceConfiguration = adminService }, new AdminServiceClientFactory(), new AldevelIndexFetcher(), new RabbitMqConnectionFactory("amqp://127.0.0.1"));
 
             searchService.Error = "Call returned SOAP fault UnknownService: AldevelSearchService";
             VerificationResponse unavailable = verifier.GetSearchServiceState(OnPremiseStateVerifier.SEARCH_SERVICE);
@@ -101,6 +103,12 @@ namespace Aldevel.Tests.Admin
             Assert.Equal(VerificationResponseStatus.Warning, notReady.Status);
             Assert.Equal(VerificationResponseStatus.Failure, other.Status);
             Assert.Equal("Timeout", other.Message);
+
+            // Nothing listens there (under Mono the SOAP binding can't even be built); the component is reported failed with its cause.
+            VerificationResponse adminServiceDown = verifier.GetAdminServiceState(OnPremiseStateVerifier.ADMIN_SERVICE);
+            Assert.Equal(VerificationResponseStatus.Failure, adminServiceDown.Status);
+            Assert.Equal(OnPremiseStateVerifier.ADMIN_SERVICE, adminServiceDown.ComponentName);
+            Assert.NotEmpty(adminServiceDown.ErrorDetails);
         }
     }
 }

@@ -1,26 +1,41 @@
+using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Linq;
+using System.Threading;
+using Aldevel.AbstractLayer.Communication.Index;
 using Aldevel.AbstractLayer.FieldManagement;
+using Aldevel.AbstractLayer.RepositoryItem;
+using Aldevel.AbstractLayer.Security;
 using Aldevel.CloudPlatformClient.Cache;
+using Aldevel.CloudPlatformClient.Communication;
+using Aldevel.CloudPlatformClient.Configuration;
 using Aldevel.CloudPlatformClient.Conversion;
 using Aldevel.CloudPlatformClient.DocumentManagement;
+using Aldevel.CloudPlatformClient.DocumentManagement.Permissions;
 using Aldevel.CloudPlatformClient.Exceptions;
 using Aldevel.CloudPlatformClient.FieldsManagement;
 using Aldevel.CloudPlatformClient.ThreadPool;
 using Aldevel.CloudPlatformClientBase;
 using Aldevel.CloudPlatformClientBase.CloudObjects;
 using Aldevel.CloudPlatformClientBase.CloudObjects.Indexables;
+using Aldevel.CloudPlatformClientBase.Communication;
 using Aldevel.CloudPlatformClientBase.FieldManagement;
 using Aldevel.CloudPlatformClientBase.Pipelines;
 using Aldevel.Framework;
+using Aldevel.Framework.Compression;
 using Aldevel.Framework.Configuration;
 using Aldevel.Framework.Connection;
 using Aldevel.Framework.Databases;
 using Aldevel.Framework.Exceptions;
+using Aldevel.Framework.Fields;
 using Aldevel.Framework.Fields.Config;
+using Aldevel.Framework.Items;
+using Aldevel.Framework.Rebuild;
 using Aldevel.Framework.Synchronization;
 using Aldevel.Framework.Utils;
+using Aldevel.SearchProvider;
+using Aldevel.SearchServiceProvider.Rest;
 using Sitecore.ContentSearch.Maintenance;
 using Sitecore.Data;
 using Xunit;
@@ -57,6 +72,17 @@ namespace Aldevel.Tests.Cloud
         private class OwnCache : IResourceCacheFactory
         {
             public IResourceCache GetResourceCache(ICloudPlatformClient p_Client) => new ResourceCache(p_Client);
+        }
+
+        /// <summary>The documents handler's thread pool, kept so that the test ends its workers (foreground threads), and its batcher, on the test's critical errors.</summary>
+        private class HandlerParts : IManagedThreadPoolFactory, IIndexableDocumentBatcherFactory
+        {
+            private readonly CloudPlatformClientTests m_Test;
+            public HandlerParts(CloudPlatformClientTests p_Test) => m_Test = p_Test;
+            public IManagedThreadPool Pool { get; private set; }
+            public IManagedThreadPool CreateManagedThreadPool(int p_Threads) => Pool = new ManagedThreadPoolFactory().CreateManagedThreadPool(p_Threads);
+            public IIndexableDocumentBatcher CreateIndexableDocumentBatcher(ICloudPlatformClient p_Client, Action<string> p_Sent)
+                => new IndexableDocumentBatcher(p_Client, p_Sent, new JsonSerializer(), new AldevelSettings(new SettingsWrapper()), new TickTimerFactory(), new CloudIndexableBatchFactory(), m_Test.m_CriticalErrors);
         }
 
         private CloudPlatformFieldsHandler CreateFieldsHandler(IndexFields p_Fields, int p_BatchSize)
@@ -120,6 +146,35 @@ namespace Aldevel.Tests.Cloud
         }
 
         [Fact]
+        public void DocumentsHandler_PushesAnItemsDocumentThatIsFound_ThenItsDelete()
+        {
+            // Outside a rebuild, a batch goes up once this pause has passed.
+            LoadHost("<setting name=\"Aldevel.Indexing.BatchTimeout\" value=\"00:00:00.100\" />");
+            m_Client.AddSource(new CloudSourceConfig { Name = "web", SourceType = "PUSH" });
+            var configuration = new AldevelIndexConfiguration();
+            var documents = new CloudIndexableDocumentFactory(new CompressedStreamHandler(), new PermissionsProviderFactory().CreateProvider(configuration.SecurityConfiguration, true),
+                new CloudSecurityMapper(), new AldevelIndexableItemHelper());
+            var parts = new HandlerParts(this);
+            var handler = new CloudPlatformDocumentsHandler(configuration, new AldevelFieldMap(), m_Client, documents, parts, new ThreadHandlerFactory(), new ThreadHandlerUtility(), new ThreadContextFactory(),
+                new AccountFactory(), new SearchQueryHelper(new RestEndpointConfigurationFactory()), new PollerFactory(), new AldevelSettings(new SettingsWrapper()), IndexCustodianProvider.GetInstance(),
+                new IndexDatabasePropertiesFactory(), parts, new RebuildStatusReporter(), m_CriticalErrors);
+            var item = new AldevelIndexableItem { Id = "doc://home", Title = "Home page", ModifiedDate = DateTime.UtcNow };
+            try
+            {
+                handler.AddDocument(item, "web", "doc://home");
+                Assert.True(SpinWait.SpinUntil(() => m_Client.GetDocumentCount() == 1, 10000));
+                Assert.Equal("Home page", (string) m_Organization.AllDocuments.Single()["title"]);
+
+                handler.DeleteDocument(item, "web", "doc://home", new AldevelFieldNameTranslator(), new RestEndpointConfigurationFactory());
+                Assert.True(SpinWait.SpinUntil(() => m_Client.GetDocumentCount() == 0, 10000));
+            }
+            finally
+            {
+                parts.Pool.CancelAllThreads();
+            }
+        }
+
+        [Fact]
         public void DocumentBatcher_AbortsABatchOverTheDocumentLimit_AndHoldsLaterBatchesBack()
         {
             m_Client.AddSource(new CloudSourceConfig { Name = "web", SourceType = "PUSH" });
@@ -137,6 +192,21 @@ namespace Aldevel.Tests.Cloud
             batcher.AddDocument("web", new CloudIndexableDocument { DocumentId = "doc://about", OrderingId = 2 }, new ThreadHandlerContext());
             Assert.Throws<BatchAbortedException>(() => batcher.ProcessUncommittedDocuments());
             Assert.Empty(m_Organization.AllDocuments);
+        }
+
+        [Fact]
+        public void Communication_AbortsTheRebuildStopOfAPausedOrganization()
+        {
+            var configuration = new AldevelIndexConfiguration { CloudPlatformConfiguration = new CloudPlatformConfiguration { OrganizationId = "testorg", CloudPlatformUri = m_Server.BaseUri, IndexingEndpointUri = m_Server.BaseUri } };
+            configuration.CloudPlatformConfiguration.SetUnencryptedApiKey("key-1234");
+            var factory = new CloudPlatformCommunicationFactory { CloudCommunicationConfiguration = new CloudCommunicationConfiguration() };
+            factory.Initialize(configuration, new AldevelFieldNameTranslator(new AldevelIndexNamesBuilder("web_index")), new FieldFetcherFactory(), new IndexDatabaseProperties(new PropertyStore(), new DatabasePropertiesWrapper(new DatabaseProperties())),
+                new AldevelFieldMap(), new UrlUtilities(), new IDatabaseWrapper[0]);
+            IIndexCommunication communication = factory.CreateCommunication();
+            m_Organization.Paused = true;
+
+            var exception = Assert.Throws<StopRebuildException>(() => communication.StopRebuild(new RebuildContext { SourceName = "web", IndexName = "web_index" }));
+            Assert.Contains("paused", exception.Message);
         }
 
         [Fact]

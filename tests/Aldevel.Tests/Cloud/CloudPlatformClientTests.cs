@@ -13,6 +13,7 @@ using Aldevel.Framework.Utils;
 using Aldevel.Framework.Utils.Rest;
 using CloudPlatform;
 using Sitecore.Configuration;
+using Sitecore.Data;
 using Xunit;
 
 namespace Aldevel.Tests.Cloud
@@ -25,17 +26,11 @@ namespace Aldevel.Tests.Cloud
         private readonly Server m_Server;
         private readonly Organization m_Organization;
         private readonly ICloudPlatformClient m_Client;
+        private readonly string m_PreviousRoot = Factory.SiteRoot;
 
         public CloudPlatformClientTests()
         {
-            // The HTTP client reads host settings: an empty host config serves when no test has loaded one.
-            if (!File.Exists(Path.Combine(Factory.SiteRoot, "App_Config", "Sitecore.config")))
-            {
-                string root = Path.Combine(Path.GetTempPath(), "cloud-" + Path.GetRandomFileName());
-                Directory.CreateDirectory(Path.Combine(root, "App_Config"));
-                File.WriteAllText(Path.Combine(root, "App_Config", "Sitecore.config"), "<sitecore><settings /></sitecore>");
-                Factory.Load(root);
-            }
+            LoadHost("");
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint) listener.LocalEndpoint).Port;
@@ -52,6 +47,20 @@ namespace Aldevel.Tests.Cloud
         public void Dispose()
         {
             m_Server.Stop();
+            if (File.Exists(Path.Combine(m_PreviousRoot, "App_Config", "Sitecore.config")))
+                Factory.Load(m_PreviousRoot);
+        }
+
+        /// <summary>A host config with the given settings and the plug-in's REST endpoint node, which the HTTP client and handlers read.</summary>
+        private static void LoadHost(string p_Settings)
+        {
+            string root = Path.Combine(Path.GetTempPath(), "cloud-" + Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(root, "App_Config"));
+            File.WriteAllText(Path.Combine(root, "App_Config", "Sitecore.config"), "<sitecore><settings>" + p_Settings + "</settings>"
+                + "<aldevel><restEndpointConfiguration type=\"Aldevel.Framework.Configuration.RestEndpointConfiguration, Aldevel.Framework\" /></aldevel></sitecore>");
+            Factory.Load(root);
+            if (!Database.GetDatabaseNames().Contains("core"))
+                new Database("core");
         }
 
         [Fact]

@@ -26,10 +26,13 @@ namespace Aldevel.Tests.Connector
     /// The web service as the crawler calls it, over a database built from a small data file, with the
     /// event handler registered by its include config.
     /// </summary>
-    public class SitecoreWebServiceTests
+    public class SitecoreWebServiceTests : IDisposable
     {
         private const string DATABASE = "cn_master";
+        private static readonly FieldInfo s_Membership = typeof(Membership).GetField("provider", BindingFlags.Static | BindingFlags.NonPublic);
         private readonly Database m_Database = new Database(DATABASE);
+        private readonly string m_PreviousRoot = Factory.SiteRoot;
+        private readonly object m_PreviousMembership = s_Membership.GetValue(null);
 
         public SitecoreWebServiceTests()
         {
@@ -45,7 +48,7 @@ namespace Aldevel.Tests.Connector
             // membership from the machine config only, so the test sets it as that config would.
             var provider = new DomainMembershipProvider();
             provider.Initialize("domains", new NameValueCollection());
-            typeof(Membership).GetField("provider", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, provider);
+            s_Membership.SetValue(null, provider);
 
             Func<string, string, string> field = (p_Name, p_Type) => "<item name=\"" + p_Name + "\" template=\"" + TemplateIDs.TemplateField + "\"><field name=\"Type\">" + p_Type + "</field></item>";
             File.WriteAllText(Path.Combine(root, "items.xml"), "<items><item name=\"sitecore\" template=\"" + TemplateIDs.Folder + "\"><item name=\"templates\" template=\"" + TemplateIDs.Folder + "\">"
@@ -57,6 +60,14 @@ namespace Aldevel.Tests.Connector
                 + "<item name=\"a\" id=\"{A1DE0000-0000-0000-0000-00000000000A}\" template=\"/sitecore/templates/Page\" /><item name=\"b\" id=\"{A1DE0000-0000-0000-0000-00000000000B}\" template=\"/sitecore/templates/Page\" />"
                 + "</item></item></item></items>");
             ItemDataFile.Load(m_Database, Path.Combine(root, "items.xml"));
+        }
+
+        /// <summary>The config, domains and membership provider in place before come back.</summary>
+        public void Dispose()
+        {
+            Factory.Load(m_PreviousRoot);
+            DomainManager.Reset();
+            s_Membership.SetValue(null, m_PreviousMembership);
         }
 
         private static SitecoreWebService CreateService(string p_Password)

@@ -70,7 +70,7 @@ namespace Aldevel.Tests.LegacyUI
             Sitecore.Context.ContentDatabase = null;
 
             Assert.Equal(new[] { "news", "price" }, rules.Select(rule => rule.Name));
-            Assert.Equal("(title==\"News\") (NOT (flang==\"fr\")) (fprice>3)", query);
+            Assert.Equal("(@title==\"News\") (NOT (@flang==\"fr\")) (@fprice>3)", query);
         }
 
         [Fact]
@@ -113,7 +113,8 @@ namespace Aldevel.Tests.LegacyUI
             Assert.False(otherArgs.ChromeData.Custom.ContainsKey(GetAldevelComponentChromeData.DEFER_REFRESH_KEY));
         }
 
-        private static Sitecore.ContentSearch.IProviderSearchContext SearchContext()
+        /// <summary>Loads an empty host config where no test has loaded one.</summary>
+        internal static void EnsureHostConfig()
         {
             if (!File.Exists(Path.Combine(Factory.SiteRoot, "App_Config", "Sitecore.config")))
             {
@@ -122,6 +123,11 @@ namespace Aldevel.Tests.LegacyUI
                 File.WriteAllText(Path.Combine(root, "App_Config", "Sitecore.config"), "<sitecore><settings /></sitecore>");
                 Factory.Load(root);
             }
+        }
+
+        private static Sitecore.ContentSearch.IProviderSearchContext SearchContext()
+        {
+            EnsureHostConfig();
             var index = new ProviderIndexBase("legacy_rules_index") { Configuration = new AldevelIndexConfiguration { FieldMap = new AldevelFieldMap(), IndexFieldStorageValueFormatter = new AldevelIndexFieldStorageValueFormatter() } };
             return new ProviderSearchContext(index, SearchSecurityOptions.DisableSecurityCheck, new Session());
         }

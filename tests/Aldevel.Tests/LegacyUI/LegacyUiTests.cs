@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Web;
+using System.Web.Hosting;
 using System.Web.Mvc;
 using Aldevel.AbstractLayer.FieldManagement;
 using Aldevel.Analytics;
@@ -14,9 +17,15 @@ using Aldevel.SearchProvider.Pipelines;
 using Aldevel.UI;
 using Aldevel.UI.Caches;
 using Aldevel.UI.Controllers;
+using Aldevel.UI.Mvc.Models;
+using Aldevel.UI.PipelineProcessors.PreprocessRequest;
 using Aldevel.Tests.UI;
 using Sitecore.Analytics.Data;
+using Sitecore.Data;
+using Sitecore.Data.Items;
+using Sitecore.Mvc.Presentation;
 using Sitecore.Pipelines;
+using Sitecore.Pipelines.PreprocessRequest;
 using Xunit;
 
 namespace Aldevel.Tests.LegacyUI
@@ -75,6 +84,57 @@ namespace Aldevel.Tests.LegacyUI
             Assert.Equal("Unsupported condition", Assert.Single(group.GroupMessages).Text);
             Assert.True(report.IsValid);
             Assert.False(report.HasErrors);
+        }
+
+        /// <summary>
+        /// Runs p_Action in a request to the page, as the web server starts it (with the application's virtual path, which Mono's
+        /// runtime reads from the domain's data), and restores both after.
+        /// </summary>
+        private static T InRequest<T>(string p_Page, string p_Query, Func<HttpContext, T> p_Action)
+        {
+            object virtualPath = AppDomain.CurrentDomain.GetData(".appVPath");
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            HttpContext.Current = new HttpContext(new SimpleWorkerRequest("/", Path.GetTempPath(), p_Page, p_Query, TextWriter.Null));
+            try
+            {
+                return p_Action(HttpContext.Current);
+            }
+            finally
+            {
+                HttpContext.Current = null;
+                AppDomain.CurrentDomain.SetData(".appVPath", virtualPath);
+            }
+        }
+
+        [Fact]
+        public void FacetModel_InitializedFromARendering_WritesItsJavaScriptOptions()
+        {
+            LegacyRulesTests.EnsureHostConfig();
+            var database = new Database("legacy-facet-" + Guid.NewGuid().ToString("N"));
+            Sitecore.Context.Item = database.AddItem(new Item(ID.NewID, "page", ID.NewID, ID.Null, database));
+            var rendering = new Rendering { Item = database.AddItem(new Item(ID.NewID, "facet", ID.NewID, ID.Null, database)) };
+            rendering.Properties["Parameters"] = "ItemId=color&FacetAllowedValues=red,blue&FacetSearchDelay=300";
+            var model = new FacetModel();
+
+            InRequest("page", "", p_Context => { model.Initialize(rendering); return model; });
+            string options = model.GetJavaScriptInitializationOptions();
+            Sitecore.Context.Item = null;
+
+            Assert.Equal("{\"color\" : {\"allowedValues\" : [\"red\" , \"blue\"],\"enableSettingsFacetState\" : false,\"preservePosition\" : false,"
+                + "\"facetSearchDelay\" : 300,\"facetSearchIgnoreAccents\" : false}}", options);
+        }
+
+        [Fact]
+        public void PreprocessRequest_RewritesParenthesesOfTheUrlOnly()
+        {
+            string Rewrite(string p_Query) => InRequest("search", p_Query, p_Context =>
+            {
+                new RewriteQueryStringProcessor().Process(new PreprocessRequestArgs(p_Context));
+                return p_Context.Request.Url.PathAndQuery;
+            });
+
+            Assert.Equal("/search?q=%28a%29+b", Rewrite("q=(a)+b"));
+            Assert.Equal("/search?q=a+b", Rewrite("q=a+b"));
         }
     }
 }

@@ -1,6 +1,15 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
+using System.Web;
+using System.Web.Security;
 using Aldevel.AbstractLayer.FieldManagement;
+using Aldevel.CloudPlatformClientBase.CloudObjects;
+using Aldevel.CloudPlatformClientBase.CloudObjects.Indexables;
+using Aldevel.CloudPlatformClientBase.Communication;
 using Aldevel.Framework.Configuration;
 using Aldevel.Framework.Conversion;
 using Aldevel.Framework.Databases;
@@ -10,12 +19,23 @@ using Aldevel.Framework.Security;
 using Aldevel.Framework.Sites;
 using Aldevel.Framework.Templates;
 using Aldevel.Framework.Utils;
+using Aldevel.Framework.Utils.Rest;
+using Aldevel.Search.Api.Proxy;
 using Aldevel.SearchProvider.LinqBase;
 using Aldevel.SearchProvider.LinqBase.Helper;
+using Aldevel.SearchProvider81u0;
+using Aldevel.Tests.Provider;
+using Aldevel.Tests.Rest;
+using Sitecore.Configuration;
+using Sitecore.ContentSearch;
 using Sitecore.ContentSearch.Linq;
 using Sitecore.ContentSearch.Linq.Common;
 using Sitecore.ContentSearch.SearchTypes;
+using Sitecore.ContentSearch.Security;
 using Xunit;
+using ProviderIndex = Aldevel.SearchProvider.ProviderIndex;
+using ProviderIndexBase = Aldevel.SearchProvider.ProviderIndexBase;
+using SearchContextFactory = Aldevel.SearchProvider.SearchContextFactory;
 
 namespace Aldevel.Tests.Linq
 {
@@ -27,7 +47,7 @@ namespace Aldevel.Tests.Linq
         // mapper the providers load by name from Aldevel.SearchProvider.Linq.
         private static AldevelCompositeQuery Map(IQueryable<SearchResultItem> p_Query)
         {
-            var translator = new PrefixTranslator();
+            var translator = new AldevelFieldNameTranslator();
             var parser = ExpressionParserProvider.Current.GetExpressionParser(typeof(SearchResultItem), typeof(SearchResultItem), translator);
             var configuration = new AldevelIndexConfiguration(new AldevelReflectionFactory(), new AuthenticationManagerWrapper(), new ConfigurationValueEncrypter(),
                 new SiteContextFactoryWrapper(), new AddComputedIndexFieldAccessor());
@@ -38,18 +58,75 @@ namespace Aldevel.Tests.Linq
         }
 
         [Fact]
-        public void LinqQuery_IsMappedToTheSearchQuery()
+        public void LinqQuery_ThroughTheIndexsSearchContext_IsSentToTheCloudAndMappedBack()
         {
-            var query = Map(Items.Where(item => item["title"] == "Home" && item.SysRowId > 3)
-                .OrderByDescending(item => item["size"]).Take(5).FacetOn(item => item["category"], 2));
+            string site = "http://127.0.0.1:" + ProxyHttpHandlerTests.FreePort() + "/";
+            using (var host = new ProviderHost("<serverUrl>" + site + "</serverUrl>"))
+            {
+                // Documents pushed to the cloud replacement by the plug-in's cloud client, as its documents handler sends a batch.
+                var index = host.Index;
+                var client = new CloudPlatformClientFactory().GetCloudPlatformClient(((AldevelIndexConfiguration) index.Configuration).CloudPlatformConfiguration);
+                var translator = (IFieldNameTranslator) index.FieldNameTranslator;
+                string source = index.IndexNamesBuilder.BuildSourceName();
+                client.AddSource(new CloudSourceConfig { Name = source, SourceType = "PUSH" });
+                var batch = new CloudIndexableBatch();
+                foreach (string[] document in new[] { new[] { "Alpha", "news", "1", "x" }, new[] { "Beta", "news", "3", "y" }, new[] { "Gamma", "news", "2", "y" }, new[] { "Delta", "blog", "4", "x" } })
+                {
+                    batch.AddOrUpdateDocument(new CloudIndexableDocument { DocumentId = "doc://" + document[0], Title = document[0], OrderingId = 1, Metadata =
+                        { [translator.TranslateToAldevelFormat("category")] = document[1], [translator.TranslateToAldevelFormat("rank")] = document[2], [translator.TranslateToAldevelFormat("kind")] = document[3] } });
+                }
+                FileUploadInfo upload = client.GetFileUploadInfo();
+                client.UploadFile(upload.UploadUri, Encoding.UTF8.GetBytes(new JsonSerializer().SerializeToString(batch)));
+                client.SendDocumentBatch(source, upload);
 
-            Assert.Equal("(ftitle==\"Home\") (fsysrowid>3)", query.Params.Expression);
-            Assert.Equal(5u, query.Params.NumberOfResults);
-            var sort = (FieldSortBy)Assert.Single(query.Params.SortByCriteria);
-            Assert.Equal("fsize", sort.FieldName);
-            Assert.Equal(SortByTypes.FieldDescending, sort.SortType);
-            Assert.Equal("fcategory", Assert.Single(query.Params.GroupByFields).FieldName);
-            Assert.Equal(2, query.Params.MinimumNumberOfFacetValueOccurrences);
+                // The site: the configured server URL, and its REST endpoint handing the call to the proxy as the user the call names.
+                var settings = Factory.GetConfigNode("settings");
+                foreach (var setting in new[] { "Aldevel.Url.UseServerUrlFromConfiguration=true", "Aldevel.Proxy.SearchApiUri=" + Settings.GetSetting("Aldevel.Cloud.PlatformEndpointUri"), "Aldevel.Proxy.ApiKey=key-1234" })
+                {
+                    var node = settings.OwnerDocument.CreateElement("setting");
+                    node.SetAttribute("name", setting.Split('=')[0]);
+                    node.SetAttribute("value", setting.Split('=')[1]);
+                    settings.AppendChild(node);
+                }
+                string sent = null;
+                var listener = new HttpListener();
+                listener.Prefixes.Add(site);
+                listener.Start();
+                Task.Run(() =>
+                {
+                    var call = listener.GetContext();
+                    sent = new StreamReader(call.Request.InputStream).ReadToEnd();
+                    string user = FormsAuthentication.Decrypt(call.Request.Cookies[FormsAuthentication.FormsCookieName].Value).Name;
+                    var context = new ProxyHttpHandlerTests.Context(call.Request.Url.Query, sent, call.Request.ContentType, user);
+                    new ProxyHttpHandler { OrganizationId = host.Organization.Id }.ProcessRequest(context);
+                    call.Response.StatusCode = context.Response.StatusCode;
+                    ((MemoryStream) context.Response.OutputStream).WriteTo(call.Response.OutputStream);
+                    call.Response.Close();
+                });
+                AppDomain.CurrentDomain.SetData(".appVPath", "/");
+
+                // The index as the program joins it to its base (with the configured index's crawlers), and a site developer's
+                // query through the search context.
+                var indexBase = new ProviderIndexBase(index.Name) { Crawlers = index.Crawlers };
+                var searchIndex = new ProviderIndex(indexBase, new SearchIndexSummary81u0(indexBase)) { Configuration = index.Configuration, PropertyStore = index.PropertyStore };
+                searchIndex.Initialize();
+                SearchResults<SearchResultItem> results;
+                using (var context = new SearchContextFactory().Create(searchIndex, indexBase, SearchSecurityOptions.DisableSecurityCheck))
+                {
+                    results = context.GetQueryable<SearchResultItem>().Where(item => item["category"] == "news")
+                        .OrderByDescending(item => item["rank"]).Take(2).FacetOn(item => item["kind"]).GetResults();
+                }
+                AppDomain.CurrentDomain.SetData(".appVPath", null);
+                listener.Stop();
+
+                var query = HttpUtility.ParseQueryString(sent);
+                Assert.Equal("(" + translator.TranslateToAldevelFormat("category", true) + "==\"news\")", query["q"]);
+                Assert.Equal(translator.TranslateToAldevelFormat("rank", true) + " descending", query["sortCriteria"]);
+                Assert.Equal("2", query["numberOfResults"]);
+                Assert.Equal(new[] { "Beta", "Gamma" }, results.Hits.Select(hit => hit.Document["title"]));
+                Assert.Equal(3, results.TotalSearchResults);
+                Assert.Equal(new[] { "y:2", "x:1" }, results.Facets.Categories.Single().Values.Select(value => value.Name + ":" + value.AggregateCount));
+            }
         }
 
         [Fact]
@@ -63,23 +140,6 @@ namespace Aldevel.Tests.Linq
         public void UnsupportedExpression_IsRefused()
         {
             Assert.Throws<NotSupportedException>(() => Map(Items.Where(item => item["title"].Trim() == "Home")));
-        }
-
-        // Stands in for the index's field name translator (AldevelFieldNameTranslator, not in the build yet):
-        // index field names are the host's names prefixed by "f".
-        private class PrefixTranslator : FieldNameTranslator, IFieldNameTranslator
-        {
-            public IIndexNamesBuilder IndexNamesBuilder { get; set; }
-
-            public IAldevelFieldMap FieldMap { get; set; }
-
-            public override string GetIndexFieldName(string p_FieldName) => TranslateToAldevelFormat(p_FieldName);
-
-            public string TranslateToAldevelFormat(string p_SitecoreFieldName) => TranslateToAldevelFormat(p_SitecoreFieldName, true);
-
-            public string TranslateToAldevelFormat(string p_SitecoreFieldName, bool p_UsePrefix) => (p_UsePrefix ? "f" : "") + p_SitecoreFieldName.ToLowerInvariant();
-
-            public string TranslateToSitecoreFormat(string p_AldevelFieldName) => p_AldevelFieldName.Substring(1);
         }
     }
 }

@@ -1,8 +1,8 @@
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using Aldevel.Framework.Configuration;
+using Aldevel.Framework.Connection;
 using Aldevel.Framework.Exceptions;
 using Aldevel.SearchProvider.Licensing;
 using Aldevel.SearchProvider.Licensing.Exceptions;
@@ -27,11 +27,8 @@ namespace Aldevel.Tests.Provider
                 File.WriteAllText(Path.Combine(root, "App_Config", "Sitecore.config"), "<sitecore><settings /></sitecore>");
                 Factory.Load(root);
             }
-            // The critical error handler keeps its state in the database properties.
-            if (!Sitecore.Data.Database.GetDatabaseNames().Contains("core"))
-            {
-                new Sitecore.Data.Database("core");
-            }
+            // The process-wide critical error handler starts with no error, as after a restart.
+            CriticalExceptionHandler.Instance.ResetDelay();
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint) listener.LocalEndpoint).Port;
@@ -54,6 +51,7 @@ namespace Aldevel.Tests.Provider
             }
             finally
             {
+                CriticalExceptionHandler.Instance.ResetDelay();
                 server.Stop();
             }
         }

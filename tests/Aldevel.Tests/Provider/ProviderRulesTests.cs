@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml;
+using Aldevel.Framework.Configuration;
 using Aldevel.Framework.Databases;
+using Aldevel.Framework.Fields;
 using Aldevel.Framework.Items;
 using Aldevel.Framework.Templates;
 using Aldevel.SearchProvider;
@@ -71,6 +73,26 @@ namespace Aldevel.Tests.Provider
             map.RemoveFieldByFieldName(Node("<fieldType fieldName='summary' />"));
             Assert.False(map.GetAldevelFieldConfiguration("title").IsFacet);
             Assert.Null(map.GetAldevelFieldConfiguration("summary"));
+        }
+
+        [Fact]
+        public void FieldNameTranslator_EscapesAndSuffixesSourceFields_KeepsPlatformAndExternalNames_AndTranslatesBack()
+        {
+            var names = new AldevelIndexNamesBuilder("web_index");
+            names.SetSourceName("web source");
+            string hash = names.BuildHashedSourceName();
+            var map = new AldevelFieldMapBase();
+            map.AddExternalField(Node("<externalField fieldName='summary' fieldTypeName='string' />"));
+            var translator = new AldevelFieldNameTranslator(names);
+
+            Assert.Equal("fmyx20box78x2exe9xu0142" + hash, translator.TranslateToAldevelFormat("My Box.\u00e9\u0142"));
+            Assert.Equal("@fmyx20box78x2exe9xu0142" + hash, translator.TranslateToAldevelFormat("@My Box.\u00e9\u0142", true));
+            Assert.Equal("my box.\u00e9\u0142", translator.TranslateToSitecoreFormat("@fmyx20box78x2exe9xu0142" + hash));
+            Assert.Equal("clickableuri", translator.TranslateToAldevelFormat("clickableuri"));
+            Assert.Equal("fsummary" + hash, translator.TranslateToAldevelFormat("summary"));
+            translator.FieldMap = map;
+            Assert.Equal("summary", translator.TranslateToAldevelFormat("summary"));
+            Assert.Equal("summary", translator.TranslateToSitecoreFormat("summary"));
         }
 
         private static XmlNode Node(string p_Xml)

@@ -1,88 +1,98 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Threading.Tasks;
+using Aldevel.AbstractLayer.Communication.Index;
 using Aldevel.Framework.Fields;
-using Aldevel.AbstractLayer.RepositoryItem;
-using Aldevel.Framework.Configuration;
-using Aldevel.SearchProvider;
-using Sitecore.Configuration;
+using Newtonsoft.Json.Linq;
 using Sitecore.ContentSearch;
-using Sitecore.ContentSearch.Linq.Common;
-using Sitecore.ContentSearch.Maintenance;
 using Sitecore.Data;
-using Sitecore.Data.Items;
 using Xunit;
 
 namespace Aldevel.Tests.Provider
 {
     /// <summary>
-    /// A rebuild's crawl, begun behind the licence check: the index's crawler walks the stand-in items
-    /// into the index operations, which build one document per item version.
+    /// The configured index over the example's items, begun behind the licence check: the host's rebuild, save or delete reaches
+    /// the index, whose base checks the licence (refused here) and then runs what these tests run, through the plug-in's cloud client.
     /// </summary>
     public class RebuildTests
     {
-        [Fact]
-        public void Crawl_BuildsADocumentPerItemUnderTheRoot()
+        private const string COMPUTED_FIELD = "<documentOptions type=\"Sitecore.ContentSearch.DocumentBuilderOptions, Sitecore.ContentSearch\"><fields hint=\"raw:AddComputedIndexField\">"
+            + "<field fieldName=\"relatedtitle\" sourceField=\"Related\" referencedFieldName=\"Title\">Aldevel.SearchProvider.ComputedFields.ReferencedFieldComputedField, Aldevel.SearchProviderBase</field>"
+            + "</fields></documentOptions>";
+
+        private static JObject Document(ProviderHost p_Host, string p_ItemId, string p_Language)
         {
-            if (!File.Exists(Path.Combine(Factory.SiteRoot, "App_Config", "Sitecore.config")))
-            {
-                string root = Path.Combine(Path.GetTempPath(), "rebuild-" + Path.GetRandomFileName());
-                Directory.CreateDirectory(Path.Combine(root, "App_Config"));
-                File.WriteAllText(Path.Combine(root, "App_Config", "Sitecore.config"), "<sitecore><settings /></sitecore>");
-                Factory.Load(root);
-            }
-            if (!Database.GetDatabaseNames().Contains("core"))
-            {
-                new Database("core");
-            }
-            var database = new Database("rebuild-" + Guid.NewGuid().ToString("N"));
-            Item sitecore = database.AddItem(new Item(ID.NewID, "sitecore", ID.NewID, ID.Null, database));
-            Item content = database.AddItem(new Item(ID.NewID, "content", ID.NewID, sitecore.ID, database));
-            content.AddVersion();
-            database.AddItem(new Item(ID.NewID, "home", ID.NewID, content.ID, database)).AddVersion();
-            database.AddItem(new Item(ID.NewID, "system", ID.NewID, sitecore.ID, database)).AddVersion();
-
-            var configuration = new AldevelIndexConfiguration { DocumentOptions = new DocumentBuilderOptions(), FieldMap = new AldevelFieldMap() };
-            var index = new ProviderIndex("rebuild_index")
-            {
-                Configuration = configuration,
-                FieldNameTranslator = new AldevelFieldNameTranslator(),
-                PropertyStore = new IndexDatabasePropertyStore("rebuild_index", "core")
-            };
-            var crawler = new SitecoreItemCrawler { Database = database.Name, Root = "/sitecore/content" };
-            index.AddCrawler(crawler);
-            crawler.Initialize(index);
-            ((IAldevelIndexOperations) index.Operations).Initialize(configuration, null);
-
-            var context = new RecordingContext(index);
-            crawler.RebuildFromRoot(context, IndexingOptions.Default);
-
-            Assert.Equal(new[] { "content", "home" }, context.Documents.Select(document => document.Metadata["_name"].ToString()));
+            return p_Host.Organization.AllDocuments.SingleOrDefault(document => (string) document["id"] == p_ItemId && (string) document["Language"] == p_Language);
         }
 
-        private class RecordingContext : IProviderUpdateContext
+        /// <summary>Outside a rebuild, the plug-in's batcher sends its documents when its batch times out.</summary>
+        private static void Eventually(Func<bool> p_Condition)
         {
-            public RecordingContext(ISearchIndex p_Index)
+            for (int i = 0; i < 150 && !p_Condition(); i++)
             {
-                Index = p_Index;
+                System.Threading.Thread.Sleep(100);
             }
+            Assert.True(p_Condition());
+        }
 
-            public List<AldevelIndexableItem> Documents { get; } = new List<AldevelIndexableItem>();
-            public ISearchIndex Index { get; }
-            public bool IsParallel => false;
-            public ParallelOptions ParallelOptions => new ParallelOptions();
-            public ICommitPolicyExecutor CommitPolicyExecutor => new CommitPolicyExecutor();
-            public void AddDocument(object p_Item, IExecutionContext p_Context) => Documents.Add((AldevelIndexableItem) p_Item);
-            public void AddDocument(object p_Item, params IExecutionContext[] p_Contexts) => Documents.Add((AldevelIndexableItem) p_Item);
-            public void UpdateDocument(object p_Item, object p_Criteria, IExecutionContext p_Context) => Documents.Add((AldevelIndexableItem) p_Item);
-            public void UpdateDocument(object p_Item, object p_Criteria, params IExecutionContext[] p_Contexts) => Documents.Add((AldevelIndexableItem) p_Item);
-            public void Delete(IIndexableUniqueId p_Id) { }
-            public void Delete(IIndexableId p_Id) { }
-            public void Commit() { }
-            public void Optimize() { }
-            public void Dispose() { }
+        [Fact]
+        public void Rebuild_PushesADocumentPerItemVersion_WithFieldsComputedFieldsAndPermissions()
+        {
+            using (var host = new ProviderHost(COMPUTED_FIELD))
+            {
+                var index = host.Index;
+                var rebuild = new RebuildContext { FieldNameTranslator = (IFieldNameTranslator) index.FieldNameTranslator, IndexName = index.Name, SourceName = index.IndexNamesBuilder.BuildSourceName(), LastRebuildDate = DateTime.UtcNow };
+
+                // What the index base's rebuild does past the licence check, with the permissions pushed.
+                using (var context = index.CreateUpdateContext())
+                {
+                    index.IndexCommunication.InvalidateSetupRequirements();
+                    index.IndexCommunication.Initialize();
+                    index.IndexCommunication.PushAllSecurityEntityExpansions();
+                    index.IndexCommunication.StartRebuild(rebuild);
+                    host.Crawler.RebuildFromRoot(context, IndexingOptions.Default);
+                    index.IndexCommunication.StopRebuild(rebuild);
+                }
+
+                Assert.Equal(6, host.Organization.AllDocuments.Count());
+                JObject home = Document(host, "{A1DE0000-0000-0000-0005-000000000001}", "en");
+                Assert.Equal("Welcome", (string) home["title"]);
+                Assert.Equal("<p>The home page of the example site.</p>", (string) home["Body"]);
+                Assert.Equal("Page", (string) home["_templatename"]);
+                Assert.Equal("About us", (string) home["relatedtitle"]);
+                Assert.Equal("Bienvenue", (string) Document(host, "{A1DE0000-0000-0000-0005-000000000001}", "fr")["title"]);
+                var allowed = home["Permissions"].SelectMany(level => level["PermissionSets"]).SelectMany(set => set["AllowedPermissions"]).Select(identity => (string) identity["Identity"]);
+                Assert.Equal(new[] { "aldevel_SitecoreAdministrators", "extranet\\Members" }, allowed);
+                var denied = Document(host, "{A1DE0000-0000-0000-0005-000000000003}", "en")["Permissions"].SelectMany(level => level["PermissionSets"]).SelectMany(set => set["DeniedPermissions"]);
+                Assert.Equal("extranet\\bob", (string) Assert.Single(denied)["Identity"]);
+            }
+        }
+
+        [Fact]
+        public void UpdateAndDelete_OfOneItem_ReachTheCloud()
+        {
+            using (var host = new ProviderHost())
+            {
+                var index = host.Index;
+                var about = Database.GetDatabase("master").GetItem("/sitecore/content/home/about");
+                about.Fields["Title"].Value = "About the example";
+
+                // What the index base's update and delete do past the licence check, for the ids the update strategy hands on.
+                using (var context = index.CreateUpdateContext())
+                {
+                    index.IndexCommunication.InvalidateSetupRequirements();
+                    index.IndexCommunication.Initialize();
+                    host.Crawler.Update(context, new SitecoreItemUniqueId(about.Uri), IndexingOptions.Default);
+                }
+                Eventually(() => Document(host, about.ID.ToString(), "fr") != null);
+                Assert.Equal("About the example", (string) Document(host, about.ID.ToString(), "en")["title"]);
+                Assert.Equal("À propos", (string) Document(host, about.ID.ToString(), "fr")["title"]);
+
+                using (var context = index.CreateUpdateContext())
+                {
+                    host.Crawler.Delete(context, new SitecoreItemId(about.ID), IndexingOptions.Default);
+                }
+                Eventually(() => !host.Organization.AllDocuments.Any());
+            }
         }
     }
 }

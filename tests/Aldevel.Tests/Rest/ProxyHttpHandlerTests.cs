@@ -152,11 +152,11 @@ namespace Aldevel.Tests.Rest
         internal class Context : IHttpContext
         {
             /// <param name="p_PathInfo">The path below the endpoint, with the query if any.</param>
-            public Context(string p_PathInfo, string p_Body, string p_ContentType)
+            public Context(string p_PathInfo, string p_Body, string p_ContentType, string p_User = @"sitecore\anna")
             {
                 var url = new Uri("http://127.0.0.1/aldevel/rest/" + p_PathInfo);
                 Request = new RestRequest { PathInfo = url.AbsolutePath.Substring("/aldevel/rest/".Length), Url = url, HttpMethod = p_Body == null ? "GET" : "POST", ContentType = p_ContentType, InputStream = new MemoryStream(Encoding.UTF8.GetBytes(p_Body ?? "")) };
-                User = new GenericPrincipal(new GenericIdentity(@"sitecore\anna"), new string[0]);
+                User = new GenericPrincipal(new GenericIdentity(p_User), new string[0]);
             }
 
             public IHttpRequest Request { get; }
@@ -183,10 +183,12 @@ namespace Aldevel.Tests.Rest
             public string FilePath { get; set; } = "/aldevel/rest";
             public string HttpMethod { get; set; }
             public Stream InputStream { get; set; }
-            public bool IsAnalyticsRequest => PathInfo.Split('/').Contains("ua");
-            public bool IsQuerySuggestRequest => PathInfo.Split('/').Contains("querySuggest");
-            public bool IsSearchRequest => PathInfo.Split('/').Contains("search");
-            public bool IsTokenRequest => PathInfo.Split('/').Contains("token");
+            // As the host's request tells them: from the path info, or the file path when there is none.
+            private string[] Parts => (string.IsNullOrEmpty(PathInfo) ? FilePath : PathInfo).Split('/');
+            public bool IsAnalyticsRequest => Parts.Contains("ua");
+            public bool IsQuerySuggestRequest => Parts.Contains("querySuggest");
+            public bool IsSearchRequest => Parts.Contains("search");
+            public bool IsTokenRequest => Parts.Contains("token");
             public string PathInfo { get; set; }
             public Uri Url { get; set; }
             public string UserAgent => "test";

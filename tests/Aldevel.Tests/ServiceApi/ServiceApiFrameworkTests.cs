@@ -82,14 +82,14 @@ namespace Aldevel.Tests.ServiceApi
     /// The service API framework as the APIs' initialize processors use it: this assembly's controllers registered
     /// as secured routes (admin role), with their Swagger document and UI, served in memory.
     /// </summary>
-    public class ServiceApiFrameworkTests
+    public class ServiceApiFrameworkTests : IDisposable
     {
         private const string BASE = "http://localhost/aldevel/api/test/";
+        private readonly HostWithUsers m_Host = new HostWithUsers();
         private readonly HttpClient m_Client;
 
         public ServiceApiFrameworkTests()
         {
-            LoadHostWithUsers();
             var config = new HttpConfiguration();
             var configuration = new HttpConfigurationWrapper(config);
             var assembly = new AssemblyFactory().CreateAssemblyWrapper(GetType().Assembly);
@@ -122,20 +122,44 @@ namespace Aldevel.Tests.ServiceApi
 
         /// <summary>
         /// A host config whose "sitecore" domain has an Aldevel Configuration Admin ("admin", password "b") and a plain user
-        /// ("joe", password "j"), checked by the stand-in's membership provider.
+        /// ("joe", password "j"), checked by the stand-in's membership provider, and a core database (for encryption keys);
+        /// the config (or, where there was none, a host with just its core database), domains and membership provider found
+        /// before come back on Dispose.
         /// </summary>
-        internal static void LoadHostWithUsers()
+        internal sealed class HostWithUsers : IDisposable
         {
-            var root = Path.Combine(Path.GetTempPath(), "service-api-" + Path.GetRandomFileName());
-            Directory.CreateDirectory(Path.Combine(root, "App_Config", "Include"));
-            File.WriteAllText(Path.Combine(root, "App_Config", "Sitecore.config"), "<sitecore><domains><domain name=\"sitecore\"><role name=\"Aldevel Configuration Admin\" />"
-                + "<user name=\"admin\" password=\"b\" roles=\"sitecore\\Aldevel Configuration Admin\" /><user name=\"joe\" password=\"j\" /></domain></domains></sitecore>");
-            Factory.Load(root);
-            DomainManager.Reset();
-            var provider = new DomainMembershipProvider();
-            provider.Initialize("domains", new NameValueCollection());
-            typeof(Membership).GetField("provider", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, provider);
+            private const string CORE = "<databases><database id=\"core\" /></databases>";
+            private static readonly FieldInfo s_Membership = typeof(Membership).GetField("provider", BindingFlags.Static | BindingFlags.NonPublic);
+            private readonly string m_PreviousRoot = Factory.SiteRoot;
+            private readonly object m_PreviousMembership = s_Membership.GetValue(null);
+
+            public HostWithUsers()
+            {
+                Factory.Load(Site("<domains><domain name=\"sitecore\"><role name=\"Aldevel Configuration Admin\" /><user name=\"admin\" password=\"b\" roles=\"sitecore\\Aldevel Configuration Admin\" />"
+                    + "<user name=\"joe\" password=\"j\" /></domain></domains>" + CORE));
+                DomainManager.Reset();
+                var provider = new DomainMembershipProvider();
+                provider.Initialize("domains", new NameValueCollection());
+                s_Membership.SetValue(null, provider);
+            }
+
+            public void Dispose()
+            {
+                Factory.Load(File.Exists(Path.Combine(m_PreviousRoot, "App_Config", "Sitecore.config")) ? m_PreviousRoot : Site(CORE));
+                DomainManager.Reset();
+                s_Membership.SetValue(null, m_PreviousMembership);
+            }
+
+            private static string Site(string p_Config)
+            {
+                var root = Path.Combine(Path.GetTempPath(), "service-api-" + Path.GetRandomFileName());
+                Directory.CreateDirectory(Path.Combine(root, "App_Config", "Include"));
+                File.WriteAllText(Path.Combine(root, "App_Config", "Sitecore.config"), "<sitecore>" + p_Config + "</sitecore>");
+                return root;
+            }
         }
+
+        public void Dispose() => m_Host.Dispose();
 
         private HttpResponseMessage Send(HttpMethod p_Method, string p_Path, string p_User = null, string p_Password = null, string p_Json = null)
         {

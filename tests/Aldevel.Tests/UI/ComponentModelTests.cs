@@ -1,7 +1,13 @@
 using System;
 using System.Linq;
+using Aldevel.SearchProvider.Licensing;
+using Aldevel.SearchProvider.Licensing.Cloud;
+using Aldevel.Tests.Provider;
+using Aldevel.UI.Components.Dependencies;
 using Aldevel.UI.Components.Models.SearchInterfaces;
 using Aldevel.UI.Components.Models.Facets;
+using Aldevel.UI.Components.Models.Scopes;
+using Aldevel.UI.Core.ServiceLocator;
 using Sitecore.Data;
 using Sitecore.Data.Items;
 using Sitecore.Mvc.Presentation;
@@ -44,6 +50,18 @@ namespace Aldevel.Tests.UI
         }
 
         [Fact]
+        public void FacetModel_ConvertsNameValueParametersAndWritesThemAsJson()
+        {
+            var model = new FacetModel();
+            model.Initialize(CreateRendering("FacetTitle=Language&FacetValueCaption=" + Uri.EscapeDataString("en=English&fr=French"), "{" + Guid.NewGuid() + "}"));
+            var empty = new FacetModel();
+            empty.Initialize(CreateRendering("FacetTitle=Language&FacetValueCaption=", "{" + Guid.NewGuid() + "}"));
+
+            Assert.Equal("{\"en\" : \"English\" , \"fr\" : \"French\"}", model.RawProperties["value-caption"]);
+            Assert.False(empty.RawProperties.ContainsKey("value-caption"));
+        }
+
+        [Fact]
         public void Component_WithoutADataSource_ReportsIt()
         {
             var model = new FacetModel();
@@ -51,6 +69,29 @@ namespace Aldevel.Tests.UI
 
             Assert.False(model.IsConfigured);
             Assert.Contains(model.ValidateModel().Errors, error => error.Text == "This components requires a Data Source.");
+        }
+
+        [Fact]
+        public void LicenceGatedProperties_AreOffWhenTheCloudRefusesTheLicence()
+        {
+            StaticComponentsServiceFetcher.GetServiceFetcher();
+            using (new ProviderHost())
+            {
+                // The licence manager as the UI's dependencies make it, from the host's cloud configuration (the cloud replacement, which grants no licence).
+                StaticServiceRegistrer.ServiceRegistrer.Register<ILicenseManager>(() => new LicenseManager(new CloudPlatformConfigurationLoader().GetCloudPlatformConfiguration()));
+                try
+                {
+                    var model = new ExternalContentModel();
+                    model.Initialize(CreateRendering("ExternalContentSources=Youtube|Web", "{" + Guid.NewGuid() + "}"));
+
+                    Assert.False(model.HasExternalContent);
+                    Assert.Empty(model.RawProperties);
+                }
+                finally
+                {
+                    StaticServiceRegistrer.ServiceRegistrer.Register<ILicenseManager>(() => LicenseManagerSingleton.LicenseManager);
+                }
+            }
         }
     }
 }

@@ -14,12 +14,12 @@ namespace Aldevel.Framework.Configuration.Resolver
       /// <summary>
       /// Defines the include related sitecore configs folder's relative path.
       /// </summary>
-      private const string ALDEVEL_INCLUDE_CONFIG_FOLDER_RELATIVE_PATH = @"App_Config\Include\Aldevel\";
+      private const string ALDEVEL_INCLUDE_CONFIG_FOLDER_RELATIVE_PATH = "App_Config/Include/Aldevel/";
 
       /// <summary>
       /// Defines the modules related sitecore configs folder's relative path.
       /// </summary>
-      private const string ALDEVEL_MODULES_CONFIG_FOLDER_RELATIVE_PATH = @"App_Config\Modules\Aldevel\";
+      private const string ALDEVEL_MODULES_CONFIG_FOLDER_RELATIVE_PATH = "App_Config/Modules/Aldevel/";
 
       /// <summary>
       /// Defines the include related sitecore configs folder's path.

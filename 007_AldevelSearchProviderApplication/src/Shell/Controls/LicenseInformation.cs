@@ -206,7 +206,7 @@ namespace Aldevel.SearchProvider.Applications.Shell.Controls
 
                 UpdateLicenseDetailsControls();
             }
-            catch (LicenseNotFoundException)
+            catch (Exception ex) when (ex is LicenseNotFoundException || ex is Framework.Exceptions.CriticalException)
             {
                 // A missing licence is reported differently when the feature resolver says the
                 // product is disabled, because then the missing licence is expected.

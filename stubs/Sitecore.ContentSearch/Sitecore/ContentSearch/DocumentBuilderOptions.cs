@@ -58,10 +58,12 @@ namespace Sitecore.ContentSearch
         public string Tags { get; set; }
 
         // A config node names the field's type in its "type" attribute or its text; fieldName and returnType are attributes.
+        // A field type taking the config node (the plug-in's configurable computed fields) gets it.
         public virtual void AddComputedIndexField(XmlNode configNode)
         {
             var typeName = configNode.Attributes?["type"]?.Value ?? configNode.InnerText.Trim();
-            var field = (IComputedIndexField)Activator.CreateInstance(Type.GetType(typeName, true));
+            var type = Type.GetType(typeName, true);
+            var field = (IComputedIndexField)(type.GetConstructor(new[] { typeof(XmlNode) }) != null ? Activator.CreateInstance(type, configNode) : Activator.CreateInstance(type));
             field.FieldName = configNode.Attributes?["fieldName"]?.Value ?? field.FieldName;
             field.ReturnType = configNode.Attributes?["returnType"]?.Value ?? field.ReturnType;
             ComputedIndexFields.Add(field);

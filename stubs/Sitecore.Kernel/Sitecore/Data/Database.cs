@@ -25,6 +25,9 @@ namespace Sitecore.Data
 
         public string Name { get; }
 
+        /// <summary>The database's name, as the plug-in formats the context database.</summary>
+        public override string ToString() => Name;
+
         public DatabaseProperties Properties { get; } = new DatabaseProperties();
 
         public Properties.IPropertyStore PropertyStore => Properties;

@@ -13,6 +13,8 @@ namespace Sitecore.Globalization
 
         public string Name { get; }
 
+        // Left out of JSON: a culture's parent chain ends in the invariant culture, its own parent.
+        [System.Web.Script.Serialization.ScriptIgnore]
         public CultureInfo CultureInfo
         {
             get

@@ -54,7 +54,8 @@ namespace Sitecore.Web
 
         public static string GetQueryString(string key, string defaultValue)
         {
-            var value = HttpContext.Current != null ? HttpContext.Current.Request.QueryString[key] : null;
+            // Outside a request, the query string of the URL the context shell page was opened with.
+            var value = HttpContext.Current != null ? HttpContext.Current.Request.QueryString[key] : Context.ClientPage?.QueryString[key];
             return value ?? defaultValue;
         }
 

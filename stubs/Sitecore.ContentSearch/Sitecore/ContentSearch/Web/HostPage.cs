@@ -1,4 +1,4 @@
-// Stand-in for the host's control panel: one plain page that rebuilds an index, saves a field of an item, deletes an item and publishes master to web.
+// Stand-in for the host's control panel: one plain page that rebuilds an index, saves a field of an item, deletes an item, publishes master to web and logs a user in.
 using System;
 using System.Collections.Specialized;
 using System.Linq;
@@ -12,7 +12,7 @@ using Sitecore.Publishing;
 
 namespace Sitecore.ContentSearch.Web
 {
-    public class HostPage : IHttpHandler
+    public class HostPage : IHttpHandler, System.Web.SessionState.IRequiresSessionState
     {
         private static readonly TimeSpan s_RebuildTimeout = TimeSpan.FromMinutes(5);
 
@@ -38,6 +38,7 @@ namespace Sitecore.ContentSearch.Web
                 .Append(Form("save", "Save field", "item", "/sitecore/content/home", "language", "en", "field", "Title", "value", ""))
                 .Append(Form("delete", "Delete item", "item", "/sitecore/content/home/about"))
                 .Append(Form("publish", "Publish master to web"))
+                .Append(Form("login", "Log in", "user", "sitecore\\admin", "password", ""))
                 .Append("</body></html>");
             context.Response.ContentType = "text/html";
             context.Response.Write(page.ToString());
@@ -80,6 +81,8 @@ namespace Sitecore.ContentSearch.Web
                 case "publish":
                     PublishManager.WaitFor(PublishManager.Republish(master, new[] { Factory.GetDatabase("web") }, new[] { Language.Parse("en"), Language.Parse("fr") }));
                     return "Published master to web";
+                case "login":
+                    return global::Sitecore.Security.Authentication.AuthenticationManager.Login(form["user"], form["password"]) ? "Logged in as " + form["user"] : "Wrong user name or password";
                 default:
                     throw new ArgumentException("Unknown action " + form["action"]);
             }

@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Specialized;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Web.Configuration;
+using System.Web.Security;
+using Aldevel.Framework.Connection;
+using Aldevel.SearchProvider;
+using CloudPlatform;
+using Sitecore.Configuration;
+using Sitecore.ContentSearch;
+using Sitecore.Security;
+using Sitecore.Security.Domains;
+
+namespace Aldevel.Tests.Provider
+{
+    /// <summary>
+    /// The cloud replacement on a free loopback port, and a host whose config is the plug-in's own include configs, the example's
+    /// items in master and a test include pointing the plug-in at the replacement; the config loaded before comes back on Dispose.
+    /// </summary>
+    internal sealed class ProviderHost : IDisposable
+    {
+        private static readonly FieldInfo s_RoleProviders = typeof(Roles).GetField("providersCollection", BindingFlags.Static | BindingFlags.NonPublic);
+        private static readonly FieldInfo s_MembershipProvider = typeof(Membership).GetField("provider", BindingFlags.Static | BindingFlags.NonPublic);
+        private readonly RoleManagerSection m_RoleConfig = (RoleManagerSection) typeof(Roles).GetField("config", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        private readonly bool m_RolesEnabled;
+        private readonly string m_DefaultRoleProvider;
+        private readonly object m_RoleProviders = s_RoleProviders.GetValue(null);
+        private readonly object m_Membership = s_MembershipProvider.GetValue(null);
+        private readonly string m_PreviousRoot = Factory.SiteRoot;
+        private readonly Server m_Server = new Server("127.0.0.1", Rest.ProxyHttpHandlerTests.FreePort());
+
+        public ProviderHost(string p_IndexConfiguration = "")
+        {
+            // An organization of its own: the plug-in caches cloud resources by organization, across hosts.
+            string organization = "org" + Guid.NewGuid().ToString("N");
+            Organization = m_Server.Store.AddOrganization(organization, "Test");
+            m_Server.Start();
+            var repository = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(repository.FullName, "App_Config", "Include", "Aldevel")))
+            {
+                repository = repository.Parent;
+            }
+            string root = Path.Combine(Path.GetTempPath(), "provider-" + Path.GetRandomFileName());
+            string include = Path.Combine(root, "App_Config", "Include", "Aldevel");
+            Directory.CreateDirectory(include);
+            Directory.CreateDirectory(Path.Combine(root, "App_Config", "Include", "Test"));
+            Directory.CreateDirectory(Path.Combine(root, "App_Data"));
+            File.Copy(Path.Combine(repository.FullName, "example", "site", "App_Data", "items.xml"), Path.Combine(root, "App_Data", "items.xml"));
+            foreach (string name in new[] { "Aldevel.SearchProvider.config", "Aldevel.CloudPlatformClient.config", "Aldevel.SearchProvider.Rest.config" })
+            {
+                File.Copy(Path.Combine(repository.FullName, "App_Config", "Include", "Aldevel", name), Path.Combine(include, name));
+            }
+            File.WriteAllText(Path.Combine(root, "App_Config", "Sitecore.config"), "<sitecore><settings>"
+                + "<setting name=\"Aldevel.Cloud.PlatformEndpointUri\" value=\"" + m_Server.BaseUri + "\" /><setting name=\"Aldevel.Cloud.IndexingEndpointUri\" value=\"" + m_Server.BaseUri + "\" />"
+                // The rebuild's end would wait for its documents to be searchable through the site's REST endpoint, which this host has not.
+                + "<setting name=\"Aldevel.Indexing.CommittedDocumentsPollingEnabled\" value=\"false\" /><setting name=\"Aldevel.Indexing.DeletedDocumentsPollingEnabled\" value=\"false\" />"
+                + "</settings><databases><database id=\"core\" /><database id=\"master\" dataFile=\"/App_Data/items.xml\" /><database id=\"web\" dataFile=\"/App_Data/items.xml\" /></databases>"
+                + "<sites><site name=\"website\" rootPath=\"/sitecore/content\" startItem=\"/home\" database=\"master\" language=\"en\" /></sites>"
+                + "<domains><domain name=\"sitecore\"><user name=\"admin\" password=\"b\" administrator=\"true\" /></domain>"
+                + "<domain name=\"extranet\"><role name=\"Members\" /><user name=\"bob\" password=\"b\" roles=\"extranet\\Members\" /></domain></domains>"
+                + "<contentSearch><configuration><indexes /></configuration></contentSearch></sitecore>");
+            File.WriteAllText(Path.Combine(root, "App_Config", "Include", "Test", "Test.config"), "<configuration><sitecore><aldevel>"
+                + "<cloudPlatformConfiguration><organizationId>" + organization + "</organizationId><apiKey>key-1234</apiKey><cloudPlatformUri>" + m_Server.BaseUri + "</cloudPlatformUri>"
+                + "<indexingEndpointUri>" + m_Server.BaseUri + "</indexingEndpointUri></cloudPlatformConfiguration>"
+                + "<defaultIndexConfiguration><sitecoreUsername>sitecore\\admin</sitecoreUsername><sitecorePassword>b</sitecorePassword>" + p_IndexConfiguration
+                // The test process has no membership provider to check the account against.
+                + "<securityConfiguration type=\"Aldevel.Framework.Configuration.SecurityConfiguration, Aldevel.Framework\"><skipSitecoreLoginCheck>true</skipSitecoreLoginCheck></securityConfiguration>"
+                + "</defaultIndexConfiguration></aldevel></sitecore></configuration>");
+            Factory.Load(root);
+            DomainManager.Reset();
+            // The host runs indexing with a context database (the analytics fields read their profiles from it).
+            Sitecore.Context.Database = Factory.GetDatabase("master");
+            // A site's web.config names the stand-in's membership and role providers; outside ASP.NET, the host sets them as that config would.
+            var roles = new DomainRoleProvider();
+            roles.Initialize("domains", new NameValueCollection());
+            m_RolesEnabled = m_RoleConfig.Enabled;
+            m_DefaultRoleProvider = m_RoleConfig.DefaultProvider;
+            m_RoleConfig.Enabled = true;
+            m_RoleConfig.DefaultProvider = "domains";
+            s_RoleProviders.SetValue(null, new RoleProviderCollection { roles });
+            var membership = new DomainMembershipProvider();
+            membership.Initialize("domains", new NameValueCollection());
+            s_MembershipProvider.SetValue(null, membership);
+            Index = (ProviderIndex) ContentSearchManager.GetIndex("aldevel_master_index");
+        }
+
+        public Organization Organization { get; }
+
+        public ProviderIndex Index { get; }
+
+        public SitecoreItemCrawler Crawler => Index.Crawlers.OfType<SitecoreItemCrawler>().Single();
+
+        public void Dispose()
+        {
+            m_Server.Stop();
+            m_RoleConfig.Enabled = m_RolesEnabled;
+            m_RoleConfig.DefaultProvider = m_DefaultRoleProvider;
+            s_RoleProviders.SetValue(null, m_RoleProviders);
+            s_MembershipProvider.SetValue(null, m_Membership);
+            string previous = m_PreviousRoot;
+            if (!File.Exists(Path.Combine(previous, "App_Config", "Sitecore.config")))
+            {
+                previous = Path.Combine(Path.GetTempPath(), "provider-" + Path.GetRandomFileName());
+                Directory.CreateDirectory(Path.Combine(previous, "App_Config"));
+                File.WriteAllText(Path.Combine(previous, "App_Config", "Sitecore.config"), "<sitecore><settings /></sitecore>");
+            }
+            Factory.Load(previous);
+            DomainManager.Reset();
+            Sitecore.Context.Database = null;
+            // The plug-in keeps its state in the core database: other tests get a fresh one. Its critical error handler, bound to the
+            // first core database for the process, forgets the errors met here (such as the refused licence), as after a restart.
+            new Sitecore.Data.Database("core");
+            CriticalExceptionHandler.Instance.ResetDelay();
+        }
+    }
+}
