@@ -76,6 +76,14 @@ namespace Aldevel.Tests.Admin
             {
                 Directory.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Config"), true);
             }
+            // The jobs the forms started (the clean-up) end before the host goes: they write to the index's properties in the core database.
+            // The host lists a finished job until it starts another, and an index skips its setup while an install job is listed: one
+            // more job, doing nothing, makes it forget the post-installation step's.
+            JobManager.Start(new JobOptions("forget finished jobs", "Test", "shell", this, "GetHashCode"));
+            for (int wait = 0; wait < 200 && JobManager.GetJobs().Any(job => !job.IsDone); wait++)
+            {
+                Thread.Sleep(50);
+            }
             // The licence refusals the forms met are forgotten, as after a restart.
             CriticalExceptionHandler.Instance.ResetDelay();
             m_Host.Dispose();
