@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Web.Configuration;
-using System.Web.Security;
 using Aldevel.AbstractLayer.Security;
 using Aldevel.AbstractLayer.Security.AldevelSecurityModel;
 using Aldevel.Framework.Configuration;
@@ -14,10 +10,10 @@ using Aldevel.SearchProvider.Documents;
 using Sitecore.Configuration;
 using Sitecore.Data;
 using Sitecore.Data.Items;
-using Sitecore.Security;
 using Sitecore.Security.AccessControl;
 using Sitecore.Security.Accounts;
 using Sitecore.Security.Domains;
+using Aldevel.Tests.Host;
 using Xunit;
 
 namespace Aldevel.Tests.Cloud
@@ -28,15 +24,8 @@ namespace Aldevel.Tests.Cloud
     /// </summary>
     public class PermissionsProviderTests : IDisposable
     {
-        private static readonly FieldInfo s_RoleConfig = typeof(Roles).GetField("config", BindingFlags.Static | BindingFlags.NonPublic);
-        private static readonly FieldInfo s_RoleProviders = typeof(Roles).GetField("providersCollection", BindingFlags.Static | BindingFlags.NonPublic);
-        private static readonly FieldInfo s_MembershipProvider = typeof(Membership).GetField("provider", BindingFlags.Static | BindingFlags.NonPublic);
         private readonly string m_PreviousRoot = Factory.SiteRoot;
-        private readonly RoleManagerSection m_RoleConfig = (RoleManagerSection) s_RoleConfig.GetValue(null);
-        private readonly bool m_RolesEnabled;
-        private readonly string m_DefaultRoleProvider;
-        private readonly object m_RoleProviders = s_RoleProviders.GetValue(null);
-        private readonly object m_Membership = s_MembershipProvider.GetValue(null);
+        private readonly StandInProviders m_Providers;
 
         public PermissionsProviderTests()
         {
@@ -46,26 +35,12 @@ namespace Aldevel.Tests.Cloud
                 + "<user name=\"Anonymous\" roles=\"extranet\\Visitors\" /><user name=\"bob\" roles=\"extranet\\Members\" /></domain></domains></sitecore>");
             Factory.Load(root);
             DomainManager.Reset();
-            // A site's web.config names the stand-in's providers; outside ASP.NET, the test sets them as that config would.
-            var roles = new DomainRoleProvider();
-            roles.Initialize("domains", new NameValueCollection());
-            var providers = new RoleProviderCollection { roles };
-            m_RolesEnabled = m_RoleConfig.Enabled;
-            m_DefaultRoleProvider = m_RoleConfig.DefaultProvider;
-            m_RoleConfig.Enabled = true;
-            m_RoleConfig.DefaultProvider = "domains";
-            s_RoleProviders.SetValue(null, providers);
-            var membership = new DomainMembershipProvider();
-            membership.Initialize("domains", new NameValueCollection());
-            s_MembershipProvider.SetValue(null, membership);
+            m_Providers = new StandInProviders();
         }
 
         public void Dispose()
         {
-            m_RoleConfig.Enabled = m_RolesEnabled;
-            m_RoleConfig.DefaultProvider = m_DefaultRoleProvider;
-            s_RoleProviders.SetValue(null, m_RoleProviders);
-            s_MembershipProvider.SetValue(null, m_Membership);
+            m_Providers.Dispose();
             if (File.Exists(Path.Combine(m_PreviousRoot, "App_Config", "Sitecore.config")))
                 Factory.Load(m_PreviousRoot);
             DomainManager.Reset();

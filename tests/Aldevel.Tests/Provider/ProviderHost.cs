@@ -1,16 +1,12 @@
 using System;
-using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Web.Configuration;
-using System.Web.Security;
 using Aldevel.Framework.Connection;
 using Aldevel.SearchProvider;
+using Aldevel.Tests.Host;
 using CloudPlatform;
 using Sitecore.Configuration;
 using Sitecore.ContentSearch;
-using Sitecore.Security;
 using Sitecore.Security.Domains;
 
 namespace Aldevel.Tests.Provider
@@ -21,13 +17,7 @@ namespace Aldevel.Tests.Provider
     /// </summary>
     internal sealed class ProviderHost : IDisposable
     {
-        private static readonly FieldInfo s_RoleProviders = typeof(Roles).GetField("providersCollection", BindingFlags.Static | BindingFlags.NonPublic);
-        private static readonly FieldInfo s_MembershipProvider = typeof(Membership).GetField("provider", BindingFlags.Static | BindingFlags.NonPublic);
-        private readonly RoleManagerSection m_RoleConfig = (RoleManagerSection) typeof(Roles).GetField("config", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-        private readonly bool m_RolesEnabled;
-        private readonly string m_DefaultRoleProvider;
-        private readonly object m_RoleProviders = s_RoleProviders.GetValue(null);
-        private readonly object m_Membership = s_MembershipProvider.GetValue(null);
+        private readonly StandInProviders m_Providers;
         private readonly string m_PreviousRoot = Factory.SiteRoot;
         private readonly Server m_Server = new Server("127.0.0.1", Rest.ProxyHttpHandlerTests.FreePort());
 
@@ -72,17 +62,7 @@ namespace Aldevel.Tests.Provider
             DomainManager.Reset();
             // The host runs indexing with a context database (the analytics fields read their profiles from it).
             Sitecore.Context.Database = Factory.GetDatabase("master");
-            // A site's web.config names the stand-in's membership and role providers; outside ASP.NET, the host sets them as that config would.
-            var roles = new DomainRoleProvider();
-            roles.Initialize("domains", new NameValueCollection());
-            m_RolesEnabled = m_RoleConfig.Enabled;
-            m_DefaultRoleProvider = m_RoleConfig.DefaultProvider;
-            m_RoleConfig.Enabled = true;
-            m_RoleConfig.DefaultProvider = "domains";
-            s_RoleProviders.SetValue(null, new RoleProviderCollection { roles });
-            var membership = new DomainMembershipProvider();
-            membership.Initialize("domains", new NameValueCollection());
-            s_MembershipProvider.SetValue(null, membership);
+            m_Providers = new StandInProviders();
             Index = (ProviderIndex) ContentSearchManager.GetIndex("aldevel_master_index");
         }
 
@@ -95,10 +75,7 @@ namespace Aldevel.Tests.Provider
         public void Dispose()
         {
             m_Server.Stop();
-            m_RoleConfig.Enabled = m_RolesEnabled;
-            m_RoleConfig.DefaultProvider = m_DefaultRoleProvider;
-            s_RoleProviders.SetValue(null, m_RoleProviders);
-            s_MembershipProvider.SetValue(null, m_Membership);
+            m_Providers.Dispose();
             string previous = m_PreviousRoot;
             if (!File.Exists(Path.Combine(previous, "App_Config", "Sitecore.config")))
             {
