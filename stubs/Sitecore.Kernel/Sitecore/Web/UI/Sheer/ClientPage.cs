@@ -52,8 +52,9 @@ namespace Sitecore.Web.UI.Sheer
 
         /// <summary>
         /// Handles a message the browser page posts back (a button's click, a job's message), as the host's post back does: the
-        /// form and its controls load again, then the command registered under the message's name runs, else the form's method of
-        /// that name (e.g. "Next", "OnOK"), else each control's HandleMessage; then they pre-render.
+        /// form and its controls load again, then the command registered under the message's name runs (on the context item, with
+        /// the message's parameters: "name(key=value,key=value)"), else the form's method of that name (e.g. "Next", "OnOK"), else
+        /// each control's HandleMessage; then they pre-render.
         /// </summary>
         public void Dispatch(string message)
         {
@@ -65,21 +66,24 @@ namespace Sitecore.Web.UI.Sheer
         {
             Call(CodeBeside, "OnLoad");
             Walk(this, "OnLoad");
-            var command = message != null ? CommandManager.GetCommand(message) : null;
+            var parsed = message != null ? Parse(message) : null;
+            var command = parsed != null ? CommandManager.GetCommand(parsed.Name) : null;
             if (command != null) {
-                command.Execute(new CommandContext());
+                var context = Sitecore.Context.Item != null ? new CommandContext(Sitecore.Context.Item) : new CommandContext();
+                context.Parameters.Add(parsed.Arguments);
+                command.Execute(context);
             }
-            else if (message != null) {
-                var method = CodeBeside?.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(candidate => candidate.Name == message);
+            else if (parsed != null) {
+                var method = CodeBeside?.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(candidate => candidate.Name == parsed.Name);
                 if (method != null) {
                     // A handler takes nothing, the message, or a sender and event arguments (OnOK).
                     var count = method.GetParameters().Length;
-                    Factory.Call(() => method.Invoke(CodeBeside, count == 0 ? null : count == 1 ? new object[] { new Message(message) } : new object[] { this, EventArgs.Empty }));
+                    Factory.Call(() => method.Invoke(CodeBeside, count == 0 ? null : count == 1 ? new object[] { parsed } : new object[] { this, EventArgs.Empty }));
                 }
                 else {
                     // Else each shell control is handed the message; a control acts on the names it knows.
                     foreach (var control in Descendants(this).OfType<HtmlControls.Control>().ToList()) {
-                        control.HandleMessage(new Message(message));
+                        control.HandleMessage(parsed);
                     }
                 }
             }
@@ -89,6 +93,18 @@ namespace Sitecore.Web.UI.Sheer
                 (page.Parent is XmlControl ? page.Parent : page).Visible = page.ID == wizard.Active;
             }
             Walk(this, "OnPreRender");
+        }
+
+        // A message's name and the parameters in parentheses after it, e.g. "aldevel:OpenEditDataSource(id={...},title=Box)".
+        private static Message Parse(string message)
+        {
+            var open = message.IndexOf('(');
+            var parsed = new Message(open < 0 ? message : message.Substring(0, open));
+            foreach (var pair in open < 0 ? new string[0] : message.Substring(open + 1).TrimEnd(')').Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)) {
+                var parts = pair.Split(new[] { '=' }, 2);
+                parsed[parts[0].Trim()] = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+            }
+            return parsed;
         }
 
         // Runs a protected lifecycle method (OnLoad, OnPreRender) of a form or a control.
@@ -126,7 +142,11 @@ namespace Sitecore.Web.UI.Sheer
 
         public Pipeline Start(object target, string methodName, ClientPipelineArgs args)
         {
-            var method = target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            // Of the methods of that name, the one that takes the arguments (e.g. Run(ClientPipelineArgs) beside its other overloads), else one
+            // that takes nothing.
+            var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .Where(candidate => candidate.Name == methodName && (candidate.GetParameters().Length == 0 || candidate.GetParameters().Length == 1 && candidate.GetParameters()[0].ParameterType.IsInstanceOfType(args)))
+                .OrderByDescending(candidate => candidate.GetParameters().Length).First();
             return Begin(new Pipeline(methodName, () => method.Invoke(target, method.GetParameters().Length == 0 ? null : new object[] { args })), args);
         }
 
