@@ -79,12 +79,13 @@ namespace Aldevel.Analytics.Events
         StaticFacet,
         StaticTriStateFacet,
         TriStateFacet,
-        VIEW_HTML,
-        VIEW_TITLE,
         VIEW_URI,
         WebSearch,
         // Same events under the names of their Sitecore page events.
         SearchQuerySubmit = SearchboxSubmit,
-        SearchQueryLink = SearchFromLink
+        SearchQueryLink = SearchFromLink,
+        // A document's views: its title opened, its cached HTML shown.
+        VIEW_TITLE = DocumentOpen,
+        VIEW_HTML = DocumentQuickview
     }
 }

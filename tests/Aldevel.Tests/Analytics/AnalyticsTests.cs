@@ -37,7 +37,7 @@ namespace Aldevel.Tests.Analytics
 
         /// <summary>
         /// A host with the plug-in's analytics include config, an analytics endpoint site, and a master database that defines
-        /// the "Search" and "Facet Selection" page events.
+        /// the "Search", "Facet Selection" and "Document Click" page events.
         /// </summary>
         internal static void StartHost(bool p_AnalyticsEnabled)
         {
@@ -53,6 +53,7 @@ namespace Aldevel.Tests.Analytics
             var folder = database.CreateItemPath(DefinitionItems.PageEventsPath);
             database.AddItem(new Item(new ID(s_SearchId), "Search", ID.NewID, folder.ID, database));
             database.AddItem(new Item(new ID(SitecorePageEvents.FacetSelection.Guid), SitecorePageEvents.FacetSelection.Name, ID.NewID, folder.ID, database));
+            database.AddItem(new Item(new ID(SitecorePageEvents.DocumentClick.Guid), SitecorePageEvents.DocumentClick.Name, ID.NewID, folder.ID, database));
             HttpContext.Current = null;
             Tracker.EndVisit();
         }
@@ -82,6 +83,20 @@ namespace Aldevel.Tests.Analytics
             Assert.Equal("Search", pageEvent.Name);
             Assert.Equal("cats", pageEvent.Data);
             Assert.Equal(tracker.CurrentVisit.VisitId, pageEvent.VisitId);
+        }
+
+        [Fact]
+        public void DocumentViewEvent_OfAnOpenedDocument_IsRegisteredAsADocumentClick()
+        {
+            StartHost(true);
+            Tracker.StartTracking("/home", s_HomeId);
+            var tracker = new DmsTrackerWrapper();
+
+            CorePipeline.Run("aldevelAnalyticsPipeline", new AldevelAnalyticsPipelineArgs(new DocumentViewEvent { ViewMethod = "documentOpen", Title = "About us" }, new SqlEventTracker(tracker)));
+
+            var pageEvent = Assert.Single(tracker.PageEvents);
+            Assert.Equal(SitecorePageEvents.DocumentClick.Name, pageEvent.Name);
+            Assert.Equal("About us", pageEvent.Data);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
-// Stand-in for the host's Sitecore.Analytics.Tracker: the visitor's tracker (one visitor for the whole stand-in), the older tracker data and the definitions; StartTracking records each request as a page.
+// Stand-in for the host's Sitecore.Analytics.Tracker: the visitor's tracker (one visitor for the whole stand-in), the older tracker data and the definitions; StartTracking records each request as a page, and each page event recorded is written to the host's log.
 using System;
 using System.Linq;
+using log4net;
 using Sitecore.Analytics.Configuration;
 using Sitecore.Analytics.Data.DataAccess.DataSets;
 using Sitecore.Analytics.Data.Items;
@@ -46,6 +47,12 @@ namespace Sitecore.Analytics
       DataContext.NewPage(CurrentVisit ?? DataContext.NewVisit(), url, itemId);
       IsActive = true;
       Run("initializeTracker", new InitializeTrackerArgs { Session = tracker.Session });
+    }
+
+    /// <summary>Writes a page event the tracker records to the host's log.</summary>
+    internal static void LogPageEvent(string name, string data, Guid itemId)
+    {
+      LogManager.GetLogger(typeof(Tracker)).Info($"Page event \"{name}\" recorded: data \"{data}\", item {itemId:B}");
     }
 
     private static PipelineArgs Run(string pipelineName, PipelineArgs args)

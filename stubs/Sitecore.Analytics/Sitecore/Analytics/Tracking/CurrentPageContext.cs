@@ -43,6 +43,7 @@ namespace Sitecore.Analytics.Tracking
         Timestamp = (long)(DateTime.UtcNow - m_Interaction.StartDateTime).TotalMilliseconds
       };
       m_PageEvents.Add(result);
+      Tracker.LogPageEvent(result.Name, result.Data, result.ItemId);
       return result;
     }
 

@@ -86,6 +86,7 @@ namespace Sitecore.Analytics.Data.DataAccess.DataSets
           Text = pageEvent.Text
         };
         m_DataSet.PageEvents.Add(row);
+        Tracker.LogPageEvent(row.Name, row.Data, row.ItemId);
         return row;
       }
     }
