@@ -48,6 +48,8 @@ namespace Aldevel.Framework.Security
             if (string.IsNullOrEmpty(m_OriginalValue))
             {
                 m_DecryptedValue = "";
+                s_Logger.TraceExiting("DecryptValue");
+                return;
             }
             
             try
