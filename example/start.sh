@@ -10,7 +10,7 @@ RUN=$EXAMPLE/.run
 SITE_PORT=8080
 FASTCGI_PORT=9191
 CLOUD_PORT=8099
-ORGANIZATION=example  # provisioned in the cloud replacement; the site's App_Config/Include/Example/Example.config names it
+ORGANIZATION=example  # provisioned in the cloud replacement; the site's custom configs (example/custom) name it
 
 stop() {
   for name in nginx fastcgi cloud; do
@@ -37,8 +37,12 @@ fi
 
 stop
 # The site's bin, the plug-in's include configs and views are copied afresh at each start.
-rm -rf "$SITE/bin" "$SITE/App_Config/Include/Aldevel" "$SITE/Views" "$SITE/sitecore modules" "$SITE/layouts"
+# The site's own values, its *.Custom.config files (which the configuration service writes), stay: the example's are put in place
+# where the site has none.
+rm -rf "$SITE/bin" "$SITE/Views" "$SITE/sitecore modules" "$SITE/layouts"
 mkdir -p "$RUN" "$SITE/bin" "$SITE/App_Config/Include/Aldevel"
+find "$SITE/App_Config/Include/Aldevel" -type f ! -name '*.Custom.config' -delete
+cp -n "$EXAMPLE"/custom/*.Custom.config "$SITE/App_Config/Include/Aldevel/"
 dotnet build "$ROOT/Aldevel.sln" -c Release -nologo -clp:ErrorsOnly -v q
 # The site's bin: every built assembly of the plug-in and the host stand-in (the tests' aside), and the plug-in's
 # documentation files, which its Swagger documents read.

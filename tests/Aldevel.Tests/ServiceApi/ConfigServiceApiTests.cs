@@ -1,14 +1,19 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Web;
 using System.Web.Hosting;
+using System.Xml.Linq;
+using Aldevel.Framework.Configuration;
 using Aldevel.Framework.Reflection;
+using Aldevel.SearchProvider.Configuration.PathBuilders;
 using Aldevel.Service.Api.ConfigService.Processors;
 using Aldevel.Service.Api.ConfigServiceBase.Routes;
 using Newtonsoft.Json.Linq;
+using Sitecore.Configuration;
 using Xunit;
 
 namespace Aldevel.Tests.ServiceApi
@@ -73,20 +78,27 @@ namespace Aldevel.Tests.ServiceApi
         }
 
         [Fact]
-        public void Configure_PutWritesTheConfigFiles_GetReadsThem_AnInvalidSectionWritesNoSection()
+        public void Configure_PutWritesTheConfigFiles_GetReadsThem_TheKeyIsReadAfterARestart_AnInvalidSectionWritesNoSection()
         {
-            var put = Send(HttpMethod.Put, "configure", "{\"Organization\":{\"OrganizationId\":\"org\",\"ApiKey\":\"key\",\"SearchApiKey\":\"search\"},\"Farm\":{\"Name\":\"farm\"}}");
+            var put = Send(HttpMethod.Put, "configure", "{\"Organization\":{\"OrganizationId\":\"org\",\"ApiKey\":\"key\",\"SearchApiKey\":\"search\"},\"Farm\":{\"Name\":\"farm\"},"
+                + "\"SitecoreCredentials\":{\"Username\":\"sitecore\\\\admin\",\"Password\":\"b\"}}");
             var invalid = Send(HttpMethod.Put, "configure", "{\"Organization\":{\"OrganizationId\":\"other\",\"ApiKey\":\"k\",\"SearchApiKey\":\"s\"},\"Farm\":{}}");
             var get = Body(Send(HttpMethod.Get, "configure"));
 
             Assert.Equal(HttpStatusCode.NoContent, put.StatusCode);
-            var written = File.ReadAllText(Path.Combine(s_Folder, "Aldevel.CloudPlatformClient.Custom.config"));
+            string file = new ConfigurationFilePathBuilder().BuildCloudPlatformPath();
+            var written = File.ReadAllText(file);
             Assert.Contains(">org<", written);
             Assert.DoesNotContain(">key<", written);
             Assert.Equal(HttpStatusCode.PreconditionFailed, invalid.StatusCode);
             Assert.Equal("org", (string) get["Organization"]["OrganizationId"]);
             Assert.Null(get["Organization"]["ApiKey"]);
             Assert.Equal("farm", (string) get["Farm"]["Name"]);
+            Assert.Equal("sitecore\\admin", (string) get["SitecoreCredentials"]["Username"]);
+            // The host starts again (its databases made anew from its config): the site's configuration reads the key written,
+            // with the encryption keys its core database kept.
+            Factory.Load(Factory.SiteRoot);
+            Assert.Equal("key", new CloudPlatformConfiguration { ApiKey = XDocument.Load(file).Descendants("apiKey").Single().Value }.ApiKey);
         }
 
         [Fact]

@@ -128,7 +128,8 @@ namespace Aldevel.Tests.ServiceApi
         /// </summary>
         internal sealed class HostWithUsers : IDisposable
         {
-            private const string CORE = "<databases><database id=\"core\" /></databases>";
+            // The core database keeps its properties (the plug-in's encryption keys) in a file across restarts, as the example site's does.
+            private const string CORE = "<databases><database id=\"core\" propertiesFile=\"/App_Data/core.properties.xml\" /></databases>";
             private static readonly FieldInfo s_Membership = typeof(Membership).GetField("provider", BindingFlags.Static | BindingFlags.NonPublic);
             private readonly string m_PreviousRoot = Factory.SiteRoot;
             private readonly object m_PreviousMembership = s_Membership.GetValue(null);

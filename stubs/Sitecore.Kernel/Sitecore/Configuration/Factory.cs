@@ -206,7 +206,7 @@ namespace Sitecore.Configuration
             return GetDatabase(name, true);
         }
 
-        /// <summary>The database of that name; a configured one (databases/database[@id]) is made on first use, with the items of its dataFile.</summary>
+        /// <summary>The database of that name; a configured one (databases/database[@id]) is made on first use, with the items of its dataFile and the properties of its propertiesFile.</summary>
         public static Database GetDatabase(string name, bool assert)
         {
             lock (s_Lock)
@@ -230,6 +230,10 @@ namespace Sitecore.Configuration
             if (node.HasAttribute("dataFile"))
             {
                 ItemDataFile.Load(database, FileUtil.MapPath(node.GetAttribute("dataFile")));
+            }
+            if (node.HasAttribute("propertiesFile"))
+            {
+                database.Properties = new DatabaseProperties(FileUtil.MapPath(node.GetAttribute("propertiesFile")));
             }
             return database;
         }

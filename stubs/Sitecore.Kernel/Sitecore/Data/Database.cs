@@ -28,7 +28,7 @@ namespace Sitecore.Data
         /// <summary>The database's name, as the plug-in formats the context database.</summary>
         public override string ToString() => Name;
 
-        public DatabaseProperties Properties { get; } = new DatabaseProperties();
+        public DatabaseProperties Properties { get; internal set; } = new DatabaseProperties();
 
         public Properties.IPropertyStore PropertyStore => Properties;
 
