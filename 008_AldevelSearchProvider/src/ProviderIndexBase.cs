@@ -30,6 +30,7 @@ using Aldevel.Framework.Utils.ConditionalExecution;
 using Aldevel.SearchProvider.Documents.BinaryDataPropertiesWriter;
 using Aldevel.SearchProvider.Licensing;
 using Aldevel.SearchProvider.Licensing.Logging;
+using Aldevel.SearchProvider.Utils.SecurityProviderConversion;
 using Sitecore.Configuration;
 using Sitecore.ContentSearch;
 using Sitecore.ContentSearch.Diagnostics;
@@ -507,6 +508,9 @@ namespace Aldevel.SearchProvider
 					((IAldevelIndexOperations)Operations).Initialize(IndexConfiguration, BinaryDataPropertiesWriter);
 
 					Schema = IndexHelperFactory.CreateProviderIndexSchema(associatedDatabases.Select(database => database.Name), IndexConfiguration);
+
+					// The index's security provider conversion helper, which the admin pages look up by the index's name.
+					new SecurityProviderConversionHelperFactory().RegisterIndex(this);
 
 					// Adds TLS 1.2 to the process-wide protocol set without removing protocols
 					// already enabled. The setting affects every outgoing connection in the

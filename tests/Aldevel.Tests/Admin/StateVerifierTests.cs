@@ -9,6 +9,8 @@ using Aldevel.SearchProvider.ContentSearch;
 using Aldevel.Framework.Databases;
 using Aldevel.SearchProvider.Applications;
 using Aldevel.SearchProvider.Applications.Admin;
+using Aldevel.SearchProvider.Applications.Admin.SecurityDetails;
+using Aldevel.SearchProvider.Utils.SecurityProviderConversion;
 using Aldevel.Tests.Provider;
 using Sitecore.Configuration;
 using Xunit;
@@ -77,6 +79,20 @@ namespace Aldevel.Tests.Admin
             Assert.True(wrapper.HasAFailedTest());
         }
     
+        [Fact]
+        public void SecurityProviders_OfTheInitializedIndexes_AreListedThroughTheConversionHelpersTheyRegistered()
+        {
+            // Helpers are kept by security provider name for the process: earlier hosts' indexes registered theirs under this one.
+            new SecurityProviderConversionHelperFactory().ResetHelperContainer();
+            using (var host = new ProviderHost())
+            {
+                SecurityProviderDetails details = new SecurityProvidersDetailsFetcher().GetAllSecurityProvidersDetails(new AldevelIndexFetcher()).Single();
+
+                // The organization has no provider of the older model: the index's helper counts it converted to expanded permissions.
+                Assert.Equal(host.Index.IndexNamesBuilder.BuildCloudSecurityProviderName(), details.SecurityProviderName);
+            }
+        }
+
         private class FailingSearchService : IClientSessionWrapperFactory
         {
             public string Error { get; set; }
