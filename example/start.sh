@@ -36,16 +36,22 @@ if ! command -v nginx >/dev/null || ! command -v fastcgi-mono-server4 >/dev/null
 fi
 
 stop
-# The site's bin, the plug-in's include configs and views are copied afresh at each start.
-rm -rf "$SITE/bin" "$SITE/App_Config/Include/Aldevel" "$SITE/Views" "$SITE/sitecore modules" "$SITE/layouts"
-mkdir -p "$RUN" "$SITE/bin" "$SITE/App_Config/Include/Aldevel"
+# The site's bin, the plug-in's configs and views are copied afresh at each start.
+rm -rf "$SITE/bin" "$SITE/App_Config/Include/Aldevel" "$SITE/App_Config/Modules/Aldevel" "$SITE/Views" "$SITE/sitecore modules" "$SITE/layouts"
+mkdir -p "$RUN" "$SITE/bin" "$SITE/App_Config/Include/Aldevel" "$SITE/App_Config/Modules/Aldevel"
 dotnet build "$ROOT/Aldevel.sln" -c Release -nologo -clp:ErrorsOnly -v q
 # The site's bin: every built assembly of the plug-in and the host stand-in (the tests' aside), and the plug-in's
 # documentation files, which its Swagger documents read.
 find "$ROOT" -path "$ROOT/tests" -prune -o -path "$ROOT/.slots" -prune -o -path '*/bin/Release/*' \( -name '*.dll' -o -name '*.exe' -o -name 'Aldevel.*.xml' \) -print \
   | awk -F/ '!seen[$NF]++' | xargs -r cp -t "$SITE/bin"
-# The plug-in's include configs: those shipped at the root and by each part.
-cp "$ROOT"/App_Config/Include/Aldevel/* "$ROOT"/*/App_Config/Include/Aldevel/* "$SITE/App_Config/Include/Aldevel/"
+# The plug-in's configs, those shipped at the root and by each part, where its ConfigFolderPathResolver finds them on this host
+# version: App_Config/Modules/Aldevel, but the custom ones (".custom." in the name) in App_Config/Include/Aldevel.
+for file in "$ROOT"/App_Config/Include/Aldevel/* "$ROOT"/*/App_Config/Include/Aldevel/*; do
+  case "$(basename "${file,,}")" in
+    *.custom.*) cp "$file" "$SITE/App_Config/Include/Aldevel/" ;;
+    *) cp "$file" "$SITE/App_Config/Modules/Aldevel/" ;;
+  esac
+done
 # The parts' views (Views/...), rendered by the host stand-in's MVC part.
 cp -r "$ROOT"/*/Views "$SITE/"
 # The parts' web pages and user controls (sitecore modules/Web/...), under the paths the code names.

@@ -1,5 +1,6 @@
-// Stand-in for the host's log4net fork, log4net.LogImpl: the one logger class, writing the enabled levels plainly to standard error.
+// Stand-in for the host's log4net fork, log4net.LogImpl: the one logger class, writing the enabled levels plainly to standard error and to the log file, once the host has set one.
 using System;
+using System.IO;
 using log4net.spi;
 
 namespace log4net
@@ -27,10 +28,12 @@ namespace log4net
       if( !IsEnabledFor( p_Level ) ) {
         return;
       }
+      string entry = string.Format( "{0:yyyy-MM-dd HH:mm:ss,fff} {1} {2} - {3}", DateTime.Now, p_Level.Name, Name, p_Message ) + Environment.NewLine
+        + ( p_Exception != null ? p_Exception + Environment.NewLine : "" );
       lock( s_WriteLock ) {
-        Console.Error.WriteLine( "{0:yyyy-MM-dd HH:mm:ss,fff} {1} {2} - {3}", DateTime.Now, p_Level.Name, Name, p_Message );
-        if( p_Exception != null ) {
-          Console.Error.WriteLine( p_Exception );
+        Console.Error.Write( entry );
+        if( LogManager.LogFile != null ) {
+          File.AppendAllText( LogManager.LogFile, entry );
         }
       }
     }

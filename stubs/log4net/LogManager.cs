@@ -1,4 +1,4 @@
-// Stand-in for the host's log4net fork, log4net.LogManager: one shared logger per name, and the level below which nothing is written.
+// Stand-in for the host's log4net fork, log4net.LogManager: one shared logger per name, the level below which nothing is written, and the log file.
 using System;
 using System.Collections.Concurrent;
 using log4net.spi;
@@ -10,6 +10,9 @@ namespace log4net
     private static readonly ConcurrentDictionary<string, LogImpl> s_Loggers = new ConcurrentDictionary<string, LogImpl>();
 
     public static Level Threshold { get; set; } = Level.INFO;
+
+    /// <summary>The file every logger also appends to (the host sets it at its start, in its log folder); none when null.</summary>
+    public static string LogFile { get; set; }
 
     public static ILog GetLogger( string p_Name )
     {

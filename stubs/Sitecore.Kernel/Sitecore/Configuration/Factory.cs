@@ -1,4 +1,4 @@
-// Stand-in for the host's Sitecore.Configuration.Factory: loads the host config (a base file plus every App_Config/Include/**/*.config, with patch: attributes) and creates objects from its nodes.
+// Stand-in for the host's Sitecore.Configuration.Factory: loads the host config (a base file plus every App_Config/Modules/**/*.config, then every App_Config/Include/**/*.config, with patch: attributes) and creates objects from its nodes.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -59,8 +59,8 @@ namespace Sitecore.Configuration
                     var configFolder = Path.Combine(SiteRoot, "App_Config");
                     var document = new XmlDocument();
                     document.Load(Path.Combine(configFolder, "Sitecore.config"));
-                    var includeFolder = Path.Combine(configFolder, "Include");
-                    if (Directory.Exists(includeFolder))
+                    // The modules' configs (App_Config/Modules/**) first, then App_Config/Include/**, whose files may patch them.
+                    foreach (var includeFolder in new[] { "Modules", "Include" }.Select(name => Path.Combine(configFolder, name)).Where(Directory.Exists))
                     {
                         foreach (var file in IncludeFiles(includeFolder))
                         {
