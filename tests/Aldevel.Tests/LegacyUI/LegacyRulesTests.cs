@@ -1,19 +1,15 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Aldevel.Framework.Configuration;
 using Aldevel.Framework.Connection;
 using Aldevel.Framework.Databases;
-using Aldevel.Framework.Pipelines;
-using Aldevel.Framework.Processor;
 using Aldevel.Framework.SearchService;
-using Aldevel.Framework.Utils;
 using Aldevel.SearchProvider;
 using Aldevel.UI;
 using Aldevel.UI.Helpers;
 using Aldevel.UI.PipelineProcessors.GetChromeData;
-using Aldevel.UI.PipelineProcessors.InheritsFromAldevelTemplate;
+using Sitecore;
 using Sitecore.Configuration;
 using Sitecore.ContentSearch.Security;
 using Sitecore.Data;
@@ -28,7 +24,7 @@ namespace Aldevel.Tests.LegacyUI
 {
     /// <summary>
     /// The older rules engine (013) turning filter rules into query text through the provider's
-    /// queryable (008, 043), and the legacy UI's getChromeData processor.
+    /// queryable (008, 043), and the legacy UI's getChromeData processor as the host runs it.
     /// </summary>
     public class LegacyRulesTests
     {
@@ -93,24 +89,62 @@ namespace Aldevel.Tests.LegacyUI
         }
 
         [Fact]
-        public void GetChromeData_FlagsAComponentRenderingForDeferredRefresh()
+        public void GetChromeData_FlagsARenderingWhoseParametersTemplateInheritsAComponentTemplate_ForDeferredRefresh()
         {
             var database = new Database("legacy-chrome-" + Guid.NewGuid().ToString("N"));
-            Item component = database.AddItem(new Item(ID.NewID, "search", ID.NewID, ID.Null, database));
+            Item component = database.AddItem(new Item(new ID(SitecoreIDs.Templates.FACET_PARAMETERS), "facet parameters", TemplateIDs.Template, ID.Null, database));
+            Item parameters = database.AddItem(new Item(ID.NewID, "parameters", TemplateIDs.Template, ID.Null, database));
+            parameters[FieldIDs.BaseTemplate] = component.ID.ToString();
+            Item rendering = database.AddItem(new Item(ID.NewID, "Rendering", TemplateIDs.Template, ID.Null, database));
+            Item data = database.AddItem(new Item(ID.NewID, "Data", TemplateIDs.TemplateSection, rendering.ID, database));
+            database.AddItem(new Item(ID.NewID, "Parameters Template", TemplateIDs.TemplateField, data.ID, database));
+            Item facet = database.AddItem(new Item(ID.NewID, "facet", rendering.ID, ID.Null, database));
+            facet["Parameters Template"] = parameters.ID.ToString();
             Item other = database.AddItem(new Item(ID.NewID, "text", ID.NewID, ID.Null, database));
-            Sitecore.Context.ContentDatabase = database;
-            var processor = new GetAldevelComponentChromeData(new SitecoreContextWrapper(), new Pipelines(component.ID));
-            var componentArgs = new GetChromeDataArgs("rendering", null);
-            componentArgs.ChromeData.Custom[GetAldevelComponentChromeData.RENDERING_ID_KEY] = component.ID.Guid.ToString("N");
+            var facetArgs = new GetChromeDataArgs("rendering", null);
+            facetArgs.ChromeData.Custom[GetAldevelComponentChromeData.RENDERING_ID_KEY] = facet.ID.Guid.ToString("N");
             var otherArgs = new GetChromeDataArgs("rendering", null);
             otherArgs.ChromeData.Custom[GetAldevelComponentChromeData.RENDERING_ID_KEY] = other.ID.ToString();
+            Sitecore.Context.ContentDatabase = database;
 
-            processor.Process(componentArgs);
-            processor.Process(otherArgs);
+            WithLegacyUiConfig("", () =>
+            {
+                CorePipeline.Run("getChromeData", facetArgs);
+                CorePipeline.Run("getChromeData", otherArgs);
+            });
             Sitecore.Context.ContentDatabase = null;
 
-            Assert.Equal(true, componentArgs.ChromeData.Custom[GetAldevelComponentChromeData.DEFER_REFRESH_KEY]);
+            Assert.Equal(true, facetArgs.ChromeData.Custom[GetAldevelComponentChromeData.DEFER_REFRESH_KEY]);
             Assert.False(otherArgs.ChromeData.Custom.ContainsKey(GetAldevelComponentChromeData.DEFER_REFRESH_KEY));
+        }
+
+        /// <summary>
+        /// Runs p_Action on a host whose config has the legacy UI's include config where the example site has it, and the databases
+        /// given (a data file /App_Data/items.xml holds the example's items); the config loaded before comes back after.
+        /// </summary>
+        internal static void WithLegacyUiConfig(string p_Databases, Action p_Action)
+        {
+            string previous = Factory.SiteRoot;
+            var repository = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(repository.FullName, "013_AldevelUI")))
+            {
+                repository = repository.Parent;
+            }
+            string root = Path.Combine(Path.GetTempPath(), "legacy-ui-" + Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(root, "App_Config", "Modules", "Aldevel"));
+            Directory.CreateDirectory(Path.Combine(root, "App_Data"));
+            File.Copy(Path.Combine(repository.FullName, "013_AldevelUI", "App_Config", "Include", "Aldevel", "Aldevel.UI.config"), Path.Combine(root, "App_Config", "Modules", "Aldevel", "Aldevel.UI.config"));
+            File.Copy(Path.Combine(repository.FullName, "example", "site", "App_Data", "items.xml"), Path.Combine(root, "App_Data", "items.xml"));
+            File.WriteAllText(Path.Combine(root, "App_Config", "Sitecore.config"), "<sitecore><settings /><databases>" + p_Databases + "</databases></sitecore>");
+            Factory.Load(root);
+            try
+            {
+                p_Action();
+            }
+            finally
+            {
+                Factory.Load(File.Exists(Path.Combine(previous, "App_Config", "Sitecore.config")) ? previous : root);
+            }
         }
 
         /// <summary>Loads an empty host config where no test has loaded one.</summary>
@@ -135,24 +169,6 @@ namespace Aldevel.Tests.LegacyUI
         private class Session : IClientSessionWrapper
         {
             public QueryResults ExecuteQuery(QueryParams p_QueryParams) => throw new InvalidOperationException("Only the query text is built here.");
-        }
-
-        /// <summary>Says which item inherits from a component template, as the inheritsFromAldevelTemplate pipeline would.</summary>
-        private class Pipelines : IPipelineRunnerHandler
-        {
-            private readonly ID m_ComponentId;
-
-            public Pipelines(ID p_ComponentId) => m_ComponentId = p_ComponentId;
-
-            public void RunPipeline(PipelineArgs p_Args)
-            {
-                var args = (InheritsFromAldevelTemplateArgs) p_Args;
-                args.InheritsFromAldevel = args.Item.ID == m_ComponentId;
-            }
-
-            public void RunPipeline(PipelineArgs p_Args, string p_PipelineName) => RunPipeline(p_Args);
-
-            public void RunPipeline<T>(T p_Args, string p_PipelineName, IEnumerable<IProcessor<T>> p_Processors) where T : PipelineArgs => RunPipeline(p_Args);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Web;
@@ -18,14 +19,18 @@ using Aldevel.UI;
 using Aldevel.UI.Caches;
 using Aldevel.UI.Controllers;
 using Aldevel.UI.Mvc.Models;
-using Aldevel.UI.PipelineProcessors.PreprocessRequest;
+using Aldevel.UI.Commands.EditCurrentRendering.Actions;
 using Aldevel.Tests.UI;
+using Sitecore;
 using Sitecore.Analytics.Data;
+using Sitecore.Configuration;
 using Sitecore.Data;
 using Sitecore.Data.Items;
 using Sitecore.Mvc.Presentation;
 using Sitecore.Pipelines;
 using Sitecore.Pipelines.PreprocessRequest;
+using Sitecore.Shell.Applications.ContentManager;
+using Sitecore.Web.UI.Sheer;
 using Xunit;
 
 namespace Aldevel.Tests.LegacyUI
@@ -125,11 +130,41 @@ namespace Aldevel.Tests.LegacyUI
         }
 
         [Fact]
+        public void EditDataSource_ShowsTheDataSourceFieldsInTheFieldEditor_AndSavesTheValuesItReturns()
+        {
+            var page = new ClientPage();
+            Sitecore.Context.ClientPage = page;
+            // The example's items in a database of their own (master's index, if a test left one, would update on their save).
+            LegacyRulesTests.WithLegacyUiConfig("<database id=\"master\" /><database id=\"legacy-ui\" dataFile=\"/App_Data/items.xml\" />", () =>
+            {
+                Database master = Factory.GetDatabase("master");
+                // The host's standard template (in master), whose fields the field editor shows only when asked.
+                master.AddItem(new Item(new ID("{8CA06D6A-B353-44E8-BC31-B528C7306971}"), "Standard template", TemplateIDs.Template, ID.Null, master));
+                Database content = Factory.GetDatabase("legacy-ui");
+                Item home = content.GetItem("/sitecore/content/home");
+                var args = new ClientPipelineArgs(new NameValueCollection { { "datasource", home.ID.ToString() }, { "handleName", "PageDesigner" }, { "title", "Search" } });
+                var action = new EditDataSource();
+                Sitecore.Context.ContentDatabase = content;
+
+                action.Run(args);
+                Assert.Contains("hdl=PageDesigner", page.ClientResponse.Commands.Last().Attributes["url"]);
+                FieldEditorOptions.Parse("PageDesigner").Fields.Single(field => field.FieldID == home.Fields["Title"].ID).Value = "Hello";
+                // The dialog closes: the action runs again as the page's post back, with the dialog's handle.
+                args.IsPostBack = true;
+                args.Result = "PageDesigner";
+                action.Run(args);
+                Sitecore.Context.ContentDatabase = null;
+
+                Assert.Equal("Hello", content.GetItem(home.ID)["Title"]);
+            });
+        }
+
+        [Fact]
         public void PreprocessRequest_RewritesParenthesesOfTheUrlOnly()
         {
             string Rewrite(string p_Query) => InRequest("search", p_Query, p_Context =>
             {
-                new RewriteQueryStringProcessor().Process(new PreprocessRequestArgs(p_Context));
+                LegacyRulesTests.WithLegacyUiConfig("", () => CorePipeline.Run("preprocessRequest", new PreprocessRequestArgs(p_Context)));
                 return p_Context.Request.Url.PathAndQuery;
             });
 
