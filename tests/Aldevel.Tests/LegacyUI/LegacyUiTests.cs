@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Web;
@@ -19,7 +18,6 @@ using Aldevel.UI;
 using Aldevel.UI.Caches;
 using Aldevel.UI.Controllers;
 using Aldevel.UI.Mvc.Models;
-using Aldevel.UI.Commands.EditCurrentRendering.Actions;
 using Aldevel.Tests.UI;
 using Sitecore;
 using Sitecore.Analytics.Data;
@@ -130,7 +128,7 @@ namespace Aldevel.Tests.LegacyUI
         }
 
         [Fact]
-        public void EditDataSource_ShowsTheDataSourceFieldsInTheFieldEditor_AndSavesTheValuesItReturns()
+        public void EditCurrentRenderingMessage_ShowsTheContextItemsFieldsInTheFieldEditor_AndSavesTheValuesItReturns()
         {
             var page = new ClientPage();
             Sitecore.Context.ClientPage = page;
@@ -141,21 +139,22 @@ namespace Aldevel.Tests.LegacyUI
                 // The host's standard template (in master), whose fields the field editor shows only when asked.
                 master.AddItem(new Item(new ID("{8CA06D6A-B353-44E8-BC31-B528C7306971}"), "Standard template", TemplateIDs.Template, ID.Null, master));
                 Database content = Factory.GetDatabase("legacy-ui");
-                Item home = content.GetItem("/sitecore/content/home");
-                var args = new ClientPipelineArgs(new NameValueCollection { { "datasource", home.ID.ToString() }, { "handleName", "PageDesigner" }, { "title", "Search" } });
-                var action = new EditDataSource();
+                // The example's page template inherits a component's parameters template, as a component's data source does.
+                content.AddItem(new Item(new ID(SitecoreIDs.Templates.ALDEVEL_SEARCH_PARAMETERS), "Search parameters", TemplateIDs.Template, ID.Null, content));
+                Item search = content.GetItem("/sitecore/content/home/search");
+                search.Template.InnerItem[FieldIDs.BaseTemplate] = SitecoreIDs.Templates.ALDEVEL_SEARCH_PARAMETERS;
                 Sitecore.Context.ContentDatabase = content;
+                Sitecore.Context.Item = search;
 
-                action.Run(args);
+                page.Dispatch("aldevel:EditCurrentRendering(title=Search)");
                 Assert.Contains("hdl=PageDesigner", page.ClientResponse.Commands.Last().Attributes["url"]);
-                FieldEditorOptions.Parse("PageDesigner").Fields.Single(field => field.FieldID == home.Fields["Title"].ID).Value = "Hello";
-                // The dialog closes: the action runs again as the page's post back, with the dialog's handle.
-                args.IsPostBack = true;
-                args.Result = "PageDesigner";
-                action.Run(args);
+                FieldEditorOptions.Parse("PageDesigner").Fields.Single(field => field.FieldID == search.Fields["Title"].ID).Value = "Hello";
+                // The dialog closes: the command's flow runs again as the page's post back, with the dialog's handle.
+                page.Resume("PageDesigner");
                 Sitecore.Context.ContentDatabase = null;
+                Sitecore.Context.Item = null;
 
-                Assert.Equal("Hello", content.GetItem(home.ID)["Title"]);
+                Assert.Equal("Hello", content.GetItem(search.ID)["Title"]);
             });
         }
 
