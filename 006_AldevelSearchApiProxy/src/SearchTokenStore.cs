@@ -186,7 +186,10 @@ namespace Aldevel.Search.Api.Proxy
                 throw new Exception("Search token request failed with HTTP status " + response.StatusCode);
             }
 
-            return RestSearchTokenResponse.ReadFromStream(response.GetResponseStream()).token;
+            string token = RestSearchTokenResponse.ReadFromStream(response.GetResponseStream()).token;
+            // Closed once read: its connection goes back to the pool for the next calls to the search API.
+            response.Close();
+            return token;
         }
     }
 }

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 
 namespace CloudPlatform
@@ -377,7 +378,8 @@ namespace CloudPlatform
             }
             if ((m = Match(path, "sources/*/documents")) != null)
             {
-                Dictionary<string, JObject> documents = organization.SourceDocuments(organization.FindSource(m[0]));
+                JObject source = organization.FindSource(m[0]);
+                Dictionary<string, JObject> documents = organization.SourceDocuments(source);
                 string documentId = request.Get("documentId") ?? throw new ApiException(400, "INVALID_PARAMETER", "A documentId is required.");
                 long orderingId = request.GetLong("orderingId", DateTime.UtcNow.Ticks);
                 if (request.Method == "DELETE")
@@ -390,19 +392,20 @@ namespace CloudPlatform
                     document["DocumentId"] = documentId;
                     document["OrderingId"] = orderingId;
                     CheckDocumentLimit(organization, documents, new[] { document });
-                    Add(documents, document);
+                    Add(organization, source, document);
                 }
                 return Response.Json(null, 202);
             }
             if ((m = Match(path, "sources/*/documents/batch")) != null)
             {
-                Dictionary<string, JObject> documents = organization.SourceDocuments(organization.FindSource(m[0]));
+                JObject source = organization.FindSource(m[0]);
+                Dictionary<string, JObject> documents = organization.SourceDocuments(source);
                 JObject batch = JObject.Parse(m_Server.ReadFile(request.Get("fileId")));
                 var added = ((JArray) batch["AddOrUpdate"] ?? new JArray()).Cast<JObject>().ToList();
                 CheckDocumentLimit(organization, documents, added);
                 foreach (JObject document in added)
                 {
-                    Add(documents, document);
+                    Add(organization, source, document);
                 }
                 foreach (JObject deleted in (JArray) batch["Delete"] ?? new JArray())
                 {
@@ -470,10 +473,13 @@ namespace CloudPlatform
 
         /// <summary>
         /// Stores a pushed document unless a newer push of it is already held; its binary data,
-        /// inline or uploaded, gzip-compressed, becomes its searchable content.
+        /// inline or uploaded, gzip-compressed, becomes its searchable content. Each mapping rule of
+        /// its source fills its field from the first of its contents ("%[name]": the pushed value of
+        /// that name) the document holds; a field declared multi-value holds the list of its values.
         /// </summary>
-        private void Add(Dictionary<string, JObject> documents, JObject document)
+        private void Add(Organization organization, JObject source, JObject document)
         {
+            Dictionary<string, JObject> documents = organization.SourceDocuments(source);
             string id = (string) document["DocumentId"] ?? throw new ApiException(400, "INVALID_DOCUMENT", "A document needs a DocumentId.");
             JObject existing;
             if (documents.TryGetValue(id, out existing) && (long?) existing["OrderingId"] > (long?) document["OrderingId"])
@@ -486,6 +492,22 @@ namespace CloudPlatform
                 document[CONTENT_KEY] = m_Server.ReadFile(fileId);
             foreach (string key in s_BinaryKeys)
                 document.Remove(key);
+            foreach (JObject rule in Rules(organization, source))
+            {
+                string field = (string) rule["field"];
+                JToken value = (rule["content"] ?? new JArray()).Select(content => Regex.Match((string) content, @"^%\[(.+)\]$"))
+                    .Select(name => name.Success ? document.GetValue(name.Groups[1].Value, StringComparison.OrdinalIgnoreCase) : null).FirstOrDefault(found => found != null && found.Type != JTokenType.Null);
+                if (value == null)
+                    continue;
+                JObject declared;
+                if (organization.Fields.TryGetValue(field, out declared) && (bool?) declared["multiValueFacet"] == true && value.Type == JTokenType.String)
+                    value = new JArray(((string) value).Split(new[] { (string) declared["multiValueFacetTokenizers"] }, StringSplitOptions.RemoveEmptyEntries));
+                JProperty pushed = document.Properties().FirstOrDefault(property => string.Equals(property.Name, field, StringComparison.OrdinalIgnoreCase));
+                if (pushed != null)
+                    pushed.Value = value.DeepClone();
+                else
+                    document[field] = value.DeepClone();
+            }
             documents[id] = document;
         }
 

@@ -209,8 +209,8 @@ namespace CloudPlatform
         }
 
         /// <summary>
-        /// The token's identities, with the groups that hold them as members and the identities
-        /// mapped to them in the pushed security identities, until no more are added.
+        /// The token's identities, with the groups that hold them as members, the identities mapped
+        /// to them and their well-known groups in the pushed security identities, until no more are added.
         /// </summary>
         private static HashSet<string> ExpandIdentities(Organization organization, SearchToken token)
         {
@@ -229,14 +229,17 @@ namespace CloudPlatform
                     if (names.Contains(name) && entity["Mappings"] != null)
                         foreach (string mapped in related)
                             added |= names.Add(mapped);
+                    if (names.Contains(name))
+                        foreach (JObject wellKnown in (JArray) entity["WellKnowns"] ?? new JArray())
+                            added |= names.Add((string) wellKnown["Name"]);
                 }
             }
             return names;
         }
 
         /// <summary>
-        /// Every permission level must let the identities through: one of its sets allows
-        /// anonymous or one of them, and none of its sets denies one of them.
+        /// The permission levels in their order of precedence: the first level that denies one of
+        /// the identities (in one of its sets) or allows anonymous or one of them decides.
         /// </summary>
         private static bool IsAllowed(JObject document, HashSet<string> identities)
         {
@@ -244,12 +247,15 @@ namespace CloudPlatform
             if (levels == null || levels.Count == 0)
                 return true;
             Func<JToken, bool> anyIdentity = list => (list as JArray ?? new JArray()).Any(identity => identities.Contains((string) identity["Identity"] ?? ""));
-            return levels.All(level =>
+            foreach (JToken level in levels)
             {
                 var sets = (level["PermissionSets"] as JArray ?? new JArray()).ToList();
-                return sets.Any(set => (bool?) set["AllowAnonymous"] == true || anyIdentity(set["AllowedPermissions"]))
-                       && !sets.Any(set => anyIdentity(set["DeniedPermissions"]));
-            });
+                if (sets.Any(set => anyIdentity(set["DeniedPermissions"])))
+                    return false;
+                if (sets.Any(set => (bool?) set["AllowAnonymous"] == true || anyIdentity(set["AllowedPermissions"])))
+                    return true;
+            }
+            return false;
         }
 
         private Response QuerySuggest(Organization organization, string q, int count)

@@ -195,8 +195,8 @@ namespace Aldevel.Framework.Utils
             p_Url.NotEmpty(()=> p_Url);
 
             Uri uri;
-            // Relative paths like "/a/b" are rejected; the parsed Uri is discarded.
-            return Uri.TryCreate(p_Url, UriKind.Absolute, out uri);
+            // Relative paths like "/a/b" are rejected (Mono parses them as file:// URIs); the parsed Uri is discarded.
+            return p_Url[0] != '/' && Uri.TryCreate(p_Url, UriKind.Absolute, out uri);
         }
 
         #endregion

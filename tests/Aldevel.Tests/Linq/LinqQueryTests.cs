@@ -32,6 +32,7 @@ using Sitecore.ContentSearch.Linq;
 using Sitecore.ContentSearch.Linq.Common;
 using Sitecore.ContentSearch.SearchTypes;
 using Sitecore.ContentSearch.Security;
+using Sitecore.Security.Accounts;
 using Xunit;
 using ProviderIndex = Aldevel.SearchProvider.ProviderIndex;
 using ProviderIndexBase = Aldevel.SearchProvider.ProviderIndexBase;
@@ -57,6 +58,54 @@ namespace Aldevel.Tests.Linq
             return mapper.MapQuery(new AldevelQueryOptimizer().Optimize(parser.Parse(p_Query.Expression)));
         }
 
+        /// <summary>
+        /// A site developer's query through the index's search context, as the program joins the index to its base (with the
+        /// configured index's crawlers); the site at the configured server URL hands its REST endpoint's call to the proxy as the
+        /// user the call names. Gives the results and the query the site was sent.
+        /// </summary>
+        private static SearchResults<SearchResultItem> Search(ProviderHost p_Host, string p_Site, SearchSecurityOptions p_SecurityOptions,
+            Func<IQueryable<SearchResultItem>, IQueryable<SearchResultItem>> p_Query, out string p_Sent)
+        {
+            var settings = Factory.GetConfigNode("settings");
+            foreach (var setting in new[] { "Aldevel.Url.UseServerUrlFromConfiguration=true", "Aldevel.Proxy.SearchApiUri=" + Settings.GetSetting("Aldevel.Cloud.PlatformEndpointUri"), "Aldevel.Proxy.ApiKey=key-1234" })
+            {
+                var node = settings.OwnerDocument.CreateElement("setting");
+                node.SetAttribute("name", setting.Split('=')[0]);
+                node.SetAttribute("value", setting.Split('=')[1]);
+                settings.AppendChild(node);
+            }
+            string sent = null;
+            var listener = new HttpListener();
+            listener.Prefixes.Add(p_Site);
+            listener.Start();
+            Task.Run(() =>
+            {
+                var call = listener.GetContext();
+                sent = new StreamReader(call.Request.InputStream).ReadToEnd();
+                string user = FormsAuthentication.Decrypt(call.Request.Cookies[FormsAuthentication.FormsCookieName].Value).Name;
+                var context = new ProxyHttpHandlerTests.Context(call.Request.Url.Query, sent, call.Request.ContentType, user);
+                new ProxyHttpHandler { OrganizationId = p_Host.Organization.Id }.ProcessRequest(context);
+                call.Response.StatusCode = context.Response.StatusCode;
+                ((MemoryStream) context.Response.OutputStream).WriteTo(call.Response.OutputStream);
+                call.Response.Close();
+            });
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+
+            var index = p_Host.Index;
+            var indexBase = new ProviderIndexBase(index.Name) { Crawlers = index.Crawlers };
+            var searchIndex = new ProviderIndex(indexBase, new SearchIndexSummary81u0(indexBase)) { Configuration = index.Configuration, PropertyStore = index.PropertyStore };
+            searchIndex.Initialize();
+            SearchResults<SearchResultItem> results;
+            using (var context = new SearchContextFactory().Create(searchIndex, indexBase, p_SecurityOptions))
+            {
+                results = p_Query(context.GetQueryable<SearchResultItem>()).GetResults();
+            }
+            AppDomain.CurrentDomain.SetData(".appVPath", null);
+            listener.Stop();
+            p_Sent = sent;
+            return results;
+        }
+
         [Fact]
         public void LinqQuery_ThroughTheIndexsSearchContext_IsSentToTheCloudAndMappedBack()
         {
@@ -79,45 +128,9 @@ namespace Aldevel.Tests.Linq
                 client.UploadFile(upload.UploadUri, Encoding.UTF8.GetBytes(new JsonSerializer().SerializeToString(batch)));
                 client.SendDocumentBatch(source, upload);
 
-                // The site: the configured server URL, and its REST endpoint handing the call to the proxy as the user the call names.
-                var settings = Factory.GetConfigNode("settings");
-                foreach (var setting in new[] { "Aldevel.Url.UseServerUrlFromConfiguration=true", "Aldevel.Proxy.SearchApiUri=" + Settings.GetSetting("Aldevel.Cloud.PlatformEndpointUri"), "Aldevel.Proxy.ApiKey=key-1234" })
-                {
-                    var node = settings.OwnerDocument.CreateElement("setting");
-                    node.SetAttribute("name", setting.Split('=')[0]);
-                    node.SetAttribute("value", setting.Split('=')[1]);
-                    settings.AppendChild(node);
-                }
-                string sent = null;
-                var listener = new HttpListener();
-                listener.Prefixes.Add(site);
-                listener.Start();
-                Task.Run(() =>
-                {
-                    var call = listener.GetContext();
-                    sent = new StreamReader(call.Request.InputStream).ReadToEnd();
-                    string user = FormsAuthentication.Decrypt(call.Request.Cookies[FormsAuthentication.FormsCookieName].Value).Name;
-                    var context = new ProxyHttpHandlerTests.Context(call.Request.Url.Query, sent, call.Request.ContentType, user);
-                    new ProxyHttpHandler { OrganizationId = host.Organization.Id }.ProcessRequest(context);
-                    call.Response.StatusCode = context.Response.StatusCode;
-                    ((MemoryStream) context.Response.OutputStream).WriteTo(call.Response.OutputStream);
-                    call.Response.Close();
-                });
-                AppDomain.CurrentDomain.SetData(".appVPath", "/");
-
-                // The index as the program joins it to its base (with the configured index's crawlers), and a site developer's
-                // query through the search context.
-                var indexBase = new ProviderIndexBase(index.Name) { Crawlers = index.Crawlers };
-                var searchIndex = new ProviderIndex(indexBase, new SearchIndexSummary81u0(indexBase)) { Configuration = index.Configuration, PropertyStore = index.PropertyStore };
-                searchIndex.Initialize();
-                SearchResults<SearchResultItem> results;
-                using (var context = new SearchContextFactory().Create(searchIndex, indexBase, SearchSecurityOptions.DisableSecurityCheck))
-                {
-                    results = context.GetQueryable<SearchResultItem>().Where(item => item["category"] == "news")
-                        .OrderByDescending(item => item["rank"]).Take(2).FacetOn(item => item["kind"]).GetResults();
-                }
-                AppDomain.CurrentDomain.SetData(".appVPath", null);
-                listener.Stop();
+                string sent;
+                SearchResults<SearchResultItem> results = Search(host, site, SearchSecurityOptions.DisableSecurityCheck,
+                    items => items.Where(item => item["category"] == "news").OrderByDescending(item => item["rank"]).Take(2).FacetOn(item => item["kind"]), out sent);
 
                 var query = HttpUtility.ParseQueryString(sent);
                 Assert.Equal("(" + translator.TranslateToAldevelFormat("category", true) + "==\"news\")", query["q"]);
@@ -126,6 +139,26 @@ namespace Aldevel.Tests.Linq
                 Assert.Equal(new[] { "Beta", "Gamma" }, results.Hits.Select(hit => hit.Document["title"]));
                 Assert.Equal(3, results.TotalSearchResults);
                 Assert.Equal(new[] { "y:2", "x:1" }, results.Facets.Categories.Single().Values.Select(value => value.Name + ":" + value.AggregateCount));
+            }
+        }
+
+        [Fact]
+        public void SearchResultItemQuery_OverRebuiltItems_FindsThemByAnItemFieldWithFacets()
+        {
+            string site = "http://127.0.0.1:" + ProxyHttpHandlerTests.FreePort() + "/";
+            using (var host = new ProviderHost("<serverUrl>" + site + "</serverUrl>"))
+            {
+                RebuildTests.Rebuild(host);
+
+                // A member of extranet\Members, which may read the items.
+                SearchResults<SearchResultItem> results;
+                using (new UserSwitcher("extranet\\bob", true))
+                {
+                    results = Search(host, site, SearchSecurityOptions.EnableSecurityCheck, items => items.Where(item => item["Rank"] == "5").FacetOn(item => item["Title"]), out _);
+                }
+
+                Assert.Equal(new[] { "about:en", "about:fr" }, results.Hits.Select(hit => hit.Document.Name + ":" + hit.Document.Language));
+                Assert.Equal(new[] { "About us:1", "À propos:1" }, results.Facets.Categories.Single().Values.Select(value => value.Name + ":" + value.AggregateCount));
             }
         }
 

@@ -34,24 +34,28 @@ namespace Aldevel.Tests.Provider
             Assert.True(p_Condition());
         }
 
+        /// <summary>What the index base's rebuild does past the licence check, with the permissions pushed.</summary>
+        internal static void Rebuild(ProviderHost p_Host)
+        {
+            var index = p_Host.Index;
+            var rebuild = new RebuildContext { FieldNameTranslator = (IFieldNameTranslator) index.FieldNameTranslator, IndexName = index.Name, SourceName = index.IndexNamesBuilder.BuildSourceName(), LastRebuildDate = DateTime.UtcNow };
+            using (var context = index.CreateUpdateContext())
+            {
+                index.IndexCommunication.InvalidateSetupRequirements();
+                index.IndexCommunication.Initialize();
+                index.IndexCommunication.PushAllSecurityEntityExpansions();
+                index.IndexCommunication.StartRebuild(rebuild);
+                p_Host.Crawler.RebuildFromRoot(context, IndexingOptions.Default);
+                index.IndexCommunication.StopRebuild(rebuild);
+            }
+        }
+
         [Fact]
         public void Rebuild_PushesADocumentPerItemVersion_WithFieldsComputedFieldsAndPermissions()
         {
             using (var host = new ProviderHost(COMPUTED_FIELD))
             {
-                var index = host.Index;
-                var rebuild = new RebuildContext { FieldNameTranslator = (IFieldNameTranslator) index.FieldNameTranslator, IndexName = index.Name, SourceName = index.IndexNamesBuilder.BuildSourceName(), LastRebuildDate = DateTime.UtcNow };
-
-                // What the index base's rebuild does past the licence check, with the permissions pushed.
-                using (var context = index.CreateUpdateContext())
-                {
-                    index.IndexCommunication.InvalidateSetupRequirements();
-                    index.IndexCommunication.Initialize();
-                    index.IndexCommunication.PushAllSecurityEntityExpansions();
-                    index.IndexCommunication.StartRebuild(rebuild);
-                    host.Crawler.RebuildFromRoot(context, IndexingOptions.Default);
-                    index.IndexCommunication.StopRebuild(rebuild);
-                }
+                Rebuild(host);
 
                 Assert.Equal(6, host.Organization.AllDocuments.Count());
                 JObject home = Document(host, "{A1DE0000-0000-0000-0005-000000000001}", "en");

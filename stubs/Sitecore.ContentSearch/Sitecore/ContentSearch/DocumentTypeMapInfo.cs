@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 
 namespace Sitecore.ContentSearch
 {
@@ -68,7 +69,16 @@ namespace Sitecore.ContentSearch
             MethodInfo parse = targetType.GetMethod("Parse", BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(string) }, null);
             if (value is string parsed && parse != null && parse.ReturnType == targetType)
             {
-                return parse.Invoke(null, new object[] { parsed });
+                try
+                {
+                    return parse.Invoke(null, new object[] { parsed });
+                }
+                catch (TargetInvocationException e)
+                {
+                    // The caller sees the parser's own exception (such as a FormatException), not the reflection call's wrapper.
+                    ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                    throw;
+                }
             }
             var converter = TypeDescriptor.GetConverter(targetType);
             return value is string text && converter.CanConvertFrom(typeof(string))

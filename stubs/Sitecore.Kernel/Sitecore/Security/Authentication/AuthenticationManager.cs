@@ -1,5 +1,6 @@
-// Stand-in for the host's Sitecore.Security.Authentication.AuthenticationManager: checks a user's password against the domains' config and keeps the logged-in user (in the session when there is one).
+// Stand-in for the host's Sitecore.Security.Authentication.AuthenticationManager: checks a user's password against the domains' config and keeps the logged-in user (in the session and the forms-authentication cookie when there is one).
 using System.Web;
+using System.Web.Security;
 using Sitecore.Security.Accounts;
 using Sitecore.Security.Domains;
 
@@ -19,6 +20,8 @@ namespace Sitecore.Security.Authentication
             var session = HttpContext.Current != null ? HttpContext.Current.Session : null;
             if (session != null) {
                 session[SESSION_KEY] = user.Name;
+                // The request's user from then on (the plug-in's REST endpoint reads it, and passes its cookie on).
+                FormsAuthentication.SetAuthCookie(user.Name, false);
             } else {
                 s_ActiveUserName = user.Name;
             }
