@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
-using System.Web.Security;
 using System.Xml;
 using Aldevel.Framework.Connection;
 using Aldevel.Framework.Security;
@@ -17,8 +16,6 @@ using Sitecore.Configuration;
 using Sitecore.Install.Framework;
 using Sitecore.Jobs;
 using Sitecore.Jobs.AsyncUI;
-using Sitecore.Security;
-using Sitecore.Security.Domains;
 using Sitecore.Web.UI.HtmlControls;
 using Sitecore.Web.UI.Sheer;
 using Xunit;
@@ -34,11 +31,9 @@ namespace Aldevel.Tests.Admin
     public class ConfigurationWizardTests : IDisposable
     {
         private static readonly string s_Include = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Config", "Include", "Aldevel");
-        private static readonly FieldInfo s_Membership = typeof(Membership).GetField("provider", BindingFlags.Static | BindingFlags.NonPublic);
         private static readonly FieldInfo s_LicenseManager = typeof(LicenseManagerSingleton).GetField("s_LicenseManager", BindingFlags.Static | BindingFlags.NonPublic);
 
         private readonly bool m_AppConfigExisted = Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Config"));
-        private readonly object m_PreviousMembership = s_Membership.GetValue(null);
         private readonly object m_PreviousLicenseManager = s_LicenseManager.GetValue(null);
         private readonly ProviderHost m_Host = new ProviderHost();
         private readonly string m_Repository;
@@ -59,10 +54,6 @@ namespace Aldevel.Tests.Admin
                 File.Copy(file, target);
             }
             Directory.CreateDirectory(s_Include);
-            DomainManager.Reset();
-            var provider = new DomainMembershipProvider();
-            provider.Initialize("domains", new NameValueCollection());
-            s_Membership.SetValue(null, provider);
             s_LicenseManager.SetValue(null, null);
         }
 
@@ -87,8 +78,6 @@ namespace Aldevel.Tests.Admin
             // The licence refusals the forms met are forgotten, as after a restart.
             CriticalExceptionHandler.Instance.ResetDelay();
             m_Host.Dispose();
-            DomainManager.Reset();
-            s_Membership.SetValue(null, m_PreviousMembership);
             s_LicenseManager.SetValue(null, m_PreviousLicenseManager);
             Sitecore.Context.ClientPage = null;
         }

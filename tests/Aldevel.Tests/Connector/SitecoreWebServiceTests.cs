@@ -1,19 +1,16 @@
 using System;
-using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Web.Security;
 using Aldevel.Connectors.Sitecore2.SitecoreWebService;
 using Aldevel.Connectors.Sitecore2.SitecoreWebService.Exceptions;
 using Aldevel.Connectors.Sitecore2.SitecoreWebService.Fields;
 using Aldevel.Connectors.Sitecore2.SitecoreWebService.Security;
 using Aldevel.Connectors.Sitecore2.SitecoreWebServiceExceptions;
+using Aldevel.Tests.Host;
 using Sitecore;
 using Sitecore.Configuration;
 using Sitecore.Data;
 using Sitecore.Data.Engines;
-using Sitecore.Security;
 using Sitecore.Security.Domains;
 using Xunit;
 
@@ -29,10 +26,9 @@ namespace Aldevel.Tests.Connector
     public class SitecoreWebServiceTests : IDisposable
     {
         private const string DATABASE = "cn_master";
-        private static readonly FieldInfo s_Membership = typeof(Membership).GetField("provider", BindingFlags.Static | BindingFlags.NonPublic);
         private readonly Database m_Database = new Database(DATABASE);
         private readonly string m_PreviousRoot = Factory.SiteRoot;
-        private readonly object m_PreviousMembership = s_Membership.GetValue(null);
+        private readonly StandInProviders m_Providers = new StandInProviders();
 
         public SitecoreWebServiceTests()
         {
@@ -44,11 +40,6 @@ namespace Aldevel.Tests.Connector
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Connector", "Aldevel.Connectors.SitecoreEventHandler.config"), Path.Combine(include, "Aldevel.Connectors.SitecoreEventHandler.config"));
             Factory.Load(root);
             DomainManager.Reset();
-            // A site's web.config makes the stand-in's provider the membership provider; outside ASP.NET, Mono reads
-            // membership from the machine config only, so the test sets it as that config would.
-            var provider = new DomainMembershipProvider();
-            provider.Initialize("domains", new NameValueCollection());
-            s_Membership.SetValue(null, provider);
 
             Func<string, string, string> field = (p_Name, p_Type) => "<item name=\"" + p_Name + "\" template=\"" + TemplateIDs.TemplateField + "\"><field name=\"Type\">" + p_Type + "</field></item>";
             File.WriteAllText(Path.Combine(root, "items.xml"), "<items><item name=\"sitecore\" template=\"" + TemplateIDs.Folder + "\"><item name=\"templates\" template=\"" + TemplateIDs.Folder + "\">"
@@ -62,12 +53,12 @@ namespace Aldevel.Tests.Connector
             ItemDataFile.Load(m_Database, Path.Combine(root, "items.xml"));
         }
 
-        /// <summary>The config, domains and membership provider in place before come back.</summary>
+        /// <summary>The config, domains and membership and role providers in place before come back.</summary>
         public void Dispose()
         {
             Factory.Load(m_PreviousRoot);
             DomainManager.Reset();
-            s_Membership.SetValue(null, m_PreviousMembership);
+            m_Providers.Dispose();
         }
 
         private static SitecoreWebService CreateService(string p_Password)

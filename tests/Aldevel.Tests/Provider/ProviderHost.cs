@@ -27,21 +27,9 @@ namespace Aldevel.Tests.Provider
             string organization = "org" + Guid.NewGuid().ToString("N");
             Organization = m_Server.Store.AddOrganization(organization, "Test");
             m_Server.Start();
-            var repository = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(repository.FullName, "App_Config", "Include", "Aldevel")))
-            {
-                repository = repository.Parent;
-            }
             string root = Path.Combine(Path.GetTempPath(), "provider-" + Path.GetRandomFileName());
-            string include = Path.Combine(root, "App_Config", "Include", "Aldevel");
-            Directory.CreateDirectory(include);
+            CopyPlugin(root);
             Directory.CreateDirectory(Path.Combine(root, "App_Config", "Include", "Test"));
-            Directory.CreateDirectory(Path.Combine(root, "App_Data"));
-            File.Copy(Path.Combine(repository.FullName, "example", "site", "App_Data", "items.xml"), Path.Combine(root, "App_Data", "items.xml"));
-            foreach (string name in new[] { "Aldevel.SearchProvider.config", "Aldevel.CloudPlatformClient.config", "Aldevel.SearchProvider.Rest.config" })
-            {
-                File.Copy(Path.Combine(repository.FullName, "App_Config", "Include", "Aldevel", name), Path.Combine(include, name));
-            }
             File.WriteAllText(Path.Combine(root, "App_Config", "Sitecore.config"), "<sitecore><settings>"
                 + "<setting name=\"Aldevel.Cloud.PlatformEndpointUri\" value=\"" + m_Server.BaseUri + "\" /><setting name=\"Aldevel.Cloud.IndexingEndpointUri\" value=\"" + m_Server.BaseUri + "\" />"
                 // The rebuild's end would wait for its documents to be searchable through the site's REST endpoint, which this host has not.
@@ -72,19 +60,42 @@ namespace Aldevel.Tests.Provider
 
         public SitecoreItemCrawler Crawler => Index.Crawlers.OfType<SitecoreItemCrawler>().Single();
 
+        /// <summary>The plug-in's search provider, cloud client and REST include configs as shipped, and the example's items in App_Data, copied into a host's folder.</summary>
+        internal static void CopyPlugin(string p_Root)
+        {
+            var repository = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(repository.FullName, "App_Config", "Include", "Aldevel")))
+            {
+                repository = repository.Parent;
+            }
+            string include = Path.Combine(p_Root, "App_Config", "Include", "Aldevel");
+            Directory.CreateDirectory(include);
+            Directory.CreateDirectory(Path.Combine(p_Root, "App_Data"));
+            File.Copy(Path.Combine(repository.FullName, "example", "site", "App_Data", "items.xml"), Path.Combine(p_Root, "App_Data", "items.xml"));
+            foreach (string name in new[] { "Aldevel.SearchProvider.config", "Aldevel.CloudPlatformClient.config", "Aldevel.SearchProvider.Rest.config" })
+            {
+                File.Copy(Path.Combine(repository.FullName, "App_Config", "Include", "Aldevel", name), Path.Combine(include, name));
+            }
+        }
+
+        /// <summary>The config loaded before (or, where there was none, an empty one), with its databases and domains afresh.</summary>
+        internal static void LoadPrevious(string p_PreviousRoot)
+        {
+            if (!File.Exists(Path.Combine(p_PreviousRoot, "App_Config", "Sitecore.config")))
+            {
+                p_PreviousRoot = Path.Combine(Path.GetTempPath(), "provider-" + Path.GetRandomFileName());
+                Directory.CreateDirectory(Path.Combine(p_PreviousRoot, "App_Config"));
+                File.WriteAllText(Path.Combine(p_PreviousRoot, "App_Config", "Sitecore.config"), "<sitecore><settings /></sitecore>");
+            }
+            Factory.Load(p_PreviousRoot);
+            DomainManager.Reset();
+        }
+
         public void Dispose()
         {
             m_Server.Stop();
             m_Providers.Dispose();
-            string previous = m_PreviousRoot;
-            if (!File.Exists(Path.Combine(previous, "App_Config", "Sitecore.config")))
-            {
-                previous = Path.Combine(Path.GetTempPath(), "provider-" + Path.GetRandomFileName());
-                Directory.CreateDirectory(Path.Combine(previous, "App_Config"));
-                File.WriteAllText(Path.Combine(previous, "App_Config", "Sitecore.config"), "<sitecore><settings /></sitecore>");
-            }
-            Factory.Load(previous);
-            DomainManager.Reset();
+            LoadPrevious(m_PreviousRoot);
             Sitecore.Context.Database = null;
             // The plug-in keeps its state in the core database: other tests get a fresh one. Its critical error handler, bound to the
             // first core database for the process, forgets the errors met here (such as the refused licence), as after a restart.

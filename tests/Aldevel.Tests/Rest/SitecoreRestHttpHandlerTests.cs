@@ -1,19 +1,17 @@
 using System;
-using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Web;
-using System.Web.Security;
 using Aldevel.Framework.Configuration;
 using Aldevel.Framework.Fields;
 using Aldevel.SearchProvider;
 using Aldevel.SearchProvider.Rest;
+using Aldevel.Tests.Host;
+using Aldevel.Tests.Provider;
 using CloudPlatform;
 using Newtonsoft.Json.Linq;
 using Sitecore.Configuration;
 using Sitecore.ContentSearch;
-using Sitecore.Security;
 using Sitecore.Security.Domains;
 using Xunit;
 
@@ -28,26 +26,15 @@ namespace Aldevel.Tests.Rest
             cloud.Store.AddOrganization("org", "org");
             cloud.Start();
             string previousRoot = Factory.SiteRoot;
-            var membershipField = typeof(Membership).GetField("provider", BindingFlags.Static | BindingFlags.NonPublic);
-            object previousMembership = membershipField.GetValue(null);
+            // The index checks its host account against the host's users.
+            var providers = new StandInProviders();
             try
             {
                 // The plug-in's include configs as shipped, the example's items in web, and the site's values (the licence the cloud
                 // refuses is not kept as a critical error, which would change what later tests see).
                 string root = ProxyHttpHandlerTests.LoadHost(cloud.BaseUri);
-                var repository = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-                while (!Directory.Exists(Path.Combine(repository.FullName, "App_Config", "Include", "Aldevel")))
-                {
-                    repository = repository.Parent;
-                }
-                Directory.CreateDirectory(Path.Combine(root, "App_Config", "Include", "Aldevel"));
+                ProviderHost.CopyPlugin(root);
                 Directory.CreateDirectory(Path.Combine(root, "App_Config", "Include", "Site"));
-                Directory.CreateDirectory(Path.Combine(root, "App_Data"));
-                foreach (string name in new[] { "Aldevel.SearchProvider.config", "Aldevel.CloudPlatformClient.config", "Aldevel.SearchProvider.Rest.config" })
-                {
-                    File.Copy(Path.Combine(repository.FullName, "App_Config", "Include", "Aldevel", name), Path.Combine(root, "App_Config", "Include", "Aldevel", name));
-                }
-                File.Copy(Path.Combine(repository.FullName, "example", "site", "App_Data", "items.xml"), Path.Combine(root, "App_Data", "items.xml"));
                 string baseConfig = File.ReadAllText(Path.Combine(root, "App_Config", "Sitecore.config"));
                 File.WriteAllText(Path.Combine(root, "App_Config", "Sitecore.config"), baseConfig.Replace("</sitecore>", "<databases><database id=\"core\" /><database id=\"web\" dataFile=\"/App_Data/items.xml\" /></databases>"
                     + "<sites><site name=\"website\" targetHostName=\"www.example.test\" rootPath=\"/sitecore/content\" startItem=\"/home\" database=\"web\" language=\"en\" /></sites>"
@@ -55,11 +42,7 @@ namespace Aldevel.Tests.Rest
                 File.WriteAllText(Path.Combine(root, "App_Config", "Include", "Site", "Site.config"), "<configuration><sitecore><settings><setting name=\"Aldevel.Framework.CriticalExceptionsDisabled\" value=\"true\" /></settings><aldevel><cloudPlatformConfiguration><apiKey>key</apiKey></cloudPlatformConfiguration><defaultIndexConfiguration><sitecoreUsername>sitecore\\admin</sitecoreUsername><sitecorePassword>b</sitecorePassword></defaultIndexConfiguration><restEndpointConfiguration><organizationId>org</organizationId>"
                     + "<apiKey>key</apiKey><searchApiUri>" + cloud.BaseUri + "</searchApiUri></restEndpointConfiguration></aldevel></sitecore></configuration>");
                 Factory.Load(root);
-                // The index checks its host account against the host's users.
                 DomainManager.Reset();
-                var membership = new DomainMembershipProvider();
-                membership.Initialize("domains", new NameValueCollection());
-                membershipField.SetValue(null, membership);
                 var index = (ProviderIndex) ContentSearchManager.GetIndex("aldevel_web_index");
                 var about = Factory.GetDatabase("web").GetItem("/sitecore/content/home/about");
                 // A result of the index's source that names the item, and one of another source.
@@ -91,17 +74,9 @@ namespace Aldevel.Tests.Rest
             {
                 HttpContext.Current = null;
                 AppDomain.CurrentDomain.SetData(".appVPath", null);
-                membershipField.SetValue(null, previousMembership);
-                DomainManager.Reset();
+                providers.Dispose();
                 cloud.Stop();
-                // The config loaded before, or an empty one, with its databases afresh.
-                if (!File.Exists(Path.Combine(previousRoot, "App_Config", "Sitecore.config")))
-                {
-                    previousRoot = Path.Combine(Path.GetTempPath(), "rest-" + Path.GetRandomFileName());
-                    Directory.CreateDirectory(Path.Combine(previousRoot, "App_Config"));
-                    File.WriteAllText(Path.Combine(previousRoot, "App_Config", "Sitecore.config"), "<sitecore><settings /></sitecore>");
-                }
-                Factory.Load(previousRoot);
+                ProviderHost.LoadPrevious(previousRoot);
             }
         }
     }

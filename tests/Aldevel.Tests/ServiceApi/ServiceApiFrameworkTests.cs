@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -9,7 +8,6 @@ using System.Reflection;
 using System.Text;
 using System.Web.Http;
 using System.Web.Http.Dispatcher;
-using System.Web.Security;
 using Aldevel.Framework.Reflection;
 using Aldevel.Service.Api.Framework.Controllers;
 using Aldevel.Service.Api.Framework.Exceptions;
@@ -21,9 +19,9 @@ using Aldevel.Service.Api.Framework.Swagger.ModelFilters;
 using Aldevel.Service.Api.Framework.Swagger.Models;
 using Aldevel.Service.Api.Framework.Swagger.Registerers;
 using Aldevel.Service.Api.Framework.Wrappers;
+using Aldevel.Tests.Host;
 using Newtonsoft.Json.Linq;
 using Sitecore.Configuration;
-using Sitecore.Security;
 using Sitecore.Security.Domains;
 using Xunit;
 
@@ -123,32 +121,28 @@ namespace Aldevel.Tests.ServiceApi
         /// <summary>
         /// A host config whose "sitecore" domain has an Aldevel Configuration Admin ("admin", password "b") and a plain user
         /// ("joe", password "j"), checked by the stand-in's membership provider, and a core database (for encryption keys);
-        /// the config (or, where there was none, a host with just its core database), domains and membership provider found
+        /// the config (or, where there was none, a host with just its core database), domains and membership and role providers found
         /// before come back on Dispose.
         /// </summary>
         internal sealed class HostWithUsers : IDisposable
         {
             // The core database keeps its properties (the plug-in's encryption keys) in a file across restarts, as the example site's does.
             private const string CORE = "<databases><database id=\"core\" propertiesFile=\"/App_Data/core.properties.xml\" /></databases>";
-            private static readonly FieldInfo s_Membership = typeof(Membership).GetField("provider", BindingFlags.Static | BindingFlags.NonPublic);
             private readonly string m_PreviousRoot = Factory.SiteRoot;
-            private readonly object m_PreviousMembership = s_Membership.GetValue(null);
+            private readonly StandInProviders m_Providers = new StandInProviders();
 
             public HostWithUsers()
             {
                 Factory.Load(Site("<domains><domain name=\"sitecore\"><role name=\"Aldevel Configuration Admin\" /><user name=\"admin\" password=\"b\" roles=\"sitecore\\Aldevel Configuration Admin\" />"
                     + "<user name=\"joe\" password=\"j\" /></domain></domains>" + CORE));
                 DomainManager.Reset();
-                var provider = new DomainMembershipProvider();
-                provider.Initialize("domains", new NameValueCollection());
-                s_Membership.SetValue(null, provider);
             }
 
             public void Dispose()
             {
                 Factory.Load(File.Exists(Path.Combine(m_PreviousRoot, "App_Config", "Sitecore.config")) ? m_PreviousRoot : Site(CORE));
                 DomainManager.Reset();
-                s_Membership.SetValue(null, m_PreviousMembership);
+                m_Providers.Dispose();
             }
 
             private static string Site(string p_Config)
