@@ -33,7 +33,7 @@ namespace Aldevel.Framework {
         public const string ALDEVEL_COMMAND_CENTER_PATH = "/aldevel/command-center/index.html";
         public const string ALDEVEL_PERMANENT_ID_FIELD = "permanentid";
         public const string ALDEVEL_QUERY_ALL = "@uri";
-        public const string ALDEVEL_REST_SITE_NAME = "coveorest";
+        public const string ALDEVEL_REST_SITE_NAME = "aldevelrest";
         public const string ALDEVEL_SEARCH_PROVIDER_NAMESPACE = "Aldevel.SearchProvider";
         public const string ALDEVEL_ORIGIN_HEADER = "Aldevel-Origin";
         public const string ALDEVEL_ORIGIN_POLLING = "polling";
@@ -162,7 +162,7 @@ namespace Aldevel.Framework {
 
         public const string ANALYTICS_DOCUMENT_FILE_TYPE = "sitecoreanalyticsitem";
 
-        public const string ANALYTICS_SITE_NAME = "coveoanalytics";
+        public const string ANALYTICS_SITE_NAME = "aldevelanalytics";
 
         public const string ALDEVEL_INDEXED_DATE_FIELD = "indexeddate";
 

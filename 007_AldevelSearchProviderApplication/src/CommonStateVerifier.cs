@@ -77,7 +77,7 @@ namespace Aldevel.SearchProvider.Applications
         string virtualFolder = GetRestEndpoint();
         if (string.IsNullOrEmpty(virtualFolder))
         {
-          return new VerificationResponse(VerificationResponseStatus.Failure, "The coveorest site was not found in the configuration.", p_ComponentName);
+          return new VerificationResponse(VerificationResponseStatus.Failure, "The " + Aldevel.Framework.AldevelConstants.ALDEVEL_REST_SITE_NAME + " site was not found in the configuration.", p_ComponentName);
         }
 
         TryPingRestEndpoint(virtualFolder);
@@ -157,7 +157,7 @@ namespace Aldevel.SearchProvider.Applications
 
       string restEndpointSiteName =
         m_SitecoreFactory.GetSiteNames().FirstOrDefault(
-          name => StringUtilities.EqualsIgnoreCase(name, "coveorest")
+          name => StringUtilities.EqualsIgnoreCase(name, Aldevel.Framework.AldevelConstants.ALDEVEL_REST_SITE_NAME)
         );
 
       if (restEndpointSiteName != null)

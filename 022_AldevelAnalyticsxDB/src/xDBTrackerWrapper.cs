@@ -216,7 +216,7 @@ namespace Aldevel.Analytics.xDB
     {
       // Assumes the site exists; a missing site here would throw on VirtualFolder, unlike the null
       // check in the tracker processor.
-      var analyticsSite = m_SitecoreFactory.GetSite( "coveoanalytics" );
+      var analyticsSite = m_SitecoreFactory.GetSite( Aldevel.Framework.AldevelConstants.ANALYTICS_SITE_NAME );
       return p_CurrentPageContext.Url.ToString().Contains( analyticsSite.VirtualFolder );
     }
   }

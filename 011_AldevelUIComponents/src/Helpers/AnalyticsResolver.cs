@@ -73,7 +73,7 @@ namespace Aldevel.UI.Components.Helpers
     /// </summary>
     private bool HasMatchingDatabase()
     {
-      var siteContext = m_SiteContextFactory.GetSiteContext("coveoanalytics");
+      var siteContext = m_SiteContextFactory.GetSiteContext(Aldevel.Framework.AldevelConstants.ANALYTICS_SITE_NAME);
 
       bool isDatabaseConfigured = IsDatabaseConfigured(siteContext);
       bool isContentDatabaseConfigured = IsContentDatabaseConfigured(siteContext);

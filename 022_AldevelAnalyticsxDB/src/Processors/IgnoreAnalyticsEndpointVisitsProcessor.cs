@@ -20,7 +20,7 @@ namespace Aldevel.Analytics.xDB.Processors
     public override void Process( InitializeTrackerArgs p_Args )
     {
       Precondition.NotNull( p_Args, () => p_Args );
-      var analyticsSite = m_SitecoreFactory.GetSite( "coveoanalytics" );
+      var analyticsSite = m_SitecoreFactory.GetSite( Aldevel.Framework.AldevelConstants.ANALYTICS_SITE_NAME );
       var currentPage = p_Args.Session.Interaction.CurrentPage;
       // Matches by substring of the full URL, so any URL containing the site's virtual folder is
       // cancelled.

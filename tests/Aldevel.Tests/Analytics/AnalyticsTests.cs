@@ -45,7 +45,7 @@ namespace Aldevel.Tests.Analytics
             var include = Path.Combine(root, "App_Config", "Include", "Aldevel");
             Directory.CreateDirectory(include);
             File.WriteAllText(Path.Combine(root, "App_Config", "Sitecore.config"), "<sitecore><settings><setting name=\"Xdb.Enabled\" value=\"" + p_AnalyticsEnabled + "\" /></settings>"
-                + "<sites><site name=\"coveoanalytics\" virtualFolder=\"/coveoanalytics\" /></sites></sitecore>");
+                + "<sites><site name=\"" + Aldevel.Framework.AldevelConstants.ANALYTICS_SITE_NAME + "\" virtualFolder=\"/" + Aldevel.Framework.AldevelConstants.ANALYTICS_SITE_NAME + "\" /></sites></sitecore>");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Analytics", "Aldevel.Analytics.config"), Path.Combine(include, "Aldevel.Analytics.config"));
             Factory.Load(root);
             var database = new Database("master");

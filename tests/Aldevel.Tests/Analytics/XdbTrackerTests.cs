@@ -26,7 +26,7 @@ namespace Aldevel.Tests.Analytics
         {
             AnalyticsTests.StartHost(true);
             Tracker.StartTracking("/home", s_HomeId);
-            Tracker.StartTracking("/coveoanalytics/rest/v1/analytics/search", Guid.Empty);
+            Tracker.StartTracking("/" + Aldevel.Framework.AldevelConstants.ANALYTICS_SITE_NAME + "/rest/v1/analytics/search", Guid.Empty);
             var args = new AldevelAnalyticsPipelineArgs(new SearchEvent { ActionCause = "searchboxSubmit", QueryText = "cats", NumberOfResults = 3, SitecoreItemId = s_HomeId },
                 new SqlEventTracker(new xDBTrackerWrapper()));
 

@@ -133,9 +133,9 @@ namespace Aldevel.UI.Mvc.Models
             Precondition.NotNull(p_SitecoreContext, () => p_SitecoreContext);
 
             var isContextAnalyticsEnabled = false;
-            // Tracking is off unless a site named "coveoanalytics" exists and its databases match
+            // Tracking is off unless the site named ANALYTICS_SITE_NAME exists and its databases match
             // the current ones.
-            var analyticsSiteContext = m_SiteContextFactory.GetSiteContext("coveoanalytics");
+            var analyticsSiteContext = m_SiteContextFactory.GetSiteContext(Aldevel.Framework.AldevelConstants.ANALYTICS_SITE_NAME);
             if (analyticsSiteContext != null)
             {
                 isContextAnalyticsEnabled = HasMatchingDatabase(analyticsSiteContext, m_SitecoreContextDatabaseProvider);
