@@ -9,6 +9,7 @@ using Sitecore.Security.Accounts;
 using Sitecore.Security.Domains;
 using Sitecore.Shell.Applications.ContentManager;
 using Sitecore.Text;
+using Sitecore.Web.UI.HtmlControls;
 using Sitecore.Web.UI.Sheer;
 using Xunit;
 
@@ -85,6 +86,26 @@ namespace Aldevel.Tests.Shell
                 Assert.Equal(new[] { "FirstPage", "CleanUpUnusedResourcesPage", "LastPage" }, wizard.Pages);
                 Assert.Equal("CleanUpUnusedResourcesPage", wizard.Active);
                 Assert.Equal("Clean up", wizard.NextButton.Header);
+            });
+        }
+
+        [Fact]
+        public void SpecificSecurityCacheWizard_ShowsTheEntityTypes_AndMovesToTheConfirmationForAnUnknownName()
+        {
+            InShell(shell =>
+            {
+                shell.Dispatch("aldevel:OpenUpdateSpecificSecurityCacheWizard");
+                var dialog = new ClientPage();
+                var wizard = (UpdateSpecificSecurityCacheWizard)dialog.Open(shell.ClientResponse.Commands.Single().Attributes["url"]);
+                dialog.Dispatch("Next");
+                var types = (Combobox)dialog.FindControl("EntityDescriptorType");
+                ((Edit)dialog.FindControl("EntityDescriptorName")).Value = "sitecore\\nobody";
+                types.Value = "User";
+
+                dialog.Dispatch("Next");
+
+                Assert.Equal(new[] { "User", "Role" }, types.Items.Select(item => item.Header));
+                Assert.Equal("UpdateSpecificSecurityCacheConfirmationPage", wizard.Active);
             });
         }
 

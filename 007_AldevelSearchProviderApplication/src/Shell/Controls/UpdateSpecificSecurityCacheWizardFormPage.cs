@@ -33,20 +33,23 @@ namespace Aldevel.SearchProvider.Applications.Shell.Controls
 
       m_SecurityCacheUpdater = p_SecurityCacheUpdater;
       m_SecurityEntityUtilities = p_UserEntityUtilities;
-
-      // Fills the type combobox in the constructor. Each item's value is the type key passed to
-      // the updater, and its header is the display name.
-      m_SecurityEntityUtilities.GetEntityTypes().Select(entityType => new ListItem
-      {
-        Value = entityType.Type,
-        Header = entityType.Name
-      }).ForEach(EntityDescriptorType.Controls.Add);
     }
 
     protected override void OnLoad(EventArgs p_Args)
     {
       base.OnLoad(p_Args);
       UnexpectedError.Visible = false;
+
+      if (!Sitecore.Context.ClientPage.IsEvent)
+      {
+        // Fills the type combobox on the first load, once the layout's controls are set. Each
+        // item's value is the type key passed to the updater, and its header is the display name.
+        m_SecurityEntityUtilities.GetEntityTypes().Select(entityType => new ListItem
+        {
+          Value = entityType.Type,
+          Header = entityType.Name
+        }).ForEach(EntityDescriptorType.Controls.Add);
+      }
     }
 
     /// <summary>
