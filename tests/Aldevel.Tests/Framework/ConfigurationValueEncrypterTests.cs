@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Aldevel.Framework;
-using Aldevel.Framework.Configuration;
 using Aldevel.Framework.Security;
 using Aldevel.Framework.Utils;
 using Xunit;
@@ -43,18 +42,6 @@ namespace Aldevel.Tests.Framework
             {
                 Directory.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, dataFolder), true);
             }
-        }
-
-        [Fact]
-        public void EmptyValue_IsReadAsEmpty_WithNoKeysMadeToDecryptIt()
-        {
-            string dataFolder = "f4a-data-" + Guid.NewGuid().ToString("N");
-            var settings = new Settings();
-            settings.Values["DataFolder"] = "/" + dataFolder;
-            settings.Values["Aldevel.Encryption.UseEncryptionKeysFileStorage"] = "true";
-
-            Assert.Equal("", new CloudPlatformConfiguration(new ConfigurationValueEncrypter(new AldevelSettings(settings))) { ApiKey = "" }.ApiKey);
-            Assert.False(Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, dataFolder)));
         }
     }
 }

@@ -5,6 +5,7 @@ using Aldevel.Framework.Connection;
 using Aldevel.SearchProvider;
 using Aldevel.Tests.Host;
 using CloudPlatform;
+using Newtonsoft.Json.Linq;
 using Sitecore.Configuration;
 using Sitecore.ContentSearch;
 using Sitecore.Security.Domains;
@@ -55,6 +56,18 @@ namespace Aldevel.Tests.Provider
         }
 
         public Organization Organization { get; }
+
+        /// <summary>The organization's documents, copied under the lock the replacement answers under.</summary>
+        public JObject[] Documents
+        {
+            get
+            {
+                lock (m_Server.Store)
+                {
+                    return Organization.AllDocuments.ToArray();
+                }
+            }
+        }
 
         public ProviderIndex Index { get; }
 

@@ -21,7 +21,7 @@ namespace Aldevel.Tests.Provider
 
         private static JObject Document(ProviderHost p_Host, string p_ItemId, string p_Language)
         {
-            return p_Host.Organization.AllDocuments.SingleOrDefault(document => (string) document["id"] == p_ItemId && (string) document["Language"] == p_Language);
+            return p_Host.Documents.SingleOrDefault(document => (string) document["id"] == p_ItemId && (string) document["Language"] == p_Language);
         }
 
         /// <summary>Outside a rebuild, the plug-in's batcher sends its documents when its batch times out.</summary>
@@ -57,7 +57,7 @@ namespace Aldevel.Tests.Provider
             {
                 Rebuild(host);
 
-                Assert.Equal(6, host.Organization.AllDocuments.Count());
+                Assert.Equal(6, host.Documents.Count());
                 JObject home = Document(host, "{A1DE0000-0000-0000-0005-000000000001}", "en");
                 Assert.Equal("Welcome", (string) home["title"]);
                 Assert.Equal("<p>The home page of the example site.</p>", (string) home["Body"]);
@@ -95,7 +95,7 @@ namespace Aldevel.Tests.Provider
                 {
                     host.Crawler.Delete(context, new SitecoreItemId(about.ID), IndexingOptions.Default);
                 }
-                Eventually(() => !host.Organization.AllDocuments.Any());
+                Eventually(() => !host.Documents.Any());
             }
         }
     }
