@@ -166,6 +166,12 @@ namespace Aldevel.SearchProvider.Documents
             var webUtilServerUrl = m_UrlUtilities.GetWebUtilServerUrl();
             var configuredServerUrl = m_Configuration.ServerUrl;
 
+            // Outside a request (a rebuild) the host has no server URL to replace.
+            if (string.IsNullOrEmpty(webUtilServerUrl))
+            {
+                return p_Url;
+            }
+
             // The Contains check exists only for logging; the Replace below runs regardless and
             // leaves the URL unchanged when there is no match.
             if (m_logger.IsDebugEnabled)

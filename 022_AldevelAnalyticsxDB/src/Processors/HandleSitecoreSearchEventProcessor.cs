@@ -50,7 +50,7 @@ namespace Aldevel.Analytics.xDB.Processors
         {
           // Link searches are tracked as received first, then their data is replaced below with a
           // search event.
-          p_Args.EventTracker.Track( p_Args.EventData );
+          p_Args.EventTracker.Track( BuildPageEventData( searchEvent, pageEvent.GetSitecorePageEventName() ) );
         }
 
         if ( m_SearchesPageEvents.Contains( pageEvent ) || m_SearchesFromLinkPageEvents.Contains( pageEvent ) )

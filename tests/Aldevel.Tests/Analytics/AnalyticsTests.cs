@@ -37,7 +37,7 @@ namespace Aldevel.Tests.Analytics
 
         /// <summary>
         /// A host with the plug-in's analytics include config, an analytics endpoint site, and a master database that defines
-        /// the "Search", "Facet Selection" and "Document Click" page events.
+        /// the "Search", "Search Query Link", "Facet Selection" and "Document Click" page events.
         /// </summary>
         internal static void StartHost(bool p_AnalyticsEnabled)
         {
@@ -52,6 +52,7 @@ namespace Aldevel.Tests.Analytics
             database.AddItem(new Item(ID.NewID, "sitecore", TemplateIDs.Folder, ID.Null, database));
             var folder = database.CreateItemPath(DefinitionItems.PageEventsPath);
             database.AddItem(new Item(new ID(s_SearchId), "Search", ID.NewID, folder.ID, database));
+            database.AddItem(new Item(new ID(SitecorePageEvents.SearchQueryLink.Guid), SitecorePageEvents.SearchQueryLink.Name, ID.NewID, folder.ID, database));
             database.AddItem(new Item(new ID(SitecorePageEvents.FacetSelection.Guid), SitecorePageEvents.FacetSelection.Name, ID.NewID, folder.ID, database));
             database.AddItem(new Item(new ID(SitecorePageEvents.DocumentClick.Guid), SitecorePageEvents.DocumentClick.Name, ID.NewID, folder.ID, database));
             HttpContext.Current = null;
@@ -83,6 +84,19 @@ namespace Aldevel.Tests.Analytics
             Assert.Equal("Search", pageEvent.Name);
             Assert.Equal("cats", pageEvent.Data);
             Assert.Equal(tracker.CurrentVisit.VisitId, pageEvent.VisitId);
+        }
+
+        [Fact]
+        public void SearchEventFromALink_IsRegisteredAsReceived_ThenAsASearch()
+        {
+            StartHost(true);
+            Tracker.StartTracking("/home", s_HomeId);
+            var tracker = new DmsTrackerWrapper();
+
+            CorePipeline.Run("aldevelAnalyticsPipeline", new AldevelAnalyticsPipelineArgs(new SearchEvent { ActionCause = "searchFromLink", QueryText = "dogs", NumberOfResults = 2 }, new SqlEventTracker(tracker)));
+
+            Assert.Equal(new[] { SitecorePageEvents.SearchQueryLink.Name, "Search" }, tracker.PageEvents.Select(pageEvent => pageEvent.Name));
+            Assert.Equal("dogs", tracker.PageEvents.Last().Data);
         }
 
         [Fact]

@@ -53,16 +53,22 @@ namespace Aldevel.Tests.Provider
         [Fact]
         public void Rebuild_PushesADocumentPerItemVersion_WithFieldsComputedFieldsAndPermissions()
         {
-            using (var host = new ProviderHost(COMPUTED_FIELD))
+            // The example's configured server URL; a rebuild runs outside any request, where the host has no server URL.
+            using (var host = new ProviderHost(COMPUTED_FIELD + "<serverUrl>http://127.0.0.1:8080</serverUrl>"))
             {
+                // A page two levels below the start item: its URL holds more than one slash.
+                var master = Database.GetDatabase("master");
+                var about = master.GetItem("/sitecore/content/home/about");
+                var team = master.AddItem(new Sitecore.Data.Items.Item(ID.NewID, "team", about.TemplateID, about.ID, master)).AddVersion();
                 Rebuild(host);
 
-                Assert.Equal(6, host.Documents.Count());
+                Assert.Equal(7, host.Documents.Count());
                 JObject home = Document(host, "{A1DE0000-0000-0000-0005-000000000001}", "en");
                 Assert.Equal("Welcome", (string) home["title"]);
                 Assert.Equal("<p>The home page of the example site.</p>", (string) home["Body"]);
                 Assert.Equal("Page", (string) home["_templatename"]);
                 Assert.Equal("About us", (string) home["relatedtitle"]);
+                Assert.Equal("http://127.0.0.1:8080/about/team?sc_lang=en", (string) Document(host, team.ID.ToString(), "en")["clickableUri"]);
                 Assert.Equal("Bienvenue", (string) Document(host, "{A1DE0000-0000-0000-0005-000000000001}", "fr")["title"]);
                 var allowed = home["Permissions"].SelectMany(level => level["PermissionSets"]).SelectMany(set => set["AllowedPermissions"]).Select(identity => (string) identity["Identity"]);
                 Assert.Equal(new[] { "aldevel_SitecoreAdministrators", "extranet\\Members" }, allowed);
