@@ -251,9 +251,9 @@ namespace Aldevel.AbstractLayer.Communication.Queue
         // Get the DocumentType for the current Item
         DocumentTypeConfig documentType = m_DocumentTypesSet.DocumentTypes.FirstOrDefault(documentType1 => documentType1.FileExtensions != null && documentType1.FileExtensions.Contains(extension));
 
-        // Properties are added only when the item has no extension, or its document type has the
-        // Discard action; extensions with no matching type get no binary data.
-        if (string.IsNullOrEmpty(extension) || documentType != null && documentType.Action == DocumentTypeAction.Discard)
+        // Properties are added only when the item has no extension, or its document type does not
+        // have the Discard action; extensions with no matching type get no binary data.
+        if (string.IsNullOrEmpty(extension) || documentType != null && documentType.Action != DocumentTypeAction.Discard)
         {
           p_AddPropertiesMethod(p_Source, p_Target);
         }
