@@ -18,6 +18,8 @@ namespace Aldevel.AbstractLayer.Communication.Queue.MessageDefinition
       Type = p_Type;
       SecurityType = p_SecurityType;
       NameIsCaseSensitive = p_NameIsCaseSensitive;
+      Members = new SerializableMembers();
+      AdditionalInfo = new List<StringKeyValuePair>();
     }
 
     /// <summary>
