@@ -117,8 +117,8 @@ namespace Aldevel.AbstractLayer.FieldManagement
 
             IEnumerable<FieldConfig> fieldConfigsFromFieldInfos = this.CreateCompleteFieldConfigs(fieldInfos);
 
-            // If the pipeline throws or returns no list, this yields an empty sequence, and only
-            // the default fields below remain.
+            // If the pipeline returns no list, this yields an empty sequence, and only the default
+            // fields below remain. If it throws, the list built from field infos is kept.
             IEnumerable<FieldConfig> fieldConfigsFromPipeline = this.CallBeforeUpdatingIndexFieldsPipeline(p_IndexName, fieldConfigsFromFieldInfos);
 
             // Union drops duplicates by FieldConfig equality, so a pipeline field equal to a
@@ -316,6 +316,7 @@ namespace Aldevel.AbstractLayer.FieldManagement
             catch (Exception exception)
             {
                 s_Logger.Error(string.Format("An error occurred while processing the \"{0}\" pipeline.", args.PipelineName), exception);
+                fields = p_Fields;
             }
 
             // The pipeline runs against the list built from field infos, and a null result is
