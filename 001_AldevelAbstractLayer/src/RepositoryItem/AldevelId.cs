@@ -27,7 +27,7 @@ namespace Aldevel.AbstractLayer.RepositoryItem
     /// <summary>
     /// The regular expression to parse a Aldevel uri
     /// </summary>
-    private const string ALDEVEL_URI_GROUP_REGEX = @"^[^:/]+://database/(?<database>[^/]+)/ItemId/(?<itemId>[^/]+)/Language/(?<language>[^/]+)/Version/(?<version>[\d]+)$";
+    private const string ALDEVEL_URI_GROUP_REGEX = @"^[^:/]+://database/(?<database>[^/]+)/ItemId/(?<itemId>[^/]+)(/Language/(?<language>[^/]+)(/Version/(?<version>[\d]+))?)?$";
 
     /// <summary>
     /// The regular expression that will begin parsing a sitecore format Uri
@@ -173,8 +173,8 @@ namespace Aldevel.AbstractLayer.RepositoryItem
     /// </returns>
     public int CompareTo(object p_Other)
     {
-      // Comparing with null or with any other type throws rather than returning a sign, so Equals
-      // throws in those cases too.
+      // Comparing with null or with any other type throws rather than returning a sign; Equals
+      // checks the type first and returns false in those cases.
       var l_AldevelId = p_Other as AldevelId;
       if (l_AldevelId == null) throw new NotImplementedException("Type not supported for comparing");
       // The first non-zero field difference decides, in the order ItemId, Database, Language,
@@ -192,7 +192,7 @@ namespace Aldevel.AbstractLayer.RepositoryItem
     public override bool Equals(object obj)
     {
       // Equality is ordinal and case-sensitive on every field, so "en" and "EN" are different ids.
-      return CompareTo(obj) == 0;
+      return obj is AldevelId && CompareTo(obj) == 0;
     }
 
     /// <summary>
@@ -276,7 +276,7 @@ namespace Aldevel.AbstractLayer.RepositoryItem
         {
           p_Version = iVersionParsed;
         }
-        else
+        else if (match.Groups[VERSION_GROUP_NAME].Success)
         {
           s_Logger.Warn("Unable to parse the version number \"{0}\" in URI \"{1}\".", sVersionParsed, p_Uri);
         }
