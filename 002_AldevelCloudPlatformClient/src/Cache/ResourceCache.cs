@@ -32,6 +32,7 @@ namespace Aldevel.CloudPlatformClient.Cache
 
     private IEnumerable<CloudFieldConfig> m_CachedFields;
     private Dictionary<SecurityProviderCacheKey, SecurityProviderConfig> m_CachedSecurityProviders;
+    private bool m_AllSecurityProvidersLoaded;
 
     public ResourceCache(ICloudPlatformClient p_CloudPlatformClient)
     {
@@ -143,16 +144,28 @@ namespace Aldevel.CloudPlatformClient.Cache
       {
         lock (m_CachedSecurityProvidersLock)
         {
-          if (m_CachedSecurityProviders == null)
+          if (m_CachedSecurityProviders == null || !m_AllSecurityProvidersLoaded)
           {
             var iSecurityProviders2 = m_CloudPlatformClient.GetSecurityProviders();
             // Keys use each provider's runtime type, so a lookup by a base type T finds no entry
             // and fetches that provider separately.
-            m_CachedSecurityProviders = iSecurityProviders2 != null ? iSecurityProviders2.ToDictionary(securityProvider => CreateSecurityProviderKey(securityProvider.Name, securityProvider.GetType())) : new Dictionary<SecurityProviderCacheKey, SecurityProviderConfig>();
+            var iLoadedSecurityProviders = iSecurityProviders2 != null ? iSecurityProviders2.ToDictionary(securityProvider => CreateSecurityProviderKey(securityProvider.Name, securityProvider.GetType())) : new Dictionary<SecurityProviderCacheKey, SecurityProviderConfig>();
+            if (m_CachedSecurityProviders != null)
+            {
+              foreach (var iEntry in m_CachedSecurityProviders)
+              {
+                if (!iLoadedSecurityProviders.ContainsKey(iEntry.Key))
+                {
+                  iLoadedSecurityProviders[iEntry.Key] = iEntry.Value;
+                }
+              }
+            }
+            m_CachedSecurityProviders = iLoadedSecurityProviders;
+            m_AllSecurityProvidersLoaded = true;
           }
 
           // Null entries from single-provider lookups are left out of the list.
-          iSecurityProviders = m_CachedSecurityProviders.Values.Where(securityProvider => securityProvider != null);
+          iSecurityProviders = m_CachedSecurityProviders.Values.Where(securityProvider => securityProvider != null).ToList();
         }
       }
       else
@@ -197,6 +210,7 @@ namespace Aldevel.CloudPlatformClient.Cache
         lock (m_CachedSecurityProvidersLock)
         {
           m_CachedSecurityProviders = null;
+          m_AllSecurityProvidersLoaded = false;
         }
       }
     }
@@ -221,8 +235,8 @@ namespace Aldevel.CloudPlatformClient.Cache
 
     private T RetrieveSecurityProvider<T>(string p_SecurityProviderName) where T : SecurityProviderConfig
     {
-      // Starts a partial dictionary; once it exists, GetSecurityProviders treats it as the full
-      // list and will not load the rest.
+      // Starts a partial dictionary; GetSecurityProviders still loads the full list once while
+      // only this partial dictionary exists.
       if (m_CachedSecurityProviders == null)
       {
         m_CachedSecurityProviders = new Dictionary<SecurityProviderCacheKey, SecurityProviderConfig>();
