@@ -301,6 +301,10 @@ namespace Aldevel.CloudPlatformClient.DocumentManagement
             {
                 s_Logger.Warn($"An error has occurred while validating the image size of \"{p_DocumentId}\".", e);
             }
+            finally
+            {
+                p_Stream.Position = 0;
+            }
 
             return retVal;
         }
