@@ -135,14 +135,13 @@ namespace Aldevel.CloudPlatformClient.DocumentManagement
       // batch never mixes documents from two sources.
       ProcessBatchOnDifferentSource(p_SourceName);
 
-      // The name is set outside the lock, and CommitBatch reads it later when sending the batch to
-      // the platform.
-      m_SourceName = p_SourceName;
-
       lock (m_Lock)
       {
-        // The lock guards only the swap and edit of the batch field, so a timer commit running at
+        // The name is set under the lock with the batch edit, so a timer commit takes the batch and
+        // its source name together.
+        // The lock guards the swap and edit of the batch field, so a timer commit running at
         // the same time never sees a batch half replaced.
+        m_SourceName = p_SourceName;
         m_Batch.AddOrUpdateDocument(p_CloudIndexableDocument);
         m_Batch.AddThreadHandlerContext(p_ThreadHandlerContext);
       }
@@ -170,14 +169,13 @@ namespace Aldevel.CloudPlatformClient.DocumentManagement
 
       ProcessBatchOnDifferentSource(p_SourceName);
 
-      m_SourceName = p_SourceName;
-
       // The ordering id is passed with the delete so the platform can order it against other
       // operations on the same document.
       ICloudDeleteDocument cloudDeleteDocument = new CloudDeleteDocument(p_DocumentId, p_OrderingId, p_DeleteChildren);
 
       lock (m_Lock)
       {
+        m_SourceName = p_SourceName;
         m_Batch.DeleteDocument(cloudDeleteDocument);
         m_Batch.AddThreadHandlerContext(p_ThreadHandlerContext);
       }
@@ -226,7 +224,16 @@ namespace Aldevel.CloudPlatformClient.DocumentManagement
     {
       // The timer runs with no caller to catch an error, so failures are only recorded on the
       // thread handler contexts.
-      CommitBatch(GetAndRenewBatch(), false);
+      ICloudIndexableBatch batch;
+      string sourceName;
+
+      lock (m_Lock)
+      {
+        sourceName = m_SourceName;
+        batch = GetAndRenewBatch();
+      }
+
+      CommitBatch(batch, sourceName, false);
     }
 
     /// <summary>
@@ -307,7 +314,19 @@ namespace Aldevel.CloudPlatformClient.DocumentManagement
     /// <exception cref="BatchAbortedException">There is an exception during the batch processing.</exception>
     private void CommitBatch(ICloudIndexableBatch p_CloudIndexableBatch, bool p_ThrowException)
     {
-      s_Logger.Debug("Committing document batch for source {0}.", m_SourceName);
+      CommitBatch(p_CloudIndexableBatch, m_SourceName, p_ThrowException);
+    }
+
+    /// <summary>
+    /// Commits the batch to the given source.
+    /// </summary>
+    /// <param name="p_CloudIndexableBatch">The batch to commit.</param>
+    /// <param name="p_SourceName">The source name of the batch.</param>
+    /// <param name="p_ThrowException">Determines if we throw an exception when there is an error.</param>
+    /// <exception cref="BatchAbortedException">There is an exception during the batch processing.</exception>
+    private void CommitBatch(ICloudIndexableBatch p_CloudIndexableBatch, string p_SourceName, bool p_ThrowException)
+    {
+      s_Logger.Debug("Committing document batch for source {0}.", p_SourceName);
 
       try
       {
@@ -331,7 +350,7 @@ namespace Aldevel.CloudPlatformClient.DocumentManagement
 
           ValidateCriticalExceptions();
 
-          m_CloudPlatformClient.SendDocumentBatch(m_SourceName, fileUploadInfo);
+          m_CloudPlatformClient.SendDocumentBatch(p_SourceName, fileUploadInfo);
         }
 
         // The callback runs only after a successful send, so documents of a failed batch are never
