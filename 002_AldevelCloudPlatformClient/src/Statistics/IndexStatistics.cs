@@ -33,6 +33,11 @@ namespace Aldevel.CloudPlatformClient.Statistics
         private CloudSourceConfig m_CloudSourceConfig;
 
         /// <summary>
+        /// The name of the source the cached configuration belongs to.
+        /// </summary>
+        private string m_CloudSourceName;
+
+        /// <summary>
         /// The statistics last update.
         /// </summary>
         private DateTime m_StatisticsLastUpdate;
@@ -102,14 +107,14 @@ namespace Aldevel.CloudPlatformClient.Statistics
             
             Precondition.NotEmpty(p_SourceName, () => p_SourceName);
 
-            // The cache holds a single config and does not record which source it came from. A
-            // call for a different source within the expiry window gets the earlier source's
-            // config.
-            if (m_CloudSourceConfig == null || SourceStatisticsAreExpired())
+            // The cache holds a single config and records which source it came from. A call for
+            // a different source fetches that source's config.
+            if (m_CloudSourceConfig == null || !string.Equals(m_CloudSourceName, p_SourceName) || SourceStatisticsAreExpired())
             {
                 // A null result is cached too, but the null check here makes the next call fetch
                 // again.
                 m_CloudSourceConfig = m_CloudPlatformClient.GetSource(p_SourceName);
+                m_CloudSourceName = p_SourceName;
                 m_StatisticsLastUpdate = DateTime.UtcNow;
             }
 
