@@ -123,6 +123,13 @@ namespace Aldevel.CloudPlatformClient.ThreadPool
             IThreadContext threadContext;
             while (!m_Queue.TryDequeue(out threadContext))
             {
+                lock (m_ThreadContexts)
+                {
+                    if (!AreThreadsStarted())
+                    {
+                        StartThreads();
+                    }
+                }
                 Thread.Sleep(1);
             }
             // The handler must be assigned before the event is set, or the woken worker could see
