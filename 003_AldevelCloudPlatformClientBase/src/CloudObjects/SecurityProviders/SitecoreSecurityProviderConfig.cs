@@ -28,7 +28,7 @@ namespace Aldevel.CloudPlatformClientBase.CloudObjects.SecurityProviders
 
     public override bool Equals(object p_Obj)
     {
-      return base.Equals(p_Obj as SecurityProviderConfig);
+      return Equals(p_Obj as SitecoreSecurityProviderConfig);
     }
 
     public bool Equals(SitecoreSecurityProviderConfig p_OtherSecurityProvider)
