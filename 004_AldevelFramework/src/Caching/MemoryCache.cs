@@ -124,7 +124,10 @@ namespace Aldevel.Framework.Caching
                 result = p_GetItemFunction.Invoke();
                 // The expiration is absolute. A five-minute span set now expires five minutes from
                 // now, however often the entry is read.
-                m_Cache.Set(p_Key, result, DateTimeOffset.Now.Add(p_Expiration), null);
+                if (result != null)
+                {
+                    m_Cache.Set(p_Key, result, DateTimeOffset.Now.Add(p_Expiration), null);
+                }
             }
 
             return result;
