@@ -15,13 +15,13 @@ namespace Aldevel.Framework.Collections
 
     /// <summary>
     /// Returns false when the key is missing, but throws when the value has another type; a stored
-    /// null fails the type check and throws NullReferenceException on GetType.
+    /// null is returned as the value when the requested type accepts null.
     /// </summary>
     public static bool TryGetValue<TKey, TType>(this IDictionary<TKey, object> p_Dictionary, TKey p_Key, out TType p_Value)
     {
       if (p_Dictionary.TryGetValue(p_Key, out object value))
       {
-        if (value is TType)
+        if (value is TType || (value == null && default(TType) == null))
         {
           p_Value = (TType)value;
           return true;
