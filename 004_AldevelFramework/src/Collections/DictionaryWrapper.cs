@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
-using System.Linq;
 using Aldevel.Framework.CNL;
 
 namespace Aldevel.Framework.Collections
@@ -311,9 +310,14 @@ namespace Aldevel.Framework.Collections
 		/// </exception>
 		public void CopyTo(KeyValuePair<TKey, TValue>[] p_Array, int p_ArrayIndex)
 		{
-			// ToArray enumerates through this wrapper, so every pair is converted first.
+			// The pairs are collected by enumerating this wrapper, so every pair is converted first.
 			// Array.Copy then throws for a null array, a negative index or too little room.
-			KeyValuePair<TKey, TValue>[] pairs = this.ToArray();
+			List<KeyValuePair<TKey, TValue>> list = new List<KeyValuePair<TKey, TValue>>();
+			foreach (KeyValuePair<TKey, TValue> pair in this)
+			{
+				list.Add(pair);
+			}
+			KeyValuePair<TKey, TValue>[] pairs = list.ToArray();
 			Array.Copy(pairs, 0, p_Array, p_ArrayIndex, pairs.Length);
 		}
 
