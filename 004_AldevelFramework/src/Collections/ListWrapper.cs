@@ -249,7 +249,8 @@ namespace Aldevel.Framework.Collections
 		/// </returns>
 		public override bool Equals(object p_Obj)
 		{
-			return m_List.Equals(p_Obj);
+			ListWrapper<T> other = p_Obj as ListWrapper<T>;
+			return m_List.Equals(other != null ? other.m_List : p_Obj);
 		}
 
 		/// <summary>
