@@ -41,6 +41,13 @@ namespace Aldevel.Framework.Connection
         /// <param name="p_Certificate">The certificate.</param>
         public override void Validate(X509Certificate2 p_Certificate)
         {
+            // Without a configured thumbprint, the certificate must chain to a trusted root.
+            if (string.IsNullOrEmpty(m_CertificateThumbprint))
+            {
+                ChainTrust.Validate(p_Certificate);
+                return;
+            }
+
             Validate(new X509Certificate2Wrapper(p_Certificate));
         }
 
@@ -69,17 +76,17 @@ namespace Aldevel.Framework.Connection
                 return CertificateUtilities.RemoveInvalidCharacters(p_CertificateThumbprint);
             }
 
-            // Null or empty is kept as is, which IsCertificateThumbprintValid reads as "accept
-            // any".
+            // Null or empty is kept as is, so Validate checks the chain instead of the
+            // thumbprint.
             return p_CertificateThumbprint;
         }
 
         private bool IsCertificateThumbprintValid(ICertificate p_Certificate)
         {
-            // A certificate with a null thumbprint is rejected only when a thumbprint is
-            // configured.
-            return string.IsNullOrEmpty(m_CertificateThumbprint)
-                || (p_Certificate.Thumbprint != null
+            // A certificate is rejected when no thumbprint is configured or its thumbprint is
+            // null.
+            return !string.IsNullOrEmpty(m_CertificateThumbprint)
+                && (p_Certificate.Thumbprint != null
                 && StringUtilities.EqualsIgnoreCase(p_Certificate.Thumbprint, m_CertificateThumbprint));
         }
     }
