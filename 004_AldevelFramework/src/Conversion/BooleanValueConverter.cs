@@ -27,7 +27,7 @@ namespace Aldevel.Framework.Conversion
 
       bool returnValue = true;
 
-      if (p_SourceType != typeof (bool))
+      if (p_SourceType != typeof (bool) && p_SourceType != typeof (string))
       {
         returnValue = base.CanConvertFrom(p_Context, p_SourceType);
       }
