@@ -140,8 +140,8 @@ namespace Aldevel.Framework.Conversion
         }
         else if (p_DestinationType == typeof (Int32))
         {
-          // The cast is unchecked by default, so the ticks are truncated to their low 32 bits.
-          returnValue = (Int32) tempValue;
+          // The cast is checked, so ticks that do not fit in 32 bits raise an OverflowException.
+          returnValue = checked((Int32) tempValue);
         }
       }
       s_Logger.TraceExiting("ConvertTo");
