@@ -68,7 +68,7 @@ namespace Aldevel.Framework.Conversion
     /// Converts the specified value object to a <see cref="System.DateTime"/> object.
     /// </summary>
     /// <param name="p_Context">An <see cref="System.ComponentModel.ITypeDescriptorContext"/>  that provides a format context. </param>
-    /// <param name="p_Culture">A <see cref="System.Globalization.CultureInfo"/>. If null is passed, the current culture is assumed. </param>
+    /// <param name="p_Culture">A <see cref="System.Globalization.CultureInfo"/>. If null is passed, the index format is read with the invariant culture. </param>
     /// <param name="p_Value">The timestamp or string to convert to a <see cref="System.DateTime"/>. </param>
     /// <returns>A <see cref="System.DateTime" /> that represents the converted value.</returns>
     public override object ConvertFrom(ITypeDescriptorContext p_Context, CultureInfo p_Culture, object p_Value)
@@ -90,7 +90,7 @@ namespace Aldevel.Framework.Conversion
       {
         s_Logger.Error("A string is needed to parse a correct Datetime");
       }
-      else if (!DateTime.TryParseExact(stringValue, "yyyy/MM/dd@HH:mm:ssZ", p_Culture, DateTimeStyles.None, out convertedDateTime) &&
+      else if (!DateTime.TryParseExact(stringValue, "yyyy/MM/dd@HH:mm:ssZ", p_Culture ?? CultureInfo.InvariantCulture, DateTimeStyles.None, out convertedDateTime) &&
                !DateTime.TryParseExact(stringValue, m_ContentSearchConfigurationSettings.IndexDateFormat(), p_Culture, DateTimeStyles.None, out convertedDateTime))      
       {
         s_Logger.Error("Unable to create Datetime from string \"{0}\" with format \"{1}\"", stringValue, "yyyy/MM/dd@HH:mm:ssZ");
@@ -116,7 +116,7 @@ namespace Aldevel.Framework.Conversion
     /// Converts the specified <see cref="System.DateTime"/> to a <see cref="System.String"/> in universal time.
     /// </summary>
     /// <param name="p_Context">An <see cref="System.ComponentModel.ITypeDescriptorContext"/>  that provides a format context. </param>
-    /// <param name="p_Culture">A <see cref="System.Globalization.CultureInfo"/>. If null is passed, the current culture is assumed. </param>
+    /// <param name="p_Culture">A <see cref="System.Globalization.CultureInfo"/>. If null is passed, the invariant culture is used. </param>
     /// <param name="p_DateToConvert">The <see cref="System.DateTime"/> to convert.</param>
     /// <param name="p_DestinationType">The <see cref="System.Type"/> to convert to. </param>
     /// <returns>A <see cref="System.String" /> that represents the converted value. </returns>
@@ -137,7 +137,7 @@ namespace Aldevel.Framework.Conversion
         }
         // Example: 5 March 2014 14:30:00 UTC is written as "2014/03/05@14:30:00Z"; the trailing Z
         // is a literal, not an offset specifier.
-        convertedString = dateToConvert.ToString("yyyy/MM/dd@HH:mm:ssZ", p_Culture);
+        convertedString = dateToConvert.ToString("yyyy/MM/dd@HH:mm:ssZ", p_Culture ?? CultureInfo.InvariantCulture);
       }
       else
       {
