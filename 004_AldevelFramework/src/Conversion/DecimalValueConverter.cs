@@ -28,7 +28,7 @@ namespace Aldevel.Framework.Conversion
         {
             // A null value throws here before the empty check. For example, "1,234.5" parses to
             // 1234.5 because NumberStyles.Any allows thousands separators.
-            string mValueAsString = p_Value.ToString();
+            string mValueAsString = p_Value is IFormattable ? ((IFormattable)p_Value).ToString(null, CultureInfo.InvariantCulture) : p_Value.ToString();
             decimal mValue = 0.0M;
 
             if (String.IsNullOrEmpty(mValueAsString))
