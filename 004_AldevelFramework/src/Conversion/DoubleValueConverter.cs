@@ -28,7 +28,9 @@ namespace Aldevel.Framework.Conversion
         {
             // A null value throws here. NumberStyles.Any with the invariant culture accepts a
             // value such as "1,234.5e2".
-            string mValueAsString = p_Value.ToString();
+            string mValueAsString = p_Value is IFormattable
+                ? ((IFormattable)p_Value).ToString(null, CultureInfo.InvariantCulture)
+                : p_Value.ToString();
             double mValue = 0d;
 
             if (String.IsNullOrEmpty(mValueAsString))
