@@ -3,6 +3,7 @@ using Aldevel.Framework.CNL;
 using Aldevel.Framework.Items;
 using Aldevel.Framework.Log;
 using Sitecore.Data;
+using Sitecore.Data.Managers;
 using Sitecore.Globalization;
 
 namespace Aldevel.Framework.Databases
@@ -36,9 +37,9 @@ namespace Aldevel.Framework.Databases
       if (item == null || item.Versions == null || !item.Versions.HasVersion())
       {
         s_Logger.Debug( "The item \"{0}\" does not exist for language \"{1}\". Falling back to default language.", p_ItemId, p_PreferredLanguage );
-        // Without a language argument, the database's default language applies. The result may
+        // The default language is passed explicitly, not the context language. The result may
         // still be null.
-        item = m_Database.GetItem(p_ItemId.ToString());
+        item = m_Database.GetItem(p_ItemId.ToString(), LanguageManager.DefaultLanguage);
       }
 
       s_Logger.TraceExiting("GetItemOrDefault");

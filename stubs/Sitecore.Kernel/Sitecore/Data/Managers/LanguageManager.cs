@@ -8,6 +8,8 @@ namespace Sitecore.Data.Managers
 {
     public static class LanguageManager
     {
+        public static Language DefaultLanguage => Language.Parse(Configuration.Settings.GetSetting("DefaultLanguage", "en"));
+
         public static IEnumerable<Language> GetLanguages(Database database)
         {
             var folder = database.GetItem("/sitecore/system/Languages");
