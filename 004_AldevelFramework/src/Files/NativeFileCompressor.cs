@@ -62,7 +62,7 @@ namespace Aldevel.Framework.Files
             // Each entry stream is closed before the next entry is created, as ZipArchive allows
             // only one open entry at a time.
             using (Stream entryStream = p_ZipArchiveEntry.Open())
-            using (var fileStream = new FileStream(p_FileName, FileMode.Open))
+            using (var fileStream = new FileStream(p_FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 fileStream.CopyTo(entryStream);
             }
