@@ -89,9 +89,14 @@ namespace Aldevel.Framework.ObjectFactory
 
 			// Lookup is by exact type, so a handler for an interface does not serve requests for a
 			// class implementing it.
-			if (m_TypeHandlers.ContainsKey(typeToCreate))
+			ICreateInstanceTypeHandler createInstanceTypeHandler;
+			bool found;
+			lock (m_TypeHandlers)
 			{
-				var createInstanceTypeHandler = m_TypeHandlers[typeToCreate];
+				found = m_TypeHandlers.TryGetValue(typeToCreate, out createInstanceTypeHandler);
+			}
+			if (found)
+			{
 				if (createInstanceTypeHandler != null)
 				{
 					// The handler decides whether this is a new object or a shared one. The as
@@ -128,7 +133,10 @@ namespace Aldevel.Framework.ObjectFactory
 			Precondition.NotNull(p_TypeHandler, () => p_TypeHandler);
 			// The indexer overwrites, so registering twice for the same T keeps the last handler
 			// without error.
-			m_TypeHandlers[typeof(T)] = p_TypeHandler;
+			lock (m_TypeHandlers)
+			{
+				m_TypeHandlers[typeof(T)] = p_TypeHandler;
+			}
 		}
 
 		/// <summary>
