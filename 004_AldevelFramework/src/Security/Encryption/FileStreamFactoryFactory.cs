@@ -31,7 +31,7 @@ namespace Aldevel.Framework.Security.Encryption
       Precondition.NotEmpty(p_FolderPath, () => p_FolderPath);
       Precondition.NotEmpty(p_FileName, () => p_FileName);
 
-      var keysFolderPath = Path.GetDirectoryName(p_FolderPath);
+      var keysFolderPath = p_FolderPath.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
 
       ValidateKeysFolderPath(keysFolderPath);
 
