@@ -22,6 +22,7 @@ namespace Aldevel.Framework.Sites
 
       SiteContext siteContext = SiteContextFactory.GetSiteContext(p_SiteName);
 
+      lock (s_WarnedSiteNamesWithMultipleTargetHostName)
       if (siteContext != null && !s_WarnedSiteNamesWithMultipleTargetHostName.Contains(p_SiteName))
       {
         // A '|' or '*' means the site lists several or wildcard hosts.
