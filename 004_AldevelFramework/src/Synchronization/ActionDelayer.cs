@@ -59,14 +59,17 @@ namespace Aldevel.Framework.Synchronization
                 ProcessEntity(previous);
             }
 
-            // This write happens outside the lock.
-            m_CurrentEntity = p_Entity;
-
-            // The timer is started only when not armed. Later Delay calls do not extend the
-            // deadline, so the action runs at most one timeout after arming.
-            if (!m_TriggerTimeoutInitialized)
+            lock (m_Lock)
             {
-                ResetTimer();
+                // This write happens under the lock.
+                m_CurrentEntity = p_Entity;
+
+                // The timer is started only when not armed. Later Delay calls do not extend the
+                // deadline, so the action runs at most one timeout after arming.
+                if (!m_TriggerTimeoutInitialized)
+                {
+                    ResetTimer();
+                }
             }
         }
 
@@ -107,8 +110,15 @@ namespace Aldevel.Framework.Synchronization
                 m_Action(p_Entity);
             }
 
-            // The timer is stopped even when nothing ran, so the next Delay arms it again.
-            StopTimer();
+            // The timer is stopped even when nothing ran, unless a newer entity is already
+            // pending, so the next Delay arms it again.
+            lock (m_Lock)
+            {
+                if (Equals(m_CurrentEntity, default(T)))
+                {
+                    StopTimer();
+                }
+            }
         }
 
         /// <summary>
