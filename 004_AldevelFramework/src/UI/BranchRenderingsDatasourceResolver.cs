@@ -64,7 +64,7 @@ namespace Aldevel.Framework.UI
         string currentLayoutXml = m_LayoutField.GetFieldValue(layoutField);
 
         // The item's full path is the base the relative data sources are resolved against.
-        string newLayoutXml = m_LayoutDataSourcesReplacer.GetNewLayoutXmlWithRelativeDatasources(currentLayoutXml, p_Item.Database, p_Item.Paths.FullPath);
+        string newLayoutXml = string.IsNullOrEmpty(currentLayoutXml) ? currentLayoutXml : m_LayoutDataSourcesReplacer.GetNewLayoutXmlWithRelativeDatasources(currentLayoutXml, p_Item.Database, p_Item.Paths.FullPath);
 
         // Writes only on a real change, so an empty result never clears the field and unchanged
         // items are not edited.
