@@ -74,7 +74,8 @@ namespace Aldevel.Framework.Utils
             var bytes = p_Stream.GetBytesFromStream();
             try
             {
-                certificate = new X509Certificate2(bytes, p_PrivateKeyPassword);
+                certificate = new X509Certificate2(bytes, p_PrivateKeyPassword,
+                    X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet);
             }
             catch (System.Security.Cryptography.CryptographicException exception)
             {
