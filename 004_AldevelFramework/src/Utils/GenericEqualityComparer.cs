@@ -26,9 +26,17 @@ namespace Aldevel.Framework.Utils
 
             if (!equalsNull && !object.Equals(p_X, default(T)) && !object.Equals(p_Y, default(T)))
             {
-                // For two non-default values, equality is decided by comparing the selector-based
-                // hash codes.
-                equalsNull = (GetHashCode(p_X) == GetHashCode(p_Y));
+                // For two non-default values, equality is decided by comparing the selector
+                // results one by one.
+                equalsNull = true;
+                foreach (var selector in m_Selectors)
+                {
+                    if (!object.Equals(selector(p_X), selector(p_Y)))
+                    {
+                        equalsNull = false;
+                        break;
+                    }
+                }
             }
 
             return equalsNull;
