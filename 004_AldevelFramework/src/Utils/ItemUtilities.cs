@@ -31,8 +31,8 @@ namespace Aldevel.Framework.Utils
         {
             ID itemTemplateId = new ID(p_Item.TemplateID);
 
-            // Starts excluded, so an item is excluded when neither list is configured.
-            bool isExcluded = true;
+            // Starts excluded only when a list is configured, so nothing is excluded otherwise.
+            bool isExcluded = p_DocumentBuilderOptions.HasIncludedTemplates || p_DocumentBuilderOptions.HasExcludedTemplates;
 
             if (p_DocumentBuilderOptions.HasIncludedTemplates)
             {
