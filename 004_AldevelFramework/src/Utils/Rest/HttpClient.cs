@@ -160,8 +160,10 @@ namespace Aldevel.Framework.Utils.Rest
 
             long callId = LogCall("Calling HEAD", p_Url);
 
-            return ExecuteRequest(p_Url, p_RequestUrl => CreateRequest("HEAD", p_RequestUrl, m_AldevelSettings.PreserveMethodOnRedirect), callId)
-                .Headers;
+            using (HttpWebResponse response = ExecuteRequest(p_Url, p_RequestUrl => CreateRequest("HEAD", p_RequestUrl, m_AldevelSettings.PreserveMethodOnRedirect), callId))
+            {
+                return response.Headers;
+            }
         }
 
         /// <summary>
@@ -456,6 +458,8 @@ namespace Aldevel.Framework.Utils.Rest
                 {
                     s_Logger.Debug(string.Format("({0}) Redirecting request to {1}.", p_CallId, responseUrl));
 
+                    responseUrl = new Uri(new Uri(p_Url), responseUrl).AbsoluteUri;
+                    response.Close();
                     request = p_CreateRequest(responseUrl);
                     response = (HttpWebResponse)request.GetResponse();
                     LogResponse(response, p_CallId);
@@ -510,7 +514,7 @@ namespace Aldevel.Framework.Utils.Rest
             try
             {
                 //Go to the server and get the response
-                state.Request.EndGetResponse(p_Result);
+                state.Request.EndGetResponse(p_Result).Close();
                 s_Logger.Debug("({0}) End Async request.", state.CallId);
             }
             catch (Exception e)
