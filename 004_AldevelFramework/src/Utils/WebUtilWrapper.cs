@@ -40,8 +40,8 @@ namespace Aldevel.Framework.Utils
         public string GetSessionString(string p_Key)
         {
             p_Key.NotEmpty(() => p_Key);
-            // The key doubles as the default value.
-            return WebUtil.GetSessionString(p_Key, p_Key);
+            // Missing keys give an empty string, not null.
+            return WebUtil.GetSessionString(p_Key, string.Empty);
         }
 
         public IDictionary<string, string> ParseUrlParameters(string p_Parameters)
