@@ -163,6 +163,9 @@ namespace Aldevel.Search.Api.Proxy
             catch (AldevelSearchProviderException e)
             {
                 s_Logger.Error("Aldevel Search Provider is inaccessible: Exception while processing request", e);
+                p_Context.Response.StatusCode = (int)HttpStatusCode.ServiceUnavailable;
+                p_Context.Response.ContentType = "application/json";
+                p_Context.Response.Write("{\"message\":\"Aldevel Search Provider is inaccessible.\"}");
             }
             catch (Exception e)
             {
