@@ -668,7 +668,7 @@ namespace Aldevel.SearchProvider.Applications.Admin
           PublishedItemsSection,
           PublishedItemsErrorMessage,
           string.Format(UNEXPECTED_ERROR_MESSAGE, ex.Message));
-        throw;
+        s_Logger.Error("An error occurred while trying to get the Aldevel for Sitecore items published status.", ex);
       }
     }
 
