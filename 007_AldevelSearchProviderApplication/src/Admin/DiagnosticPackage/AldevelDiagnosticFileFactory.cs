@@ -21,9 +21,9 @@ namespace Aldevel.SearchProvider.Applications.Admin.DiagnosticPackage
             AldevelDiagnosticPageInfo result = new AldevelDiagnosticPageInfo(new AldevelItemPublishedStatusRetriever(p_CurrentSiteDatabasesWrapper));
 
             XMLSerializer serializer = new XMLSerializer();
-            // OpenOrCreate does not truncate. If an older, longer file sits at this path, its
-            // trailing bytes remain after the new XML.
-            using (Stream o_Stream = new FileStream(p_Filename, FileMode.OpenOrCreate))
+            // Create truncates any older file at this path, so no trailing bytes remain
+            // after the new XML.
+            using (Stream o_Stream = new FileStream(p_Filename, FileMode.Create))
             {
                 serializer.SerializeToStream(o_Stream, result);
                 o_Stream.Close();
