@@ -56,8 +56,8 @@ namespace Aldevel.SearchProvider.Applications.Admin.DiagnosticPackage
         private static readonly string s_DiagnosticLogFile = GetTempFileName(ALDEVEL_DIAGNOSTIC_LOG_FILENAME);
 
         // Taking two days of logs, which should be plenty of diagnostic logs
-        private static readonly DateTime s_LogStartTime = DateTime.Now.AddDays(-2);
-        private static readonly DateTime s_LogEndTime = DateTime.Now;
+        private static DateTime s_LogStartTime => DateTime.Now.AddDays(-2);
+        private static DateTime s_LogEndTime => DateTime.Now;
 
         private readonly ICurrentSiteDatabasesWrapper m_CurrentSiteDatabasesWrapper;
         private readonly IDiagnosticPackageLogger m_DiagnosticPackageLogger;
