@@ -86,8 +86,8 @@ namespace Aldevel.SearchProvider.Applications.Admin.DiagnosticPackage
             catch(Exception)
             {
                 // SqlConnectionStringBuilder threw, so the string is not in a form it parses and
-                // is kept exactly as configured, credentials included.
-                connectionStringWithoutCredentials = p_ConnectionStringSettings.ConnectionString;
+                // its value is left empty, as any credentials in it cannot be removed.
+                connectionStringWithoutCredentials = string.Empty;
             }
                
             return new ConnectionStringValues
