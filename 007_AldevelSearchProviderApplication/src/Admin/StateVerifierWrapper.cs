@@ -58,7 +58,12 @@ namespace Aldevel.SearchProvider.Applications.Admin
 
     public void RefreshCloudStates()
     {
+      m_StateList = new List<VerificationResponse>();
       var stateVerifier = CreateStateVerifier();
+      if (stateVerifier == null)
+      {
+        return;
+      }
       var commonStateVerifier = new CommonStateVerifier(m_SitecoreFactory);
       var pipelineVerifier = new PipelineVerifier();
       var cloudStateVerifier = new CloudStateVerifier(stateVerifier.IndexConfiguration.CloudPlatformConfiguration);
