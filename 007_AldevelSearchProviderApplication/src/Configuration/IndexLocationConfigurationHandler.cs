@@ -58,13 +58,12 @@ namespace Aldevel.SearchProvider.Applications.Configuration
 
       if (p_FileContent != null)
       {
-        // The path is relative to the document node, not to the base element. It only matches a
-        // root element with that name, so in a file rooted at "configuration" nothing is found and
-        // the referenced node stays null.
-        var indexCommunicationFactoryElement = p_FileContent.SelectSingleNode("indexCommunicationFactory");
+        var indexCommunicationFactoryElement = p_FileContent.FindNode(m_IndexCommunicationFactoryElementPath);
         if (indexCommunicationFactoryElement != null)
         {
-          indexLocationConfigurationValues.IndexCommunicationFactoryReferencedNode = AldevelIndexConfigurationUtilities.TrimValue(indexCommunicationFactoryElement.GetAttributeValue("ref"));
+          // UpdateFileContent writes the reference as a patch:attribute child, not as a ref attribute.
+          var refPatchAttributeElement = indexCommunicationFactoryElement.FindChildNode("patch:attribute", "ref");
+          indexLocationConfigurationValues.IndexCommunicationFactoryReferencedNode = AldevelIndexConfigurationUtilities.TrimValue(refPatchAttributeElement != null ? refPatchAttributeElement.InnerText : indexCommunicationFactoryElement.GetAttributeValue("ref"));
         }
       }
 
