@@ -105,11 +105,13 @@ namespace Aldevel.SearchProvider.Applications.HtmlControls.OAuth
         Page.ClientScript.RegisterStartupScript(GetType(), "NotifyAuthorizationComplete", clientScript, true);
       }
 
-      // A successful state with no AuthorizationSuccessful subscriber falls through to
-      // AuthorizationFailed, if that has a subscriber.
-      if (string.IsNullOrEmpty(p_AuthorizationState.Error) && AuthorizationSuccessful != null)
+      // A successful state with no AuthorizationSuccessful subscriber raises no event.
+      if (string.IsNullOrEmpty(p_AuthorizationState.Error))
       {
-        AuthorizationSuccessful(this, new AuthorizationEventArgs(p_AuthorizationState));
+        if (AuthorizationSuccessful != null)
+        {
+          AuthorizationSuccessful(this, new AuthorizationEventArgs(p_AuthorizationState));
+        }
       }
       else if (AuthorizationFailed != null)
       {
