@@ -137,9 +137,9 @@ namespace Aldevel.SearchProvider.Applications.Shell.Controls
     private void SetVisibility(Sitecore.Web.UI.HtmlControls.Control p_Control, bool p_Visible)
     {
       p_Control.Visible = p_Visible;
-      // Refreshes the error section whichever control changed, so both sections are redrawn after
+      // Refreshes the control that changed, so both sections are redrawn after
       // the two calls made together.
-      m_SheerResponse.Refresh(OrganizationProvisioningErrorSection);
+      m_SheerResponse.Refresh(p_Control);
     }
 
     private bool PageCategoryMatchesInstallationType(AldevelWizardFormPage p_AldevelWizardFormPage)
