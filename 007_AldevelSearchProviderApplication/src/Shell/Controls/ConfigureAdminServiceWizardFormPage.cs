@@ -158,9 +158,10 @@ namespace Aldevel.SearchProvider.Applications.Shell.Controls
                                                string p_ExampleConfigurationFileName, IInstalledFeatureValidator p_SearchProviderEnabledValidator)
       : base(p_SitecoreContext, p_ConfigurationFileName, p_ExampleConfigurationFileName)
     {
-      // The validator is only null-checked here and is not assigned to FeatureValidator, unlike
+      // The validator is null-checked here and assigned to FeatureValidator, like
       // the other configuration pages.
       Precondition.NotNull(p_SearchProviderEnabledValidator, () => p_SearchProviderEnabledValidator);
+      FeatureValidator = p_SearchProviderEnabledValidator;
     }
 
     /// <inheritdoc />

@@ -124,7 +124,6 @@ namespace Aldevel.SearchProvider.Applications.Shell.Controls
     {
       Precondition.NotNull(p_SearchProviderEnabledValidator, () => p_SearchProviderEnabledValidator);
 
-      // Unlike the admin service page, the validator is also assigned to FeatureValidator here.
       FeatureValidator = p_SearchProviderEnabledValidator;
     }
 
