@@ -145,7 +145,7 @@ namespace Aldevel.SearchProvider.Applications.Shell.Controls
       StepDescriptionLiteral.Text = string.Format(STEP_DESCRIPTION_TEXT, GetUpdatedConfigurationFileName());
       // Defaults are used only when no value is stored; the queue URI default is a localhost amqp
       // address.
-      QueueUriEdit.Value = GetInitialFormValueOrDefaultWhenNull(p_InitialValues, initialValues => initialValues.QueueUri, "amqp://localhost:5682/");
+      QueueUriEdit.Value = GetInitialFormValueOrDefaultWhenNull(p_InitialValues, initialValues => initialValues.QueueUri, "amqp://localhost:5672/");
       QueueUsernameEdit.Value = GetInitialFormValueOrDefaultWhenNull(p_InitialValues, initialValues => initialValues.QueueUsername, "guest");
 
       string defaultPassword;
