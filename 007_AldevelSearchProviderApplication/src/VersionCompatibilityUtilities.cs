@@ -131,9 +131,9 @@ namespace Aldevel.SearchProvider.Applications
 
     private Version GetLatestSupportedVersionForSameMajorAndMinor(Version p_VersionToFind, IEnumerable<Version> p_PossibleVersions)
     {
-      return p_PossibleVersions.FirstOrDefault(possibleVersion =>
+      return p_PossibleVersions.Where(possibleVersion =>
         possibleVersion.Major == p_VersionToFind.Major && possibleVersion.Minor == p_VersionToFind.Minor
-      );
+      ).OrderByDescending(possibleVersion => possibleVersion.Build).FirstOrDefault();
     }
 
     private bool IsBuildNewer(Version p_CurrentSitecoreVersion, Version p_ExpectedSitecoreVersion)
