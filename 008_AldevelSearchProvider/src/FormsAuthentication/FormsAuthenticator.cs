@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
@@ -75,14 +76,15 @@ namespace Aldevel.SearchProvider.FormsAuthentication
 
       // Each control name is optional; when it is empty the matching pair is not sent.
       if (!string.IsNullOrEmpty(m_FormsAuthConfiguration.FormsAuthUserControl))
-        values.Add(m_FormsAuthConfiguration.FormsAuthUserControl + "=" + m_Username);
+        values.Add(m_FormsAuthConfiguration.FormsAuthUserControl + "=" + Uri.EscapeDataString(m_Username ?? ""));
       if (!string.IsNullOrEmpty(m_FormsAuthConfiguration.FormsAuthPasswordControl))
-        values.Add(m_FormsAuthConfiguration.FormsAuthPasswordControl + "=" + m_Password);
+        values.Add(m_FormsAuthConfiguration.FormsAuthPasswordControl + "=" + Uri.EscapeDataString(m_Password ?? ""));
       if (!string.IsNullOrEmpty(m_FormsAuthConfiguration.FormsAuthLoginCommand))
         values.Add(m_FormsAuthConfiguration.FormsAuthLoginCommand);
 
       // Example: tags "A;B" with values x and y, user control U and command C=1 give
-      // "A=x&B=y&U=name&C=1". Values are joined as they are, with no URL encoding.
+      // "A=x&B=y&U=name&C=1". State values come URL encoded from the extractor and credentials are
+      // URL encoded here; names and command are not.
       var text = string.Join("&", values.ToArray());
 
       var request = m_RequestBuilder.BuildHttpRequest(m_FormsAuthConfiguration.FormsAuthLoginPage);
