@@ -132,6 +132,7 @@ namespace Aldevel.SearchProvider.Processors {
         /// not above 0.05. Values are compared as decimals.
         /// </summary>
         private IEnumerable<IContentProfileKey> GetDominantKeys(IEnumerable<IContentProfileKey> p_Keys) {
+            if (!p_Keys.Any()) return Enumerable.Empty<IContentProfileKey>();
             var dominantValue = Convert.ToDecimal(p_Keys.OrderByDescending(x=>x.PercentValue).FirstOrDefault().PercentValue);
             return p_Keys.Where(x => dominantValue > DOMINANT_VALUE_THRESHOLD && Convert.ToDecimal(x.PercentValue) == dominantValue);
         }
