@@ -83,7 +83,7 @@ namespace Aldevel.SearchProvider.Processors
           AnalyticsPageEvent.RecommendationFacetRange, HandleFacetEvent
         },
         {
-          AnalyticsPageEvent.RecommendationFacetSort, HandleFacetEvent
+          AnalyticsPageEvent.RecommendationFacetSort, HandleFacetSortEvent
         },
         {
           AnalyticsPageEvent.FacetSearch, HandleFacetEvent
