@@ -748,10 +748,9 @@ namespace Aldevel.SearchProvider
 					throw new PausedOrganizationException(ORG_PAUSED_ABORTING_UPDATE_MESSAGE);
 				}
 
-				// Each call disposes the context it receives. The batch overloads pass the same
-				// context for every item, so after the first item the later items get an already
-				// disposed context.
-				using (p_Context)
+				// A direct call disposes the context it receives. The batch overloads pass the same
+				// context for every item and dispose it themselves once the loop ends.
+				using (p_ShouldRaiseIndexingEvents ? p_Context : null)
 				{
 					// The admin module may need to be initialized only if the method is called once, not if it's called in a method + within a loop
 					if (p_ShouldInitializeAdminModule)
@@ -804,11 +803,14 @@ namespace Aldevel.SearchProvider
 				EventManager.RaiseEvent("aldevel:indexing:afterSetupRequirements", Name);
 				ReportSourceStatistics();
 
-				foreach (var indexableUniqueId in p_IndexableUniqueIds)
+				using (p_Context)
 				{
-					// The delegate builds the crawler action for each id when that id's turn
-					// comes, not for the whole sequence up front.
-					Update(p_Context, false, false, p_ComputeUpdateActionDelegate(indexableUniqueId));
+					foreach (var indexableUniqueId in p_IndexableUniqueIds)
+					{
+						// The delegate builds the crawler action for each id when that id's turn
+						// comes, not for the whole sequence up front.
+						Update(p_Context, false, false, p_ComputeUpdateActionDelegate(indexableUniqueId));
+					}
 				}
 			}
 			catch (Exception exception)
@@ -858,17 +860,20 @@ namespace Aldevel.SearchProvider
 				// batch and not on the first item.
 				var currentIndex = 1;
 				int batchSize = AldevelSettings.PublishingIndexUpdateBatchSize;
-				foreach (var indexableInfo in indexableInfosList)
+				using (p_Context)
 				{
-					Update(p_Context, false, false, p_ComputeUpdateActionDelegate(indexableInfo));
-
-					// Send 'Update last updated' request every batch of items
-					if ((currentIndex % batchSize == 0) || (currentIndex == indexableInfosCount))
+					foreach (var indexableInfo in indexableInfosList)
 					{
-						p_UpdateLastUpdatedTimestampCallback(indexableInfo.Timestamp);
-					}
+						Update(p_Context, false, false, p_ComputeUpdateActionDelegate(indexableInfo));
 
-					currentIndex++;
+						// Send 'Update last updated' request every batch of items
+						if ((currentIndex % batchSize == 0) || (currentIndex == indexableInfosCount))
+						{
+							p_UpdateLastUpdatedTimestampCallback(indexableInfo.Timestamp);
+						}
+
+						currentIndex++;
+					}
 				}
 			}
 			catch (Exception exception)
