@@ -163,9 +163,9 @@ namespace Aldevel.SearchProvider.QueryUtilities
       
     private bool IsOnlyOneExpression(bool p_OnlyExpr)
     {
-      // Returns true when the caller said not to treat this as the root, or when there is at most
-      // one term, so children get their own wrapping.
-      return !p_OnlyExpr || (m_Expressions.Count <= 1);
+      // Returns true only when the caller still treats this as the only expression and there is at
+      // most one term; once false, it stays false for all descendants.
+      return p_OnlyExpr && (m_Expressions.Count <= 1);
     }
 
     private bool IsTheParentUsingSameOperator(AldevelQueryExpression p_Parent)
