@@ -86,12 +86,11 @@ namespace Aldevel.SearchProvider.Utils
         endCommentMatch = endCommentMatch.NextMatch();
       }
 
-      // An empty result means no start marker ever preceded an end marker, so the markers are
-      // taken as inverted and only they are removed. A document whose removed section begins at
-      // position 0 also lands here.
-      if (cleanedParts.ToString() != String.Empty)
+      // When nothing was removed, no start marker ever preceded an end marker, so the markers are
+      // taken as inverted and only they are removed.
+      if (currentPosition > 0)
       {
-        return cleanedParts.ToString();
+        return cleanedParts.Append(currentItemHtmlContent.Substring(currentPosition)).ToString();
       }
 
       // strings are inverted, we need to remove tags
