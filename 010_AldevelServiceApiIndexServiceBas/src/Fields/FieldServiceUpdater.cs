@@ -70,7 +70,7 @@ namespace Aldevel.Service.Api.IndexServiceBase.Fields
 
       IList<IncludeFieldValueBaseModel> newIncludeFieldValues = CreateIncludeFieldValues(currentIncludeFieldValues, addedFieldValues, removedFieldValues);
 
-      // This writes Name here, while SetIncludeFieldsByName writes DisplayName into the same
+      // This writes Name here, as SetIncludeFieldsByName does into the same
       // setting.
       m_IncludeFieldsConfigurationValuesXmlHandler.UpdateConfigurationFile(new IncludeFieldsConfigurationValues { IncludedFields = newIncludeFieldValues.Select(field => new IncludeFieldConfigurationValue { Name = field.Name, Guid = field.Guid }).ToList() });
 
@@ -89,7 +89,7 @@ namespace Aldevel.Service.Api.IndexServiceBase.Fields
       IList<IncludeFieldValueBaseModel> newIncludeFieldValues = p_IncludedFieldsByName.SelectMany(fieldName => GetIncludeFieldsForFieldName(fieldName, databases)).Distinct(m_IncludeFieldValueGuidEqualityComparer)
         .ToList();
 
-      m_IncludeFieldsConfigurationValuesXmlHandler.UpdateConfigurationFile(new IncludeFieldsConfigurationValues { IncludedFields = newIncludeFieldValues.Select(fieldValue => new IncludeFieldConfigurationValue { Name = fieldValue.DisplayName, Guid = fieldValue.Guid }).ToList() });
+      m_IncludeFieldsConfigurationValuesXmlHandler.UpdateConfigurationFile(new IncludeFieldsConfigurationValues { IncludedFields = newIncludeFieldValues.Select(fieldValue => new IncludeFieldConfigurationValue { Name = fieldValue.Name, Guid = fieldValue.Guid }).ToList() });
 
       return newIncludeFieldValues;
     }
