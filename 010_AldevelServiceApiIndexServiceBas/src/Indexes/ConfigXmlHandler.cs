@@ -5,7 +5,6 @@ using Aldevel.Framework.CNL;
 using Aldevel.Framework.Log;
 using Aldevel.Framework.Utils;
 using Aldevel.Service.Api.IndexServiceBase.Indexes.Models;
-using System.Security;
 using Aldevel.Framework.Databases;
 using Aldevel.SearchProvider.Utils;
 using Aldevel.SearchProvider;
@@ -184,7 +183,7 @@ namespace Aldevel.Service.Api.IndexServiceBase.Indexes
       doc.LoadXml(TEMP_ROOT_START + p_InnerXml + TEMP_ROOT_END);
       // Element children are expected at the first level; each yields its trimmed inner XML.
       // Example: "<a> x </a><b>y</b>" gives "x" and "y".
-      foreach (XmlElement node in doc.ChildNodes[0])
+      foreach (XmlElement node in doc.ChildNodes[0].OfType<XmlElement>())
       {
         yield return node.InnerXml.Trim();
       }
@@ -276,13 +275,13 @@ namespace Aldevel.Service.Api.IndexServiceBase.Indexes
         foreach (var property in p_ParameterModel.Properties)
         {
           var propertyElt = p_Document.CreateNode(XmlNodeType.Element, property.Key, "");
-          propertyElt.InnerText = SecurityElement.Escape(property.Value.InnerText);
+          propertyElt.InnerText = property.Value.InnerText;
 
           if (property.Value.Attributes != null)
           {
             foreach (var propertyAttribute in property.Value.Attributes)
             {
-              ((XmlElement)propertyElt).SetAttribute(propertyAttribute.Key, SecurityElement.Escape(propertyAttribute.Value.ToString()));
+              ((XmlElement)propertyElt).SetAttribute(propertyAttribute.Key, propertyAttribute.Value.ToString());
             }
           }
 
