@@ -44,7 +44,7 @@ namespace Aldevel.UI.Components.ModelValidators.Facets
     /// </summary>
     private bool HasInvalidNumberOfValues()
     {
-      return m_Properties.IsRange ? (m_Properties.NumberOfValues <= 0) : ((m_Properties.NumberOfValues ?? 0) < 0);
+      return m_Properties.IsRange ? !(m_Properties.NumberOfValues > 0) : ((m_Properties.NumberOfValues ?? 0) < 0);
     }
   }
 }
