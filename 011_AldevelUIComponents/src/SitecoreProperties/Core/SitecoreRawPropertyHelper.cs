@@ -131,13 +131,13 @@ namespace Aldevel.UI.Components.SitecoreProperties.Core
             }
             else if (IsEnumerableType(p_PropertyType))
             {
-                // Assumes the first generic argument is the element type; a non-generic enumerable
-                // has none.
-                var enumerableType = p_PropertyType.GetGenericArguments()[0];
+                // Arrays use their element type; otherwise assumes the first generic argument is
+                // the element type, and a non-generic enumerable has none.
+                var enumerableType = p_PropertyType.IsArray ? p_PropertyType.GetElementType() : p_PropertyType.GetGenericArguments()[0];
                 if (string.IsNullOrEmpty(p_RawPropertyValue))
                 {
                     // Empty input gives an empty array, while a filled value gives a List of the
-                    // element type.
+                    // element type, or an array for array types.
                     propertyValue = Array.CreateInstance(enumerableType, 0);
                 }
                 else
@@ -145,6 +145,13 @@ namespace Aldevel.UI.Components.SitecoreProperties.Core
                     // For example "1;2|3" read as an int list gives [1, 2, 3].
                     var propertyValues = p_RawPropertyValue.Split(s_CharactersToSplitOn, StringSplitOptions.RemoveEmptyEntries);
                     propertyValue = SerializeArrayValue(enumerableType, p_SitecoreProperty, propertyValues);
+                    if (p_PropertyType.IsArray)
+                    {
+                        var list = (IList)propertyValue;
+                        var array = Array.CreateInstance(enumerableType, list.Count);
+                        list.CopyTo(array, 0);
+                        propertyValue = array;
+                    }
                 }
             }
             else if (!string.IsNullOrEmpty(p_RawPropertyValue))
