@@ -11,7 +11,7 @@ namespace Aldevel.UI.Components.SitecoreProperties.PropertyConverters
         /// Matches both forward slash and backslash, so a name cannot step into another folder
         /// under the templates path.
         /// </summary>
-        private static readonly Regex s_InvalidCharactersRegex = new Regex("[\\/]", RegexOptions.Compiled);
+        private static readonly Regex s_InvalidCharactersRegex = new Regex("[\\\\/]", RegexOptions.Compiled);
 
         public object Convert(string p_Property)
         {
