@@ -10,7 +10,7 @@ namespace Aldevel.UI.Components.SitecoreProperties.PropertyConverters
     /// <summary>
     /// Removes both '/' and '\' so that a name cannot reach outside the template folder.
     /// </summary>
-    private static readonly Regex s_InvalidCharactersRegex = new Regex(@"[\/]", RegexOptions.Compiled);
+    private static readonly Regex s_InvalidCharactersRegex = new Regex(@"[\\/]", RegexOptions.Compiled);
 
     private const string PATH_TO_SEARCH_BOX_INITIALIZATION = "/Aldevel/Hive/search box init";
     private const string TEMPLATE_EXTENSION = ".cshtml";
