@@ -96,6 +96,10 @@ namespace Aldevel.UI.Controls.Controls
         if (value != Value)
         {
           TrackModified = true;
+          if (Sitecore.Context.ClientPage.IsEvent)
+          {
+            Sitecore.Context.ClientPage.Modified = true;
+          }
         }
         base.Value = value;
       }

@@ -24,6 +24,8 @@ namespace Sitecore.Web.UI.Sheer
 
         public bool IsEvent { get; set; }
 
+        public bool Modified { get; set; }
+
         /// <summary>The code beside of the form opened on this page (a dialog or a wizard), made from its layout by Open.</summary>
         public object CodeBeside { get; private set; }
 
