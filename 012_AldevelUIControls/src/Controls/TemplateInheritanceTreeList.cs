@@ -39,9 +39,9 @@ namespace Aldevel.UI.Controls.Controls
             if (!string.IsNullOrEmpty(Source))
             {
                 IDictionary<string, string> parameters = m_WebUtil.ParseUrlParameters(Source);
-                // Indexing the dictionary directly assumes templateitem is present in any
-                // non-empty Source.
-                string templateItemId = parameters[TEMPLATE_ITEM_PARAMETER_NAME];
+                // A missing templateitem parameter leaves templateItemId null.
+                string templateItemId;
+                parameters.TryGetValue(TEMPLATE_ITEM_PARAMETER_NAME, out templateItemId);
 
                 if (!string.IsNullOrEmpty(templateItemId))
                 {
@@ -79,14 +79,14 @@ namespace Aldevel.UI.Controls.Controls
             // The shared HashSet deduplicates by name across the whole recursion, which also stops
             // cycles in template inheritance. Items that share a name are kept only once.
             IEnumerable<IItem> indexableAndParentTemplates = AddElementsToList(new List<IItem> { p_Indexable.Item }, m_ReferrerItemsFetcher.FetchReferrerItems(p_Indexable).Select(referrer => referrer.Item))
-                .Where(item => p_ItemsAlreadyFetched.Add(item.Name));
+                .Where(item => p_ItemsAlreadyFetched.Add(item.Name)).ToList();
 
             // The deferred query is forced to a list first, so the HashSet Add side effects run
             // only once before the base templates are walked.
             return AddElementsToList(indexableAndParentTemplates.ToList(), indexableAndParentTemplates.SelectMany(item =>
             (from baseTemplateId in m_TemplateManager.GetTemplate(item).GetBaseTemplates().Select(temp => temp.ID.ToString())
              select m_SitecoreContext.GetCurrentDatabase().GetItem(baseTemplateId) into templateItem
-             where p_ItemsAlreadyFetched.Add(templateItem.Name)
+             where !p_ItemsAlreadyFetched.Contains(templateItem.Name)
              select FetchAllTemplateItemsForIndexable(new IndexableWrapper(templateItem.ToIndexable()), p_ItemsAlreadyFetched)).SelectMany(items => items)));
         }
 
