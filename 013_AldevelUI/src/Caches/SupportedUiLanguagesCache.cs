@@ -13,7 +13,10 @@ namespace Aldevel.UI.Caches
     public static bool Contains(string p_Language)
     {
       // The comparison is case-sensitive, so "en" and "EN" count as different languages.
-      return s_SupportedUiLanguagesCache.Contains(p_Language);
+      lock (s_Lock)
+      {
+        return s_SupportedUiLanguagesCache.Contains(p_Language);
+      }
     }
 
     public static void Add(string p_Language)
