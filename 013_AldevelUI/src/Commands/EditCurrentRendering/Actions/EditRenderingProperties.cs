@@ -143,7 +143,7 @@ namespace Aldevel.UI.Commands.EditCurrentRendering.Actions
     private static IFieldDescriptor CreateFieldDescriptor(IItem p_Item, ITemplateFieldItem p_TemplateFieldItem,
       string p_FieldValue)
     {
-      IFieldDescriptor descriptor = new FieldDescriptorWrapper(p_Item, p_TemplateFieldItem.DisplayName)
+      IFieldDescriptor descriptor = new FieldDescriptorWrapper(p_Item, p_TemplateFieldItem.Name)
       {
         Value = p_FieldValue
       };
@@ -195,9 +195,9 @@ namespace Aldevel.UI.Commands.EditCurrentRendering.Actions
         fieldValues["Additional Parameters"] += additionalParameters;
       }
 
-      // Values are looked up by display name, and a field with no parameter gets null. The Select
+      // Values are looked up by field name, and a field with no parameter gets null. The Select
       // is deferred, so descriptors are built only when enumerated.
-      return fields.Select(field => CreateFieldDescriptor(p_Args.StandardValuesItem, field, fieldValues[field.DisplayName]));
+      return fields.Select(field => CreateFieldDescriptor(p_Args.StandardValuesItem, field, fieldValues[field.Name]));
     }
 
     /// <summary>
