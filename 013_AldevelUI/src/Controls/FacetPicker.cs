@@ -115,6 +115,11 @@ namespace Aldevel.UI.Controls
                 if (value != base.Value)
                 {
                     this.TrackModified = true;
+
+                    if (Sitecore.Context.ClientPage.IsEvent)
+                    {
+                        Sitecore.Context.ClientPage.Modified = true;
+                    }
                 }
                 base.Value = value;
             }
