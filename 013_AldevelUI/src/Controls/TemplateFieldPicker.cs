@@ -414,8 +414,11 @@ namespace Aldevel.UI.Controls
             if (Sitecore.Data.ID.IsID(Value))
             {
                 IItem field = CurrentDatabase.GetItem(Value);
-
-                result = FindFirstParentInheritedFromTemplate(CurrentDatabase, field).ID.Guid.ToString();
+                IItem templateItem = field != null ? FindFirstParentInheritedFromTemplate(CurrentDatabase, field) : null;
+                if (templateItem != null)
+                {
+                    result = templateItem.ID.Guid.ToString();
+                }
             }
 
             // Otherwise a value equal to a computed field name selects the pseudo-template. If
