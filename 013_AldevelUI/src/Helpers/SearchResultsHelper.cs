@@ -43,7 +43,8 @@ namespace Aldevel.UI.Helpers
         public IEnumerable<SearchResultItem> GetSearchResults(ISearchBaseModel p_SearchModel)
         {
             // Security checks are on, so results are limited to what the current user may see.
-            IProviderSearchContext searchContext = SitecoreHelper.GetSearchIndex(BoundRendering.Item.ToIndexable()).CreateSearchContext(SearchSecurityOptions.EnableSecurityCheck);
+            using (IProviderSearchContext searchContext = SitecoreHelper.GetSearchIndex(BoundRendering.Item.ToIndexable()).CreateSearchContext(SearchSecurityOptions.EnableSecurityCheck))
+            {
             // Only the Aldevel search context takes these options; the helper assumes the index
             // returns one.
             IAldevelSearchContext context = searchContext as IAldevelSearchContext;
@@ -58,6 +59,7 @@ namespace Aldevel.UI.Helpers
             
             // Only the first ResultsPerPage results are fetched; there is no paging offset here.
             return CreateQueryable(searchContext, p_SearchModel).Take(p_SearchModel.ResultsPerPage).ToList();
+            }
         }
 
         public string TryGetFieldValue(SearchResultItem p_Result, string p_FieldName)
