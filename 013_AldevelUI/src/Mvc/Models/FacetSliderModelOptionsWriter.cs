@@ -3,6 +3,7 @@ using Aldevel.Framework.Collections;
 using Aldevel.Framework.CNL;
 using System;
 using System.Collections.Generic;
+using System.Web;
 
 namespace Aldevel.UI.Mvc.Models
 {
@@ -120,7 +121,7 @@ namespace Aldevel.UI.Mvc.Models
         private string GetValueCaption()
         {
             //This is the template of throttle made to Globalize. We want to set it according to valueCaption if not empty.
-            var formatTemplate = "function(values){{return[\"" + m_Instance.ValueCaption + "\"]}}";
+            var formatTemplate = "function(values){{return[\"" + HttpUtility.JavaScriptStringEncode(m_Instance.ValueCaption) + "\"]}}";
 
             // Concatened valueCaption after the javascript object in initializationOptions.
             var finalFormat = string.Format(formatTemplate, "\" + values[0] + \"", "\" + values[1] + \"");
@@ -132,8 +133,8 @@ namespace Aldevel.UI.Mvc.Models
                 // The same template is reused for dates, and each placeholder is replaced by a
                 // Globalize.format call that uses DateFormat.
                 finalFormat = string.Format(formatTemplate,
-                    "\" + Globalize.format(new Date(values[0]), \"" + m_Instance.DateFormat + "\") + \"",
-                    "\" + Globalize.format(new Date(values[1]), \"" + m_Instance.DateFormat + "\") + \"");
+                    "\" + Globalize.format(new Date(values[0]), \"" + HttpUtility.JavaScriptStringEncode(m_Instance.DateFormat) + "\") + \"",
+                    "\" + Globalize.format(new Date(values[1]), \"" + HttpUtility.JavaScriptStringEncode(m_Instance.DateFormat) + "\") + \"");
             }
 
             return "this[\"" + m_Instance.Id + "\"].valueCaption =" + finalFormat;
