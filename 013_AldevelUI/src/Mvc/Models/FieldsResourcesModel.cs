@@ -231,9 +231,9 @@ namespace Aldevel.UI.Mvc.Models
             if (aldevelFieldMap != null)
             {
                 m_AllExternalFields = aldevelFieldMap.GetExternalFieldConfigurations().ToList();
-                // ExternalFields holds only the names that must not be escaped. The full set with
+                // ExternalFields holds only the names that must be escaped. The full set with
                 // flags goes through GetExternalFieldsAsJson.
-                ExternalFields = m_AllExternalFields.Where(field => !field.ShouldEscape).Select(field => field.FieldName).ToList();
+                ExternalFields = m_AllExternalFields.Where(field => field.ShouldEscape).Select(field => field.FieldName).ToList();
             }
         }
 
