@@ -82,6 +82,10 @@ namespace Aldevel.UI.Mvc.Models.ModelValidators
       foreach (string boundaryId in boundaries)
       {
         IItem boundary = db.GetItem(boundaryId);
+        if (boundary == null)
+        {
+          continue;
+        }
         int start, end;
         // Values that cannot be parsed count as 0, so two empty fields compare as equal.
         int.TryParse(boundary.GetFieldValue("RangeStart"), out start);
@@ -116,6 +120,10 @@ namespace Aldevel.UI.Mvc.Models.ModelValidators
       
       foreach (Framework.Items.IItem boundary in boundaries.Select((boundaryId) => db.GetItem(boundaryId)))
       {
+        if (boundary == null)
+        {
+          continue;
+        }
         var start = DateUtil.IsoDateToDateTime(boundary.GetFieldValue("RangeStart"));
         var end = DateUtil.IsoDateToDateTime(boundary.GetFieldValue("RangeEnd"));
         int comparison = start.CompareTo(end);
