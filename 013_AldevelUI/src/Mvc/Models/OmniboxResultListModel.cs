@@ -51,9 +51,12 @@ namespace Aldevel.UI.Mvc.Models
 
         if (searchContext != null)
         {
-          filterExpression = this.ExpressionBuilderFactory.CreateFilterExpressionBuilder(searchContext, this.RulesHelper)
-                                                          .AddFilterRules(this.FilterRules)
-                                                          .BuildExpression();
+          using (searchContext)
+          {
+            filterExpression = this.ExpressionBuilderFactory.CreateFilterExpressionBuilder(searchContext, this.RulesHelper)
+                                                            .AddFilterRules(this.FilterRules)
+                                                            .BuildExpression();
+          }
         }
 
         return filterExpression;
