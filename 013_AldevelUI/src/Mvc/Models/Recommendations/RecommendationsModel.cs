@@ -136,11 +136,18 @@ namespace Aldevel.UI.Mvc.Models.Recommendations
                 IProviderSearchContext context = currentIndex?.CreateSearchContext(SearchSecurityOptions.EnableSecurityCheck);
                 string filterExpression = "";
 
-                if (context != null)
+                try
                 {
-                    var filterExpressionBuilder = m_ExpressionBuilderFactory.CreateFilterExpressionBuilder(context, RulesHelper);
-                    filterExpressionBuilder.AddFilterRules(FilterRules);
-                    filterExpression = filterExpressionBuilder.BuildExpression();
+                    if (context != null)
+                    {
+                        var filterExpressionBuilder = m_ExpressionBuilderFactory.CreateFilterExpressionBuilder(context, RulesHelper);
+                        filterExpressionBuilder.AddFilterRules(FilterRules);
+                        filterExpression = filterExpressionBuilder.BuildExpression();
+                    }
+                }
+                finally
+                {
+                    context?.Dispose();
                 }
 
                 return filterExpression;
