@@ -89,8 +89,7 @@ namespace Aldevel.UI.Mvc.Models.Resolvers
           if (omniboxSuggestionsProviderPosition >= 0)
           {
             // Earlier providers get higher indexes. With 3 providers, position 0 gives 51 + 2 = 53
-            // and position 2 gives 51. The position is counted over all renderings, so other
-            // renderings placed before a provider lower its result.
+            // and position 2 gives 51. The position is counted among the suggestions providers only.
             index += omniboxSuggestionsProvidersCount - omniboxSuggestionsProviderPosition - 1;
           }
         }
@@ -142,7 +141,7 @@ namespace Aldevel.UI.Mvc.Models.Resolvers
     private int GetCurrentOmniboxSuggestionsProviderPosition(IEnumerable<IRenderingReference> p_Renderings, string p_CurrentOmniboxSuggestionsProviderUniqueId)
     {
       // Returns -1 when no rendering matches, and the caller then keeps the default.
-      return p_Renderings.ToList().FindIndex(rendering => IsCurrentRendering(rendering, p_CurrentOmniboxSuggestionsProviderUniqueId));
+      return p_Renderings.Where(rendering => m_RenderingInheritanceResolver.IsRenderingInheritedFromTemplate(rendering.RenderingId.Guid.ToString(), "{663EE172-2600-421A-B484-F1CCC77AC3BC}")).ToList().FindIndex(rendering => IsCurrentRendering(rendering, p_CurrentOmniboxSuggestionsProviderUniqueId));
     }
 
     private IRenderingReference GetCurrentRendering(IEnumerable<IRenderingReference> p_Renderings, string p_CurrentOmniboxSuggestionsProviderUniqueId)
