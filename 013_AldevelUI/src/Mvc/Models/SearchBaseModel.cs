@@ -89,11 +89,11 @@ namespace Aldevel.UI.Mvc.Models
         IDictionary<string, string> customMetadata = this.ParametersHelper.GetListNamesValuesParam("AldevelUsageAnalyticsCustomMetadata");
         string siteName = this.GetAnalyticsCurrentSiteName();
 
-        // Both casings of the site name key are sent; Add throws if the custom metadata already
-        // holds either one.
-        customMetadata.Add("sitename", siteName);
-        customMetadata.Add("siteName", siteName);
-        customMetadata.Add("pageFullPath", this.GetAnalyticsCurrentPageFullPath());
+        // Both casings of the site name key are sent; they replace any value the custom metadata
+        // already holds for either one.
+        customMetadata["sitename"] = siteName;
+        customMetadata["siteName"] = siteName;
+        customMetadata["pageFullPath"] = this.GetAnalyticsCurrentPageFullPath();
 
         return customMetadata;
       }
@@ -314,6 +314,7 @@ namespace Aldevel.UI.Mvc.Models
         string filterExpression = string.Empty;
 
         if (searchContext != null)
+        using (searchContext)
         {
           IFilterExpressionBuilder filterExpressionBuilder = this.ExpressionBuilderFactory.CreateFilterExpressionBuilder(searchContext, this.RulesHelper);
           var templateIdFieldName = this.ToAldevelFieldName("templateid");
@@ -639,8 +640,8 @@ namespace Aldevel.UI.Mvc.Models
     {
       try
       {
-        // The created context is not kept; this call only proves one can be created.
-        Index.CreateSearchContext(SearchSecurityOptions.DisableSecurityCheck);
+        // The created context is disposed at once; this call only proves one can be created.
+        using (Index.CreateSearchContext(SearchSecurityOptions.DisableSecurityCheck)) { }
       }
       catch (HttpClientException exception)
       {
