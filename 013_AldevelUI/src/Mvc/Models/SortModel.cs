@@ -362,7 +362,7 @@ namespace Aldevel.UI.Mvc.Models
 
     private void ValidateDistance(ErrorReport p_ErrorReport)
     {
-      if (string.IsNullOrEmpty(this.Criteria))
+      if (string.IsNullOrEmpty(ParametersHelper.GetListValueParam("DistanceFieldName")))
       {
         p_ErrorReport.AddError(this.Labels["The distance field name needs to be set."]);
       }
