@@ -153,15 +153,16 @@ namespace Aldevel.UI.Mvc.Models
                 // The index lookup and the expression build happen again on every read. The result
                 // is an empty string when no index or search context is found.
                 var l_SearchIndex = m_SitecoreHelper.GetSearchIndex(BoundRendering.Item.ToIndexable());
-                var l_Context = l_SearchIndex?.CreateSearchContext(SearchSecurityOptions.DisableSecurityCheck);
-
                 var l_FilterExpression = "";
-                if (l_Context != null)
+                using (var l_Context = l_SearchIndex?.CreateSearchContext(SearchSecurityOptions.DisableSecurityCheck))
                 {
-                    l_FilterExpression =
-                        m_ExpressionBuilderFactory.CreateFilterExpressionBuilder(l_Context, RulesHelper)
-                            .AddFilterRules(FilterRules)
-                            .BuildExpression();
+                    if (l_Context != null)
+                    {
+                        l_FilterExpression =
+                            m_ExpressionBuilderFactory.CreateFilterExpressionBuilder(l_Context, RulesHelper)
+                                .AddFilterRules(FilterRules)
+                                .BuildExpression();
+                    }
                 }
 
                 return l_FilterExpression;
