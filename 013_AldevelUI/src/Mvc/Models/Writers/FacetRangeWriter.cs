@@ -134,8 +134,6 @@ namespace Aldevel.UI.Mvc.Models.Writers
     /// </returns>
     public bool IsFacetRangeSet(IItem p_Item)
     {
-      Precondition.NotNull(p_Item, () => p_Item);
-
       return p_Item != null && !string.IsNullOrEmpty(p_Item.GetFieldValue("FacetBaseRanges"));
     }
 
