@@ -4,6 +4,7 @@ namespace Aldevel.UI.Rules.Conditions {
   using Aldevel.SearchProvider.LinqBase;
   using Aldevel.UI.Helpers;
   using System;
+  using System.Globalization;
   using System.Linq.Expressions;
   using System.Reflection;
 
@@ -80,10 +81,12 @@ namespace Aldevel.UI.Rules.Conditions {
     /// <param name="p_RuleContext">The rule context.</param>
     /// <returns>Result of executing this rule.</returns>
     protected override bool Execute(T p_RuleContext) {
-      int fieldValue;
-      // An empty, non-numeric or fractional field value fails int.TryParse and is compared as 0.
-      // For example, "3.5" gives 0.
-      int.TryParse(p_RuleContext.Item[FieldName], out fieldValue);
+      decimal fieldValue;
+      // An empty or non-numeric field value fails decimal.TryParse and does not match the range.
+      // A fractional value such as "3.5" is compared as 3.5.
+      if (!decimal.TryParse(p_RuleContext.Item[FieldName], NumberStyles.Number, CultureInfo.InvariantCulture, out fieldValue)) {
+        return false;
+      }
 
       return GetResultAccordingToFieldValue(fieldValue);
     }
@@ -93,6 +96,10 @@ namespace Aldevel.UI.Rules.Conditions {
     /// false.
     /// </summary>
     protected bool GetResultAccordingToFieldValue(int p_FieldValue) {
+      return GetResultAccordingToFieldValue((decimal)p_FieldValue);
+    }
+
+    private bool GetResultAccordingToFieldValue(decimal p_FieldValue) {
       bool result = false;
 
       switch (OperatorId) {
