@@ -84,7 +84,14 @@ namespace Aldevel.UI.Components.ExperienceEditor.Commands.EditDatasource
                 // If the language parameter does not parse, the item is loaded without a language,
                 // leaving the choice to the database default.
                 var datasource = this.m_LanguageFactory.TryParse(sourceItemLanguageString, out sourceItemLanguage) ? p_Args.Database.GetItem(datasourceId, sourceItemLanguage) : p_Args.Database.GetItem(datasourceId);
-                this.HandleValidDatasource(p_Args, datasource);
+                if (datasource != null)
+                {
+                    this.HandleValidDatasource(p_Args, datasource);
+                }
+                else
+                {
+                    this.HandleInvalidDatasource(p_Args);
+                }
             }
             else
             {
