@@ -313,10 +313,12 @@ namespace Aldevel.SearchProvider
 
       if (!String.IsNullOrEmpty(p_Field.TypeKey))
       {
-        // The type key is treated as a type name, and the last argument makes the lookup
-        // case-insensitive. An unresolvable key yields null instead of throwing, because
-        // throwOnError is false.
-        var type = Type.GetType(p_Field.TypeKey, false, true);
+        retVal = GetFieldConfigurationByFieldTypeName(p_Field.TypeKey);
+
+        // When no field type name matches, the type key is treated as a type name, and the last
+        // argument makes the lookup case-insensitive. An unresolvable key yields null instead of
+        // throwing, because throwOnError is false.
+        var type = retVal == null ? Type.GetType(p_Field.TypeKey, false, true) : null;
 
         if (type != null)
         {
