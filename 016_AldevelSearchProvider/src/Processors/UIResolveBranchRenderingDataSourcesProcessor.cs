@@ -82,6 +82,7 @@ namespace Aldevel.SearchProvider.Processors
                 ItemProviderBase fallbackProvider = p_AddFromTemplateArgs.FallbackProvider;
                 // The fallback provider creates the item; this processor only post-processes it.
                 Item addedItem = fallbackProvider.AddFromTemplate(p_AddFromTemplateArgs.ItemName, p_AddFromTemplateArgs.TemplateId, p_AddFromTemplateArgs.Destination, p_AddFromTemplateArgs.NewId);
+                p_AddFromTemplateArgs.ProcessorItem = p_AddFromTemplateArgs.Result = addedItem;
 
                 var item = new ItemWrapper(addedItem);
                 if (ShouldProcessItem(item))
@@ -89,7 +90,7 @@ namespace Aldevel.SearchProvider.Processors
                     m_BranchRenderingsDatasourceResolver.ResolveAllBranchDatasourcePaths(item);
                 }
 
-                // Result is set only after datasource resolution succeeds.
+                // Result is set as soon as the item exists and again after datasource resolution.
                 p_AddFromTemplateArgs.ProcessorItem = p_AddFromTemplateArgs.Result = item.SitecoreItem;
             }
             catch (Exception ex)
