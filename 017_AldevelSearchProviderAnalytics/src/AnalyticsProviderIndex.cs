@@ -31,13 +31,14 @@ namespace Aldevel.SearchProvider.Analytics
         public int IndexDurationInDays { get; set; }
 
         /// <summary>
-        /// This constructor leaves m_IndexDatabasePropertiesFactory null, so a Refresh reaching
-        /// CleanIndex needs the other constructors.
+        /// This constructor creates its own pipeline runner handler and database properties
+        /// factory.
         /// </summary>
         public AnalyticsProviderIndex(string p_Name, string p_Group)
             : base(p_Name, p_Group, new AnalyticsIndexOperationsFactory())
         {
             m_PipelineRunnerHandler = new PipelineRunnerHandler(new PipelineRunner());
+            m_IndexDatabasePropertiesFactory = new IndexDatabasePropertiesFactory();
         }
 
         public AnalyticsProviderIndex(IProviderIndexBase p_IndexBase
