@@ -1,5 +1,6 @@
 namespace Aldevel.UI.Core.Rules.Conditions
 {
+    using System.Globalization;
     using System.Reflection;
 
     using Aldevel.Framework.Log;
@@ -89,12 +90,15 @@ namespace Aldevel.UI.Core.Rules.Conditions
         /// </returns>
         protected override bool Execute(T p_RuleContext)
         {
-            int itemValueFromField;
-            // The field text is parsed as int. Text that int.TryParse rejects, such as "2.5" or
-            // empty text, leaves 0, and that 0 is then compared against the bounds.
-            int.TryParse(p_RuleContext.Item[FieldName], out itemValueFromField);
-            // The int converts implicitly to decimal for the comparisons against the decimal
-            // bounds.
+            decimal itemValueFromField;
+            // The field text is parsed as decimal. Text that decimal.TryParse rejects, such as
+            // empty text, does not match the range.
+            if (!decimal.TryParse(p_RuleContext.Item[FieldName], NumberStyles.Number, CultureInfo.InvariantCulture, out itemValueFromField))
+            {
+                return false;
+            }
+
+            // The decimal value is compared directly against the decimal bounds.
             return this.GetResultAccordingToFieldValue(itemValueFromField);
         }
 
@@ -108,6 +112,20 @@ namespace Aldevel.UI.Core.Rules.Conditions
         /// A bool value
         /// </returns>
         protected bool GetResultAccordingToFieldValue(int p_FieldValue)
+        {
+            return this.GetResultAccordingToFieldValue((decimal)p_FieldValue);
+        }
+
+        /// <summary>
+        /// The get result according to a decimal field value.
+        /// </summary>
+        /// <param name="p_FieldValue">
+        /// The field value.
+        /// </param>
+        /// <returns>
+        /// A bool value
+        /// </returns>
+        private bool GetResultAccordingToFieldValue(decimal p_FieldValue)
         {
             bool result = false;
             // These four operator IDs must stay in step with the base GetQueryNode, so that
