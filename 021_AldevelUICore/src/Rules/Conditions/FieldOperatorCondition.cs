@@ -106,10 +106,9 @@ namespace Aldevel.UI.Core.Rules.Conditions
                 p_Report.AddError(LocalizedStringFetcher["The rule condition operator is invalid."]);    
             }
 
-            // A value equal to default(TValue) counts as missing. That means null for reference
-            // types and the zero value for value types, so a condition with an int Value of 0
-            // fails validation.
-            if (Equals(Value, default(TValue)))
+            // A null value counts as missing. Value types such as int are never null, so a
+            // condition with an int Value of 0 passes this check.
+            if (Value == null)
             {
                 p_Report.AddError(LocalizedStringFetcher["The rule condition value is invalid."]);
             }
