@@ -105,7 +105,8 @@ namespace Aldevel.UI.Core.Strings
             return FetchAllChildrenItems(rootItem)
                 .Select(item => new { Key = item.GetFieldValue(DICTIONARY_KEY_FIELD_NAME), Item = item })
                 .Where(entry => !string.IsNullOrEmpty(entry.Key))
-                .Distinct()
+                .GroupBy(entry => entry.Key)
+                .Select(group => group.First())
                 .ToDictionary(entry => entry.Key, entry => GetTranslation(entry.Item, entry.Key));
         }
 
