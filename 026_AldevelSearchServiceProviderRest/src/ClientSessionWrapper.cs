@@ -99,13 +99,12 @@ namespace Aldevel.SearchServiceProvider.Rest
 
             if (httpContext != null)
             {
-                var httpRequest = httpContext.Request;
-                var originalUrl = httpRequest.Url;
+                var originalUrl = new Uri(m_UrlUtilities.GetServerUrl());
 
                 string restEndpointPath = m_Configuration.RestEndpointPath;
                 var urlBuilder = new UriBuilder(originalUrl.Scheme, originalUrl.Host, originalUrl.Port, restEndpointPath);
 
-                s_Logger.Debug("Resolving REST endpoint URI using the following request URI: " + originalUrl.ToString().RemoveNewLines());
+                s_Logger.Debug("Resolving REST endpoint URI using the following server URL: " + originalUrl.ToString().RemoveNewLines());
 
                 aldevelUriBuilder = new AldevelUriBuilder(urlBuilder.Uri);
 
