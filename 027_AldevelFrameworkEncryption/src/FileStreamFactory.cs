@@ -31,7 +31,7 @@ namespace Aldevel.Framework.Encryption
         {
             try
             {
-                return File.OpenWrite(m_FilePath);
+                return new FileStream(m_FilePath, FileMode.Create, FileAccess.Write, FileShare.None);
             }
             catch(UnauthorizedAccessException uaEx)
             {
