@@ -26,8 +26,8 @@ namespace Aldevel.Framework.Encryption
             {
                 using(Stream s = m_StreamFactory.GetReadStream())
                 {
-                    s.Read(key, 0, key.Length);
-                    s.Read(iv, 0, iv.Length);
+                    ReadFully(s, key);
+                    ReadFully(s, iv);
                 }
                 result = new RijndaelEncryptionKeys(key, iv);
             }
@@ -56,6 +56,18 @@ namespace Aldevel.Framework.Encryption
             {
                 s.Write(p_Keys.Key, 0, p_Keys.Key.Length);
                 s.Write(p_Keys.InitialisationVector, 0, p_Keys.InitialisationVector.Length);
+            }
+        }
+
+        private static void ReadFully(Stream p_Stream, byte[] p_Buffer)
+        {
+            int offset = 0;
+            while(offset < p_Buffer.Length)
+            {
+                int read = p_Stream.Read(p_Buffer, offset, p_Buffer.Length - offset);
+                if(read <= 0)
+                    throw new EndOfStreamException();
+                offset += read;
             }
         }
     }
