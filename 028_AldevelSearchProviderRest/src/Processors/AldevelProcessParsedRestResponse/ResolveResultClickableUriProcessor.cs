@@ -204,7 +204,7 @@ namespace Aldevel.SearchProvider.Rest.Processors.AldevelProcessParsedRestRespons
 
         private string GetCurrentSourceName(IProviderIndex p_SearchIndex)
         {
-            return p_SearchIndex.IndexNamesBuilder.BuildSourceName();
+            return p_SearchIndex?.IndexNamesBuilder.BuildSourceName();
         }
 
         private string GetAldevelUriFieldName(ISearchIndex p_SearchIndex)
