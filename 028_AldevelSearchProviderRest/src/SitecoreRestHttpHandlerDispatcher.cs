@@ -149,9 +149,12 @@ namespace Aldevel.SearchProvider.Rest
 
     private IHttpHandler GetIndexHttpHandlerFromCache(string p_IndexName)
     {
-      EnsureIndexHttpHandlersCache();
       IHttpHandler httpHandler;
-      m_IndexHttpHandlers.TryGetValue(p_IndexName, out httpHandler);
+      lock (m_IndexHttpHandlers)
+      {
+        EnsureIndexHttpHandlersCache();
+        m_IndexHttpHandlers.TryGetValue(p_IndexName, out httpHandler);
+      }
       s_Logger.Debug(string.Format("From cache Http handler used for index {0}: {1}", p_IndexName, httpHandler));
       return httpHandler;
     }
