@@ -70,7 +70,7 @@ namespace Aldevel.Analytics.Events
 
             string metadataValue;
 
-            if (!m_AnalyticsEvent.CustomMetadatas.TryGetValue(p_MetadataKey, out metadataValue))
+            if (m_AnalyticsEvent.CustomMetadatas == null || !m_AnalyticsEvent.CustomMetadatas.TryGetValue(p_MetadataKey, out metadataValue))
             {
                 metadataValue = string.Empty;
             }
