@@ -91,13 +91,13 @@ namespace Aldevel.Service.Api.ConfigServiceBase.Services
             var cloudPlatformClient = GetCloudPlatformClient();
             try
             {
-                return cloudPlatformClient.ResumeOrganization();
+                var resumed = cloudPlatformClient.ResumeOrganization();
+                // The handler's delay is reset once the resume request has succeeded.
+                m_CriticalExceptionHandler.ResetDelay();
+                return resumed;
             }
             catch (CriticalException)
             {
-                // The handler's delay is reset before rethrowing, so it happens even though the
-                // request fails.
-                m_CriticalExceptionHandler.ResetDelay();
                 throw new AldevelApiException(HttpStatusCode.BadRequest, "SERVER_ERROR", INVALID_ACCESS_TOKEN_ERROR_MESSAGE);
             }
             catch (HttpClientException exception)
