@@ -43,7 +43,7 @@ namespace Aldevel.Connectors.Sitecore2.SitecoreEventHandler
 
 				if (database.Engines.HistoryEngine != null && database.Engines.HistoryEngine.Storage != null)
 				{
-					var entry = new HistoryEntry(HistoryCategory.Item, HistoryAction.Moved, item, item.ParentID, item.Paths.LongID);
+					var entry = new HistoryEntry(HistoryCategory.Item, HistoryAction.Deleted, item, item.ParentID, item.Paths.LongID);
 					
 					database.Engines.HistoryEngine.Storage.AddEntry(entry);
 				}

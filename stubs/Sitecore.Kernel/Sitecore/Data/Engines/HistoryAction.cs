@@ -6,6 +6,7 @@ namespace Sitecore.Data.Engines
         Ignostic,
         Add,
         Saved,
-        Moved
+        Moved,
+        Deleted
     }
 }
