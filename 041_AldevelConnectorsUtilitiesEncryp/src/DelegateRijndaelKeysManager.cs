@@ -35,6 +35,8 @@ namespace Aldevel.Connectors.Utilities.Encryption
         {
           key = rijndael.Key;
           iv = rijndael.IV;
+          m_SetEncryptionKeyDelegate(key);
+          m_SetInitialisationVectorDelegate(iv);
           encryptionKeys = new RijndaelEncryptionKeys(key, iv);
         }
       }
