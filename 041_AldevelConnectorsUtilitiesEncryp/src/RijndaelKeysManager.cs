@@ -28,8 +28,8 @@ namespace Aldevel.Connectors.Utilities.Encryption
       {
         using (var stream = m_StreamFactory.GetReadStream())
         {
-          stream.Read(key, 0, key.Length);
-          stream.Read(iv, 0, iv.Length);
+          ReadFully(stream, key);
+          ReadFully(stream, iv);
         }
         encryptionKeys = new RijndaelEncryptionKeys(key, iv);
       }
@@ -62,6 +62,20 @@ namespace Aldevel.Connectors.Utilities.Encryption
       {
         stream.Write(p_Keys.Key, 0, p_Keys.Key.Length);
         stream.Write(p_Keys.InitialisationVector, 0, p_Keys.InitialisationVector.Length);
+      }
+    }
+
+    private static void ReadFully(Stream p_Stream, byte[] p_Buffer)
+    {
+      var offset = 0;
+      while (offset < p_Buffer.Length)
+      {
+        var read = p_Stream.Read(p_Buffer, offset, p_Buffer.Length - offset);
+        if (read <= 0)
+        {
+          throw new EndOfStreamException();
+        }
+        offset += read;
       }
     }
   }
