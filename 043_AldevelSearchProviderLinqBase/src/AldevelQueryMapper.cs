@@ -227,12 +227,11 @@ namespace Aldevel.SearchProvider.LinqBase
             // appended, so an existing constant expression is kept in front of it.
             p_QueryParams.ConstantExpression = p_QueryParams.ConstantExpression + externalExpression + ALDEVEL_OR_OPERATOR;
             // For sources "a" and collection "b", an expression "E" becomes "(E OR
-            // (@syssource="a") OR (@syscollection="b"))(E)". The first group widens the match to
-            // the external content and the second keeps E, and the two groups sit side by side
-            // with no operator between them. This runs after AdditionalQueryParameter has been
-            // appended, so that parameter is repeated in both groups.
+            // (@syssource="a") OR (@syscollection="b"))". The group widens the match to
+            // the external content. This runs after AdditionalQueryParameter has been
+            // appended, so that parameter is part of E.
             string expandedExpression = p_QueryParams.Expression + ALDEVEL_OR_OPERATOR + externalExpression;
-            p_QueryParams.Expression = string.Format("({0})({1})", expandedExpression, p_QueryParams.Expression);
+            p_QueryParams.Expression = string.Format("({0})", expandedExpression);
          }
       }
 
