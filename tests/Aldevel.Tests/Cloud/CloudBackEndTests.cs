@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using Aldevel.AbstractLayer.Communication.Index;
 using Aldevel.AbstractLayer.FieldManagement;
@@ -167,6 +168,33 @@ namespace Aldevel.Tests.Cloud
 
                 handler.DeleteDocument(item, "web", "doc://home", new AldevelFieldNameTranslator(), new RestEndpointConfigurationFactory());
                 Assert.True(SpinWait.SpinUntil(() => m_Client.GetDocumentCount() == 0, 10000));
+            }
+            finally
+            {
+                parts.Pool.CancelAllThreads();
+            }
+        }
+
+        [Fact]
+        public void DocumentsHandler_PushesTheWholeContentOfASmallImageThatCannotBeDecoded()
+        {
+            LoadHost("<setting name=\"Aldevel.Indexing.BatchTimeout\" value=\"00:00:00.100\" />");
+            m_Client.AddSource(new CloudSourceConfig { Name = "web", SourceType = "PUSH" });
+            var configuration = new AldevelIndexConfiguration();
+            var documents = new CloudIndexableDocumentFactory(new CompressedStreamHandler(), new PermissionsProviderFactory().CreateProvider(configuration.SecurityConfiguration, true),
+                new CloudSecurityMapper(), new AldevelIndexableItemHelper());
+            var parts = new HandlerParts(this);
+            var handler = new CloudPlatformDocumentsHandler(configuration, new AldevelFieldMap(), m_Client, documents, parts, new ThreadHandlerFactory(), new ThreadHandlerUtility(), new ThreadContextFactory(),
+                new AccountFactory(), new SearchQueryHelper(new RestEndpointConfigurationFactory()), new PollerFactory(), new AldevelSettings(new SettingsWrapper()), IndexCustodianProvider.GetInstance(),
+                new IndexDatabasePropertiesFactory(), parts, new RebuildStatusReporter(), m_CriticalErrors);
+            string svg = "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"64\" height=\"64\"><title>Company logo</title></svg>";
+            var item = new AldevelIndexableItem { Id = "doc://logo", Title = "Logo", ModifiedDate = DateTime.UtcNow, BinaryData = Encoding.UTF8.GetBytes(svg) };
+            item.SetMetadata(MetadataNames.s_TemplateID, "F1828A2C-7E5D-4BBD-98CA-320474871548");
+            try
+            {
+                handler.AddDocument(item, "web", "doc://logo");
+                Assert.True(SpinWait.SpinUntil(() => m_Client.GetDocumentCount() == 1, 10000));
+                Assert.Equal(svg, (string) m_Organization.AllDocuments.Single()[CloudPlatform.Platform.CONTENT_KEY]);
             }
             finally
             {
