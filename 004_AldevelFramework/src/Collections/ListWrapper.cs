@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using Aldevel.Framework.CNL;
 
 namespace Aldevel.Framework.Collections
@@ -195,9 +194,14 @@ namespace Aldevel.Framework.Collections
 		/// </exception>
 		public void CopyTo(T[] p_Array, int p_ArrayIndex)
 		{
-			// ToArray enumerates through this wrapper, so items are converted before copying.
-			// Array.Copy raises for a null array, a bad index or too little room.
-			T[] items = this.ToArray();
+			// The items are collected by enumerating this wrapper, so they are converted before
+			// copying. Array.Copy raises for a null array, a bad index or too little room.
+			List<T> list = new List<T>();
+			foreach (T item in this)
+			{
+				list.Add(item);
+			}
+			T[] items = list.ToArray();
 			Array.Copy(items, 0, p_Array, p_ArrayIndex, items.Length);
 		}
 
