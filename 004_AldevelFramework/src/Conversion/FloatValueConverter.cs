@@ -28,7 +28,9 @@ namespace Aldevel.Framework.Conversion
         {
             // A null value throws here. NumberStyles.Any with the invariant culture allows
             // grouping, exponents and a currency symbol.
-            string mValueAsString = p_Value.ToString();
+            string mValueAsString = p_Value is IFormattable
+                ? ((IFormattable)p_Value).ToString(null, CultureInfo.InvariantCulture)
+                : p_Value.ToString();
             float mValue = 0f;
 
             if (String.IsNullOrEmpty(mValueAsString))
