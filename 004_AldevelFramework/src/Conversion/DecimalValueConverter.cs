@@ -16,7 +16,7 @@ namespace Aldevel.Framework.Conversion
 
         public override bool CanConvertFrom(ITypeDescriptorContext p_Context, Type p_SourceType)
         {
-            return p_SourceType == typeof(decimal);
+            return p_SourceType == typeof(string) || p_SourceType == typeof(decimal);
         }
 
         public override bool CanConvertTo(ITypeDescriptorContext p_Context, Type p_DestinationType)
