@@ -30,7 +30,7 @@ namespace Aldevel.Framework.Conversion
 
     /// <summary>
     /// This method asks the <see cref="DateTimeValueConverter"/> if it can convert from the <c>p_SourceType</c>.
-    /// <para/>The returned value is true only when <c>p_SourceType</c> is <see cref="DateTime"/>.
+    /// <para/>The returned value is true only when <c>p_SourceType</c> is <see cref="DateTime"/> or <see cref="String"/>.
     /// </summary>
     /// <param name="p_Context">An ITypeDescriptorContext that provides a format context </param>
     /// <param name="p_SourceType">A Type that represents the type you want to convert from</param>
@@ -39,8 +39,9 @@ namespace Aldevel.Framework.Conversion
     {
       s_Logger.TraceEntering("CanConvertFrom");
 
-      // Only an exact DateTime matches; a nullable DateTime or a derived type returns false.
-      bool returnValue = p_SourceType == typeof(DateTime);
+      // Only an exact DateTime or a string matches; a nullable DateTime or a derived type returns
+      // false.
+      bool returnValue = p_SourceType == typeof(DateTime) || p_SourceType == typeof(string);
 
       s_Logger.TraceExiting("CanConvertFrom");
       return returnValue;
