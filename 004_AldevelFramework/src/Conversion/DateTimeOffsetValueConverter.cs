@@ -40,7 +40,7 @@ namespace Aldevel.Framework.Conversion
 
       bool returnValue = true;
 
-      if (p_SourceType != typeof (DateTimeOffset))
+      if (p_SourceType != typeof (DateTimeOffset) && p_SourceType != typeof (string))
       {
         returnValue = base.CanConvertFrom(p_Context, p_SourceType);
       }
