@@ -45,7 +45,7 @@ namespace Aldevel.UI.Core.DataSources
       if (fieldLayout != null)
       {
         string actualLayoutXml = m_LayoutField.GetFieldValue(fieldLayout);
-        string newLayoutXml = m_LayoutDataSourcesReplacer.GetNewLayoutXmlWithRelativeDatasources(actualLayoutXml, p_Item.Database, p_Item.Paths.FullPath);
+        string newLayoutXml = String.IsNullOrEmpty(actualLayoutXml) ? actualLayoutXml : m_LayoutDataSourcesReplacer.GetNewLayoutXmlWithRelativeDatasources(actualLayoutXml, p_Item.Database, p_Item.Paths.FullPath);
         // The item is only written when the replacer produced non-empty XML that differs from the
         // current value, so items with nothing to rewrite are not edited.
         if (!String.IsNullOrEmpty(newLayoutXml) && newLayoutXml != actualLayoutXml)
