@@ -213,5 +213,37 @@ namespace Aldevel.Tests.Analytics
                 server.Stop();
             }
         }
+
+        [Fact]
+        public void UsageAnalyticsEvents_InARow_AreAllPosted()
+        {
+            StartHost(true);
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint) listener.LocalEndpoint).Port;
+            listener.Stop();
+            var server = new Server("127.0.0.1", port);
+            server.Start();
+            try
+            {
+                var platform = new CloudPlatformConfiguration { OrganizationId = "org" };
+                platform.SetUnencryptedApiKey("key");
+                var logger = new UsageAnalyticsLoggerFactory().Create(platform, new RestEndpointConfiguration { AnalyticsUri = server.BaseUri });
+
+                // More events than the connections one host may hold open at once.
+                for (int index = 0; index < 4; index++)
+                {
+                    var done = new ManualResetEventSlim();
+                    logger.LogCustomEvent(new Aldevel.UsageAnalyticsClient.AnalyticsEvent { Language = "en", EventValue = "Query Count" }, p_Args => done.Set());
+                    Assert.True(done.Wait(10000));
+                }
+
+                Assert.Equal(4, server.Store.AnalyticsEvents.Count);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
     }
 }
