@@ -10,7 +10,7 @@ namespace Aldevel.UI.Components.SitecoreProperties.PropertyConverters
     /// <summary>
     /// Removes both '/' and '\', so "a/b" becomes "ab" and stays inside the init folder.
     /// </summary>
-    private static readonly Regex s_InvalidCharactersRegex = new Regex(@"[\/]", RegexOptions.Compiled);
+    private static readonly Regex s_InvalidCharactersRegex = new Regex(@"[\\/]", RegexOptions.Compiled);
 
     private const string PATH_TO_SEARCH_INTERFACE_INITIALIZATION = "/Aldevel/Hive/init";
     private const string TEMPLATE_EXTENSION = ".cshtml";
