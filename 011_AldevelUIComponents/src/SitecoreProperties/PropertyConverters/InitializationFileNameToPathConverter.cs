@@ -7,7 +7,7 @@ namespace Aldevel.UI.Components.SitecoreProperties.PropertyConverters
     {
         private const string PATH_TO_TEMPLATES = "/Aldevel/Hive/Init";
         private const string TEMPLATE_EXTENSION = ".cshtml";
-        private static readonly Regex s_InvalidCharactersRegex = new Regex(@"[\/]", RegexOptions.Compiled);
+        private static readonly Regex s_InvalidCharactersRegex = new Regex(@"[\\/]", RegexOptions.Compiled);
 
         public object Convert(string p_Property)
         {
