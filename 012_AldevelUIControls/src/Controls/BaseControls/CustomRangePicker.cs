@@ -51,6 +51,10 @@ namespace Aldevel.UI.Controls.Controls.BaseControls
         if (value != base.Value)
         {
           TrackModified = true;
+          if (Sitecore.Context.ClientPage.IsEvent)
+          {
+            Sitecore.Context.ClientPage.Modified = true;
+          }
         }
         base.Value = value;
       }
