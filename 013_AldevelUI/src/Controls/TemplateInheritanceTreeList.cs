@@ -38,7 +38,8 @@ namespace Aldevel.UI.Controls
             if (!string.IsNullOrEmpty(Source))
             {
                 var parameters = m_WebUtil.ParseUrlParameters(Source);
-                var templateItemId = parameters[TEMPLATE_ITEM_PARAMETER_NAME];
+                string templateItemId;
+                parameters.TryGetValue(TEMPLATE_ITEM_PARAMETER_NAME, out templateItemId);
                 if (!string.IsNullOrEmpty(templateItemId))
                 {
                     // Assumes the templateitem id resolves to an item in the current database; the
