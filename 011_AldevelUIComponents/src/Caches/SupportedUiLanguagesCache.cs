@@ -53,8 +53,10 @@ namespace Aldevel.UI.Components.Caches
     /// <returns>True if the language is in the cache. False otherwise.</returns>
     public static Boolean Contains(String p_Language)
     {
-      // Reads without taking the lock, so it can run while Add or Clear modifies the list.
-      return s_SupportedUiLanguagesCache.Contains(p_Language);
+      lock (s_Lock)
+      {
+        return s_SupportedUiLanguagesCache.Contains(p_Language);
+      }
     }
 
     /// <summary>
