@@ -86,7 +86,7 @@ namespace Aldevel.UI.Mvc.Models
             // the slider values at runtime. For example, "{0} to {1} km" gives return["" +
             // values[0] + " to " + values[1] + " km"]. Braces that are not placeholders make
             // String.Format throw.
-            var replacementString = String.Format(@"function(values){{return[""" + m_Instance.ValueCaption + @"""]}}", "\" + values[0] + \"", "\" + values[1] + \"");
+            var replacementString = String.Format(@"function(values){{return[""" + System.Web.HttpUtility.JavaScriptStringEncode(m_Instance.ValueCaption) + @"""]}}", "\" + values[0] + \"", "\" + values[1] + \"");
             return "this[\"" + m_Instance.Id + "\"].valueCaption =" + replacementString;
         }
 
