@@ -128,6 +128,23 @@ namespace Aldevel.Tests.LegacyUI
         }
 
         [Fact]
+        public void FacetSliderModel_WithQuotesInItsValueCaption_WritesAValidCaptionFunction()
+        {
+            LegacyRulesTests.EnsureHostConfig();
+            var database = new Database("legacy-slider-" + Guid.NewGuid().ToString("N"));
+            Sitecore.Context.Item = database.AddItem(new Item(ID.NewID, "page", ID.NewID, ID.Null, database));
+            var rendering = new Rendering { Item = database.AddItem(new Item(ID.NewID, "slider", ID.NewID, ID.Null, database)) };
+            rendering.Properties["Parameters"] = "ItemId=size&FacetSliderValueCaption=" + HttpUtility.UrlEncode("{0}\" to {1}\"");
+            var model = new FacetSliderModel();
+
+            InRequest("page", "", p_Context => { model.Initialize(rendering); return model; });
+            string options = model.GetJavaScriptInitializationOptions();
+            Sitecore.Context.Item = null;
+
+            Assert.Contains("this[\"size\"].valueCaption =function(values){return[\"\" + values[0] + \"\\\" to \" + values[1] + \"\\\"\"]}", options);
+        }
+
+        [Fact]
         public void EditCurrentRenderingMessage_ShowsTheContextItemsFieldsInTheFieldEditor_AndSavesTheValuesItReturns()
         {
             var page = new ClientPage();
