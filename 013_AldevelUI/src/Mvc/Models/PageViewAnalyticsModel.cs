@@ -71,25 +71,24 @@ namespace Aldevel.UI.Mvc.Models
     {
       IDictionary<string, string> customMetadata = this.ParametersHelper.GetListNamesValuesParam("AldevelUsageAnalyticsCustomMetadata");
 
-      // Dictionary Add throws on a duplicate key, so a custom metadata entry named "sitename",
-      // "contentIdKey" or "contentIdValue" makes this method fail.
-      customMetadata.Add("sitename", this.GetAnalyticsCurrentSiteName());
-      customMetadata.Add("contentIdKey", this.ToAldevelFieldName(ANALYTICS_ID_TYPE, false));
+      // These keys replace any value the custom metadata already holds for them.
+      customMetadata["sitename"] = this.GetAnalyticsCurrentSiteName();
+      customMetadata["contentIdKey"] = this.ToAldevelFieldName(ANALYTICS_ID_TYPE, false);
       // The item's short id form identifies the page as its content id value.
-      customMetadata.Add("contentIdValue", this.BoundRendering.Item.ID.ToShortID().ToString());
+      customMetadata["contentIdValue"] = this.BoundRendering.Item.ID.ToShortID().ToString();
 
       string contentType = this.ParametersHelper.GetStringParam("UsageAnalyticsPageViewContentType");
       // Optional keys are added only when non-empty, so the client never receives blank content
       // type or language.
       if (!string.IsNullOrEmpty(contentType))
       {
-        customMetadata.Add("contentType", contentType);
+        customMetadata["contentType"] = contentType;
       }
 
       string language = this.SitecoreContext.GetLanguageName();
       if (!string.IsNullOrEmpty(language))
       {
-        customMetadata.Add("contentLanguage", language);
+        customMetadata["contentLanguage"] = language;
       }
 
       return m_JavascriptMetadataWriter.GetJavaScriptObject(customMetadata);
