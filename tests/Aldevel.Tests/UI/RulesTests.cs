@@ -15,6 +15,7 @@ namespace Aldevel.Tests.UI
     {
         private const string EQUALS = "{10537C58-1684-4CAB-B4C0-40C10907CE31}";
         private const string CONTAINS = "{2E67477C-440C-4BCA-A358-3D29AED89F47}";
+        private const string GREATER_THAN = "{B88CD556-082E-4385-BB76-E4D1B565F290}";
 
         private static string Definition(Database p_Database, string p_Type)
         {
@@ -63,6 +64,21 @@ namespace Aldevel.Tests.UI
 
             Assert.True(report.HasErrors);
             Assert.IsType<VoidNode>(helper.GetQueryNode(new[] { rule }));
+        }
+
+        [Fact]
+        public void NumericalCondition_WithTheValueZero_FiltersOnIt()
+        {
+            var database = new Database("ui-rules-" + Guid.NewGuid().ToString("N"));
+            string numerical = Definition(database, "Aldevel.UI.Core.Rules.Conditions.NumericalFieldCondition`1, Aldevel.UI.Core");
+            string xml = "<ruleset><rule uid='" + ID.NewID + "'><conditions><condition id='" + numerical + "' uid='1' fieldname='price' operatorid='" + GREATER_THAN + "' value='0' /></conditions></rule></ruleset>";
+            var helper = StaticServiceRegistrer.GetService<IRulesHelper>();
+
+            var field = Assert.IsType<FieldNode>(helper.GetQueryNode(helper.ParseRules(new DatabaseWrapper(database), xml).ToList()));
+
+            Assert.Equal("price", field.FieldName);
+            Assert.Equal(QueryNodeOperator.GreaterThan, field.Operator);
+            Assert.Equal(0, field.FieldValues.Single());
         }
 
         private static void AssertField(IQueryNode p_Node, string p_Name, QueryNodeOperator p_Operator, string p_Value)
