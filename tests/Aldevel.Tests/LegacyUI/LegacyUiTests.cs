@@ -145,6 +145,25 @@ namespace Aldevel.Tests.LegacyUI
         }
 
         [Fact]
+        public void FacetRangeModel_WhoseCustomRangesItemIsMissing_WritesItsOptionsWithoutTheRanges()
+        {
+            LegacyRulesTests.EnsureHostConfig();
+            var database = new Database("legacy-facet-range-" + Guid.NewGuid().ToString("N"));
+            Sitecore.Context.Item = database.AddItem(new Item(ID.NewID, "page", ID.NewID, ID.Null, database));
+            var rendering = new Rendering { Item = database.AddItem(new Item(ID.NewID, "facet", ID.NewID, ID.Null, database)) };
+            rendering.Properties["Parameters"] = "ItemId=price&FacetCustomRanges=" + ID.NewID;
+            var model = new FacetRangeModel();
+            Sitecore.Context.ContentDatabase = database;
+
+            InRequest("page", "", p_Context => { model.Initialize(rendering); return model; });
+            string options = model.GetJavaScriptInitializationOptions();
+            Sitecore.Context.Item = null;
+            Sitecore.Context.ContentDatabase = null;
+
+            Assert.Equal("{\"price\" : {\"preservePosition\" : false}}", options);
+        }
+
+        [Fact]
         public void EditCurrentRenderingMessage_ShowsTheContextItemsFieldsInTheFieldEditor_AndSavesTheValuesItReturns()
         {
             var page = new ClientPage();
