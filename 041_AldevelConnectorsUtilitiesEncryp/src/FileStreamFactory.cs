@@ -42,7 +42,7 @@ namespace Aldevel.Connectors.Utilities.Encryption
     {
       try
       {
-        return File.OpenWrite(m_FilePath);
+        return new FileStream(m_FilePath, FileMode.Create, FileAccess.Write, FileShare.None);
       }
       catch (UnauthorizedAccessException ex)
       {
