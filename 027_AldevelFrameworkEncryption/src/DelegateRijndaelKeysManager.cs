@@ -42,6 +42,8 @@ namespace Aldevel.Framework.Encryption
                 {
                     key = rijndael.Key;
                     iv = rijndael.IV;
+                    m_SetEncryptionKeyDelegate(key);
+                    m_SetInitialisationVectorDelegate(iv);
                     result = new RijndaelEncryptionKeys(key, iv);
                 }
             }
