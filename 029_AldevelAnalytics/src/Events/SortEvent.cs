@@ -32,7 +32,7 @@ namespace Aldevel.Analytics.Events
         string l_SortByCriteria;
         // A missing key gives an empty string, which matches neither regex, so both flags read
         // false.
-        return m_SearchEvent.CustomMetadatas.TryGetValue(RESULTS_SORT_BY_KEY, out l_SortByCriteria)
+        return m_SearchEvent.CustomMetadatas != null && m_SearchEvent.CustomMetadatas.TryGetValue(RESULTS_SORT_BY_KEY, out l_SortByCriteria)
           ? l_SortByCriteria
           : "";
       }
