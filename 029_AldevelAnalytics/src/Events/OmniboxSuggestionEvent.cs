@@ -25,7 +25,7 @@ namespace Aldevel.Analytics.Events
         string l_PartialQueries;
 
         // A missing key yields an empty string, never null.
-        if (!m_SearchEvent.CustomMetadatas.TryGetValue(PARTIAL_QUERIES, out l_PartialQueries))
+        if (m_SearchEvent.CustomMetadatas == null || !m_SearchEvent.CustomMetadatas.TryGetValue(PARTIAL_QUERIES, out l_PartialQueries))
         {
           return "";
         }
@@ -40,7 +40,7 @@ namespace Aldevel.Analytics.Events
       {
         string l_PartialQuery;
 
-        if (!m_SearchEvent.CustomMetadatas.TryGetValue(PARTIAL_QUERY, out l_PartialQuery))
+        if (m_SearchEvent.CustomMetadatas == null || !m_SearchEvent.CustomMetadatas.TryGetValue(PARTIAL_QUERY, out l_PartialQuery))
         {
           return "";
         }
@@ -56,7 +56,7 @@ namespace Aldevel.Analytics.Events
         double l_SuggestionRanking;
 
         // A missing ranking returns 0, which cannot be told apart from a stored ranking of 0.
-        if (!m_SearchEvent.CustomMetadatas.TryGetValue(SUGGESTION_RANKING, out l_SuggestionRanking))
+        if (m_SearchEvent.CustomMetadatas == null || !m_SearchEvent.CustomMetadatas.TryGetValue(SUGGESTION_RANKING, out l_SuggestionRanking))
         {
           return 0;
         }
@@ -71,7 +71,7 @@ namespace Aldevel.Analytics.Events
       {
         string l_Suggestions;
 
-        if (!m_SearchEvent.CustomMetadatas.TryGetValue(SUGGESTIONS, out l_Suggestions))
+        if (m_SearchEvent.CustomMetadatas == null || !m_SearchEvent.CustomMetadatas.TryGetValue(SUGGESTIONS, out l_Suggestions))
         {
           return "";
         }
