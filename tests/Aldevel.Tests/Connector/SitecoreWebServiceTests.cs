@@ -104,6 +104,18 @@ namespace Aldevel.Tests.Connector
         }
 
         [Fact]
+        public void DeletingAnItem_RecordsADeletion_ThatChangedItemsReturns()
+        {
+            var deleted = m_Database.GetItem("/sitecore/content/home/b");
+
+            deleted.Delete();
+
+            var change = CreateService("secret").GetChangedItems("website", DATABASE, "/sitecore/content/home", DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1)).Single();
+            Assert.Equal(deleted.ID.ToString(), change.ItemID);
+            Assert.Equal((int)HistoryAction.Deleted, change.Action);
+        }
+
+        [Fact]
         public void InvalidOrMissingCredentials_AreRefused()
         {
             Assert.IsType<SitecoreWebServiceInvalidCredentialException>(FaultOf(() => CreateService("wrong").GetItem(DATABASE, "/sitecore/content/home")));
