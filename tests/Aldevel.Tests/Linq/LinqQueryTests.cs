@@ -46,14 +46,14 @@ namespace Aldevel.Tests.Linq
 
         // Parses, optimizes and maps a query as the search context does, with the parser and the
         // mapper the providers load by name from Aldevel.SearchProvider.Linq.
-        private static AldevelCompositeQuery Map(IQueryable<SearchResultItem> p_Query)
+        private static AldevelCompositeQuery Map(IQueryable<SearchResultItem> p_Query, AldevelQueryMapperOptions p_Options = null)
         {
             var translator = new AldevelFieldNameTranslator();
             var parser = ExpressionParserProvider.Current.GetExpressionParser(typeof(SearchResultItem), typeof(SearchResultItem), translator);
             var configuration = new AldevelIndexConfiguration(new AldevelReflectionFactory(), new AuthenticationManagerWrapper(), new ConfigurationValueEncrypter(),
                 new SiteContextFactoryWrapper(), new AddComputedIndexFieldAccessor());
             var mapper = QueryMapperProvider.Current.GetQueryMapper(translator, null, new AldevelIndexFieldStorageValueFormatter(), new QueryHelperWrapper(),
-                new AldevelQueryMapperOptions(), new FieldTypeResolver(configuration), new DatabaseWrapper((Sitecore.Data.Database)null), new TemplateManagerWrapper());
+                p_Options ?? new AldevelQueryMapperOptions(), new FieldTypeResolver(configuration), new DatabaseWrapper((Sitecore.Data.Database)null), new TemplateManagerWrapper());
             Assert.Equal("Aldevel.SearchProvider.Linq", mapper.GetType().Assembly.GetName().Name);
             return mapper.MapQuery(new AldevelQueryOptimizer().Optimize(parser.Parse(p_Query.Expression)));
         }
@@ -167,6 +167,16 @@ namespace Aldevel.Tests.Linq
         {
             Assert.Equal("NOT @sysuri", Map(Items.Where(item => false)).Params.Expression);
             Assert.Equal("@sysuri", Map(Items.Where(item => true || item["title"] == "Home")).Params.Expression);
+        }
+
+        [Fact]
+        public void ExternalSources_AreMatchedBesideTheQuery()
+        {
+            string expression = Map(Items.Where(item => item["title"] == "Home")).Params.Expression;
+
+            var query = Map(Items.Where(item => item["title"] == "Home"), new AldevelQueryMapperOptions { ExternalSources = new[] { "web" } }).Params;
+
+            Assert.Equal("(" + expression + " OR (@syssource=\"web\"))", query.Expression);
         }
 
         [Fact]
