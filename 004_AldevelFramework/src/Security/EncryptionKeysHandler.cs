@@ -97,14 +97,13 @@ namespace Aldevel.Framework.Security
 			{
 				using (Stream keyStream = m_StreamFactory.GetReadStream())
 				{
-					// Only an empty read nulls the buffer; a short read keeps the zero-filled
-					// remainder of the 32 or 16 bytes.
-					if (keyStream.Read(key, 0, key.Length) <= 0)
+					// An empty or short read nulls the buffer, so a truncated file gives no keys.
+					if (keyStream.Read(key, 0, key.Length) < key.Length)
 					{
 						key = null;
 					}
 
-					if (keyStream.Read(initialisationVector, 0, initialisationVector.Length) <= 0)
+					if (keyStream.Read(initialisationVector, 0, initialisationVector.Length) < initialisationVector.Length)
 					{
 						initialisationVector = null;
 					}
