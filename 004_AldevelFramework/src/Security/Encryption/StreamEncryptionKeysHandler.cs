@@ -27,12 +27,12 @@ namespace Aldevel.Framework.Security.Encryption
       {
         using (var stream = m_StreamFactory.GetReadStream())
         {
-          if (stream.Read(encryptionKey, 0, encryptionKey.Length) <= 0)
+          if (stream.Read(encryptionKey, 0, encryptionKey.Length) < encryptionKey.Length)
           {
             encryptionKey = null;
           }
 
-          if (stream.Read(initVect, 0, initVect.Length) <= 0)
+          if (stream.Read(initVect, 0, initVect.Length) < initVect.Length)
           {
             initVect = null;
           }
