@@ -227,10 +227,13 @@ namespace Aldevel.SearchProvider.Processors
       Precondition.NotNull(p_Args, () => p_Args);
       Precondition.NotNull(p_SearchEvent, () => p_SearchEvent);
       Precondition.NotNull(p_PageEvent, () => p_PageEvent);
-      string contextName;
+      string contextName = null;
       // The context name is optional metadata. When it is absent, the key falls back to the bare
       // action cause, and Data is always the fixed removal text.
-      p_SearchEvent.CustomMetadatas.TryGetValue(CONTEXT_NAME_KEY, out contextName);
+      if (p_SearchEvent.CustomMetadatas != null)
+      {
+        p_SearchEvent.CustomMetadatas.TryGetValue(CONTEXT_NAME_KEY, out contextName);
+      }
       PageEventData data = BuildEventData(p_SearchEvent, p_PageEvent, contextName ?? "");
       data.Data = CONTEXT_REMOVE_DATA;
       data.Text = data.Data;
