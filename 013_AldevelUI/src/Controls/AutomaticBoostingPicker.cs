@@ -52,6 +52,10 @@ namespace Aldevel.UI.Controls
         if (value != Value)
         {
           TrackModified = true;
+          if (Sitecore.Context.ClientPage.IsEvent)
+          {
+            Sitecore.Context.ClientPage.Modified = true;
+          }
         }
 
         base.Value = value;
