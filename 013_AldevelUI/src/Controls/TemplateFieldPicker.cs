@@ -153,6 +153,10 @@ namespace Aldevel.UI.Controls
                 if (value != base.Value)
                 {
                     TrackModified = true;
+                    if (Sitecore.Context.ClientPage.IsEvent)
+                    {
+                        Sitecore.Context.ClientPage.Modified = true;
+                    }
                 }
 
                 base.Value = value;
