@@ -41,7 +41,7 @@ namespace Aldevel.UI.PipelineProcessors.GetDataSourceDialogURL
       var l_FieldNames = SitecoreUtilities.SplitPipeSeparatedString(p_Args.ClientParameters["fields"] ?? "");
 
       // Convert the names to descriptors so we can link them back to our widget.
-      foreach (IFieldDescriptor l_Descriptor in m_FieldHelper.GetEditableFields(p_Args.DataSource.Template.Fields, l_FieldNames).Select(field => new FieldDescriptorWrapper(p_Args.DataSource, field.DisplayName)))
+      foreach (IFieldDescriptor l_Descriptor in m_FieldHelper.GetEditableFields(p_Args.DataSource.Template.Fields, l_FieldNames).Select(field => new FieldDescriptorWrapper(p_Args.DataSource, field.Name)))
       {
         // Appends to the existing collection; descriptors already present are kept.
         p_Args.FieldDescriptors.Add(l_Descriptor);
