@@ -62,12 +62,12 @@ namespace Aldevel.AbstractLayer.FieldManagement
       // fetchers {ID, Name} and {Name, Path} with exclusion {Path} yield ID, Name, Name.
       foreach (var fieldFetcher in m_FieldFetchers)
       {
-        IEnumerable<FieldInformation> ifi = fieldFetcher.ListFieldInformation();
+        IEnumerable<FieldInformation> fetchedFields = fieldFetcher.ListFieldInformation();
 
         // A fetcher that returns null is skipped rather than failing the whole listing.
-        if (ifi != null)
+        if (fetchedFields != null)
         {
-          foreach (var field in ifi)
+          foreach (var field in fetchedFields)
           {
             // The exclusion match is ordinal and case-sensitive on OriginalFieldName. When the
             // exclusion set is empty or absent, the short-circuit skips the lookup entirely.
