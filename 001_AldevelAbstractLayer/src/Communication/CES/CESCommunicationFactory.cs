@@ -178,9 +178,9 @@ namespace Aldevel.AbstractLayer.Communication.CES
           new AldevelSettings(new SettingsWrapper()),
           new IndexCustodianWrapper());
 
-      ((ICESCommunication)communication).InitializeCes();
+      communication.InitializeCes();
 
-      ((ICESCommunication)communication).InitializeSearchApi();
+      communication.InitializeSearchApi();
 
       // InitializeCes runs before InitializeSearchApi, and both run before the communication is
       // returned, so callers receive a ready instance.
