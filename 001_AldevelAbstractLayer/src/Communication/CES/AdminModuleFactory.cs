@@ -155,8 +155,7 @@ namespace Aldevel.AbstractLayer.Communication.CES
             // The URL utilities come from a shared provider instance rather than being created per
             // module.
             IUrlUtilities urlUtilities = UrlUtilitiesProvider.GetInstance();
-            IAdminModule adminModule = new AdminModule(m_Configuration, p_QueueName, p_AdminServiceClient, documentTypesSetHandler, fieldsHandler, licenseHandler, rankingHandler, foreignKeysHandler, topResultsHandler, m_FieldNameTranslator, p_EncryptionKeys, urlUtilities);
-            return adminModule;
+            return new AdminModule(m_Configuration, p_QueueName, p_AdminServiceClient, documentTypesSetHandler, fieldsHandler, licenseHandler, rankingHandler, foreignKeysHandler, topResultsHandler, m_FieldNameTranslator, p_EncryptionKeys, urlUtilities);
         }
     }
 }
