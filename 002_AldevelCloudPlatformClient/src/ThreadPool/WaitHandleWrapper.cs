@@ -33,8 +33,8 @@ namespace Aldevel.CloudPlatformClient.ThreadPool
 
             // Ceiling division. For example, 130 handles gives (129 / 64) + 1 = 3 batches of 64,
             // 64 and 2, since WaitHandle.WaitAll accepts at most 64 handles.
-            int n = (p_WaitHandles.Length - 1)/BATCH_SIZE + 1;
-            for (int i = 0; i < n; i++)
+            int batchCount = (p_WaitHandles.Length - 1)/BATCH_SIZE + 1;
+            for (int i = 0; i < batchCount; i++)
             {
                 var startIndex = i * BATCH_SIZE;
                 var endIndex = (i + 1) * BATCH_SIZE - 1;
