@@ -188,8 +188,7 @@ namespace Aldevel.CloudPlatformClient.CleanUpAfterRebuild
     {
       try
       {
-        var iQueryResults = m_SearchQueryHelper.ExecuteQuery(p_QueryParams, p_Username);
-        return iQueryResults;
+        return m_SearchQueryHelper.ExecuteQuery(p_QueryParams, p_Username);
       }
       catch (Exception iException)
       {

@@ -29,9 +29,7 @@ namespace Aldevel.CloudPlatformClient.CleanUpAfterRebuild
       var iIndexDatabaseProperties = m_IndexDatabasePropertiesFactory.CreateIndexDatabaseProperties(p_SearchIndex.PropertyStore);
       // The clean-up boundary is the start date of the last rebuild, so documents indexed during
       // that rebuild are kept.
-      var iLastCleanUpDateTime = iIndexDatabaseProperties.GetDateValue("lastRebuildDate");
-
-      return iLastCleanUpDateTime;
+      return iIndexDatabaseProperties.GetDateValue("lastRebuildDate");
     }
 
     public bool ShouldCleanUp(ISearchIndex p_SearchIndex, int p_DelayBeforeCleanUp)

@@ -100,9 +100,7 @@ namespace Aldevel.CloudPlatformClient.Conversion
         private CloudFieldTypes ConvertToCloudFieldType(FieldType p_FieldType)
         {
             // Any field type without a mapping becomes the string type instead of failing.
-            CloudFieldTypes result = m_MappingTable.ToSource(p_FieldType, CloudFieldTypes.STRING);
-
-            return result;
+            return m_MappingTable.ToSource(p_FieldType, CloudFieldTypes.STRING);
         }
     }
 }
