@@ -80,7 +80,7 @@ namespace Aldevel.CloudPlatformClient.DocumentManagement
       IThreadContextFactory p_ThreadContextFactory)
       : this(p_Configuration, p_AldevelFieldMap, p_CloudPlatformClient, p_CloudIndexableDocumentFactory, new ManagedThreadPoolFactory(p_ThreadContextFactory),
       p_ThreadHandlerFactory, p_ThreadHandlerUtility, p_ThreadContextFactory, new AccountFactory(),
-      new SearchQueryHelper(new RestEndpointConfigurationFactory()), new PollerFactory(), (IAldevelSettings)new AldevelSettings(new SettingsWrapper()),
+      new SearchQueryHelper(new RestEndpointConfigurationFactory()), new PollerFactory(), new AldevelSettings(new SettingsWrapper()),
         IndexCustodianProvider.GetInstance(), new IndexDatabasePropertiesFactory(), new IndexableDocumentBatcherFactory(),
         new RebuildStatusReporter(), CriticalExceptionHandler.Instance) { }
 
