@@ -211,11 +211,11 @@ namespace Aldevel.CloudPlatformClientBase.CloudObjects.Indexables
 			Precondition.NotNull(p_Exception, () => p_Exception);
 			// Every registered context gets the same exception, so one failure marks every
 			// document in the batch as failed.
-			foreach (IThreadHandlerContext isoThreadHandlerContext in m_ThreadHandlerContexts)
+			foreach (IThreadHandlerContext threadHandlerContext in m_ThreadHandlerContexts)
 			{
-				string exceptionLogMessage = string.Format("An error has occurred while trying to process the document {0}.", isoThreadHandlerContext.ContextReference);
+				string exceptionLogMessage = string.Format("An error has occurred while trying to process the document {0}.", threadHandlerContext.ContextReference);
 				s_Logger.Error(exceptionLogMessage);
-				isoThreadHandlerContext.SetException(exceptionLogMessage, p_Exception);
+				threadHandlerContext.SetException(exceptionLogMessage, p_Exception);
 			}
 		}
 
