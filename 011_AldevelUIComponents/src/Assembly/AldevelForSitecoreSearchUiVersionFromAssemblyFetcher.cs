@@ -12,7 +12,7 @@ namespace Aldevel.UI.Components.Assembly
     /// </summary>
     private static readonly Lazy<string> s_DefaultAldevelForSitecoreSearchUiCdnVersion = new Lazy<string>(()=>
     {
-      AldevelForSitecoreSearchUiVersionAttribute customAttributeAldevelForSitecoreSearchUiVersion = ((IAssembly)new AssemblyWrapper(System.Reflection.Assembly.GetExecutingAssembly())).GetCustomAttributes(typeof(AldevelForSitecoreSearchUiVersionAttribute)).Cast<AldevelForSitecoreSearchUiVersionAttribute>().FirstOrDefault();
+      AldevelForSitecoreSearchUiVersionAttribute customAttributeAldevelForSitecoreSearchUiVersion = new AssemblyWrapper(System.Reflection.Assembly.GetExecutingAssembly()).GetCustomAttributes(typeof(AldevelForSitecoreSearchUiVersionAttribute)).Cast<AldevelForSitecoreSearchUiVersionAttribute>().FirstOrDefault();
 
       if (customAttributeAldevelForSitecoreSearchUiVersion == null)
       {

@@ -84,13 +84,13 @@ namespace Aldevel.UI.Components.SearchUiProperties.Core
       {
         IContextualPropertySerializer propertySerializer = m_ReflectionFactory.CreateInstanceGeneric<IContextualPropertySerializer>(p_SitecoreProperty.PropertySerializer);
 
-        returnValue = ((string)propertySerializer.Serialize(p_CurrentValue, p_SerializationContext));
+        returnValue = propertySerializer.Serialize(p_CurrentValue, p_SerializationContext);
       }
       else if (m_ReflectionFactory.CanCreateInstanceGeneric<IPropertySerializer>(p_SitecoreProperty.PropertySerializer))
       {
         IPropertySerializer propertySerializer = m_ReflectionFactory.CreateInstanceGeneric<IPropertySerializer>(p_SitecoreProperty.PropertySerializer);
 
-        returnValue = ((string)propertySerializer.Serialize(p_CurrentValue));
+        returnValue = propertySerializer.Serialize(p_CurrentValue);
       }
       else
       {
