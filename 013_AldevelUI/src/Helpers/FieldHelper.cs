@@ -124,9 +124,7 @@ namespace Aldevel.UI.Helpers
             Precondition.NotEmpty(p_AldevelField, () => p_AldevelField);
             Precondition.NotNull(p_Indexable, () => p_Indexable);
             var index = m_SitecoreHelper.GetSearchIndex(p_Indexable);
-            // Direct cast: the index translator must implement IToSitecoreFieldTranslator, or an
-            // InvalidCastException is thrown.
-            return ((IToSitecoreFieldTranslator) m_SitecoreHelper.GetFieldNameTranslator(index)).TranslateToSitecoreFormat(p_AldevelField);
+            return m_SitecoreHelper.GetFieldNameTranslator(index).TranslateToSitecoreFormat(p_AldevelField);
         }
 
         /// <summary>

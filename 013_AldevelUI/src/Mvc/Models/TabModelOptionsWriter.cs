@@ -40,10 +40,8 @@ namespace Aldevel.UI.Mvc.Models
                     l_JsonObject.Add("expression", l_FullExpression);
                 }
 
-                // The cast throws InvalidCastException for a tab model that does not implement
-                // IExternalContentModel.
-                l_JsonObject.Add("externalSources", ((IExternalContentModel)p_TabModel).ExternalContentSources);
-                l_JsonObject.Add("externalCollections", ((IExternalContentModel)p_TabModel).ExternalContentCollections);
+                l_JsonObject.Add("externalSources", p_TabModel.ExternalContentSources);
+                l_JsonObject.Add("externalCollections", p_TabModel.ExternalContentCollections);
             }
 
             return l_JsonObject;
