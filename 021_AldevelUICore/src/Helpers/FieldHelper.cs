@@ -266,9 +266,7 @@ namespace Aldevel.UI.Core.Helpers
       Precondition.NotNull(p_Indexable, () => p_Indexable);
 
       var index = m_SitecoreHelper.GetSearchIndex(p_Indexable);
-      // The direct cast throws InvalidCastException if the translator does not also support
-      // translation back to the Sitecore format.
-      return ((IToSitecoreFieldTranslator)m_SitecoreHelper.GetFieldNameTranslator(index)).TranslateToSitecoreFormat(p_AldevelField);
+      return m_SitecoreHelper.GetFieldNameTranslator(index).TranslateToSitecoreFormat(p_AldevelField);
     }
 
     /// <summary>
