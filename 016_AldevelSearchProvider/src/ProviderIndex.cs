@@ -483,7 +483,7 @@ namespace Aldevel.SearchProvider
       // enumerates indexableInfos.
       IProviderUpdateContext updateContext = CreateUpdateContext();
 
-      var indexableInfos = p_IndexableInfo.Select((Func<IndexableInfo, IndexableInfoWrapper>)(indexableInfo => new IndexableInfoWrapper(indexableInfo)));
+      var indexableInfos = p_IndexableInfo.Select(indexableInfo => new IndexableInfoWrapper(indexableInfo));
 
       TryPerformIndexingOperation(IndexingOptions.Default, () =>
       {
