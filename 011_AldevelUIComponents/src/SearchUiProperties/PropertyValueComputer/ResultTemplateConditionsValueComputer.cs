@@ -43,8 +43,7 @@ namespace Aldevel.UI.Components.SearchUiProperties.PropertyValueComputer
         return Enumerable.Empty<string>();
       }
 
-      var templates = p_CurrentProperties.FieldConditions["_template"].Split(TEMPLATE_ID_SEPARATOR[0]);
-      return templates;
+      return p_CurrentProperties.FieldConditions["_template"].Split(TEMPLATE_ID_SEPARATOR[0]);
     }
   }
 }
