@@ -252,8 +252,7 @@ namespace Aldevel.UI.Helpers
         private IFieldFetcherFactory InstantiateFieldFetcherFactory(bool p_IncludeExternalFields)
         {
             // A new factory is made on each call, carrying the include-external flag.
-            var fieldFetcherFactory = new FieldFetcherFactory(m_PipelineRunnerHandler, p_IncludeExternalFields);
-            return fieldFetcherFactory;
+            return new FieldFetcherFactory(m_PipelineRunnerHandler, p_IncludeExternalFields);
         }
     }
 }

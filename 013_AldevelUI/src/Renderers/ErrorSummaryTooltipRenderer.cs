@@ -98,8 +98,7 @@ namespace Aldevel.UI.Renderers
           // Flush before reading the StringWriter so all buffered markup is in the string.
           l_Writer.Flush();
 
-          var l_Html = new HtmlString(l_StringWriter.ToString());
-          return l_Html;
+          return new HtmlString(l_StringWriter.ToString());
         }
       }
     }
