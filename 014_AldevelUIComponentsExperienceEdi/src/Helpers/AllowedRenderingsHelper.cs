@@ -46,9 +46,7 @@ namespace Aldevel.UI.Components.ExperienceEditor.Helpers
         }
 
         // Lazy; each rendering is wrapped when the sequence is enumerated.
-        var wrappedRenderings = renderings.Select(item => new Item(item));
-
-        return wrappedRenderings;
+        return renderings.Select(item => new Item(item));
       }
     }
   }
