@@ -43,8 +43,7 @@ namespace Aldevel.UI.Core.Rules.Conditions.Items
     /// </summary>
     public IQueryNode GetQueryNode(ConditionContext p_Context)
     {
-      var queryNode = this.m_NodeBuilder.BuildFieldNode("_id", QueryNodeOperator.ExactMatch, this.ItemId.ToShortID().ToString());
-      return queryNode;
+      return this.m_NodeBuilder.BuildFieldNode("_id", QueryNodeOperator.ExactMatch, this.ItemId.ToShortID().ToString());
     }
 
     /// <summary>

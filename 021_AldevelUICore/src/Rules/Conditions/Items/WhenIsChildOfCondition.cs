@@ -54,8 +54,7 @@ namespace Aldevel.UI.Core.Rules.Conditions.Items
       var itemNode = this.m_NodeBuilder.BuildFieldNode("_id", QueryNodeOperator.NotEqual, this.ItemId.ToShortID().ToString());
       // Both nodes must hold. Dropping the "_id" exclusion would let the parent item appear in its
       // own results.
-      var queryNode = this.m_NodeBuilder.BuildAndNode(pathNode, itemNode);
-      return queryNode;
+      return this.m_NodeBuilder.BuildAndNode(pathNode, itemNode);
     }
 
     public RuleCondition<TContext> GetWrappedCondition()

@@ -55,8 +55,7 @@ namespace Aldevel.UI.Core.Rules.Conditions.Items
       Precondition.NotNull(p_Context, () => p_Context);
 
       //Simple test, making sure the _parent of the child is the condition item.
-      var queryNode = this.m_NodeBuilder.BuildFieldNode("_parent", QueryNodeOperator.ExactMatch, this.ItemId.ToShortID().ToString());
-      return queryNode;
+      return this.m_NodeBuilder.BuildFieldNode("_parent", QueryNodeOperator.ExactMatch, this.ItemId.ToShortID().ToString());
     }
 
     public RuleCondition<TContext> GetWrappedCondition()
