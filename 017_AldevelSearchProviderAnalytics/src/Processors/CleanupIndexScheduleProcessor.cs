@@ -18,7 +18,7 @@ namespace Aldevel.SearchProvider.Analytics.Processors
 
         public CleanupIndexScheduleProcessor()
         {
-            CleanupScheduleInDays = 7;
+            CleanupScheduleInDays = AnalyticsDefaultValues.DEFAULT_CLEANUP_SCHEDULE_IN_DAYS;
         }
 
         public void Process(CleanupIndexSchedulePipelineArgs p_Args)
