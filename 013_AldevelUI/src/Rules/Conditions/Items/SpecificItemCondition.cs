@@ -81,11 +81,11 @@ namespace Aldevel.UI.Rules.Conditions.Items
             var itemId = SitecoreUtilities.GetFieldIndexerExpression(p_Context.ParameterExpression, "_id");
             // ItemId.ToString() is compared exactly as it is. A null ItemId throws here, and
             // ValidateCondition is the place that reports it.
-            var displayName = Expression.Constant(ItemId.ToString());
+            var itemIdValue = Expression.Constant(ItemId.ToString());
             
             m_Logger.TraceExiting("GetQueryExpression");
             // This is exact string equality on the indexed _id field.
-            return Expression.Equal(itemId, displayName);
+            return Expression.Equal(itemId, itemIdValue);
         }
 
         /// <summary>

@@ -44,12 +44,12 @@ namespace Aldevel.UI.Rules.Conditions.Items
             Precondition.NotNull(p_Context, ()=>p_Context);
 
             // The same string is compared with both the _path and _id fields.
-            var displayName = Expression.Constant(ItemId.ToString());
+            var itemIdValue = Expression.Constant(ItemId.ToString());
             // An item matches on _path when that field equals the ID string exactly.
-            var path = Expression.Equal(SitecoreUtilities.GetFieldIndexerExpression(p_Context.ParameterExpression, "_path"), displayName);
+            var path = Expression.Equal(SitecoreUtilities.GetFieldIndexerExpression(p_Context.ParameterExpression, "_path"), itemIdValue);
             // This excludes the item whose own _id equals ItemId, so the reference item never
             // matches itself.
-            var itemId = Expression.Not(Expression.Equal(SitecoreUtilities.GetFieldIndexerExpression(p_Context.ParameterExpression, "_id"), displayName));
+            var itemId = Expression.Not(Expression.Equal(SitecoreUtilities.GetFieldIndexerExpression(p_Context.ParameterExpression, "_id"), itemIdValue));
 
             // AndAlso requires both tests, and the _id test is skipped when the _path test already
             // fails.

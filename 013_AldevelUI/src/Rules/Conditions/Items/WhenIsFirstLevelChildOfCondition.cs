@@ -43,11 +43,10 @@ namespace Aldevel.UI.Rules.Conditions.Items
         {
             Precondition.NotNull(p_Context, () => p_Context);
 
-            // Despite its name, displayName holds ItemId in its ToString form.
-            var displayName = Expression.Constant(ItemId.ToString());
+            var itemIdValue = Expression.Constant(ItemId.ToString());
             // Only _parent is compared, so only direct children match and deeper descendants do
             // not.
-            return Expression.Equal(SitecoreUtilities.GetFieldIndexerExpression(p_Context.ParameterExpression, "_parent"), displayName);
+            return Expression.Equal(SitecoreUtilities.GetFieldIndexerExpression(p_Context.ParameterExpression, "_parent"), itemIdValue);
         }
 
         /// <summary>

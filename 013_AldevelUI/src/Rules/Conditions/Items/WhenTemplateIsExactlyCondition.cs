@@ -47,10 +47,10 @@ namespace Aldevel.UI.Rules.Conditions.Items
             var template = SitecoreUtilities.GetFieldIndexerExpression(p_Context.ParameterExpression, "_template");
             // The constant is in ShortID text form, unlike the Guid "N" form that
             // WhenTemplateIsWrapper uses for AllTemplates.
-            var displayName = Expression.Constant(TemplateId.ToShortID().ToString());
+            var templateShortIdValue = Expression.Constant(TemplateId.ToShortID().ToString());
 
             // This is exact string equality, so a match on an inherited template does not count.
-            return Expression.Equal(template, displayName);
+            return Expression.Equal(template, templateShortIdValue);
         }
 
         /// <summary>

@@ -51,14 +51,13 @@ namespace Aldevel.UI.Rules.Conditions.Wrappers.Items
             m_Logger.TraceEntering("GetQueryExpression");
             Precondition.NotNull(p_Context, () => p_Context);
 
-            // Despite its name, displayName holds the ShortID text of the chosen item's ID.
-            var displayName = Expression.Constant(m_Condition.ItemId.ToShortID().ToString());
+            var itemShortIdValue = Expression.Constant(m_Condition.ItemId.ToShortID().ToString());
             // The comparison runs against the indexed _path field, not the item's own ID.
             var path = SitecoreUtilities.GetFieldIndexerExpression(p_Context.ParameterExpression, "_path");
 
             // An item matches when its _path value exactly matches that ShortID text, checked
             // through ExactMatch, which is resolved by name at run time.
-            var result = Expression.Call(typeof(AldevelQueryableExtensions), "ExactMatch", null, path, displayName);
+            var result = Expression.Call(typeof(AldevelQueryableExtensions), "ExactMatch", null, path, itemShortIdValue);
 
             // If an exception is thrown above, the exiting trace is skipped.
             m_Logger.TraceExiting("GetQueryExpression");
