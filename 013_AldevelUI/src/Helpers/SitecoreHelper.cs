@@ -203,7 +203,7 @@ namespace Aldevel.UI.Helpers
       // This matches the index's own Database property, not the crawler databases. An index that
       // is not an IProviderIndex throws InvalidCastException here instead of being skipped. It
       // returns null when nothing matches.
-      var index = m_AldevelIndexFetcher.GetAldevelSearchIndexes().FirstOrDefault(index1 => ((IProviderIndex)index1).Database.EqualsIgnoreCase(p_DatabaseName));
+      var index = m_AldevelIndexFetcher.GetAldevelSearchIndexes().FirstOrDefault(searchIndex => ((IProviderIndex)searchIndex).Database.EqualsIgnoreCase(p_DatabaseName));
 
       s_Logger.TraceExiting("GetFirstIndexForDatabase");
       return index;
