@@ -94,7 +94,7 @@ namespace Aldevel.UI.Core.Rules.Conditions.Analytics
                     {
                         // SingleOrDefault throws if one profile holds the same key ID twice. The
                         // IDs are compared ignoring case.
-                        IContentProfileKey key = profile.Keys.SingleOrDefault(key1 => key1.ID.Equals(ProfileKeyID, StringComparison.OrdinalIgnoreCase));
+                        IContentProfileKey key = profile.Keys.SingleOrDefault(profileKeyCandidate => profileKeyCandidate.ID.Equals(ProfileKeyID, StringComparison.OrdinalIgnoreCase));
                         if (key != null)
                         {
                             // The value is truncated to int. If several profiles contain the key,
