@@ -312,12 +312,12 @@ namespace Aldevel.UI.Components.Helpers
             return this.GetParam(p_ParameterName, param =>
             {
                 var serializer = new StateSerializer();
-                var obj = serializer.DeserializeFromXmlString<T>(param);
-                if (obj == null)
+                var deserializedValue = serializer.DeserializeFromXmlString<T>(param);
+                if (deserializedValue == null)
                 {
-                    obj = new T();
+                    deserializedValue = new T();
                 }
-                return obj;
+                return deserializedValue;
             });
         }
 
