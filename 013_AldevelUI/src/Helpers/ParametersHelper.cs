@@ -330,14 +330,14 @@ namespace Aldevel.UI.Helpers
 
       return GetParam(p_ParameterName, param =>
         {
-          var obj = StateSerializer.DeserializeFromXmlString<T>(param);
+          var deserializedValue = StateSerializer.DeserializeFromXmlString<T>(param);
           // A null deserialization result is replaced by a new instance, so callers get a non-null
           // object unless conversion throws.
-          if (obj == null)
+          if (deserializedValue == null)
           {
-            obj = new T();
+            deserializedValue = new T();
           }
-          return obj;
+          return deserializedValue;
         });
     }
 
