@@ -76,16 +76,16 @@ namespace Aldevel.UI
     {
       get
       {
-        var s = "";
+        var parameters = "";
 
         // The parent must be the Sublayout itself; any other parent yields an empty string.
         var sublayout = Parent as Sublayout;
         if ( sublayout != null )
         {
-          s = sublayout.Parameters;
+          parameters = sublayout.Parameters;
         }
 
-        return s;
+        return parameters;
       }
     }
 
