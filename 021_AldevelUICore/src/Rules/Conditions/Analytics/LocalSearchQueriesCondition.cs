@@ -59,17 +59,17 @@ namespace Aldevel.UI.Core.Rules.Conditions.Analytics
         var queriesSinceBeginingOfVisit = this.m_TrackerFacade.GetCurrentVisitSearchQueries();
         // The query list is materialised once so that Any and then All or Any do not enumerate the
         // source twice.
-        var enumerable = queriesSinceBeginingOfVisit as IList<string> ?? queriesSinceBeginingOfVisit.ToList();
+        var queries = queriesSinceBeginingOfVisit as IList<string> ?? queriesSinceBeginingOfVisit.ToList();
         // A visit with no search queries yields false for every operator, even NotEquals and
         // NotLike.
-        if (enumerable.Any())
+        if (queries.Any())
         {
           //We want (all queries) not (Any query) which is equivalent, so we use NotLike (we do it for NotEquals as well).
           //"Notequals" is different than "Any query not equals".
           var operatorLikeValue = this.GetOperator() == Sitecore.Rules.Conditions.StringConditionOperator.NotEquals ||
                                   this.GetOperator() == Sitecore.Rules.Conditions.StringConditionOperator.NotLike
-            ? enumerable.All(query => this.Compare(query, Query))
-            : enumerable.Any(query => this.Compare(query, Query));
+            ? queries.All(query => this.Compare(query, Query))
+            : queries.Any(query => this.Compare(query, Query));
           // For queries "shoes" and "hats" with Query "shoes", Equals gives true because one query
           // matches. NotEquals gives false because not every query differs.
           isConditionMatching = operatorLikeValue;
