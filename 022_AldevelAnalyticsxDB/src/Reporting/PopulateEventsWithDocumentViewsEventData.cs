@@ -22,7 +22,7 @@ namespace Aldevel.Analytics.xDB.Reporting {
     public PopulateEventsWithDocumentViewsEventData()
       : base(s_DocumentViewsEventGuids,
         // ReSharper disable once FormatStringProblem
-        p_S => $"Document clicked: \"{p_S}\"") {
+        s => $"Document clicked: \"{s}\"") {
     }
   }
 }

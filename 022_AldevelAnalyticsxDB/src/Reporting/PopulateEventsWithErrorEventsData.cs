@@ -11,7 +11,7 @@ namespace Aldevel.Analytics.xDB.Reporting
     /// <summary>
     /// Error events all share one format, for example data "x" becomes Error page: "x".
     /// </summary>
-    private static readonly Guid[] s_DocumentViewsEventGuids = new[]
+    private static readonly Guid[] s_ErrorEventGuids = new[]
                                                               {
                                                                 Guid.Parse( SitecorePageEvents.ErrorBack.Guid ),
                                                                 Guid.Parse( SitecorePageEvents.ErrorClearQuery.Guid ),
@@ -23,7 +23,7 @@ namespace Aldevel.Analytics.xDB.Reporting
     /// <summary>
     /// Initializes a new instance of the <see cref="PopulateEventsWithErrorEventsData" /> class.
     /// </summary>
-    public PopulateEventsWithErrorEventsData() : base( s_DocumentViewsEventGuids, s => string.Format( "Error page: \"{0}\"", s ) )
+    public PopulateEventsWithErrorEventsData() : base( s_ErrorEventGuids, s => string.Format( "Error page: \"{0}\"", s ) )
     {
     }
   }
