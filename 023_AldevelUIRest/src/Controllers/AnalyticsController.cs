@@ -194,18 +194,18 @@ namespace Aldevel.UI.Rest.Controllers
         {
 			s_Logger.TraceEntering("DeserializeFromJson");
 
-        	T obj = default(T);
+        	T result = default(T);
 
             // Null or empty input returns default(T) without calling the serializer; malformed
             // JSON throws from Deserialize.
             if (!string.IsNullOrEmpty(p_Json))
             {
-				var ser = new JavaScriptSerializer();
-                obj = ser.Deserialize<T>(p_Json);
+				var javaScriptSerializer = new JavaScriptSerializer();
+                result = javaScriptSerializer.Deserialize<T>(p_Json);
             }
 
 			s_Logger.TraceExiting("DeserializeFromJson");
-            return obj;
+            return result;
         }
 
         #endregion
