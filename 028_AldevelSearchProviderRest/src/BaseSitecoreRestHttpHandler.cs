@@ -153,12 +153,12 @@ namespace Aldevel.SearchProvider.Rest
       // The index must implement IProviderIndex. Otherwise the cast yields null and the property
       // access in GetIndexNamesBuilder fails.
       var indexNamesBuilder = GetIndexNamesBuilder(index as IProviderIndex);
-      var fieldName = indexNamesBuilder.BuildCloudSecurityProviderName();
+      var securityProviderName = indexNamesBuilder.BuildCloudSecurityProviderName();
 
-      s_Logger.Debug("Resolved security provider: " + fieldName);
+      s_Logger.Debug("Resolved security provider: " + securityProviderName);
 
       s_Logger.TraceExiting("GetSecurityProviderName");
-      return fieldName;
+      return securityProviderName;
     }
 
     public void HandleRequest(IHttpContext p_HttpContext)
