@@ -55,9 +55,9 @@ namespace Aldevel.Analytics.Processors
              m_HttpRequestUserAgentResolver.IsAldevelUserAgent(p_HttpRequest.UserAgent);
     }
 
-    private bool HttpContextHasUserAgent(IHttpRequest p_HttpContext)
+    private bool HttpContextHasUserAgent(IHttpRequest p_HttpRequest)
     {
-      return !string.IsNullOrEmpty(p_HttpContext.UserAgent);
+      return !string.IsNullOrEmpty(p_HttpRequest.UserAgent);
     }
   }
 }
