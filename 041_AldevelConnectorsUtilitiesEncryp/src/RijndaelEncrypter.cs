@@ -25,10 +25,10 @@ namespace Aldevel.Connectors.Utilities.Encryption
       {
         rijndael.Key = m_Keys.Key;
         rijndael.IV = m_Keys.InitialisationVector;
-        var ictd = rijndael.CreateDecryptor(rijndael.Key, rijndael.IV);
+        var decryptor = rijndael.CreateDecryptor(rijndael.Key, rijndael.IV);
         using (var msDecrypt = new MemoryStream(p_DataToDecrypt))
         {
-          using (var csDecrypt = new CryptoStream(msDecrypt, ictd, CryptoStreamMode.Read))
+          using (var csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Read))
           {
             using (var ms = new System.IO.MemoryStream())
             {
@@ -50,10 +50,10 @@ namespace Aldevel.Connectors.Utilities.Encryption
       byte[] encryptedData;
       using (var rijndael = Rijndael.Create())
       {
-        var iCryptoTransform = rijndael.CreateEncryptor(m_Keys.Key, m_Keys.InitialisationVector);
+        var encryptor = rijndael.CreateEncryptor(m_Keys.Key, m_Keys.InitialisationVector);
         using (var MemoryStreamForEncryptedData = new MemoryStream())
         {
-          using (var CryptoStreamToEncryptData = new CryptoStream(MemoryStreamForEncryptedData, iCryptoTransform, CryptoStreamMode.Write))
+          using (var CryptoStreamToEncryptData = new CryptoStream(MemoryStreamForEncryptedData, encryptor, CryptoStreamMode.Write))
           {
             CryptoStreamToEncryptData.Write(p_DataToEncrypt, 0, p_DataToEncrypt.Length);
           }
