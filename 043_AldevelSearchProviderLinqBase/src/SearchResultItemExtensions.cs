@@ -21,9 +21,9 @@ namespace Aldevel.SearchProvider.LinqBase
     /// </summary>
     public static decimal GetNumericalFieldValue<T>(this T p_Item, string p_FieldName) where T : SearchResultItem
     {
-      decimal s;
-      decimal.TryParse(p_Item[p_FieldName], out s);
-      return s;
+      decimal value;
+      decimal.TryParse(p_Item[p_FieldName], out value);
+      return value;
     }
 
     /// <summary>
@@ -31,9 +31,9 @@ namespace Aldevel.SearchProvider.LinqBase
     /// </summary>
     public static DateTime GetDateFieldValue<T>(this T p_Item, string p_FieldName) where T : SearchResultItem
     {
-      DateTime s;
-      DateTime.TryParse(p_Item[p_FieldName], out s);
-      return s;
+      DateTime value;
+      DateTime.TryParse(p_Item[p_FieldName], out value);
+      return value;
     }
   }
 }

@@ -106,11 +106,11 @@ namespace Aldevel.SearchProvider.LinqBase.QueryUtilities
       }
 
       // Set after the first part so the join string goes only between parts.
-      bool first = false;
+      bool hasPreviousPart = false;
 
-      foreach (object obj in m_Expressions)
+      foreach (object expression in m_Expressions)
       {
-        if (first)
+        if (hasPreviousPart)
         {
           p_Builder.Append(joinString);
         }
@@ -118,27 +118,27 @@ namespace Aldevel.SearchProvider.LinqBase.QueryUtilities
         {
           p_Builder.Append(operatorString);
 
-          first = true;
+          hasPreviousPart = true;
         }
 
-        AldevelQueryExpression newQueryExpression = obj as AldevelQueryExpression;
+        AldevelQueryExpression nestedExpression = expression as AldevelQueryExpression;
 
-        if (newQueryExpression != null)
+        if (nestedExpression != null)
         {
-          newQueryExpression.ToStringBuilder(p_Builder, p_Depth + 1, this, onlyExpr);
+          nestedExpression.ToStringBuilder(p_Builder, p_Depth + 1, this, onlyExpr);
           continue;
         }
 
-        string strValueStdDefined = (string)obj;
+        string stringExpression = (string)expression;
 
-        if (onlyExpr || IsAtomicString(strValueStdDefined))
+        if (onlyExpr || IsAtomicString(stringExpression))
         {
-          p_Builder.Append(strValueStdDefined);
+          p_Builder.Append(stringExpression);
           continue;
         }
 
         p_Builder.Append('(');
-        p_Builder.Append(strValueStdDefined);
+        p_Builder.Append(stringExpression);
         p_Builder.Append(')');
       }
 
@@ -156,17 +156,17 @@ namespace Aldevel.SearchProvider.LinqBase.QueryUtilities
     private static bool IsAtomicString(string p_String)
     {
       string strValue = p_String.Trim();
-      bool bln_StringDefinedFlag = strValue.IndexOfIgnoreCase(" ") == -1;
+      bool isAtomic = strValue.IndexOfIgnoreCase(" ") == -1;
 
-      bool bln_NewStringDefinedFlag = strValue.StartsWith("\"") && strValue.IndexOfIgnoreCase("\"", 1) == strValue.Length - 1;
-      bool bln_LocalStringDefinedFlag = strValue.StartsWith("(") && strValue.IndexOfIgnoreCase("(", 1) == -1 && strValue.IndexOfIgnoreCase(")", 1) == strValue.Length - 1;
+      bool isQuotedValue = strValue.StartsWith("\"") && strValue.IndexOfIgnoreCase("\"", 1) == strValue.Length - 1;
+      bool isParenthesisedGroup = strValue.StartsWith("(") && strValue.IndexOfIgnoreCase("(", 1) == -1 && strValue.IndexOfIgnoreCase(")", 1) == strValue.Length - 1;
 
-      if (bln_NewStringDefinedFlag || bln_LocalStringDefinedFlag)
+      if (isQuotedValue || isParenthesisedGroup)
       {
-        bln_StringDefinedFlag = true;
+        isAtomic = true;
       }
 
-      return bln_StringDefinedFlag;
+      return isAtomic;
     }
   }
 }
