@@ -632,15 +632,15 @@ namespace Aldevel.Connectors.Sitecore2.SitecoreWebService.Wrapper
             var database = GetDatabase(p_SiteCoreDatabase);
             var historyEntryCollection = database.Engines.HistoryEngine.GetHistory(p_From, p_To);
             return historyEntryCollection.Select(
-                f => new ChangedItem(f.EntryId.ToString(),
-                    (int)f.Action,
-                    f.ItemId.ToString(),
-                    f.ItemLanguage.Name,
-                    f.ItemVersion.Number,
-                    f.ItemPath,
-                    f.UserName,
-                    f.Created,
-                    f.AdditionalInfo))
+                entry => new ChangedItem(entry.EntryId.ToString(),
+                    (int)entry.Action,
+                    entry.ItemId.ToString(),
+                    entry.ItemLanguage.Name,
+                    entry.ItemVersion.Number,
+                    entry.ItemPath,
+                    entry.UserName,
+                    entry.Created,
+                    entry.AdditionalInfo))
                 .ToArray();
         }
 
