@@ -345,7 +345,7 @@ namespace Aldevel.Connectors.Sitecore2.SitecoreWebService.Wrapper
                 {
                     // The cast assumes GetAccessRules returns a List<AccessRule> at runtime.
                     // Another collection type throws InvalidCastException.
-                    foreach (var accessRule in (List<AccessRule>)(scitecoreItem.Security.GetAccessRules()))
+                    foreach (var accessRule in scitecoreItem.Security.GetAccessRules())
                     {
                         if (accessRule.AccessRight == AccessRight.ItemRead || accessRule.AccessRight.IsWildcard)
                         {
