@@ -13,11 +13,9 @@ namespace Aldevel.Connectors.Sitecore2.SitecoreWebService.Security
         {
             SitecoreAssert.NotNull(p_Role);
 
-            SitecoreRole sitecoreRole = new SitecoreRole(p_Role.IsEveryone, p_Role.Description, p_Role.DisplayName,
-                                                         p_Role.Domain.Name, p_Role.LocalName, p_Role.Name
+            return new SitecoreRole(p_Role.IsEveryone, p_Role.Description, p_Role.DisplayName,
+                                    p_Role.Domain.Name, p_Role.LocalName, p_Role.Name
                 );
-
-            return sitecoreRole;
         }
     }
 }

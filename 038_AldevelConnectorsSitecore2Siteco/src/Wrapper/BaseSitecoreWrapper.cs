@@ -618,8 +618,7 @@ namespace Aldevel.Connectors.Sitecore2.SitecoreWebService.Wrapper
         {
             using (new SitecoreLogin(Credentials))
             {
-                var referenceIdentifier = new ContentField.ReferenceIdentifier(p_ItemID, p_DatabaseName, p_Language, p_Version);
-                return referenceIdentifier;
+                return new ContentField.ReferenceIdentifier(p_ItemID, p_DatabaseName, p_Language, p_Version);
             }
         }
 
@@ -856,8 +855,7 @@ namespace Aldevel.Connectors.Sitecore2.SitecoreWebService.Wrapper
             s_Logger.Debug(string.Format("IsValidCredentials : Domain = '{0}', Username = '{1}')", p_Credentials.Domain, p_Credentials.Username));
             try
             {
-                bool isValidCredentials = System.Web.Security.Membership.ValidateUser(p_Credentials.Domain + @"\" + p_Credentials.Username, p_Credentials.Password);
-                return isValidCredentials;
+                return System.Web.Security.Membership.ValidateUser(p_Credentials.Domain + @"\" + p_Credentials.Username, p_Credentials.Password);
             }
             catch (Exception ex)
             {
@@ -1031,12 +1029,10 @@ namespace Aldevel.Connectors.Sitecore2.SitecoreWebService.Wrapper
         {
             var mediaItem = GetMediaItem(p_Item);
 
-            var binaryData = new SitecoreWebServiceBinaryData
+            return new SitecoreWebServiceBinaryData
             {
                 BinaryStream = mediaItem.GetMediaStream()
             };
-
-            return binaryData;
         }
 
         /// <summary>

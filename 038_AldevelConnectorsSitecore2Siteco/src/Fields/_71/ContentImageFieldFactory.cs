@@ -21,11 +21,10 @@ namespace Aldevel.Connectors.Sitecore2.SitecoreWebService.Fields._71
                                                                                                                 p_Field.MediaDatabase.Name,
                                                                                                                 p_Field.MediaLanguage.Name,
                                                                                                                 p_Field.MediaVersion.Number );
-            ContentImageField71 output = new ContentImageField71( p_Field.Alt, p_Field.Border, p_Field.Class, p_Field.Height, p_Field.HSpace,
-                                                                  p_Field.IsInternal, p_Field.LinkType, p_Field.MediaID.ToString(),
-                                                                  p_Field.MediaLanguage.Name, p_Field.MediaVersion.Number, p_Field.VSpace,
-                                                                  p_Field.Width, mediaReferenceID, p_Field.Value );
-            return output;
+            return new ContentImageField71( p_Field.Alt, p_Field.Border, p_Field.Class, p_Field.Height, p_Field.HSpace,
+                                            p_Field.IsInternal, p_Field.LinkType, p_Field.MediaID.ToString(),
+                                            p_Field.MediaLanguage.Name, p_Field.MediaVersion.Number, p_Field.VSpace,
+                                            p_Field.Width, mediaReferenceID, p_Field.Value );
         }
     }
 }
