@@ -35,7 +35,7 @@ namespace Aldevel.SearchServiceProvider.Rest.Converters
                     ClickUri = p_Source.ClickUri,
                     Excerpt = p_Source.Excerpt,
                     ExcerptHighlights = m_HighlightsConverter.Convert(p_Source.ExcerptHighlights),
-                    Fields = (IDictionary<string, object>)p_Source.Raw ?? new Dictionary<string, object>(),
+                    Fields = p_Source.Raw ?? new Dictionary<string, object>(),
                     FirstSentences = p_Source.FirstSentences,
                     FirstSentencesHighlights = m_HighlightsConverter.Convert(p_Source.FirstSentencesHighlights),
                     Flags = m_FlagsConverter.Convert(p_Source.Flags),
