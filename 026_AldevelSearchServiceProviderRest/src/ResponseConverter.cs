@@ -31,7 +31,7 @@ namespace Aldevel.SearchServiceProvider.Rest
         {
             Precondition.NotNull(p_Response, () => p_Response);
 
-            var queryResults = new QueryResults
+            return new QueryResults
             {
                 Debug = m_DebugInfoConverter.Convert(p_Response.Debug),
                 Duration = p_Response.Duration,
@@ -44,8 +44,6 @@ namespace Aldevel.SearchServiceProvider.Rest
                 TotalCount = (uint)p_Response.TotalCount,
                 TotalCountFiltered = (uint)p_Response.TotalCountFiltered
             };
-
-            return queryResults;
         }
 
         private readonly Converters.IDebugInfoConverter m_DebugInfoConverter;
