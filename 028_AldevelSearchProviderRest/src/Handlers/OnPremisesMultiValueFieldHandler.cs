@@ -20,7 +20,7 @@ namespace Aldevel.SearchProvider.Rest.Handlers
       Precondition.NotNull(p_FieldsDictionary, () => () => p_FieldsDictionary);
       // Each value goes through ToString; null elements become empty text, so { "a", null, "b" }
       // gives "a;;b" and an empty array gives "".
-      var newValuesStr = string.Join(';'.ToString(), p_NewValues);
+      var newValuesStr = string.Join(MULTI_VALUE_FIELD_SEPARATOR.ToString(), p_NewValues);
       // Overwrites any existing entry for the field, or adds it if missing.
       p_FieldsDictionary[p_FieldName] = newValuesStr;
     }
