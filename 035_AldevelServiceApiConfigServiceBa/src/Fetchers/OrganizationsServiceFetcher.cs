@@ -43,7 +43,7 @@ namespace Aldevel.Service.Api.ConfigServiceBase.Fetchers {
 		}
 
 		internal OrganizationsServiceFetcher(ICloudPlatformClientFactory p_CloudPlatformClientFactory,
-			IMemoryCache p_FieldsServiceCache,
+			IMemoryCache p_ServiceCache,
 			IAldevelSettings p_AldevelSettings,
 			ICriticalExceptionHandler p_CriticalExceptionHandler,
 			IConfigurationFileHandler<ConfigServiceConfigurationValues> p_ServiceConfigurationFileHandler,
@@ -51,7 +51,7 @@ namespace Aldevel.Service.Api.ConfigServiceBase.Fetchers {
 			IAldevelIndexConfigurationFactory p_AldevelIndexConfigurationFactory,
 			IAldevelIndexFetcher p_AldevelIndexFetcher) {
 			Precondition.NotNull(p_CloudPlatformClientFactory, () => p_CloudPlatformClientFactory);
-			Precondition.NotNull(p_FieldsServiceCache,         () => p_FieldsServiceCache);
+			Precondition.NotNull(p_ServiceCache,         () => p_ServiceCache);
 			Precondition.NotNull(p_AldevelSettings,              () => p_AldevelSettings);
 			Precondition.NotNull(p_CriticalExceptionHandler,   () => p_CriticalExceptionHandler);
 			Precondition.NotNull(p_ServiceConfigurationFileHandler, () => p_ServiceConfigurationFileHandler);
@@ -60,7 +60,7 @@ namespace Aldevel.Service.Api.ConfigServiceBase.Fetchers {
 			Precondition.NotNull(p_AldevelIndexFetcher, () => p_AldevelIndexFetcher);
 
 			m_CloudPlatformClientFactory         = p_CloudPlatformClientFactory;
-			m_ServiceCache                       = p_FieldsServiceCache;
+			m_ServiceCache                       = p_ServiceCache;
 			m_ServiceConfigurationFileHandler    = p_ServiceConfigurationFileHandler;
 			m_AldevelSettings                      = p_AldevelSettings;
 			m_CriticalExceptionHandler           = p_CriticalExceptionHandler;
@@ -440,16 +440,16 @@ namespace Aldevel.Service.Api.ConfigServiceBase.Fetchers {
 			};
 		}
 
-		private RegionConfigBaseModel ConvertToRegionConfigModel(RegionConfig p_OrganizationInfo) {
+		private RegionConfigBaseModel ConvertToRegionConfigModel(RegionConfig p_RegionConfig) {
 			return new RegionConfigBaseModel {
-				AnalyticsEndpoint = p_OrganizationInfo.AnalyticsEndpoint,
-				ApiEndpoint = p_OrganizationInfo.ApiEndpoint,
-				HostedSearchPagesEndpoint = p_OrganizationInfo.HostedSearchPagesEndpoint,
-				MainEndpoint = p_OrganizationInfo.MainEndpoint,
-				Region = p_OrganizationInfo.Region,
-				RegionEndpoint = p_OrganizationInfo.RegionEndpoint,
-				RegionName = p_OrganizationInfo.RegionName,
-				RegionType = p_OrganizationInfo.RegionType
+				AnalyticsEndpoint = p_RegionConfig.AnalyticsEndpoint,
+				ApiEndpoint = p_RegionConfig.ApiEndpoint,
+				HostedSearchPagesEndpoint = p_RegionConfig.HostedSearchPagesEndpoint,
+				MainEndpoint = p_RegionConfig.MainEndpoint,
+				Region = p_RegionConfig.Region,
+				RegionEndpoint = p_RegionConfig.RegionEndpoint,
+				RegionName = p_RegionConfig.RegionName,
+				RegionType = p_RegionConfig.RegionType
 			};
 		}
 
