@@ -20,20 +20,20 @@ namespace Aldevel.Framework.Conversion
         {
             s_Logger.TraceEntering("CanConvertFrom");
 
-            bool flag = p_SourceType == typeof (string) || p_SourceType == typeof (long);
+            bool canConvert = p_SourceType == typeof (string) || p_SourceType == typeof (long);
 
             s_Logger.TraceExiting("CanConvertFrom");
-            return flag;
+            return canConvert;
         }
 
         public override bool CanConvertTo(ITypeDescriptorContext p_Context, Type p_DestinationType)
         {
             s_Logger.TraceEntering("CanConvertTo");
 
-            bool flag = p_DestinationType == typeof (string) || p_DestinationType == typeof (long);
+            bool canConvert = p_DestinationType == typeof (string) || p_DestinationType == typeof (long);
 
             s_Logger.TraceExiting("CanConvertTo");
-            return flag;
+            return canConvert;
         }
 
         /// <summary>
@@ -47,11 +47,11 @@ namespace Aldevel.Framework.Conversion
 
             if (p_Value != null)
             {
-                string str = p_Value as string;
-                if (str != null)
+                string stringValue = p_Value as string;
+                if (stringValue != null)
                 {
                     TimeSpan timeSpan;
-                    if (TimeSpan.TryParse(str, out timeSpan))
+                    if (TimeSpan.TryParse(stringValue, out timeSpan))
                     {
                         result = timeSpan;
                     }
@@ -60,12 +60,12 @@ namespace Aldevel.Framework.Conversion
                 {
                     // A boxed long unboxes through "as long?"; any other numeric type such as int
                     // gives null here and the result stays null.
-                    long? num = p_Value as long?;
-                    if (num != null)
+                    long? ticks = p_Value as long?;
+                    if (ticks != null)
                     {
                         // The long is a tick count, so 10,000,000 becomes one second and
                         // 36,000,000,000 becomes one hour.
-                        result = TimeSpan.FromTicks((long) num);
+                        result = TimeSpan.FromTicks((long) ticks);
                     }
                 }
             }

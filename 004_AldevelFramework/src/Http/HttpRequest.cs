@@ -96,14 +96,14 @@ namespace Aldevel.Framework.Http
 			{
 				IList<string> pathInfoOrFilePathParts = this.PathInfoOrFilePathParts;
 				// Only the first "search" segment is checked.
-				int num = pathInfoOrFilePathParts.IndexOf("search");
-				if (num >= 0)
+				int searchPartIndex = pathInfoOrFilePathParts.IndexOf("search");
+				if (searchPartIndex >= 0)
 				{
-					if (!this.HasOneMorePart(pathInfoOrFilePathParts, num))
+					if (!this.HasOneMorePart(pathInfoOrFilePathParts, searchPartIndex))
 					{
-						return this.HasExactlyNumberOfParts(pathInfoOrFilePathParts, num);
+						return this.HasExactlyNumberOfParts(pathInfoOrFilePathParts, searchPartIndex);
 					}
-					return HttpRequest.s_IndexingEndpointContainsVersion.IsMatch(pathInfoOrFilePathParts[num + 1]);
+					return HttpRequest.s_IndexingEndpointContainsVersion.IsMatch(pathInfoOrFilePathParts[searchPartIndex + 1]);
 				}
 				return false;
 			}
