@@ -37,8 +37,7 @@ namespace Aldevel.Framework.Databases
             // If writing to the property store is disabled, a read-only implementation of the IIndexDatabaseProperties interface is returned.
             if (m_AldevelSettings.WriteToPropertyStoreDisabled)
             {
-                IIndexDatabaseProperties readOnlyIndexDatabaseProperties = new ReadOnlyIndexDatabaseProperties(indexDatabaseProperties);
-                return readOnlyIndexDatabaseProperties;
+                return new ReadOnlyIndexDatabaseProperties(indexDatabaseProperties);
             }
 
             return indexDatabaseProperties;
