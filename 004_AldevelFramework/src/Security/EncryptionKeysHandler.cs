@@ -89,8 +89,8 @@ namespace Aldevel.Framework.Security
 		{
 			// The file layout is a 32-byte key followed by a 16-byte initialization vector, 48
 			// bytes in all.
-			var key = new byte[32];
-			var initialisationVector = new byte[16];
+			var key = new byte[RijndaelEncryptionKeys.RIJNDAEL_KEY_LENGTH];
+			var initialisationVector = new byte[RijndaelEncryptionKeys.RIJNDAEL_IV_LENGTH];
 			IEncryptionKeys encryptionKeys = null;
 
 			try
@@ -154,8 +154,8 @@ namespace Aldevel.Framework.Security
 		private IEncryptionKeys GetEncryptionKeysFromString(string p_EncryptionKeys)
 		{
 			var decodedEncryptionKeysValue = m_EncryptedValueEncoder.Decode(p_EncryptionKeys);
-			var key = new byte[32];
-			var initialisationVector = new byte[16];
+			var key = new byte[RijndaelEncryptionKeys.RIJNDAEL_KEY_LENGTH];
+			var initialisationVector = new byte[RijndaelEncryptionKeys.RIJNDAEL_IV_LENGTH];
 			// The decoded value must hold at least 48 bytes: key at offsets 0 to 31, vector at 32
 			// to 47. A shorter value makes BlockCopy throw, and nothing here catches it.
 			Buffer.BlockCopy(decodedEncryptionKeysValue, 0, key, 0, key.Length);

@@ -26,8 +26,8 @@ namespace Aldevel.Framework.Security.Encryption
 
       var decodedValue = m_EncryptedValueEncoder.Decode(p_EncryptionKeysValue);
 
-      var encryptionKey = new byte[32];
-      var initialisationVector = new byte[16];
+      var encryptionKey = new byte[RijndaelEncryptionKeys.RIJNDAEL_KEY_LENGTH];
+      var initialisationVector = new byte[RijndaelEncryptionKeys.RIJNDAEL_IV_LENGTH];
 
       Buffer.BlockCopy(decodedValue, 0, encryptionKey, 0, encryptionKey.Length);
       Buffer.BlockCopy(decodedValue, encryptionKey.Length, initialisationVector, 0, initialisationVector.Length);
