@@ -519,7 +519,7 @@ namespace Aldevel.Framework.Configuration
           string.Format(
             "The \"RequirementsInvalidateDelay\" is set to a low value, which can cause performance issues. Consider setting it to a value higher than {0}. Default value is {1}.",
             WARNING_THRESHOLD_REQUIREMENTS_INVALIDATE_DELAY,
-            60));
+            AldevelIndexConfigurationDefaultValues.DEFAULT_REQUIREMENTS_INVALIDATE_DELAY));
       }
     }
 
@@ -606,11 +606,11 @@ namespace Aldevel.Framework.Configuration
       // DocumentOptions comes from the Sitecore base class and is given a fresh builder for each
       // instance.
       DocumentOptions = new DocumentBuilderOptions();
-      MaximumIndexingConnections = 10;
-      MaximumExpandingPermissionsConnections = 25;
+      MaximumIndexingConnections = AldevelIndexConfigurationDefaultValues.DEFAULT_MAXIMUM_INDEXING_CONNECTIONS;
+      MaximumExpandingPermissionsConnections = AldevelIndexConfigurationDefaultValues.DEFAULT_MAXIMUM_EXPANDING_PERMISSIONS_CONNECTIONS;
       MultipleValueSeparator = ";";
       SitecoreUsername = "sitecore\\admin";
-      FieldsBatchSize = 50;
+      FieldsBatchSize = AldevelIndexConfigurationDefaultValues.DEFAULT_FIELDS_BATCH_SIZE;
       QueueCompressionThresholdInBytes = 1024;
       ForceDeleteExcludedItems = false;
       PushPermissionsOnRebuild = false;

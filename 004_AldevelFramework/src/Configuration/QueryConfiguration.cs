@@ -183,17 +183,17 @@ namespace Aldevel.Framework.Configuration
          // Defaults used when the config omits an attribute; MaximumAge defaults to 900000 ms, 15
          // minutes.
          this.AllowQueriesFromQuickView = false;
-         this.DefaultNumberOfResults = 10;
-         this.DefaultNumberOfFacetValues = 16;
-         this.DefaultInjectionDepth = 1000;
+         this.DefaultNumberOfResults = AldevelIndexConfigurationDefaultValues.DEFAULT_NUMBER_OF_RESULTS;
+         this.DefaultNumberOfFacetValues = AldevelIndexConfigurationDefaultValues.DEFAULT_NUMBER_OF_FACET_VALUES;
+         this.DefaultInjectionDepth = AldevelIndexConfigurationDefaultValues.DEFAULT_INJECTION_DEPTH;
          this.EnableDuplicateFiltering = false;
          this.EnableSitecoreBoosting = true;
-         this.ExcerptLength = 200;
+         this.ExcerptLength = AldevelIndexConfigurationDefaultValues.DEFAULT_EXCERPT_LENGTH;
          this.ExpandQueries = true;
-         this.m_MaximumAge = TimeSpan.FromMilliseconds(900000);
+         this.m_MaximumAge = TimeSpan.FromMilliseconds(AldevelIndexConfigurationDefaultValues.DEFAULT_MAXIMUM_AGE);
          this.NormalizeSitecoreBoosting = true;
          this.RetrieveFirstSentences = false;
-         this.SummaryLength = 0;
+         this.SummaryLength = AldevelIndexConfigurationDefaultValues.DEFAULT_SUMMARY_LENGTH;
          this.m_DefaultFacetOptions = new List<FacetConfiguration>();
       }
 
