@@ -518,10 +518,9 @@ namespace Aldevel.Framework
     {
       get
       {
-        // The default is an inline literal because AldevelSettingDefaultValues has no constant for
-        // it. Only the lower bound is enforced.
+        // Only the lower bound is enforced.
         return GetIntSetting("IndexUpdate.Publishing.BatchSize", 
-                             100,
+                             SitecoreSettingDefaultValues.PUBLISHING_INDEX_UPDATE_BATCH_SIZE,
                              p_ValidationMethod: batchSize => (batchSize > 0));
       }
     }
