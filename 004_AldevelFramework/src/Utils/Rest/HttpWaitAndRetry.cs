@@ -185,7 +185,7 @@ namespace Aldevel.Framework.Utils.Rest
 
                 // A failure that is not an HTTP client error is treated as 404, so groups matching
                 // 404 also catch such failures.
-                p_StatusCode = (HttpStatusCode)(l_HttpClientException != null ? (int)l_HttpClientException.GetHttpStatusCode() : 404);
+                p_StatusCode = l_HttpClientException != null ? l_HttpClientException.GetHttpStatusCode() : HttpStatusCode.NotFound;
 
                 p_ExceptionMessage = l_HttpClientException != null ? l_HttpClientException.ResponseBody : "";
 
