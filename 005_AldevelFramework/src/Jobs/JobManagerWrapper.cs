@@ -31,7 +31,7 @@ namespace Aldevel.Framework.Jobs
 
       // Options not created by JobOptionsFactory are not started and produce null instead of an
       // exception.
-      BaseJob sitecoreJob = (p_Options as JobOptionsWrapper93) is JobOptionsWrapper93 newJob ?
+      BaseJob sitecoreJob = p_Options is JobOptionsWrapper93 newJob ?
         JobManager.Start(newJob.JobOptions) : null;
 
       return sitecoreJob == null ?  null : new JobWrapper93(sitecoreJob);
