@@ -31,8 +31,8 @@ namespace Aldevel.Framework.Jobs
 
       // Options not created by JobOptionsFactory are not started and produce null instead of an
       // exception.
-      BaseJob sitecoreJob = p_Options is JobOptionsWrapper93 newJob ?
-        JobManager.Start(newJob.JobOptions) : null;
+      BaseJob sitecoreJob = p_Options is JobOptionsWrapper93 jobOptionsWrapper ?
+        JobManager.Start(jobOptionsWrapper.JobOptions) : null;
 
       return sitecoreJob == null ?  null : new JobWrapper93(sitecoreJob);
     }
