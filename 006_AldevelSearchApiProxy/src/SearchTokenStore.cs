@@ -131,7 +131,7 @@ namespace Aldevel.Search.Api.Proxy
         private string RetrieveNewSearchToken(UserID[] p_UserIds)
         {
             // Cloud mode authenticates with the API key, otherwise with the application secret.
-            var debugKey = m_IsConnectedToCloud ? m_ApiKey : m_ApplicationSecret;
+            var authenticationKey = m_IsConnectedToCloud ? m_ApiKey : m_ApplicationSecret;
             var searchApiJsonUri = "token";
             if (m_IsConnectedToCloud)
             {
@@ -144,7 +144,7 @@ namespace Aldevel.Search.Api.Proxy
 
             searchTokenRequest.Method = "POST";
             searchTokenRequest.ContentType = "application/json";
-            searchTokenRequest.Headers.Add("Authorization", "Bearer " + debugKey);
+            searchTokenRequest.Headers.Add("Authorization", "Bearer " + authenticationKey);
 
             var body = new RestSearchTokenRequest
             {
@@ -164,10 +164,10 @@ namespace Aldevel.Search.Api.Proxy
                 HttpStatusCode statusCode;
                 if (ex.Response != null)
                 {
-                    var restException = (System.Net.HttpWebResponse) ex.Response;
-                    var responseStream = restException.GetResponseStream();
+                    var errorResponse = (System.Net.HttpWebResponse) ex.Response;
+                    var responseStream = errorResponse.GetResponseStream();
                     restExceptionMessage = StreamUtilities.ReadAsString(responseStream);
-                    statusCode = restException.StatusCode;
+                    statusCode = errorResponse.StatusCode;
                 }
                 else
                 {
