@@ -249,7 +249,7 @@ namespace Aldevel.AbstractLayer.Communication.Queue
           throw;
         }
         // Get the DocumentType for the current Item
-        DocumentTypeConfig documentType = m_DocumentTypesSet.DocumentTypes.FirstOrDefault(documentType1 => documentType1.FileExtensions != null && documentType1.FileExtensions.Contains(extension));
+        DocumentTypeConfig documentType = m_DocumentTypesSet.DocumentTypes.FirstOrDefault(type => type.FileExtensions != null && type.FileExtensions.Contains(extension));
 
         // Properties are added only when the item has no extension, or its document type does not
         // have the Discard action; extensions with no matching type get no binary data.
