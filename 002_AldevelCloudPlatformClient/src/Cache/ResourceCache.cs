@@ -146,10 +146,10 @@ namespace Aldevel.CloudPlatformClient.Cache
         {
           if (m_CachedSecurityProviders == null || !m_AllSecurityProvidersLoaded)
           {
-            var iSecurityProviders2 = m_CloudPlatformClient.GetSecurityProviders();
+            var iFetchedSecurityProviders = m_CloudPlatformClient.GetSecurityProviders();
             // Keys use each provider's runtime type, so a lookup by a base type T finds no entry
             // and fetches that provider separately.
-            var iLoadedSecurityProviders = iSecurityProviders2 != null ? iSecurityProviders2.ToDictionary(securityProvider => CreateSecurityProviderKey(securityProvider.Name, securityProvider.GetType())) : new Dictionary<SecurityProviderCacheKey, SecurityProviderConfig>();
+            var iLoadedSecurityProviders = iFetchedSecurityProviders != null ? iFetchedSecurityProviders.ToDictionary(securityProvider => CreateSecurityProviderKey(securityProvider.Name, securityProvider.GetType())) : new Dictionary<SecurityProviderCacheKey, SecurityProviderConfig>();
             if (m_CachedSecurityProviders != null)
             {
               foreach (var iEntry in m_CachedSecurityProviders)
