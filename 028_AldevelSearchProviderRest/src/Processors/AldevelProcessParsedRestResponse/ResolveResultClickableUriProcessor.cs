@@ -315,7 +315,7 @@ namespace Aldevel.SearchProvider.Rest.Processors.AldevelProcessParsedRestRespons
                     if (itemUri != null)
                     {
                         item = m_DatabaseFactory.GetItem(itemUri);
-                        s_Logger.Debug(String.Format("Resolved item '{0}' from result '{1}'.", item?.ID, (object)resultUri));
+                        s_Logger.Debug(String.Format("Resolved item '{0}' from result '{1}'.", item?.ID, resultUri));
                     }
                 }
                 else
