@@ -1174,9 +1174,7 @@ namespace Aldevel.SearchProvider.LinqBase
             return string.Empty;
          }
 
-         string val = string.Empty;
-
-         val = p_CurrentNode.NodeType.ToString();
+         string val = p_CurrentNode.NodeType.ToString();
          switch (p_CurrentNode.NodeType)
          {
             case QueryNodeType.Field:
