@@ -329,7 +329,7 @@ namespace Aldevel.SearchProvider
                 {
                     s_Logger.Debug("Convert field name");
                     s_Logger.Debug("field name before conversion: {0}", p_AldevelFieldName);
-                    returnFieldName = ((IToSitecoreFieldTranslator) toSitecoreFieldTranslator).TranslateToSitecoreFormat(p_AldevelFieldName);
+                    returnFieldName = toSitecoreFieldTranslator.TranslateToSitecoreFormat(p_AldevelFieldName);
                     s_Logger.Debug("field name after conversion: {0}", returnFieldName);
                 }
             }

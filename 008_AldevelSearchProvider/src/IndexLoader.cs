@@ -150,7 +150,7 @@ namespace Aldevel.SearchProvider
                     // T decides which configuration class is built from the default node:
                     // AldevelIndexConfiguration for Aldevel indexes, ProviderIndexConfiguration
                     // for external ones.
-                    p_Index.Configuration = (ProviderIndexConfiguration)m_Factory.CreateObject<T>(drDefaultConfig);
+                    p_Index.Configuration = m_Factory.CreateObject<T>(drDefaultConfig);
                     if (p_Index.Configuration == null)
                     {
                         throw new ConfigurationException(string.Format("Unable to create configuration object for the index \"{0}\".", p_Index.Name));

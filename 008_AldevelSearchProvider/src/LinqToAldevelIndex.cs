@@ -248,7 +248,7 @@ namespace Aldevel.SearchProvider
 
             // Every query is limited to documents whose syssource equals this index's source name,
             // which keeps results from other sources in the same hosted index out.
-            p_Query.ConstantExpression += String.Format( " @{0}=\"{1}\"", "syssource", ((IProviderIndex)m_Index).IndexNamesBuilder.BuildSourceName() );
+            p_Query.ConstantExpression += String.Format( " @{0}=\"{1}\"", "syssource", m_Index.IndexNamesBuilder.BuildSourceName() );
 
 
             if ( m_Logger.IsDebugEnabled )
