@@ -18,7 +18,7 @@ namespace Aldevel.Service.Api.Framework.Caching
         // The check and the assignment are not locked, so two threads arriving first may each
         // create a cache and the last one written is kept.
         if ((memoryCache = ServiceCacheSingleton.s_ServiceCache) == null)
-          memoryCache = ServiceCacheSingleton.s_ServiceCache = (IMemoryCache) new MemoryCache(SERVICE_CACHE_NAME);
+          memoryCache = ServiceCacheSingleton.s_ServiceCache = new MemoryCache(SERVICE_CACHE_NAME);
         return memoryCache;
       }
     }

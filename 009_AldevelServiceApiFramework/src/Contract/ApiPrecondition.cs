@@ -25,7 +25,7 @@ namespace Aldevel.Service.Api.Framework.Contract
       // A null string is routed through NotNull, so null and empty both throw the same exception
       // type.
       if (p_String == null)
-        ApiPrecondition.NotNull((object) p_String);
+        ApiPrecondition.NotNull(p_String);
       if (p_String == "")
         throw new InvalidApiModelException();
     }
@@ -33,7 +33,7 @@ namespace Aldevel.Service.Api.Framework.Contract
     public static void NotEmpty(string p_String, string p_Details)
     {
       if (p_String == null)
-        ApiPrecondition.NotNull((object) p_String, p_Details);
+        ApiPrecondition.NotNull(p_String, p_Details);
       // A null p_Details is replaced by an empty string, so the exception is always built with a
       // non-null details text.
       if (p_String == "")

@@ -14,8 +14,8 @@ namespace Aldevel.Service.Api.Framework.Exceptions.Factory
   {
     public HttpResponseMessage Create(AldevelApiException p_Exception, IHttpRequestMessage p_Request)
     {
-      Precondition.NotNull((object)p_Exception, () => p_Exception);
-      Precondition.NotNull((object)p_Request, () => p_Request);
+      Precondition.NotNull(p_Exception, () => p_Exception);
+      Precondition.NotNull(p_Request, () => p_Request);
       // The status comes from the exception, for example 412 for InvalidApiModelException.
       return p_Request.CreateResponse<Error>(p_Exception.StatusCode, this.CreateError(p_Exception, p_Request));
     }

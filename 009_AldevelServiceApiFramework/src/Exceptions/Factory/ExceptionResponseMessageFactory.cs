@@ -15,8 +15,8 @@ namespace Aldevel.Service.Api.Framework.Exceptions.Factory
   {
     public HttpResponseMessage Create(System.Exception p_Exception, IHttpRequestMessage p_Request)
     {
-      Precondition.NotNull((object)p_Exception, () => p_Exception);
-      Precondition.NotNull((object)p_Request, () => p_Request);
+      Precondition.NotNull(p_Exception, () => p_Exception);
+      Precondition.NotNull(p_Request, () => p_Request);
       // The status is always 500 whatever the exception is; p_Exception is only null-checked.
       return p_Request.CreateResponse<Error>(HttpStatusCode.InternalServerError, this.CreateError(p_Request));
     }

@@ -20,7 +20,7 @@ namespace Aldevel.Service.Api.Framework.Exceptions.Handlers
     /// supplied.
     /// </summary>
     public ExceptionHandler()
-      : this((IHttpResponseMessageFactory<AldevelApiException>) new AldevelApiExceptionResponseMessageFactory(), (IHttpResponseMessageFactory<System.Exception>) new ExceptionResponseMessageFactory())
+      : this(new AldevelApiExceptionResponseMessageFactory(), new ExceptionResponseMessageFactory())
     {
     }
 
@@ -28,16 +28,16 @@ namespace Aldevel.Service.Api.Framework.Exceptions.Handlers
     {
       // Both factories are checked at construction so HandleResponseMessage never needs to test
       // them.
-      Precondition.NotNull((object) p_AldevelApiExceptionResponseFactory, () => p_AldevelApiExceptionResponseFactory);
-      Precondition.NotNull((object) p_ExceptionResponseFactory, () => p_ExceptionResponseFactory);
+      Precondition.NotNull(p_AldevelApiExceptionResponseFactory, () => p_AldevelApiExceptionResponseFactory);
+      Precondition.NotNull(p_ExceptionResponseFactory, () => p_ExceptionResponseFactory);
       this.m_AldevelApiExceptionResponseFactory = p_AldevelApiExceptionResponseFactory;
       this.m_ExceptionResponseFactory = p_ExceptionResponseFactory;
     }
 
     public HttpResponseMessage HandleResponseMessage(System.Exception p_Exception, IHttpRequestMessage p_Request)
     {
-      Precondition.NotNull((object) p_Exception, () => p_Exception);
-      Precondition.NotNull((object) p_Request, () => p_Request);
+      Precondition.NotNull(p_Exception, () => p_Exception);
+      Precondition.NotNull(p_Request, () => p_Request);
       // Subclasses such as InvalidApiModelException also match here, so they keep their status
       // code and details rather than falling through to the 500 path.
       if (!(p_Exception is AldevelApiException))
