@@ -47,8 +47,7 @@ namespace Aldevel.SearchProvider.Applications.Admin
       // Requires the index to implement IProviderIndex. Any other type gives null here, and
       // reading Database then throws.
       var databaseName = (p_SearchIndex as IProviderIndex).Database;
-      var databaseWrapper = m_SitecoreFactory.GetDatabase(databaseName);
-      return databaseWrapper;
+      return m_SitecoreFactory.GetDatabase(databaseName);
     }
     
     /// <summary>
