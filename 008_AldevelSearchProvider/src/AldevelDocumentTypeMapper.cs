@@ -416,8 +416,7 @@ namespace Aldevel.SearchProvider
         private object MapInnerQueryable(object p_OuterResultMappedInstance, GroupJoinSelectMethod p_GroupJoinSelectMethod)
         {
             object outerKeyCurrentValue = GetOuterKeyCurrentValue(p_OuterResultMappedInstance, p_GroupJoinSelectMethod.OuterKeyExpression);
-            object returnResult = GetInnerEnumerableForCurrentOuterResult(outerKeyCurrentValue, p_GroupJoinSelectMethod.InnerQueryable, p_GroupJoinSelectMethod.InnerKeyExpression);
-            return returnResult;
+            return GetInnerEnumerableForCurrentOuterResult(outerKeyCurrentValue, p_GroupJoinSelectMethod.InnerQueryable, p_GroupJoinSelectMethod.InnerKeyExpression);
         }
 
         private object GetOuterKeyCurrentValue(object p_OuterElement, LambdaExpression p_OuterKeyExpression)
@@ -447,8 +446,7 @@ namespace Aldevel.SearchProvider
             // This takes the first public Queryable method named "Where". It relies on that being
             // the overload whose predicate has no index argument, which matches the
             // single-parameter lambda built above.
-            MethodInfo whereMethod = typeof(Queryable).GetMethods().First(method => method.Name == "Where").MakeGenericMethod(p_QueryableElementType);
-            return whereMethod;
+            return typeof(Queryable).GetMethods().First(method => method.Name == "Where").MakeGenericMethod(p_QueryableElementType);
         }
 
         private void InvokeMapLinqQueryResultPipeline(QueryResult p_QueryResult, DocumentTypeMapInfo p_DocumentTypeMapInfo, Type p_ExpectedLinqType, object p_LinqResult)

@@ -238,9 +238,7 @@ namespace Aldevel.SearchProvider.Processors
             IHttpWebResponse response = httpWebRequest.GetResponse();
 
             // Only post process if there are any post processors already registered
-            byte[] binaryData = GetBinaryDataFromResponse(response, p_IndexableItem);
-
-            return binaryData;
+            return GetBinaryDataFromResponse(response, p_IndexableItem);
         }
 
         private byte[] GetBinaryDataFromResponse(IHttpWebResponse p_Response, IReadOnlyAldevelIndexableItem p_IndexableItem)

@@ -373,9 +373,7 @@ namespace Aldevel.SearchProviderBase.TopResults
 			// processes and restarts, which a stored key needs.
 			byte[] hash = sha1CryptoService.ComputeHash(Encoding.UTF8.GetBytes(p_DatabaseName));
 
-			string result = string.Join("", hash.Select(b => b.ToString("x2")));
-
-			return result;
+			return string.Join("", hash.Select(b => b.ToString("x2")));
 		}
 
 		/// <summary>
