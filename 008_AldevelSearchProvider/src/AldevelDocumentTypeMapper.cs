@@ -431,11 +431,11 @@ namespace Aldevel.SearchProvider
             // queryable's concrete type has to be generic on its element type.
             Type innerQueryableType = p_InnerQueryable.GetType().GetGenericArguments()[0];
             MethodInfo whereMethod = BuildWhereExtensionMethod(innerQueryableType);
-            Expression arg1 = p_InnerQueryable.Expression;
+            Expression innerQueryExpression = p_InnerQueryable.Expression;
             // This builds innerKey(x) == constant(outerKey), reusing the inner key lambda's own
             // parameter, so the outer value is compared by equality inside the inner query.
-            LambdaExpression arg2 = Expression.Lambda(Expression.Equal(p_InnerKeyExpression.Body, Expression.Constant(p_CurrentOuterKeyValue)), new[] { p_InnerKeyExpression.Parameters[0] });
-            Expression call = Expression.Call(whereMethod, arg1, arg2);
+            LambdaExpression innerKeyPredicate = Expression.Lambda(Expression.Equal(p_InnerKeyExpression.Body, Expression.Constant(p_CurrentOuterKeyValue)), new[] { p_InnerKeyExpression.Parameters[0] });
+            Expression call = Expression.Call(whereMethod, innerQueryExpression, innerKeyPredicate);
             // The query is only built here; compiling and invoking it returns the deferred Where
             // result, which the inner query provider runs when it is enumerated.
             return Expression.Lambda(call).Compile().DynamicInvoke() as IEnumerable;

@@ -64,9 +64,9 @@ namespace Aldevel.SearchProvider
         {
           s_Logger.Error(@"An error occurred while trying to update the user identity. It probably doesn't exist in CES yet.", e);
         }
-        catch (System.ServiceModel.EndpointNotFoundException e4)
+        catch (System.ServiceModel.EndpointNotFoundException e)
         {
-          s_Logger.Error(@"An error occurred while trying to update the user identity. CES or the AdminService seems to be down.", e4);
+          s_Logger.Error(@"An error occurred while trying to update the user identity. CES or the AdminService seems to be down.", e);
         }
       }
     }

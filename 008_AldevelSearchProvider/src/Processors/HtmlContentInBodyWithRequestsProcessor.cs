@@ -159,11 +159,11 @@ namespace Aldevel.SearchProvider.Processors
 			var aldevelIndexableItemsWithLayout = new List<AldevelIndexableItem>();
 			foreach (var indexableItem in p_AldevelIndexableItems)
 			{
-				object o;
+				object hasLayoutValue;
 
 				// Only a value equal to the string "1" counts as having a layout; a boxed integer
 				// 1 or "true" does not.
-				if (indexableItem.Metadata.TryGetValue(MetadataNames.s_HasLayout, out o) && o.Equals("1"))
+				if (indexableItem.Metadata.TryGetValue(MetadataNames.s_HasLayout, out hasLayoutValue) && hasLayoutValue.Equals("1"))
 				{
 					aldevelIndexableItemsWithLayout.Add(indexableItem);
 				}
