@@ -75,13 +75,13 @@ namespace Aldevel.SearchProvider.Applications.Admin
         while ((line = streamReader.ReadLine()) != null) {
           // Checked in the order debug, info, warn, error, and the first match wins. A line
           // containing both "INFO" and "ERROR" is styled info.
-          if (s_DebugStates.Any(str => line.Contains(str))) {
+          if (s_DebugStates.Any(state => line.Contains(state))) {
             classStyle = CSS_DEBUG_STYLE_CLASS;
-          } else if (s_NormalStates.Any(str => line.Contains(str))) {
+          } else if (s_NormalStates.Any(state => line.Contains(state))) {
             classStyle = CSS_INFO_STYLE_CLASS;
-          } else if (s_WarningStates.Any(str => line.Contains(str))) {
+          } else if (s_WarningStates.Any(state => line.Contains(state))) {
             classStyle = CSS_WARNING_STYLE_CLASS;
-          } else if (s_ErrorStates.Any(str => line.Contains(str))) {
+          } else if (s_ErrorStates.Any(state => line.Contains(state))) {
             classStyle = CSS_ERROR_STYLE_CLASS;
           }
           p_HtmlWriter.AddAttribute(HtmlTextWriterAttribute.Class, classStyle);
