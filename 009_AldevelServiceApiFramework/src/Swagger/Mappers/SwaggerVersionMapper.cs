@@ -18,7 +18,7 @@ namespace Aldevel.Service.Api.Framework.Swagger.Mappers
             // Example: version 3 gives the route segment "v3" and the title "Title (version 3)".
             string url = string.Format("v{0}", name);
             // For version 0, both the route segment and the title use "beta" instead of "v0".
-            if (p_ApiVersion.Version == 0)
+            if (p_ApiVersion.Version == ApiVersionConstants.BETA_VERSION_NUMERIC_VALUE)
             {
                 name = "beta";
                 url = "beta";

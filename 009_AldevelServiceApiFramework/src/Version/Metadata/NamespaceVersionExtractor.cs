@@ -61,7 +61,7 @@ namespace Aldevel.Service.Api.Framework.Version.Metadata
                 throw new NamespaceNameException(string.Format("Unable to extract version from namespace '{0}'.", p_Namespace));
 
             if (isVersionZero)
-                versionAsInt = 0;
+                versionAsInt = ApiVersionConstants.BETA_VERSION_NUMERIC_VALUE;
 
             return versionAsInt;
         }
