@@ -136,7 +136,7 @@ namespace Aldevel.UI.Mvc.Models.Recommendations
                 IProviderSearchContext context = currentIndex?.CreateSearchContext(SearchSecurityOptions.EnableSecurityCheck);
                 string filterExpression = "";
 
-                try
+                using (context)
                 {
                     if (context != null)
                     {
@@ -144,10 +144,6 @@ namespace Aldevel.UI.Mvc.Models.Recommendations
                         filterExpressionBuilder.AddFilterRules(FilterRules);
                         filterExpression = filterExpressionBuilder.BuildExpression();
                     }
-                }
-                finally
-                {
-                    context?.Dispose();
                 }
 
                 return filterExpression;
