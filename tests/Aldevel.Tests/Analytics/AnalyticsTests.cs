@@ -218,11 +218,7 @@ namespace Aldevel.Tests.Analytics
         public void UsageAnalyticsEvents_InARow_AreAllPosted()
         {
             StartHost(true);
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint) listener.LocalEndpoint).Port;
-            listener.Stop();
-            var server = new Server("127.0.0.1", port);
+            var server = new Server("127.0.0.1", Rest.ProxyHttpHandlerTests.FreePort());
             server.Start();
             try
             {
