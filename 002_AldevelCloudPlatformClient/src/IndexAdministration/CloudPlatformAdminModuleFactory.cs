@@ -87,7 +87,8 @@ namespace Aldevel.CloudPlatformClient.IndexAdministration
                                            IPipelineRunnerHandler p_PipelineRunnerHandler,
                                            IAldevelFieldMap p_AldevelFieldMap,
                                            IUrlUtilities p_UrlUtilities)
-      : this(p_FieldNameTranslator,
+      : this(p_Configuration,
+             p_FieldNameTranslator,
              new CloudPlatformFieldsHandlerFactory(new FieldsHandlerUtility(p_Configuration, p_IndexDatabases, p_FieldNameTranslator.IndexNamesBuilder.GetIndexName(), new FacetItemsFetcher(p_SitecoreContext), p_FieldFetcherFactory, p_FieldNameTranslator, p_AldevelFieldMap, p_PipelineRunnerHandler, new FieldsCacheHandler()), new CloudFieldConfigConverter(p_Configuration.MultipleValueSeparator), p_IndexDatabaseProperties),
              new SecurityProviderHandlerFactory(p_IndexDatabaseProperties),
              new SecurityCacheHandlerFactory(),
@@ -103,34 +104,33 @@ namespace Aldevel.CloudPlatformClient.IndexAdministration
       // The chained constructor already checks p_UrlUtilities, so this repeats that rule; the
       // value itself is never stored in a field.
       Precondition.NotNull(p_UrlUtilities, () => p_UrlUtilities);
-      // Only this public constructor sets the configuration; the other two leave m_Configuration
-      // null, so CreateAdminModule dereferencing m_Configuration.FieldsBatchSize fails when the
-      // factory was built through them.
-      m_Configuration = p_Configuration;
     }
 
     /// <summary>
     /// Initializes a new instance of the CloudPlatformAdminModuleFactory class.
     /// </summary>
+    /// <param name="p_Configuration">Configuration for the Aldevel index.</param>
     /// <param name="p_FieldNameTranslator">The field name translator.</param>
     /// <param name="p_CloudPlatformFieldsHandlerFactory">The cloud platform fields handler factory.</param>
     /// <param name="p_SecurityProviderHandlerFactory">The security provider handler factory.</param>
     /// <param name="p_SecurityCacheHandlerFactory">The security cache handler factory.</param>
     /// <param name="p_CloudPlatformSourceHandlerFactory">The cloud platform source handler factory</param>
     /// <param name="p_UrlUtilities">The URL utilities.</param>
-    public CloudPlatformAdminModuleFactory(IFieldNameTranslator p_FieldNameTranslator,
+    public CloudPlatformAdminModuleFactory(AldevelIndexConfiguration p_Configuration,
+                                           IFieldNameTranslator p_FieldNameTranslator,
                                            ICloudPlatformFieldsHandlerFactory p_CloudPlatformFieldsHandlerFactory,
                                            ISecurityProviderHandlerFactory p_SecurityProviderHandlerFactory,
                                            ISecurityCacheHandlerFactory p_SecurityCacheHandlerFactory,
                                            ICloudPlatformSourceHandlerFactory p_CloudPlatformSourceHandlerFactory,
                                            IUrlUtilities p_UrlUtilities)
-      : this(p_FieldNameTranslator, p_CloudPlatformFieldsHandlerFactory, p_SecurityProviderHandlerFactory, p_SecurityCacheHandlerFactory, p_CloudPlatformSourceHandlerFactory, new CloudPlatformMappingsHandlerFactory(), p_UrlUtilities)
+      : this(p_Configuration, p_FieldNameTranslator, p_CloudPlatformFieldsHandlerFactory, p_SecurityProviderHandlerFactory, p_SecurityCacheHandlerFactory, p_CloudPlatformSourceHandlerFactory, new CloudPlatformMappingsHandlerFactory(), p_UrlUtilities)
     {
     }
 
     /// <summary>
     /// Initializes a new instance of the CloudPlatformAdminModuleFactory class.
     /// </summary>
+    /// <param name="p_Configuration">Configuration for the Aldevel index.</param>
     /// <param name="p_FieldNameTranslator">The field name translator.</param>
     /// <param name="p_CloudPlatformFieldsHandlerFactory">The cloud platform fields handler factory.</param>
     /// <param name="p_SecurityProviderHandlerFactory">The security provider handler factory.</param>
@@ -138,7 +138,8 @@ namespace Aldevel.CloudPlatformClient.IndexAdministration
     /// <param name="p_CloudPlatformSourceHandlerFactory">The cloud platform source handler factory.</param>
     /// <param name="p_CloudPlatformMappingsHandlerFactory">The cloud platform mapping handler factory.</param>
     /// <param name="p_UrlUtilities">The URL utilities.</param>
-    internal CloudPlatformAdminModuleFactory(IFieldNameTranslator p_FieldNameTranslator,
+    internal CloudPlatformAdminModuleFactory(AldevelIndexConfiguration p_Configuration,
+                                             IFieldNameTranslator p_FieldNameTranslator,
                                              ICloudPlatformFieldsHandlerFactory p_CloudPlatformFieldsHandlerFactory,
                                              ISecurityProviderHandlerFactory p_SecurityProviderHandlerFactory,
                                              ISecurityCacheHandlerFactory p_SecurityCacheHandlerFactory,
@@ -156,6 +157,7 @@ namespace Aldevel.CloudPlatformClient.IndexAdministration
       Precondition.NotNull(p_CloudPlatformMappingsHandlerFactory, () => p_CloudPlatformMappingsHandlerFactory);
       Precondition.NotNull(p_UrlUtilities, () => p_UrlUtilities);
 
+      m_Configuration = p_Configuration;
       // The field name translator is kept for the admin module itself and is not handed to any of
       // the handler factories here.
       m_FieldNameTranslator = p_FieldNameTranslator;

@@ -16,6 +16,10 @@ using Aldevel.CloudPlatformClient.DocumentManagement;
 using Aldevel.CloudPlatformClient.DocumentManagement.Permissions;
 using Aldevel.CloudPlatformClient.Exceptions;
 using Aldevel.CloudPlatformClient.FieldsManagement;
+using Aldevel.CloudPlatformClient.IndexAdministration;
+using Aldevel.CloudPlatformClient.SecurityCacheManagement;
+using Aldevel.CloudPlatformClient.SecurityProviderManagement;
+using Aldevel.CloudPlatformClient.SourceManagement;
 using Aldevel.CloudPlatformClient.ThreadPool;
 using Aldevel.CloudPlatformClientBase;
 using Aldevel.CloudPlatformClientBase.CloudObjects;
@@ -235,6 +239,18 @@ namespace Aldevel.Tests.Cloud
 
             var exception = Assert.Throws<StopRebuildException>(() => communication.StopRebuild(new RebuildContext { SourceName = "web", IndexName = "web_index" }));
             Assert.Contains("paused", exception.Message);
+        }
+
+        [Fact]
+        public void AdminModuleFactory_BuiltFromItsHandlerFactories_CreatesAModule()
+        {
+            var configuration = new AldevelIndexConfiguration { CloudPlatformConfiguration = new CloudPlatformConfiguration { OrganizationId = "testorg", CloudPlatformUri = m_Server.BaseUri, IndexingEndpointUri = m_Server.BaseUri } };
+            configuration.CloudPlatformConfiguration.SetUnencryptedApiKey("key-1234");
+            var properties = new IndexDatabaseProperties(new PropertyStore(), new DatabasePropertiesWrapper(new DatabaseProperties()));
+            var factory = new CloudPlatformAdminModuleFactory(configuration, new AldevelFieldNameTranslator(new AldevelIndexNamesBuilder("web_index")), new CloudPlatformFieldsHandlerFactory(new IndexFields(), new CloudFieldConfigConverter(";"), properties),
+                new SecurityProviderHandlerFactory(properties), new SecurityCacheHandlerFactory(), new CloudPlatformSourceHandlerFactory(), new UrlUtilities());
+
+            Assert.Equal(0, factory.CreateAdminModule(m_Client).GetUnusedFieldsCount());
         }
 
         [Fact]
