@@ -44,7 +44,7 @@ namespace Aldevel.SearchProvider.Applications
     public StateVerifier()
     {
       IndexConfiguration = GetAldevelIndexConfiguration();
-      IsCloudEnvironment = true;
+      IsCloudEnvironment = IndexConfiguration.IsAldevelCloudPlatform;
       m_CommonStateVerifier = new CommonStateVerifier(new SitecoreFactoryWrapper());
     }
 

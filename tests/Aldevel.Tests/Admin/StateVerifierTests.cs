@@ -78,6 +78,16 @@ namespace Aldevel.Tests.Admin
             Assert.Equal(VerificationResponseStatus.Failure, state.Status);
             Assert.True(wrapper.HasAFailedTest());
         }
+
+        [Fact]
+        public void IndexConfigurationWithoutTheCloudPlatform_IsNotACloudEnvironment()
+        {
+            File.WriteAllText(Path.Combine(Factory.SiteRoot, "App_Config", "Sitecore.config"),
+                "<sitecore><settings /><aldevel><defaultIndexConfiguration type=\"Aldevel.Framework.Configuration.AldevelIndexConfiguration, Aldevel.Framework\" /></aldevel></sitecore>");
+            Factory.Load(Factory.SiteRoot);
+
+            Assert.False(new StateVerifier().IsCloudEnvironment);
+        }
     
         [Fact]
         public void SecurityProviders_OfTheInitializedIndexes_AreListedThroughTheConversionHelpersTheyRegistered()
