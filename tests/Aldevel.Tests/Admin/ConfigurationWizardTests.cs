@@ -124,6 +124,18 @@ namespace Aldevel.Tests.Admin
             Assert.Null(ReadNode("Aldevel.SearchProvider.Custom.config.example", "farmName"));
         }
 
+        [Fact]
+        public void FarmNameWizard_StaysAndShowsTheError_WhenTheFileCannotBeWritten()
+        {
+            var page = (ConfigureFarmNameWizardFormPage) new ClientPage().Open("control:AldevelConfigureFarmNameWizardFormPage");
+            File.Delete(Path.Combine(s_Include, "Aldevel.SearchProvider.Custom.config.example"));
+            Field<Edit>(page, "FarmNameEdit").Value = "farm";
+
+            Assert.False(page.ActivePageChangingToNextPage());
+
+            Assert.True(Field<Literal>(page, "ConfigurationFileUpdateErrorLiteral").Visible);
+        }
+
         private class TaskOutput : ITaskOutput
         {
         }

@@ -43,6 +43,9 @@ namespace Aldevel.SearchProvider.Applications.Shell.Controls
         /// </summary>
         private IConfigurationFileHandler<T> m_ConfigurationFileHandler;
 
+        // ReSharper disable once InconsistentNaming
+        protected Literal ConfigurationFileUpdateErrorLiteral;
+
         /// <summary>
         /// When overridden in a derived class, obtains a <see cref="IConfigurationFileHandler{T}"/> instance that 
         /// will handle updates of the configuration file linked to the <see cref="ConfigurationFileUpdaterWizardFormPage{T}"/>.
@@ -151,6 +154,7 @@ namespace Aldevel.SearchProvider.Applications.Shell.Controls
             // Runs on every load, including events, so messages from a previous failed validation
             // are cleared before a new one may show them again.
             HideValidationMessages();
+            ConfigurationFileUpdateErrorLiteral.Visible = false;
         }
 
         /// <summary>
@@ -168,11 +172,11 @@ namespace Aldevel.SearchProvider.Applications.Shell.Controls
             ReadFormValues();
             bool isFormValid = ValidateFormValues();
 
-            // The update runs only when every check passes; returning false keeps the wizard on
-            // this page.
+            // The update runs only when every check passes; returning false, also when the update
+            // fails, keeps the wizard on this page.
             if (isFormValid)
             {
-                UpdateConfigurationFile();
+                isFormValid = UpdateConfigurationFile();
             }
             else
             {
@@ -345,10 +349,10 @@ namespace Aldevel.SearchProvider.Applications.Shell.Controls
         /// <summary>
         /// Updates the configuration file using the form values entered by the user through the wizard page.
         /// </summary>
-        protected virtual void UpdateConfigurationFile()
+        /// <returns>True if every configuration file was updated, otherwise false.</returns>
+        protected virtual bool UpdateConfigurationFile()
         {
-            // Any exception is logged and swallowed, so the wizard still advances even if a file
-            // was not written.
+            // Any exception is logged and shown to the user, and the wizard stays on this page.
             try
             {
                 T updateValues = GetUpdateValues();
@@ -365,10 +369,13 @@ namespace Aldevel.SearchProvider.Applications.Shell.Controls
                     // others from being updated.
                     configurationFileHandler.UpdateConfigurationFile(updateValues);
                 }
+                return true;
             }
             catch (Exception exception)
             {
                 m_Logger.Error(GetConfigurationFileUpdateErrorMessage(), exception);
+                ConfigurationFileUpdateErrorLiteral.Visible = true;
+                return false;
             }
         }
 
