@@ -59,7 +59,7 @@ namespace Aldevel.SearchProvider.Analytics.Fields
 
         public IFieldFetcher CreateSitecoreSpecialFieldFetcher()
         {
-            return new SitecoreSpecialFieldsFetcher();
+            return new AnalyticsSitecoreSpecialFieldsFetcher();
         }
 
         public IFieldFetcher CreateAldevelSpecialFieldFetcher()

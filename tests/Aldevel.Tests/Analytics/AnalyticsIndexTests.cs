@@ -3,11 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using Aldevel.AbstractLayer.FieldManagement;
 using Aldevel.AbstractLayer.RepositoryItem;
 using Aldevel.Framework.Configuration;
 using Aldevel.Framework.Fields;
+using Aldevel.Framework.Pipelines;
 using Aldevel.SearchProvider;
 using Aldevel.SearchProvider.Analytics;
+using Aldevel.SearchProvider.Analytics.Fields;
 using Sitecore.Configuration;
 using Sitecore.ContentSearch;
 using Sitecore.ContentSearch.Analytics.Models;
@@ -46,6 +49,15 @@ namespace Aldevel.Tests.Analytics
             Assert.Equal(new[] { "sitecore://analytics/contact/contact1", "sitecore://analytics/visit/visit1" }, context.Documents.Select(document => document.ClickableUri));
             Assert.All(context.Documents, document => Assert.Equal("sitecoreanalyticsitem", document.ContentType));
             Assert.True(context.Documents[0].Metadata.ContainsKey("contact.LatestVisitDate"));
+        }
+
+        [Fact]
+        public void AnalyticsFieldFetcherFactory_ListsTheSpecialFieldsOfTheAnalyticsDocuments()
+        {
+            IFieldFetcher fetcher = new AnalyticsFieldFetcherFactory(new PipelineRunnerHandler()).CreateSitecoreSpecialFieldFetcher();
+
+            Assert.Equal(new[] { SitecoreSpecialFields.DataSource, SitecoreSpecialFields.LatestVersion, SitecoreSpecialFields.UniqueID }.Select(field => field.OriginalFieldName),
+                fetcher.ListFieldInformation().Select(field => field.OriginalFieldName));
         }
 
         private class RecordingContext : IProviderUpdateContext
