@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Configuration.Provider;
 using System.Linq;
@@ -43,7 +44,7 @@ namespace Aldevel.Connectors.Sitecore2.SitecoreWebService.Wrapper
         private static readonly ILog s_Logger = LogManager.GetLogger(typeof(BaseSitecoreWrapper));
 
         private static DeviceItem[] s_Devices;
-        private static readonly Dictionary<string, bool> s_Databases = new Dictionary<string, bool>();
+        private static readonly ConcurrentDictionary<string, bool> s_Databases = new ConcurrentDictionary<string, bool>();
 
         private CorePipeline m_GetUserMembersPipeline;
 
