@@ -35,7 +35,7 @@ namespace Aldevel.UI.Expressions
       Precondition.NotNull(p_SitecoreHelper, () => p_SitecoreHelper);
 
       // The context is created once with security checks disabled and reused for every rule passed
-      // to AddBoostingRule.
+      // to AddBoostingRule, until BuildExpression releases it.
       m_SearchContext = p_SearchIndex.CreateSearchContext(SearchSecurityOptions.DisableSecurityCheck);
       m_SearchIndex = p_SearchIndex;
       m_RulesHelper = p_RulesHelper;
@@ -87,6 +87,8 @@ namespace Aldevel.UI.Expressions
     
     public string BuildExpression()
     {
+      // Building is the builder's last step, so the search context is no longer needed.
+      m_SearchContext?.Dispose();
       return string.Join(" ", m_FullExpression);
     }
   }
