@@ -315,8 +315,8 @@ namespace Aldevel.Framework.Databases
                 throw new ArgumentException("The format of the date is invalid or the property isn't a date", "p_Value");
             }
 
-            // Dates from TryParseFormatWithExtraInfo have Kind Unspecified, and ToUniversalTime
-            // treats those as local time.
+            // Both parses read zone-less text as UTC and return local time, which ToUniversalTime
+            // brings back.
             return date.ToUniversalTime();
         }
 
@@ -331,15 +331,16 @@ namespace Aldevel.Framework.Databases
             bool parsingResult = false;
             p_Time = DateTime.MinValue;
 
-            // Only the text before the last colon is parsed. For example, "20240101T120000:abc"
-            // parses "20240101T120000" with the truncated format.
+            // Only the text before the last colon is parsed, without the Z that ToIsoDate writes
+            // for a UTC date. For example, "20240101T120000Z:abc" parses "20240101T120000" with
+            // the truncated format, as UTC.
             if (p_Value.Contains(":"))
             {
                 parsingResult = DateTime.TryParseExact(
-                                    p_Value.Substring(0, p_Value.LastIndexOfIgnoreCase(":")),
+                                    p_Value.Substring(0, p_Value.LastIndexOfIgnoreCase(":")).TrimEnd('Z'),
                                     TRUNCATED_SITECORE_DATE_FORMAT,
                                     CultureInfo.InvariantCulture,
-                                    DateTimeStyles.None,
+                                    DateTimeStyles.AssumeUniversal,
                                     out p_Time);
             }
 

@@ -57,5 +57,16 @@ namespace Aldevel.Tests.Framework
             properties.SetStringValue("LastUpdate", "not a date");
             Assert.Throws<ArgumentException>(() => properties.GetDateValue("LastUpdate"));
         }
+
+        [Fact]
+        public void IndexDatabaseProperties_ReadsADateBack_FromItsPropertyStoreCopy()
+        {
+            var lastUpdate = new DateTime(2024, 3, 5, 10, 20, 30, DateTimeKind.Utc);
+            var store = new PropertyStore();
+            new IndexDatabaseProperties(store, new DatabasePropertiesWrapper(new DatabaseProperties())).SetDateValue("LastUpdate", lastUpdate, true);
+
+            // Database properties without the value, as on another server: the date comes from the property store.
+            Assert.Equal(lastUpdate, new IndexDatabaseProperties(store, new DatabasePropertiesWrapper(new DatabaseProperties())).GetDateValue("LastUpdate"));
+        }
     }
 }
