@@ -64,5 +64,18 @@ namespace Aldevel.Tests.Framework
             Assert.False(exhausted.IsSuccessful);
             Assert.Equal(3, calls);
         }
+
+        [Fact]
+        public void AGroupAllowingNoRetry_EndsWithItsFailureActions()
+        {
+            int calls = 0;
+            var args = CreateArgs("POST", HttpStatusCode.ServiceUnavailable, (p_Method, p_Uri, p_Content, p_Stream) => { calls++; return "pushed"; });
+
+            CreateProcessor("503", 0).Process(args);
+
+            Assert.False(args.IsSuccessful);
+            Assert.True(args.Aborted);
+            Assert.Equal(0, calls);
+        }
     }
 }

@@ -124,11 +124,12 @@ namespace Aldevel.Framework.Utils.Rest
                 if (!p_Args.IsSuccessful)
                 {
                     // A non-null group here means retries for a matched group ran out or were
-                    // stopped. That group's failure actions decide the final result.
+                    // stopped. That group's failure actions decide the final result. A strategy
+                    // that allows no retry leaves the first failure as the last one.
                     if (l_GroupRetryReason != null)
                     {
                         HttpWaitAndRetryActionArgs l_OnRetriesFailedArgs =
-                            new HttpWaitAndRetryActionArgs(l_RetryInfo, l_LastException);
+                            new HttpWaitAndRetryActionArgs(l_RetryInfo, l_LastException ?? new Exception(p_Args.ExceptionMessage));
 
                         l_GroupRetryReason.ExecuteOnRetriesFailureActions(l_OnRetriesFailedArgs);
 
