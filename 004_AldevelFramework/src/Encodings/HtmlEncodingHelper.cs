@@ -11,18 +11,19 @@ namespace Aldevel.Framework.Encodings
     #region IHtmlEncodingHelper Members
 
     /// <summary>
-    /// Falls back to UTF-8 when the response gives no content encoding.
+    /// Takes the charset of the Content-Type header, e.g. "text/html; charset=ISO-8859-1", and
+    /// falls back to UTF-8 when the header names none.
     /// </summary>
     public Encoding GetServerEncoding(IHttpWebResponse p_Response)
     {
       Precondition.NotNull(p_Response, () => p_Response);
 
-      string contentEncoding = p_Response.ContentEncoding;
+      Match charset = Regex.Match(p_Response.Headers["Content-Type"] ?? "", "charset=[\"']?([^\"';\\s]+)", RegexOptions.IgnoreCase);
 
-      if (!string.IsNullOrEmpty(contentEncoding))
+      if (charset.Success)
       {
         // Encoding.GetEncoding throws ArgumentException for a name it does not recognise.
-        return Encoding.GetEncoding(contentEncoding);
+        return Encoding.GetEncoding(charset.Groups[1].Value);
       }
 
       return Encoding.UTF8;

@@ -1,7 +1,12 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
 using Aldevel.AbstractLayer.Communication.Index;
+using Aldevel.Framework.Encodings;
 using Aldevel.Framework.Fields;
+using Aldevel.Framework.Http;
 using Newtonsoft.Json.Linq;
 using Sitecore.ContentSearch;
 using Sitecore.Data;
@@ -18,6 +23,18 @@ namespace Aldevel.Tests.Provider
         private const string COMPUTED_FIELD = "<documentOptions type=\"Sitecore.ContentSearch.DocumentBuilderOptions, Sitecore.ContentSearch\"><fields hint=\"raw:AddComputedIndexField\">"
             + "<field fieldName=\"relatedtitle\" sourceField=\"Related\" referencedFieldName=\"Title\">Aldevel.SearchProvider.ComputedFields.ReferencedFieldComputedField, Aldevel.SearchProviderBase</field>"
             + "</fields></documentOptions>";
+
+        /// <summary>A page that its web server serves in Latin-1, as the page content fetch receives it.</summary>
+        private class LatinPageResponse : IHttpWebResponse
+        {
+            public string ContentEncoding => "";
+            public CookieCollection Cookies => new CookieCollection();
+            public WebHeaderCollection Headers { get; } = new WebHeaderCollection { { "Content-Type", "text/html; charset=ISO-8859-1" } };
+            public HttpStatusCode StatusCode => HttpStatusCode.OK;
+            public string StatusDescription => "OK";
+            public void Close() { }
+            public Stream GetResponseStream() => new MemoryStream(Encoding.GetEncoding("ISO-8859-1").GetBytes("<p>Café</p>"));
+        }
 
         private static JObject Document(ProviderHost p_Host, string p_ItemId, string p_Language)
         {
@@ -75,6 +92,12 @@ namespace Aldevel.Tests.Provider
                 var denied = Document(host, "{A1DE0000-0000-0000-0005-000000000003}", "en")["Permissions"].SelectMany(level => level["PermissionSets"]).SelectMany(set => set["DeniedPermissions"]);
                 Assert.Equal("extranet\\bob", (string) Assert.Single(denied)["Identity"]);
             }
+        }
+
+        [Fact]
+        public void ServerEncoding_IsTheCharsetOfThePagesContentType()
+        {
+            Assert.Equal("iso-8859-1", new HtmlEncodingHelper().GetServerEncoding(new LatinPageResponse()).WebName);
         }
 
         [Fact]
