@@ -4,9 +4,9 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using Aldevel.AbstractLayer.Communication.Index;
-using Aldevel.Framework.Encodings;
 using Aldevel.Framework.Fields;
 using Aldevel.Framework.Http;
+using Aldevel.SearchProvider.Processors.FetchPageContent;
 using Newtonsoft.Json.Linq;
 using Sitecore.ContentSearch;
 using Sitecore.Data;
@@ -95,9 +95,10 @@ namespace Aldevel.Tests.Provider
         }
 
         [Fact]
-        public void ServerEncoding_IsTheCharsetOfThePagesContentType()
+        public void FetchedPage_KeepsItsCharset_ThroughTheHtmlProcessing()
         {
-            Assert.Equal("iso-8859-1", new HtmlEncodingHelper().GetServerEncoding(new LatinPageResponse()).WebName);
+            byte[] page = new ResponseBinaryDataFetcher().GetBinaryDataWithHtmlProcessing(new LatinPageResponse(), p_Html => p_Html.Replace("<p>", "<p lang=\"fr\">"));
+            Assert.Equal("<p lang=\"fr\">Café</p>", Encoding.GetEncoding("ISO-8859-1").GetString(page));
         }
 
         [Fact]

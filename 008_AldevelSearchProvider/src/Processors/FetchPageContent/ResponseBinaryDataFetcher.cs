@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using Aldevel.Framework.CNL;
+using Aldevel.Framework.Encodings;
 using Aldevel.Framework.Http;
 
 namespace Aldevel.SearchProvider.Processors.FetchPageContent
@@ -25,8 +26,9 @@ namespace Aldevel.SearchProvider.Processors.FetchPageContent
     }
 
     /// <summary>
-    /// Decodes with ContentEncoding, or UTF-8 when that is empty. The processed text is re-encoded
-    /// with the same encoding. An unknown encoding name makes Encoding.GetEncoding throw.
+    /// Decodes with the charset of the Content-Type header, or UTF-8 when it names none. The
+    /// processed text is re-encoded with the same encoding. An unknown charset name makes
+    /// Encoding.GetEncoding throw.
     /// </summary>
     public byte[] GetBinaryDataWithHtmlProcessing(IHttpWebResponse p_HttpWebResponse, Func<string, string> p_HtmlProcessing)
     {
@@ -35,8 +37,7 @@ namespace Aldevel.SearchProvider.Processors.FetchPageContent
 
       byte[] bytes = GetBinaryData(p_HttpWebResponse);
 
-      string contentEncoding = p_HttpWebResponse.ContentEncoding;
-      Encoding encoding = string.IsNullOrEmpty(contentEncoding) ? Encoding.UTF8 : Encoding.GetEncoding(contentEncoding);
+      Encoding encoding = new HtmlEncodingHelper().GetServerEncoding(p_HttpWebResponse);
 
       string htmlFrom = encoding.GetString(bytes);
       string htmlTo = p_HtmlProcessing(htmlFrom);
